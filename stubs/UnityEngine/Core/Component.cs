@@ -1,0 +1,186 @@
+// Engine stand-in: Component, Behaviour and MonoBehaviour (coroutines, Invoke, messages).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject != null ? m_GameObject.m_Transform : null; } }
+		public override string name { get { return m_GameObject != null ? m_GameObject.name : m_Name; } set { if (m_GameObject != null) m_GameObject.name = value; else m_Name = value; } }
+		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
+		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
+		public bool TryGetComponent<T>(out T component) { return m_GameObject.TryGetComponent(out component); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public void GetComponents<T>(List<T> results) { m_GameObject.GetComponents(results); }
+		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
+		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
+		public Component GetComponentInChildren(Type t) { return m_GameObject.GetComponentInChildren(t); }
+		public Component GetComponentInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentInChildren(t, includeInactive); }
+		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
+		public void GetComponentsInChildren<T>(List<T> results) { m_GameObject.GetComponentsInChildren(results); }
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { m_GameObject.GetComponentsInChildren(includeInactive, results); }
+		public Component[] GetComponentsInChildren(Type t) { return m_GameObject.GetComponentsInChildren(t); }
+		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return m_GameObject.GetComponentsInChildren(t, includeInactive); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public Component GetComponentInParent(Type t) { return m_GameObject.GetComponentInParent(t); }
+		public T[] GetComponentsInParent<T>() { return m_GameObject.GetComponentsInParent<T>(); }
+		public T[] GetComponentsInParent<T>(bool includeInactive) { return m_GameObject.GetComponentsInParent<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName) { m_GameObject.SendMessageUpwards(methodName); }
+		public void SendMessageUpwards(string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
+		public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
+
+		// Hooks for the engine's own components (cameras, colliders, UI controls): called by the lifecycle.
+		internal virtual void Internal_Awake() { }
+		internal virtual void Internal_OnEnable() { }
+		internal virtual void Internal_OnDisable() { }
+		internal virtual void Internal_OnDestroy() { }
+		internal virtual bool Internal_IsEnabled { get { return true; } }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool m_Enabled = true;
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set
+			{
+				if (m_Enabled == value) return;
+				m_Enabled = value;
+				Player.EnabledChanged(this);
+			}
+		}
+		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed; } }
+		internal override bool Internal_IsEnabled { get { return m_Enabled; } }
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_Awoken, m_Started, m_EnableCalled;
+
+		public bool useGUILayout { get; set; } = true;
+		public bool runInEditMode { get; set; }
+
+		public static void print(object message) { Debug.Log(message); }
+
+		// ---- coroutines ----
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (routine == null) throw new NullReferenceException("routine is null");
+			if (m_GameObject == null || !m_GameObject.activeInHierarchy || m_Destroyed)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return Coroutines.Start(this, routine, null);
+		}
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Messages.FindMethod(GetType(), methodName, value, false);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
+			if (m_GameObject == null || !m_GameObject.activeInHierarchy || m_Destroyed)
+			{
+				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				return null;
+			}
+			return Coroutines.Start(this, e, methodName);
+		}
+		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
+		public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
+		public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
+		public void StopAllCoroutines() { Coroutines.StopAll(this); }
+
+		// ---- invoke ----
+		public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Player.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Player.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Player.CancelInvoke(this, methodName); }
+		public bool IsInvoking() { return Player.IsInvoking(this, null); }
+		public bool IsInvoking(string methodName) { return Player.IsInvoking(this, methodName); }
+	}
+
+	// Finds and calls script methods by name, as the engine's messages do (private methods too).
+	internal static class Messages
+	{
+		static readonly Dictionary<(Type, string), MethodInfo[]> s_Cache = new Dictionary<(Type, string), MethodInfo[]>();
+
+		internal static MethodInfo[] Methods(Type type, string name)
+		{
+			MethodInfo[] found;
+			if (s_Cache.TryGetValue((type, name), out found)) return found;
+			List<MethodInfo> list = new List<MethodInfo>();
+			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && !list.Exists(x => x.GetBaseDefinition() == m.GetBaseDefinition()))
+						list.Add(m);
+			found = list.ToArray();
+			s_Cache[(type, name)] = found;
+			return found;
+		}
+
+		// The overload that takes the value, else the one without parameters.
+		internal static MethodInfo FindMethod(Type type, string name, object value, bool allowNoArgWithValue)
+		{
+			MethodInfo none = null;
+			foreach (MethodInfo m in Methods(type, name))
+			{
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 0) { if (none == null) none = m; continue; }
+				Type pt = ps[0].ParameterType;
+				if (value == null ? !pt.IsValueType || Nullable.GetUnderlyingType(pt) != null : pt.IsInstanceOfType(value)) return m;
+			}
+			if (value != null && !allowNoArgWithValue && none != null) return none;
+			return none;
+		}
+
+		internal static object Call(Component target, MethodInfo m, object value)
+		{
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = ps.Length == 0 ? null : new[] { value == null && ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : value };
+			object result;
+			try { result = m.Invoke(target, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
+			MonoBehaviour mb = target as MonoBehaviour;
+			if (result is IEnumerator && mb != null && mb.m_GameObject.activeInHierarchy) Coroutines.Start(mb, (IEnumerator)result, m.Name);
+			return result;
+		}
+
+		internal static bool Send(GameObject go, string methodName, object value, bool includeInactive)
+		{
+			bool any = false;
+			foreach (Component c in go.m_Components.ToArray())
+			{
+				if (c.m_Destroyed || !(c is MonoBehaviour)) continue;
+				MethodInfo m = FindMethod(c.GetType(), methodName, value, true);
+				if (m == null) continue;
+				any = true;
+				Call(c, m, value);
+			}
+			return any;
+		}
+	}
+}
