@@ -1,6 +1,4 @@
 using UnityEngine;
-using Lean;
-using Lean.Touch;
 
 public class AnnotationsScaling : MonoBehaviour {
 	

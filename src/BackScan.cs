@@ -1,7 +1,5 @@
 using UnityEngine;
-using TMPro;
 using UnityEngine.Networking;
-using EasyButtons;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,11 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CodeControl;
 using System;
-using SimpleFileBrowser;
 using DigitalRubyShared;
-using EasyRoads3Dv3;
 
 
 /// <summary>

@@ -67,6 +67,14 @@ public class CommonSpriteFunctions : MonoBehaviour
 		productInfopannelScript = mousePointer.guiCamera.GetComponent<productInfopannel>();
     }
 
+    /// <summary>
+    /// Remembers the hovered sprite as the active one; null clears it.
+    /// </summary>
+    public void SetActiveSprite(tk2dClippedSprite sprite)
+    {
+        active_sprite = sprite;
+    }
+
     public void OnMouseEnter()
     {
         OnMouseFunction();

@@ -1,7 +1,6 @@
 using UnityEngine; 
 using System.Collections; 
 using System.Collections.Generic; 
-using WTUCamera;
 
 /// <summary>
 /// Global switches and settings read through static fields from any script.

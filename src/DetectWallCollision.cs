@@ -7,7 +7,6 @@ using GridFramework;
 using GridFramework.Extensions;
 using GridFramework.Extensions.Align;
 using UnityEngine;
-using HedgehogTeam.EasyTouch;
 
 public class DetectWallCollision : MonoBehaviour {
 	public static bool isMouseOn = false;

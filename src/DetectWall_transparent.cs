@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AssemblyCSharp;
 
 /// <summary>
 /// While right or middle is held in the 3D view with transparency on, walls hit by rays from this

@@ -4,11 +4,7 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using weltatra.PushDataToServerRequest;
-using NativeGalleryNamespace;
-using TelroVik;
 using System.Linq;
-using GardaZo;
 using DigitalRubyShared;
 
 public partial class DrawLine76 : MonoBehaviour

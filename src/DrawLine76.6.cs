@@ -5,9 +5,6 @@ using AutoTiling;
 using SaveXML;
 using weltaNor;
 using UnityEngine;
-using MeasureModel;
-using Util.Packages;
-using Util;
 
 /// <summary>
 /// 画墙类
@@ -814,6 +811,119 @@ public partial class DrawLine76 : MonoBehaviour
 		float y = -((b.z-a.z)*(d.z-c.z)*(c.x-a.x) + (b.x-a.x)*(d.z-c.z)*a.z - (d.x-c.x)*(b.z-a.z)*c.z)/ZD;
 		return new Vector3 (x, a.y, y);
 	}
+	/// <summary>
+	/// The eight corner points of every wall, keyed by its lineList index, in DrawLine3D's order:
+	/// [0],[1] at the wall's first end, [2],[3] at its second end, [4..7] the same again. Where
+	/// walls meet, each side is cut where it meets the side of the next wall around the corner.
+	/// </summary>
+	Hashtable setCubePoint2(List<Vector3> linePointContainer, ArrayList lineList)
+	{
+		Hashtable cubePoint = new Hashtable();
+		for (int i = 0; i < lineList.Count; i++)
+		{
+			ArrayList line = (ArrayList)lineList[i];
+			Vector3 a = (Vector3)line[0];
+			Vector3 b = (Vector3)line[1];
+			List<Vector3> corners = new List<Vector3>();
+			if (a != b)
+			{
+				Vector3[] atA = getWallEndCorners(a, b, i, lineList);
+				Vector3[] atB = getWallEndCorners(b, a, i, lineList);
+				// At its first end the wall's left side (from a to b) is corner 1, at its second end
+				// it is corner 2.
+				corners.Add(atA[1]);
+				corners.Add(atA[0]);
+				corners.Add(atB[1]);
+				corners.Add(atB[0]);
+				for (int j = 0; j < 4; j++)
+				{
+					corners.Add(corners[j]);
+				}
+			}
+			cubePoint.Add(i, corners);
+		}
+		return cubePoint;
+	}
+
+	/// <summary>
+	/// The two corners of wall `index` at its end p (the other end is q): [0] on the left of the
+	/// direction p to q, [1] on its right, each cut by the nearest wall around p on that side.
+	/// </summary>
+	Vector3[] getWallEndCorners(Vector3 p, Vector3 q, int index, ArrayList lineList)
+	{
+		p.y = 0.1f;
+		q.y = 0.1f;
+		Vector3 dir = (q - p).normalized;
+		Vector3 side = new Vector3(-dir.z, 0, dir.x) * LineWidth;
+		Vector3 left = p + side;
+		Vector3 right = p - side;
+		float leftAngle = 360f;
+		float rightAngle = 360f;
+		Vector3 leftCut = left;
+		Vector3 rightCut = right;
+		for (int i = 0; i < lineList.Count; i++)
+		{
+			if (i == index)
+			{
+				continue;
+			}
+			ArrayList line = (ArrayList)lineList[i];
+			Vector3 first = (Vector3)line[0];
+			Vector3 second = (Vector3)line[1];
+			first.y = 0.1f;
+			second.y = 0.1f;
+			Vector3 other;
+			if (first == p)
+			{
+				other = second;
+			}
+			else if (second == p)
+			{
+				other = first;
+			}
+			else
+			{
+				continue;
+			}
+			if (other == p)
+			{
+				continue;
+			}
+			Vector3 otherDir = (other - p).normalized;
+			Vector3 otherSide = new Vector3(-otherDir.z, 0, otherDir.x) * LineWidth;
+			// The angle from this wall to the other one, turning left (counter-clockwise seen from above).
+			float angle = Mathf.Atan2(dir.x * otherDir.z - dir.z * otherDir.x, dir.x * otherDir.x + dir.z * otherDir.z) * Mathf.Rad2Deg;
+			if (angle < 0)
+			{
+				angle += 360f;
+			}
+			if (angle > 0.5f && angle < leftAngle)
+			{
+				leftAngle = angle;
+				leftCut = getMiterPoint(q + side, left, p - otherSide, other - otherSide, left);
+			}
+			if (angle > 0.5f && 360f - angle < rightAngle)
+			{
+				rightAngle = 360f - angle;
+				rightCut = getMiterPoint(q - side, right, p + otherSide, other + otherSide, right);
+			}
+		}
+		return new Vector3[] { leftCut, rightCut };
+	}
+
+	/// <summary>
+	/// Where the side a-b meets the side c-d; the plain corner when they are parallel or meet too far away.
+	/// </summary>
+	Vector3 getMiterPoint(Vector3 a, Vector3 b, Vector3 c, Vector3 d, Vector3 plain)
+	{
+		Vector3 cut = getJiaoPoint(a, b, c, d);
+		if (Vector3.Distance(cut, plain) > LineWidth * 4f)
+		{
+			return plain;
+		}
+		return cut;
+	}
+
 	/// <summary>
 	/// Returns the stored point (allPointX[i], 0, allPointZ[i]) nearest to movePoint. On ties the
 	/// first one wins. The arrays must be non-empty and equally long.

@@ -318,6 +318,83 @@ public partial class DrawLine76 : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Finds the rooms: every closed loop of walls that holds no other wall or corner inside it.
+	/// lineList is rebuilt from linePointContainer, and huiLu gets one comma-separated string of
+	/// lineList indices per loop, all before the first yield.
+	/// </summary>
+	private IEnumerator getAllHuiLu(List<Vector3> linePointContainer, ArrayList huiLu)
+	{
+		updateLineList(linePointContainer);
+		huiLu.Clear();
+		ArrayList allHuiLu = new ArrayList();
+		for (int i = 0; i < lineList.Count; i++)
+		{
+			ArrayList path = new ArrayList();
+			path.Add(i);
+			allHuiLu.Add(path);
+		}
+		huiDiao(lineList, allHuiLu);
+		List<int[]> loops = new List<int[]>();
+		List<string> keys = new List<string>();
+		for (int i = 0; i < allHuiLu.Count; i++)
+		{
+			ArrayList path = (ArrayList)allHuiLu[i];
+			if (path.Count < 3)
+			{
+				continue;
+			}
+			// Walks the path from endpoint 1 of its first line; it is a loop when the walk ends on
+			// endpoint 0 of that line.
+			ArrayList firstLine = (ArrayList)lineList[(int)path[0]];
+			Vector3 end = (Vector3)firstLine[1];
+			for (int j = 1; j < path.Count; j++)
+			{
+				ArrayList line = (ArrayList)lineList[(int)path[j]];
+				end = (Vector3)line[0] == end ? (Vector3)line[1] : (Vector3)line[0];
+			}
+			if (end != (Vector3)firstLine[0])
+			{
+				continue;
+			}
+			int[] sorted = new int[path.Count];
+			for (int j = 0; j < path.Count; j++)
+			{
+				sorted[j] = (int)path[j];
+			}
+			quickSort(sorted, 0, sorted.Length - 1);
+			string key = string.Join(",", sorted);
+			if (!keys.Contains(key))
+			{
+				keys.Add(key);
+				loops.Add(sorted);
+			}
+		}
+		for (int i = 0; i < loops.Count; i++)
+		{
+			int[] loop = loops[i];
+			bool holdsMore = false;
+			for (int j = 0; j < lineList.Count && !holdsMore; j++)
+			{
+				if (Array.IndexOf(loop, j) >= 0)
+				{
+					continue;
+				}
+				ArrayList line = (ArrayList)lineList[j];
+				Vector3 a = (Vector3)line[0];
+				Vector3 b = (Vector3)line[1];
+				holdsMore = (!isOnHuiLu(a, loop, lineList) && isInHuiLu(a, loop, lineList))
+					|| (!isOnHuiLu(b, loop, lineList) && isInHuiLu(b, loop, lineList))
+					|| isInHuiLu((a + b) * 0.5f, loop, lineList);
+			}
+			if (!holdsMore)
+			{
+				huiLu.Add(keys[i]);
+			}
+		}
+		yield return null;
+	}
+
+	/// <summary>
 	/// Each entry is a comma-separated string of line indices. It is turned into corner points in
 	/// walking order, starting from endpoint 1 of the first line and following shared endpoints.
 	/// </summary>

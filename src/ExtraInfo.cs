@@ -1,5 +1,4 @@
 using UnityEngine;
-using tk2dRuntime.TileMap;
 
 /// <summary>
 /// Holds the state for one undo event; each constructor fills one field, and the handlers read the

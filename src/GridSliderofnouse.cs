@@ -1,7 +1,5 @@
 using UnityEngine;
-using tk2dRuntime.TileMap;
 using GridFramework.Grids;
-using GridFramework.SelectionUtilities;
 using GridFramework.Extensions;
 
 public class GridSliderofnouse : MonoBehaviour {

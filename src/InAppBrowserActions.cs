@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using tk2dUI;
 using System;
 using UnityEngine.Events;
 using uFileBrowser;
-using WebGL3D;
-using AssemblyCSharp;
 
 /// <summary>
 /// Persists across scene loads. The private confirmClicked methods take string arguments and are

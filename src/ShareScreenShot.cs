@@ -1,8 +1,6 @@
-using Common;
 
 using weltaNor;
 
-using selvito_namespace;
 
 using System;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using SimpleJSONVR;
 
 /// <summary>
 /// Screen with two tabs, "my shared designs" and "designs shared with me", that share one list

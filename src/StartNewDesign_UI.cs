@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using SimpleJSONVR;
 
 /// <summary>
 /// Client list grouped under letter headings taken from the first character of each last name, in

@@ -5,11 +5,11 @@ using UnityEngine;
 /// Ear-clipping triangulation of a simple polygon given as 2D points; returns index triples into
 /// the input array.
 /// </summary>
-public class Triangulator_Old
+public class Triangulator
 {
     private List<Vector2> m_points = new List<Vector2>();
 
-    public Triangulator_Old(Vector2[] points)
+    public Triangulator(Vector2[] points)
     {
         m_points = new List<Vector2>(points);
     }

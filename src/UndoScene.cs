@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UndoPro;
 
 /// <summary>
 /// Keeps undo and redo stacks of EventDetails as static linked lists, with the most recent entry

@@ -1,6 +1,5 @@
 using UnityEngine;
 using weltaNor;
-using UndoPro;
 
 /// <summary>
 /// A link from an edge to the wall and pillar it joins.

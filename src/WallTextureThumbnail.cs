@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.XR.WSA.WebCam;
 using UnityEngine.Networking;
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
-using TMPro;
 
 public class WallTextureThumbnail : MonoBehaviour
 {

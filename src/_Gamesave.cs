@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TouchScript.Examples.CameraControl;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
@@ -9,7 +8,6 @@ using System.Text;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
 using System.Collections.Generic;
-using DG.Tweening;
 using SimpleJSON;
 
 public class _Gamesave : MonoBehaviour

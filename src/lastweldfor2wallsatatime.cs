@@ -1,4 +1,3 @@
-using SA.Toolkit.BooleanCSG;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using ConfigData;
 using weltaNor;
 using MeshMakerNamespace;
 using System.IO;

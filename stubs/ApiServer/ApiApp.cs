@@ -760,7 +760,8 @@ namespace ApiServer
                     if (m.Success)
                     {
                         Design d = store.DesignById(ParseInt(m.Groups[1].Value, -1));
-                        return d?.xml != null ? Results.Text(d.xml, "text/xml", Encoding.UTF8) : Results.NotFound();
+                        // XmlSerializer over a StringWriter declares utf-16; the bytes sent are UTF-8, so the declaration says so.
+                        return d?.xml != null ? Results.Text(Regex.Replace(d.xml, @"^(\s*<\?xml[^>]*encoding=[""'])utf-16", "$1utf-8", RegexOptions.IgnoreCase), "text/xml", Encoding.UTF8) : Results.NotFound();
                     }
                     m = Regex.Match(path, @"^cart/(\d+)\.html$", RegexOptions.IgnoreCase);
                     if (m.Success)

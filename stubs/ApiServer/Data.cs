@@ -182,7 +182,7 @@ namespace ApiServer
             var d = new Design
             {
                 id = NextDesignId(), user_id = ownerId, client_id = clientId, title = title ?? src.title, desc = src.desc,
-                is_template = 0, created_by = src.created_by, start_date = Today(), end_date = src.end_date, tag_id = src.tag_id,
+                is_template = 0, created_by = src.created_by, start_date = src.start_date, end_date = src.end_date, tag_id = src.tag_id,
                 published = 1, xml = src.xml, back_scan = src.back_scan?.Copy(), Cart = src.Cart, SavedAt = DateTime.UtcNow,
             };
             Designs.Add(d);

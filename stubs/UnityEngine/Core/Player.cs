@@ -57,6 +57,8 @@ namespace UnityEngine
 			Physics.Internal_Step();
 			MouseEvents.Process();
 			ForEachBehaviour("Update");
+			Animation.Internal_Update(Time.deltaTime);
+			Animator.Internal_Update(Time.deltaTime);
 			RunInvokes();
 			Coroutines.Resume(false);
 			ForEachBehaviour("LateUpdate");
@@ -85,6 +87,9 @@ namespace UnityEngine
 				return false;
 			}
 		}
+
+		/// <summary>The object whose OnMouse* messages a pointer at this screen point reaches.</summary>
+		public static GameObject PickForMouse(Vector3 screenPoint) { return Camera.Internal_PickForMouse(screenPoint); }
 
 		public static IEnumerable<GameObject> RootObjects { get { return s_Roots.ToArray(); } }
 

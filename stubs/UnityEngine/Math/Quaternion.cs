@@ -1,6 +1,7 @@
 // Part of the engine stand-in: UnityEngine.Quaternion, with Unity's formulas and conventions
 // (Euler order: Z, then X, then Y, i.e. q = yaw(Y) * pitch(X) * roll(Z); angles in degrees).
 using System;
+using System.Xml.Serialization;
 
 namespace UnityEngine
 {
@@ -158,6 +159,7 @@ namespace UnityEngine
             return euler;
         }
 
+        [XmlIgnore] // Unity's eulerAngles is get/set; kept out of XML so x,y,z,w round-trip exactly
         public Vector3 eulerAngles
         {
             get { return MakePositive(ToEulerRad(this) * Mathf.Rad2Deg); }

@@ -1,5 +1,6 @@
 // Part of the engine stand-in: UnityEngine.Rect (stored x, y, width, height; the rest derived), as Unity.
 using System;
+using System.Xml.Serialization;
 
 namespace UnityEngine
 {
@@ -23,47 +24,47 @@ namespace UnityEngine
         }
         public void Set(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
-        public Vector2 position
+        [XmlIgnore] public Vector2 position
         {
             get { return new Vector2(x, y); }
             set { x = value.x; y = value.y; }
         }
-        public Vector2 center
+        [XmlIgnore] public Vector2 center
         {
             get { return new Vector2(x + width / 2f, y + height / 2f); }
             set { x = value.x - width / 2f; y = value.y - height / 2f; }
         }
-        public Vector2 min
+        [XmlIgnore] public Vector2 min
         {
             get { return new Vector2(xMin, yMin); }
             set { xMin = value.x; yMin = value.y; }
         }
-        public Vector2 max
+        [XmlIgnore] public Vector2 max
         {
             get { return new Vector2(xMax, yMax); }
             set { xMax = value.x; yMax = value.y; }
         }
-        public Vector2 size
+        [XmlIgnore] public Vector2 size
         {
             get { return new Vector2(width, height); }
             set { width = value.x; height = value.y; }
         }
-        public float xMin
+        [XmlIgnore] public float xMin
         {
             get { return x; }
             set { float oldxmax = xMax; x = value; width = oldxmax - x; }
         }
-        public float yMin
+        [XmlIgnore] public float yMin
         {
             get { return y; }
             set { float oldymax = yMax; y = value; height = oldymax - y; }
         }
-        public float xMax
+        [XmlIgnore] public float xMax
         {
             get { return width + x; }
             set { width = value - x; }
         }
-        public float yMax
+        [XmlIgnore] public float yMax
         {
             get { return height + y; }
             set { height = value - y; }

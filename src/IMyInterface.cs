@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker of the catalogue's product classes (weltaNor.ISelvito).
+/// </summary>
+public interface IMyInterface
+{
+}

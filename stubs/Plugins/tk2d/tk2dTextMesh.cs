@@ -1,0 +1,81 @@
+// Stand-in of 2D Toolkit's tk2dTextMesh: the members src/ calls, written from those callers.
+using UnityEngine;
+
+/// <summary>
+/// A line of text in tk2d's fonts. The text is kept as set and read back as set; nothing is drawn. When the same
+/// object also carries a UnityEngine.TextMesh, Commit copies the shown text and colour to it.
+/// </summary>
+public class tk2dTextMesh : MonoBehaviour
+{
+	[SerializeField] string _text = "";
+	[SerializeField] Color _color = Color.white;
+	[SerializeField] Vector3 _scale = Vector3.one;
+	[SerializeField] TextAnchor _anchor = TextAnchor.LowerLeft;
+	[SerializeField] int _maxChars = 255;
+
+	public string text
+	{
+		get { return _text; }
+		set
+		{
+			_text = value ?? "";
+			Commit();
+		}
+	}
+
+	public Color color
+	{
+		get { return _color; }
+		set
+		{
+			_color = value;
+			Commit();
+		}
+	}
+
+	public Vector3 scale
+	{
+		get { return _scale; }
+		set { _scale = value; }
+	}
+
+	public TextAnchor anchor
+	{
+		get { return _anchor; }
+		set { _anchor = value; }
+	}
+
+	/// <summary>How many characters the mesh has room for; the text shown is cut there, the text kept is not.</summary>
+	public int maxChars
+	{
+		get { return _maxChars; }
+		set
+		{
+			_maxChars = value;
+			Commit();
+		}
+	}
+
+	/// <summary>The text as shown: cut at maxChars.</summary>
+	public string FormattedText
+	{
+		get { return _maxChars > 0 && _text.Length > _maxChars ? _text.Substring(0, _maxChars) : _text; }
+	}
+
+	/// <summary>Applies the pending changes to what is shown.</summary>
+	public void Commit()
+	{
+		if ((object)gameObject == null) return;
+		TextMesh mirror = GetComponent<TextMesh>();
+		if (mirror != null)
+		{
+			mirror.text = FormattedText;
+			mirror.color = _color;
+		}
+	}
+
+	protected virtual void Awake()
+	{
+		Commit();
+	}
+}

@@ -1,0 +1,472 @@
+// Engine stand-in: Unity's immediate-mode GUI (GUI, GUIUtility). Nothing is drawn and nothing is hit by the pointer:
+// controls return what Unity returns when nothing is clicked, except that the host's `gui LABEL` command
+// (GUI.Host_ClickNext) makes the next Button/RepeatButton/Toggle/Toolbar item drawn with that text report a click.
+// The texts drawn in a frame are published at its end (GUI.Host_LastFrameLabels) for the host's screen print.
+// The frame loop calls Internal_BeginOnGUI before each script's OnGUI and Internal_EndFrame after all of them;
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	// The offsets of the nested groups, windows and scroll views (Unity's GUIClip), without clipping.
+	internal static class GUIClip
+	{
+		internal enum Kind { Group, Window, ScrollView }
+		struct Entry { public Kind kind; public Vector2 offset; }
+		static readonly List<Entry> s_Stack = new List<Entry>();
+		static Vector2 s_Offset;
+
+		internal static void Reset() { s_Stack.Clear(); s_Offset = Vector2.zero; }
+		internal static void Push(Kind kind, Vector2 delta)
+		{
+			s_Stack.Add(new Entry { kind = kind, offset = s_Offset });
+			s_Offset += delta;
+		}
+		internal static bool Pop(Kind kind, string caller)
+		{
+			if (s_Stack.Count == 0 || s_Stack[s_Stack.Count - 1].kind != kind)
+			{
+				Debug.LogError("GUI Error: " + caller + " was called without a matching Begin call. You are popping more GUIClips than you are pushing. Make sure they are balanced.");
+				return false;
+			}
+			s_Offset = s_Stack[s_Stack.Count - 1].offset;
+			s_Stack.RemoveAt(s_Stack.Count - 1);
+			return true;
+		}
+		internal static Vector2 Unclip(Vector2 local) { return local + s_Offset; }
+		internal static Vector2 Clip(Vector2 top) { return top - s_Offset; }
+	}
+
+	public class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		static Color s_Color = Color.white, s_BackgroundColor = Color.white, s_ContentColor = Color.white;
+		static bool s_Enabled = true, s_Changed;
+		static Matrix4x4 s_Matrix = Matrix4x4.identity;
+		static GUISkin s_Skin;
+		static string s_Tooltip = "";
+		static int s_Depth;
+		static string s_NextControlName, s_FocusedControl = "";
+
+		internal static bool s_InOnGUI;
+		static int s_ModalDepth;
+		static bool s_ModalThisFrame, s_ModalLastFrame;
+		static readonly List<string> s_PendingClicks = new List<string>();
+		static List<string> s_FrameLabels = new List<string>();
+		static IReadOnlyList<string> s_LastFrameLabels = new string[0];
+
+		// ---------------- host API ----------------
+		/// <summary>The next Button, RepeatButton, Toggle or Toolbar/SelectionGrid item drawn (enabled, not behind a modal
+		/// window) whose text (or image name when it has no text) is LABEL reports a click, once.</summary>
+		public static void Host_ClickNext(string label) { s_PendingClicks.Add(label ?? ""); }
+		public static int Host_PendingClickCount { get { return s_PendingClicks.Count; } }
+		public static void Host_ClearPendingClicks() { s_PendingClicks.Clear(); }
+		/// <summary>What the OnGUI calls of the last frame drew: "Label: ...", "Button: ...", "Toggle: ... (on)", "Window 3: ..."</summary>
+		public static IReadOnlyList<string> Host_LastFrameLabels { get { return s_LastFrameLabels; } }
+
+		// ---------------- frame hooks ----------------
+		internal static void Internal_BeginOnGUI()
+		{
+			s_Color = s_BackgroundColor = s_ContentColor = Color.white;
+			s_Enabled = true;
+			s_Changed = false;
+			s_Matrix = Matrix4x4.identity;
+			s_Skin = null;
+			s_Depth = 0;
+			s_Tooltip = "";
+			s_ModalDepth = 0;
+			s_NextControlName = null;
+			s_InOnGUI = true;
+			GUIClip.Reset();
+			GUIUtility.Internal_BeginOnGUI();
+			GUILayoutUtility.Internal_Begin();
+			Event.Internal_MakeCurrent();
+		}
+
+		internal static void Internal_EndFrame()
+		{
+			s_InOnGUI = false;
+			Event.current = null;
+			GUIClip.Reset();
+			GUILayoutUtility.Internal_EndFrame();
+			s_ModalLastFrame = s_ModalThisFrame;
+			s_ModalThisFrame = false;
+			s_LastFrameLabels = s_FrameLabels.AsReadOnly();
+			s_FrameLabels = new List<string>();
+		}
+
+		// ---------------- state ----------------
+		public static Color color { get { return s_Color; } set { s_Color = value; } }
+		public static Color backgroundColor { get { return s_BackgroundColor; } set { s_BackgroundColor = value; } }
+		public static Color contentColor { get { return s_ContentColor; } set { s_ContentColor = value; } }
+		public static bool enabled { get { return s_Enabled; } set { s_Enabled = value; } }
+		public static bool changed { get { return s_Changed; } set { s_Changed = value; } }
+		public static Matrix4x4 matrix { get { return s_Matrix; } set { s_Matrix = value; } }
+		public static int depth { get { return s_Depth; } set { s_Depth = value; } }
+		public static string tooltip { get { return s_Tooltip; } set { s_Tooltip = value ?? ""; } }
+		public static GUISkin skin
+		{
+			get { return s_Skin != null ? s_Skin : GUISkin.Default; }
+			set { GUIUtility.CheckOnGUI(); s_Skin = value; }
+		}
+
+		// ---------------- internals shared with GUILayout ----------------
+		internal static string Key(GUIContent c)
+		{
+			if (c == null) return "";
+			if (!string.IsNullOrEmpty(c.text)) return c.text;
+			return c.image != null ? c.image.name : "";
+		}
+		internal static void Record(string kind, string text) { if (!string.IsNullOrEmpty(text)) s_FrameLabels.Add(kind + ": " + text); }
+		static bool Matches(string pending, string key) { return key.Length > 0 && string.Equals(pending.Trim(), key.Trim(), StringComparison.Ordinal); }
+
+		// A click for this control from the host, if one is pending and the control could take it.
+		internal static bool Clicked(string key)
+		{
+			if (s_PendingClicks.Count == 0 || !s_Enabled) return false;
+			if ((s_ModalThisFrame || s_ModalLastFrame) && s_ModalDepth == 0) return false;
+			for (int i = 0; i < s_PendingClicks.Count; i++)
+			{
+				if (!Matches(s_PendingClicks[i], key)) continue;
+				s_PendingClicks.RemoveAt(i);
+				s_Changed = true;
+				return true;
+			}
+			return false;
+		}
+
+		// GUI.tooltip takes the tooltip of the control under the pointer.
+		internal static void Hover(Rect position, GUIContent content)
+		{
+			if (content == null || string.IsNullOrEmpty(content.tooltip) || Event.current == null) return;
+			if (position.Contains(Event.current.mousePosition)) s_Tooltip = content.tooltip;
+		}
+
+		internal static bool Internal_HasModal { get { return s_ModalThisFrame || s_ModalLastFrame; } }
+		// A null style falls back to the skin's style for the control.
+		internal static GUIStyle Or(GUIStyle style, GUIStyle fallback) { return style ?? fallback; }
+
+		static void DoLabel(Rect position, GUIContent content, GUIStyle style, string kind)
+		{
+			GUIUtility.CheckOnGUI();
+			Hover(position, content);
+			Record(kind, content == null ? null : content.text);
+		}
+
+		internal static bool DoButton(Rect position, GUIContent content, GUIStyle style, string kind)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive, position);
+			Hover(position, content);
+			string key = Key(content);
+			Record(kind, key);
+			return Clicked(key);
+		}
+
+		internal static bool DoToggle(Rect position, bool value, GUIContent content, GUIStyle style)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive, position);
+			Hover(position, content);
+			string key = Key(content);
+			s_FrameLabels.Add(("Toggle: " + key).TrimEnd() + (value ? " (on)" : " (off)"));
+			return Clicked(key) ? !value : value;
+		}
+
+		internal static string DoTextField(Rect position, string text, int maxLength, GUIStyle style, string kind)
+		{
+			GUIUtility.CheckOnGUI();
+			int id = GUIUtility.GetControlID(FocusType.Keyboard, position);
+			if (s_NextControlName != null) { GUIUtility.s_ControlNames[id] = s_NextControlName; s_NextControlName = null; }
+			if (text == null) text = "";
+			if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
+			s_FrameLabels.Add(kind + ": " + text);
+			return text;
+		}
+
+		internal static float DoSlider(Rect position, float value, float size, float start, float end, string kind)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive, position);
+			float lo = Mathf.Min(start, end), hi = Mathf.Max(start, end);
+			value = Mathf.Clamp(value, lo, Mathf.Max(lo, hi - size));
+			s_FrameLabels.Add(kind + ": " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			return value;
+		}
+
+		internal static int DoToolbar(Rect position, int selected, GUIContent[] contents, string kind)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive, position);
+			if (contents == null) return selected;
+			List<string> parts = new List<string>();
+			for (int i = 0; i < contents.Length; i++) parts.Add(i == selected ? "[" + Key(contents[i]) + "]" : Key(contents[i]));
+			s_FrameLabels.Add(kind + ": " + string.Join(" | ", parts));
+			for (int i = 0; i < contents.Length; i++)
+				if (Clicked(Key(contents[i]))) return i;
+			return selected;
+		}
+
+		internal static GUIContent[] Contents(string[] texts) { return texts == null ? null : Array.ConvertAll(texts, t => GUIContent.Temp(t)); }
+		internal static GUIContent[] Contents(Texture[] images) { return images == null ? null : Array.ConvertAll(images, t => GUIContent.Temp(t)); }
+
+		// ---------------- Label / Box ----------------
+		public static void Label(Rect position, string text) { DoLabel(position, GUIContent.Temp(text), skin.label, "Label"); }
+		public static void Label(Rect position, Texture image) { DoLabel(position, GUIContent.Temp(image), skin.label, "Label"); }
+		public static void Label(Rect position, GUIContent content) { DoLabel(position, content, skin.label, "Label"); }
+		public static void Label(Rect position, string text, GUIStyle style) { DoLabel(position, GUIContent.Temp(text), Or(style, skin.label), "Label"); }
+		public static void Label(Rect position, Texture image, GUIStyle style) { DoLabel(position, GUIContent.Temp(image), Or(style, skin.label), "Label"); }
+		public static void Label(Rect position, GUIContent content, GUIStyle style) { DoLabel(position, content, Or(style, skin.label), "Label"); }
+
+		public static void Box(Rect position, string text) { DoLabel(position, GUIContent.Temp(text), skin.box, "Box"); }
+		public static void Box(Rect position, Texture image) { DoLabel(position, GUIContent.Temp(image), skin.box, "Box"); }
+		public static void Box(Rect position, GUIContent content) { DoLabel(position, content, skin.box, "Box"); }
+		public static void Box(Rect position, string text, GUIStyle style) { DoLabel(position, GUIContent.Temp(text), Or(style, skin.box), "Box"); }
+		public static void Box(Rect position, Texture image, GUIStyle style) { DoLabel(position, GUIContent.Temp(image), Or(style, skin.box), "Box"); }
+		public static void Box(Rect position, GUIContent content, GUIStyle style) { DoLabel(position, content, Or(style, skin.box), "Box"); }
+
+		// ---------------- Button / RepeatButton ----------------
+		public static bool Button(Rect position, string text) { return DoButton(position, GUIContent.Temp(text), skin.button, "Button"); }
+		public static bool Button(Rect position, Texture image) { return DoButton(position, GUIContent.Temp(image), skin.button, "Button"); }
+		public static bool Button(Rect position, GUIContent content) { return DoButton(position, content, skin.button, "Button"); }
+		public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, GUIContent.Temp(text), Or(style, skin.button), "Button"); }
+		public static bool Button(Rect position, Texture image, GUIStyle style) { return DoButton(position, GUIContent.Temp(image), Or(style, skin.button), "Button"); }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, Or(style, skin.button), "Button"); }
+
+		public static bool RepeatButton(Rect position, string text) { return DoButton(position, GUIContent.Temp(text), skin.button, "RepeatButton"); }
+		public static bool RepeatButton(Rect position, Texture image) { return DoButton(position, GUIContent.Temp(image), skin.button, "RepeatButton"); }
+		public static bool RepeatButton(Rect position, GUIContent content) { return DoButton(position, content, skin.button, "RepeatButton"); }
+		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return DoButton(position, GUIContent.Temp(text), Or(style, skin.button), "RepeatButton"); }
+		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) { return DoButton(position, GUIContent.Temp(image), Or(style, skin.button), "RepeatButton"); }
+		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, Or(style, skin.button), "RepeatButton"); }
+
+		// ---------------- Toggle / Toolbar / SelectionGrid ----------------
+		public static bool Toggle(Rect position, bool value, string text) { return DoToggle(position, value, GUIContent.Temp(text), skin.toggle); }
+		public static bool Toggle(Rect position, bool value, Texture image) { return DoToggle(position, value, GUIContent.Temp(image), skin.toggle); }
+		public static bool Toggle(Rect position, bool value, GUIContent content) { return DoToggle(position, value, content, skin.toggle); }
+		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return DoToggle(position, value, GUIContent.Temp(text), Or(style, skin.toggle)); }
+		public static bool Toggle(Rect position, bool value, Texture image, GUIStyle style) { return DoToggle(position, value, GUIContent.Temp(image), Or(style, skin.toggle)); }
+		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return DoToggle(position, value, content, Or(style, skin.toggle)); }
+
+		public static int Toolbar(Rect position, int selected, string[] texts) { return DoToolbar(position, selected, Contents(texts), "Toolbar"); }
+		public static int Toolbar(Rect position, int selected, Texture[] images) { return DoToolbar(position, selected, Contents(images), "Toolbar"); }
+		public static int Toolbar(Rect position, int selected, GUIContent[] contents) { return DoToolbar(position, selected, contents, "Toolbar"); }
+		public static int Toolbar(Rect position, int selected, string[] texts, GUIStyle style) { return DoToolbar(position, selected, Contents(texts), "Toolbar"); }
+		public static int Toolbar(Rect position, int selected, Texture[] images, GUIStyle style) { return DoToolbar(position, selected, Contents(images), "Toolbar"); }
+		public static int Toolbar(Rect position, int selected, GUIContent[] contents, GUIStyle style) { return DoToolbar(position, selected, contents, "Toolbar"); }
+		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return DoToolbar(position, selected, Contents(texts), "SelectionGrid"); }
+		public static int SelectionGrid(Rect position, int selected, Texture[] images, int xCount) { return DoToolbar(position, selected, Contents(images), "SelectionGrid"); }
+		public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount) { return DoToolbar(position, selected, content, "SelectionGrid"); }
+		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style) { return DoToolbar(position, selected, Contents(texts), "SelectionGrid"); }
+		public static int SelectionGrid(Rect position, int selected, Texture[] images, int xCount, GUIStyle style) { return DoToolbar(position, selected, Contents(images), "SelectionGrid"); }
+		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style) { return DoToolbar(position, selected, contents, "SelectionGrid"); }
+
+		// ---------------- text fields ----------------
+		public static string TextField(Rect position, string text) { return DoTextField(position, text, -1, skin.textField, "TextField"); }
+		public static string TextField(Rect position, string text, int maxLength) { return DoTextField(position, text, maxLength, skin.textField, "TextField"); }
+		public static string TextField(Rect position, string text, GUIStyle style) { return DoTextField(position, text, -1, Or(style, skin.textField), "TextField"); }
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return DoTextField(position, text, maxLength, Or(style, skin.textField), "TextField"); }
+		public static string TextArea(Rect position, string text) { return DoTextField(position, text, -1, skin.textArea, "TextArea"); }
+		public static string TextArea(Rect position, string text, int maxLength) { return DoTextField(position, text, maxLength, skin.textArea, "TextArea"); }
+		public static string TextArea(Rect position, string text, GUIStyle style) { return DoTextField(position, text, -1, Or(style, skin.textArea), "TextArea"); }
+		public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { return DoTextField(position, text, maxLength, Or(style, skin.textArea), "TextArea"); }
+		public static string PasswordField(Rect position, string password, char maskChar) { return PasswordField(position, password, maskChar, -1, skin.textField); }
+		public static string PasswordField(Rect position, string password, char maskChar, int maxLength) { return PasswordField(position, password, maskChar, maxLength, skin.textField); }
+		public static string PasswordField(Rect position, string password, char maskChar, GUIStyle style) { return PasswordField(position, password, maskChar, -1, style); }
+		public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Keyboard, position);
+			if (password == null) password = "";
+			if (maxLength >= 0 && password.Length > maxLength) password = password.Substring(0, maxLength);
+			s_FrameLabels.Add("PasswordField: " + new string(maskChar, password.Length));
+			return password;
+		}
+
+		// ---------------- sliders and scrollbars ----------------
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return DoSlider(position, value, 0f, leftValue, rightValue, "Slider"); }
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) { return DoSlider(position, value, 0f, leftValue, rightValue, "Slider"); }
+		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return DoSlider(position, value, 0f, topValue, bottomValue, "Slider"); }
+		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb) { return DoSlider(position, value, 0f, topValue, bottomValue, "Slider"); }
+		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) { return DoSlider(position, value, size, leftValue, rightValue, "Scrollbar"); }
+		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue, GUIStyle style) { return DoSlider(position, value, size, leftValue, rightValue, "Scrollbar"); }
+		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue) { return DoSlider(position, value, size, topValue, bottomValue, "Scrollbar"); }
+		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue, GUIStyle style) { return DoSlider(position, value, size, topValue, bottomValue, "Scrollbar"); }
+
+		// ---------------- textures ----------------
+		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true, 0f); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image, scaleMode, alphaBlend, 0f); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
+		{
+			GUIUtility.CheckOnGUI();
+			if (image == null) Debug.LogWarning("null texture passed to GUI.DrawTexture");
+		}
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { DrawTextureWithTexCoords(position, image, texCoords, true); }
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { GUIUtility.CheckOnGUI(); }
+
+		// ---------------- groups and scroll views ----------------
+		public static void BeginGroup(Rect position) { BeginGroup(position, GUIContent.none, GUIStyle.none); }
+		public static void BeginGroup(Rect position, string text) { BeginGroup(position, GUIContent.Temp(text), GUIStyle.none); }
+		public static void BeginGroup(Rect position, Texture image) { BeginGroup(position, GUIContent.Temp(image), GUIStyle.none); }
+		public static void BeginGroup(Rect position, GUIContent content) { BeginGroup(position, content, GUIStyle.none); }
+		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position, GUIContent.none, style); }
+		public static void BeginGroup(Rect position, string text, GUIStyle style) { BeginGroup(position, GUIContent.Temp(text), style); }
+		public static void BeginGroup(Rect position, Texture image, GUIStyle style) { BeginGroup(position, GUIContent.Temp(image), style); }
+		public static void BeginGroup(Rect position, GUIContent content, GUIStyle style)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive);
+			if (content != null && !string.IsNullOrEmpty(content.text)) DoLabel(position, content, style, "Box");
+			GUIClip.Push(GUIClip.Kind.Group, position.position);
+		}
+		public static void EndGroup() { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.Group, "EndGroup"); }
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return BeginScrollView(position, scrollPosition, viewRect, false, false, skin.horizontalScrollbar, skin.verticalScrollbar, skin.scrollView); }
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical) { return BeginScrollView(position, scrollPosition, viewRect, alwaysShowHorizontal, alwaysShowVertical, skin.horizontalScrollbar, skin.verticalScrollbar, skin.scrollView); }
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar) { return BeginScrollView(position, scrollPosition, viewRect, false, false, horizontalScrollbar, verticalScrollbar, skin.scrollView); }
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar) { return BeginScrollView(position, scrollPosition, viewRect, alwaysShowHorizontal, alwaysShowVertical, horizontalScrollbar, verticalScrollbar, skin.scrollView); }
+		// The scroll position comes back clamped to the content, and 0 on an axis whose content fits, as Unity's scrollbars make it.
+		internal static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar, GUIStyle background)
+		{
+			GUIUtility.CheckOnGUI();
+			GUIUtility.GetControlID(FocusType.Passive);
+			GUIStyle hs = Or(horizontalScrollbar, skin.horizontalScrollbar), vs = Or(verticalScrollbar, skin.verticalScrollbar);
+			float hBar = (hs.fixedHeight > 0f ? hs.fixedHeight : 15f) + hs.margin.top, vBar = (vs.fixedWidth > 0f ? vs.fixedWidth : 15f) + vs.margin.left;
+			Rect clip = position;
+			bool needH = alwaysShowHorizontal || viewRect.width > clip.width;
+			bool needV = alwaysShowVertical || viewRect.height > clip.height;
+			if (needH) clip.height -= hBar;
+			if (needV) clip.width -= vBar;
+			if (!needH && viewRect.width > clip.width) { needH = true; clip.height -= hBar; }
+			if (!needV && viewRect.height > clip.height) { needV = true; clip.width -= vBar; }
+			scrollPosition.x = needH ? Mathf.Clamp(scrollPosition.x, 0f, Mathf.Max(0f, viewRect.width - clip.width)) : 0f;
+			scrollPosition.y = needV ? Mathf.Clamp(scrollPosition.y, 0f, Mathf.Max(0f, viewRect.height - clip.height)) : 0f;
+			GUIClip.Push(GUIClip.Kind.ScrollView, new Vector2(position.x - scrollPosition.x - viewRect.x, position.y - scrollPosition.y - viewRect.y));
+			return scrollPosition;
+		}
+		public static void EndScrollView() { EndScrollView(true); }
+		public static void EndScrollView(bool handleScrollWheel) { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.ScrollView, "EndScrollView"); }
+		public static void ScrollTo(Rect position) { }
+
+		// ---------------- windows ----------------
+		// The window function runs during the call, in the window's own coordinates, as Unity runs it.
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, false, null); }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, Texture image) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), skin.window, false, null); }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content) { return DoWindow(id, clientRect, func, content, skin.window, false, null); }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), false, null); }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, Texture image, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), Or(style, skin.window), false, null); }
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style) { return DoWindow(id, clientRect, func, title, Or(style, skin.window), false, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, true, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, Texture image) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), skin.window, true, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, GUIContent content) { return DoWindow(id, clientRect, func, content, skin.window, true, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), true, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, Texture image, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), Or(style, skin.window), true, null); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style) { return DoWindow(id, clientRect, func, content, Or(style, skin.window), true, null); }
+
+		internal static Rect DoWindow(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style, bool modal, GUILayoutOption[] layoutOptions)
+		{
+			GUIUtility.CheckOnGUI();
+			if (func == null) throw new ArgumentNullException("func");
+			string t = title == null ? "" : Key(title);
+			s_FrameLabels.Add(("Window " + id + ": " + t).TrimEnd());
+			if (modal) { s_ModalThisFrame = true; s_ModalDepth++; }
+			bool wasEnabled = s_Enabled;
+			Color wasColor = s_Color, wasBackground = s_BackgroundColor, wasContent = s_ContentColor;
+			GUIClip.Push(GUIClip.Kind.Window, clientRect.position);
+			if (layoutOptions != null) GUILayoutUtility.Internal_BeginWindow(clientRect, style, layoutOptions);
+			Vector2 used = Vector2.zero;
+			try { func(id); }
+			finally
+			{
+				if (layoutOptions != null) used = GUILayoutUtility.Internal_EndWindow();
+				GUIClip.Pop(GUIClip.Kind.Window, "Window");
+				if (modal) s_ModalDepth--;
+				s_Enabled = wasEnabled;
+				s_Color = wasColor; s_BackgroundColor = wasBackground; s_ContentColor = wasContent;
+			}
+			if (layoutOptions != null)
+			{
+				clientRect.width = Mathf.Max(clientRect.width, used.x);
+				clientRect.height = Mathf.Max(clientRect.height, used.y);
+			}
+			return clientRect;
+		}
+
+		public static void DragWindow() { }
+		public static void DragWindow(Rect position) { }
+		public static void BringWindowToFront(int windowID) { }
+		public static void BringWindowToBack(int windowID) { }
+		public static void FocusWindow(int windowID) { }
+		public static void UnfocusWindow() { }
+
+		// ---------------- focus ----------------
+		public static void SetNextControlName(string name) { s_NextControlName = name; }
+		public static string GetNameOfFocusedControl() { return s_FocusedControl; }
+		public static void FocusControl(string name)
+		{
+			s_FocusedControl = name ?? "";
+			foreach (var kv in GUIUtility.s_ControlNames) if (kv.Value == name) GUIUtility.keyboardControl = kv.Key;
+		}
+	}
+
+	public static class GUIUtility
+	{
+		static int s_NextControlID;
+		internal static readonly Dictionary<int, string> s_ControlNames = new Dictionary<int, string>();
+
+		public static int hotControl { get; set; }
+		public static int keyboardControl { get; set; }
+		public static string systemCopyBuffer { get; set; } = "";
+		public static bool hasModalWindow { get { return GUI.Internal_HasModal; } }
+
+		internal static void Internal_BeginOnGUI() { s_NextControlID = 1; s_ControlNames.Clear(); }
+
+		// Unity throws this from GUI calls made outside OnGUI.
+		internal static void CheckOnGUI() { if (!GUI.s_InOnGUI) throw new ArgumentException("You can only call GUI functions from inside OnGUI."); }
+
+		public static int GetControlID(FocusType focus) { return s_NextControlID++; }
+		public static int GetControlID(FocusType focus, Rect position) { return s_NextControlID++; }
+		public static int GetControlID(int hint, FocusType focus) { return s_NextControlID++; }
+		public static int GetControlID(int hint, FocusType focus, Rect position) { return s_NextControlID++; }
+		public static int GetControlID(GUIContent contents, FocusType focus) { return s_NextControlID++; }
+		public static int GetControlID(GUIContent contents, FocusType focus, Rect position) { return s_NextControlID++; }
+
+		// GUI space of the current group, through GUI.matrix, to screen space with the origin at the top left.
+		public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
+		{
+			Vector2 p = GUIClip.Unclip(guiPoint);
+			Vector3 s = GUI.matrix.MultiplyPoint(new Vector3(p.x, p.y, 0f));
+			return new Vector2(s.x, s.y);
+		}
+		public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
+		{
+			Vector3 p = GUI.matrix.inverse.MultiplyPoint(new Vector3(screenPoint.x, screenPoint.y, 0f));
+			return GUIClip.Clip(new Vector2(p.x, p.y));
+		}
+		public static Rect GUIToScreenRect(Rect guiRect)
+		{
+			Vector2 a = GUIToScreenPoint(new Vector2(guiRect.xMin, guiRect.yMin)), b = GUIToScreenPoint(new Vector2(guiRect.xMax, guiRect.yMax));
+			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+		}
+		public static Rect ScreenToGUIRect(Rect screenRect)
+		{
+			Vector2 a = ScreenToGUIPoint(new Vector2(screenRect.xMin, screenRect.yMin)), b = ScreenToGUIPoint(new Vector2(screenRect.xMax, screenRect.yMax));
+			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
+		}
+
+		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
+		{
+			Vector2 p = GUIClip.Unclip(pivotPoint);
+			Matrix4x4 m = Matrix4x4.TRS(p, Quaternion.Euler(0f, 0f, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one);
+			GUI.matrix = m * GUI.matrix;
+		}
+		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
+		{
+			Vector2 p = GUIClip.Unclip(pivotPoint);
+			Matrix4x4 m = Matrix4x4.TRS(p, Quaternion.identity, new Vector3(scale.x, scale.y, 1f)) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one);
+			GUI.matrix = m * GUI.matrix;
+		}
+	}
+}
