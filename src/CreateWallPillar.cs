@@ -1526,7 +1526,7 @@ public class CreateWallPillar : MonoBehaviour
 		CreateWallPillar.OpenRooms.Add(removedPillarRoom);
 		if (removedPillarRoom.walls != null && removedPillarRoom.walls.Count > 0)
 		{
-			using (List<Wall>.Enumerator enumerator = removedPillarRoom.walls.GetEnumerator())
+			using (LinkedList<Wall>.Enumerator enumerator = removedPillarRoom.walls.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -1576,7 +1576,7 @@ public class CreateWallPillar : MonoBehaviour
 		CreateWallPillar.Rooms.Add(addRoom);
 		if (!CreateWallPillar.isPredefinedRoom)
 		{
-			using (List<Wall>.Enumerator enumerator = addRoom.walls.GetEnumerator())
+			using (LinkedList<Wall>.Enumerator enumerator = addRoom.walls.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{

@@ -1328,7 +1328,7 @@ public class Room : System.Object
 		Pillar p2 = pillars.Last.Value;
 		p2.RemoveWall(w);
 		var removed = walls.Remove(w);
-		w.DestroyWall(shiftPillar: true);
+		w.DestroyWall(false);
 		// A single click without dragging leaves one pillar and no wall; that pillar is destroyed
 		// only if no other room's wall still uses it.
 		if (pillars.Count == 1 && walls.Count == 0) // This will happen if there is a free drawn circle(single pillar) 

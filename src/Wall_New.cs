@@ -524,9 +524,12 @@ public class Wall_New : MonoBehaviour {
 		float innerUnits = Mathf.Max (innerthickness, 1f) * MM_TO_UNITS;
 		float outerUnits = Mathf.Max (outerthickness, 1f) * MM_TO_UNITS;
 
-		for (int i = 0; i < wallPointList.Count; i++) {
-			wallPointList [i] = MoveToSide (wallPointList [i], a, dir, right, innerUnits, outerUnits);
+		// A new list: DrawLine76 may have handed the wall its own list of corners.
+		List<Vector3> corners = new List<Vector3> ();
+		foreach (Vector3 p in wallPointList) {
+			corners.Add (MoveToSide (p, a, dir, right, innerUnits, outerUnits));
 		}
+		wallPointList = corners;
 
 		MeshFilter filter = GetComponent<MeshFilter> ();
 		if (filter == null || filter.sharedMesh == null) {

@@ -997,7 +997,7 @@ public class createDragetitems : MonoBehaviour {
 
         itemCreated.transform.localEulerAngles = new Vector3(turns, turns, 0);
 
-        UndoScene.RecordEvent("pointer", "delete", typeof(weltaNor.Product), itemCreated);
+        UndoScene.RecordEvent("pointer", "delete", typeof(weltaNor.Product), itemCreated, null, true);
     }
 
     IEnumerator DownloadSpriteItem(weltaNor.Item2D item, GameObject spriteObj)

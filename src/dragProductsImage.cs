@@ -544,7 +544,7 @@ public class dragProductsImage : MonoBehaviour {
                         }
                     }
 
-                    if (ATT.unwrapMethod == UnwrapMethod.CubeProjection)
+                    if (ATT.unwrapMethod == UnwrapType.CubeProjection)
                     {
                         //get the face direction from the local normal (cube).
                         currentSelectedFace = AutoTextureTiling.GetCubeProjectionDirectionForNormal(Quaternion.Inverse(ATT.transform.rotation) * hit.normal);

@@ -469,7 +469,7 @@ public class Panel_ShareDesign : MonoBehaviour
     {
         // The request is sent only for a non-empty text that passes the email check. Otherwise the
         // click does nothing, with no message.
-        if (!(_emailInput.text.Length <= 0 || !RegularExpressions.TestEmail.IsEmail(_emailInput.text)))
+        if (!(_emailInput.text.Length <= 0 || !Dobro.Text.RegularExpressions.TestEmail.IsEmail(_emailInput.text)))
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {

@@ -1,19 +1,15 @@
 // Stand-in of EZ GUI's (AnBSoft) UITextField: the members src/ calls, written from those callers.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 // A one-line text field. It keeps its text in the public field `text` (read by productinfopannel,
 // written directly by productinfopannel/BackScanPannel) and through the property `Text`, whose
 // setter runs the validation delegates, cuts to maxLength and shows the result in spriteText.
-// Commit() reports the text to the commit delegates and to methodToInvoke on
-// scriptWithMethodToInvoke (the target that the scene sets). The host's `type` command calls
+// Commit() invokes methodToInvoke on scriptWithMethodToInvoke (the target that the scene sets). The host's `type` command calls
 // Host_Type(text).
 public class UITextField : AutoSpriteControlBase
 {
 	public delegate string ValidationDelegate(UITextField field, string text, ref int insertion);
-	public delegate void CommitDelegate(UITextField field);
-	public delegate void FocusDelegate(UITextField field);
 
 	public string text = "";
 	public SpriteText spriteText;
@@ -27,13 +23,6 @@ public class UITextField : AutoSpriteControlBase
 	public string methodToInvoke = "";
 
 	[NonSerialized] ValidationDelegate m_Validation;
-	[NonSerialized] CommitDelegate m_Commit;
-	[NonSerialized] FocusDelegate m_Focus;
-	[NonSerialized] bool m_HasFocus;
-	[NonSerialized] int m_InsertionPoint;
-
-	public bool hasFocus { get { return m_HasFocus; } }
-	public int insertionPoint { get { return m_InsertionPoint; } }
 
 	public override string Text
 	{
@@ -44,7 +33,6 @@ public class UITextField : AutoSpriteControlBase
 			int ins = s.Length;
 			s = Validate(s, ref ins);
 			text = s;
-			m_InsertionPoint = Mathf.Clamp(ins, 0, text.Length);
 			if (spriteText != null)
 				spriteText.Text = text;
 		}
@@ -66,42 +54,39 @@ public class UITextField : AutoSpriteControlBase
 
 	public void SetValidationDelegate(ValidationDelegate del) { m_Validation = del; }
 	public void AddValidationDelegate(ValidationDelegate del) { m_Validation -= del; m_Validation += del; }
-	public void RemoveValidationDelegate(ValidationDelegate del) { m_Validation -= del; }
 
-	public void SetCommitDelegate(CommitDelegate del) { m_Commit = del; }
-	public void AddCommitDelegate(CommitDelegate del) { m_Commit -= del; m_Commit += del; }
-	public void RemoveCommitDelegate(CommitDelegate del) { m_Commit -= del; }
-
-	public void SetFocusDelegate(FocusDelegate del) { m_Focus = del; }
-
-	// Ends the edit: the commit delegates and the scene's target method hear of the text.
+	// Ends the edit: the scene's target method hears of it (invoked on its script).
 	public void Commit()
 	{
-		if (m_Commit != null)
-			m_Commit(this);
 		if (scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
 			scriptWithMethodToInvoke.Invoke(methodToInvoke, 0f);
 	}
 
+	// Focus shows the caret; losing it hides the caret.
 	public void GotFocus()
 	{
-		m_HasFocus = true;
-		m_InsertionPoint = text.Length;
-		if (m_Focus != null)
-			m_Focus(this);
+		SetCaretShown(true);
 	}
 
 	public void LostFocus()
 	{
-		m_HasFocus = false;
-		if (caret != null)
-			caret.gameObject.SetActive(false);
+		SetCaretShown(false);
 	}
 
 	public void ShowCaret()
 	{
-		if (caret != null)
-			caret.gameObject.SetActive(true);
+		SetCaretShown(true);
+	}
+
+	// The caret stays an active child (callers find it with GetComponentInChildren<AutoSprite>);
+	// only its renderer is switched.
+	void SetCaretShown(bool shown)
+	{
+		if (caret == null)
+			return;
+		Renderer r = caret.GetComponent<Renderer>();
+		if (r != null)
+			r.enabled = shown;
 	}
 
 	public void SetMargins(Vector4 m)
@@ -131,7 +116,6 @@ public class UITextField : AutoSpriteControlBase
 			ins = Mathf.Clamp(nextIns, 0, s.Length);
 		}
 		text = s;
-		m_InsertionPoint = ins;
 		if (spriteText != null)
 			spriteText.Text = text;
 		LostFocus();

@@ -2,7 +2,7 @@
 using UnityEngine;
 
 // Which levels are unlocked and completed, kept in PlayerPrefs ("Level<N>Unlocked",
-// "Level<N>Completed"; level 0 is always unlocked).
+// "Level<N>Completed").
 public static class LevelStatus
 {
 	public static void Complete(int level)
@@ -16,15 +16,5 @@ public static class LevelStatus
 	{
 		PlayerPrefs.SetInt("Level" + level + "Unlocked", 1);
 		PlayerPrefs.Save();
-	}
-
-	public static bool IsCompleted(int level)
-	{
-		return PlayerPrefs.GetInt("Level" + level + "Completed", 0) == 1;
-	}
-
-	public static bool IsUnlocked(int level)
-	{
-		return level == 0 || PlayerPrefs.GetInt("Level" + level + "Unlocked", 0) == 1;
 	}
 }

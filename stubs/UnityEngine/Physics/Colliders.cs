@@ -61,25 +61,16 @@ namespace UnityEngine
 		}
 		internal virtual void Internal_Fit(Bounds local) { }
 
-		// The bounds of the object's own mesh (or renderer) in its local space: what Unity fits a new collider to.
+		// The local bounds of the object's renderer (its mesh, text or sprite), else of its MeshFilter's mesh:
+		// what Unity fits a new collider to.
 		internal bool Internal_LocalRenderBounds(out Bounds b)
 		{
-			b = new Bounds();
+			Renderer r = m_GameObject.GetComponent<Renderer>();
+			if (r != null && r.Internal_LocalBounds(out b)) return true;
 			MeshFilter mf = m_GameObject.GetComponent<MeshFilter>();
 			if (mf != null && mf.sharedMesh != null) { b = mf.sharedMesh.bounds; return true; }
-			Renderer r = m_GameObject.GetComponent<Renderer>();
-			if (r == null) return false;
-			Bounds w = r.bounds;
-			if (w.size == Vector3.zero) return false;
-			Transform t = transform;
-			Vector3 mn = w.min, mx = w.max;
-			bool first = true;
-			for (int i = 0; i < 8; i++)
-			{
-				Vector3 p = t.InverseTransformPoint(new Vector3((i & 1) != 0 ? mx.x : mn.x, (i & 2) != 0 ? mx.y : mn.y, (i & 4) != 0 ? mx.z : mn.z));
-				if (first) { b = new Bounds(p, Vector3.zero); first = false; } else b.Encapsulate(p);
-			}
-			return true;
+			b = new Bounds();
+			return false;
 		}
 
 		// Spheres and capsules are a segment swept by a radius (a sphere's segment is a point).
