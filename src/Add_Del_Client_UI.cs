@@ -132,8 +132,10 @@ public class Add_Del_Client_UI : MonoBehaviour
         lastname.text = cu._lastname;
         landline.text = cu._landline_no;
         mobile.text = cu._mobile_no;
-        startdate.text = cu._start_date;
-        completeddate.text = cu._end_date;
+        // The server keeps year-month-day; the form takes dd-MM-yyyy (see Btn_Confirm).
+        DateTime d;
+        startdate.text = DateTime.TryParse(cu._start_date, out d) ? d.ToString("dd-MM-yyyy") : cu._start_date;
+        completeddate.text = DateTime.TryParse(cu._end_date, out d) ? d.ToString("dd-MM-yyyy") : cu._end_date;
 
         refnumber.text = cu._ref_no;
         housenumber.text = cu._house_no;

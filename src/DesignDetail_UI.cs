@@ -50,8 +50,10 @@ public class DesignDetail_UI : MonoBehaviour {
         dl = ScreenManager._screenManagerInstance._displayingDesignInfo;
         _designTitle.text = dl._title;
         _designDescription.text = dl._desc;
-        _designStartDate.text = dl._start_date;
-        _designCompletionDate.text = dl._end_date;
+        // The server keeps year-month-day; Confirm takes dd-MM-yyyy.
+        DateTime d;
+        _designStartDate.text = DateTime.TryParse(dl._start_date, out d) ? d.ToString("dd-MM-yyyy") : dl._start_date;
+        _designCompletionDate.text = DateTime.TryParse(dl._end_date, out d) ? d.ToString("dd-MM-yyyy") : dl._end_date;
         _designCreatedBy.text = dl._created_by;
         _designCreatedBy.interactable = false;
         if(dl._is_template == 0)

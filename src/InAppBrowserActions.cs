@@ -71,6 +71,10 @@ public class InAppBrowserActions : MonoBehaviour
     }
 
    
+    // The host page's SendMessage carries one string, "loadId|userId", for the two-id calls below.
+    private void confirmClicked(string ids) { string[] p = ids.Split('|'); confirmClicked(p[0], p.Length > 1 ? p[1] : null); }
+    private void confirmClicked2(string ids) { string[] p = ids.Split('|'); confirmClicked2(p[0], p.Length > 1 ? p[1] : null); }
+
    private void confirmClicked(string LoadId, string UseriD)
     {
       // Only LoadId is null-checked; UseriD is stored as given, null included.

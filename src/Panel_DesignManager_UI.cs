@@ -332,7 +332,7 @@ public class Panel_DesignManager_UI : MonoBehaviour {
 	}
     /// <summary>
     /// Filters rows on the visible tab by a case-sensitive substring of the name; an empty input
-    /// matches every row.
+    /// matches every row (on the Designs tab, every row of the active or deleted view).
     /// </summary>
     public void _searchInput()
     {
@@ -351,9 +351,8 @@ public class Panel_DesignManager_UI : MonoBehaviour {
                     // selected.
                     prefab.DeselectAll();
 
-                    // Search ignores the deleted flag, so matching deleted designs reappear even
-                    // while the toggle is off.
-                    if (prefab._name.text.Contains(input))
+                    // Only rows of the view the deleted toggle picks (active or deleted) can match.
+                    if (prefab._name.text.Contains(input) && prefab.del == _toggle_viewDeleted.isOn)
                     {
                         o.SetActive(true);
                     }
@@ -454,8 +453,7 @@ public class Panel_DesignManager_UI : MonoBehaviour {
     }
 
     /// <summary>
-    /// The listener is added on every call and removed only after a successful delete, so repeated
-    /// requests can stack several Do_Yes handlers.
+    /// UI_Alert.Show clears the yes button's listeners, so only this Do_Yes answers the confirmation.
     /// </summary>
     public void Do_DeleteNewClient()
     {

@@ -38,6 +38,9 @@ public class Panel_assignadesign_UI : MonoBehaviour
             clientname.Add(words[0]); 
             clientidLIst.Add(int.Parse(words[1]));
         }
+        // Option 0 is a prompt, so that picking any client changes the value and fires the event.
+        clientname.Insert(0, "Select a client");
+        clientidLIst.Insert(0, -1);
         _clientList_DropDown.AddOptions(clientname);
 
     }
@@ -47,10 +50,10 @@ public class Panel_assignadesign_UI : MonoBehaviour
     }
     public void OnDropDownValueChanged()
     {
-        // The list is indexed before the -1 check below, so an empty dropdown throws here first.
+        // Index 0 is the prompt, not a client.
         int a = _clientList_DropDown.value;
         Debug.Log(clientidLIst[a]);
-        if (_clientList_DropDown.value != -1)
+        if (_clientList_DropDown.value > 0)
         {
             if (Application.internetReachability != NetworkReachability.NotReachable)
             {

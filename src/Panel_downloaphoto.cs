@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Saves a photo's texture as a PNG file in the folder given through UpdateAllValues.
+/// Saves a photo's texture as a PNG file in the folder typed in the address box or given through UpdateAllValues.
 /// </summary>
 public class Panel_downloaphoto: MonoBehaviour {
 
@@ -75,8 +75,9 @@ public class Panel_downloaphoto: MonoBehaviour {
 		yield return new WaitForSeconds (1f);
 
 		byte[] bytes = texture.EncodeToPNG();
-		// Example: folder C:/Out with name photo writes C:/Out/photo.png.
-		saveImage (addressPath + "/" + filename + ".png", bytes);
+		// The folder is the address box (a save picker fills it through UpdateAllValues); the name is
+		// the picked one, else the photo's title. Example: C:/Out and "photo" write C:/Out/photo.png.
+		saveImage (_addresBox.text + "/" + (string.IsNullOrEmpty(filename) ? _pl._title : filename) + ".png", bytes);
     }
 
 	void saveImage(string path, byte[] imageBytes) 

@@ -289,6 +289,10 @@ public class ScreenManager : MonoBehaviour
             _lastScreen = ScreenManager.ScreenName.DashboardScreen;
             _loginPanel.SetActive(false);
             _dashboardPanel.SetActive(true);
+            // The tag lists live on this object, so a reloaded scene (back from the planner) fetches
+            // them again, as LoginSuccess does.
+            StartCoroutine("Fetch_DisplayDesignTagList");
+            StartCoroutine("Fetch_DisplayClientTagList");
             PrintCompleteSavedData();
         }
         else

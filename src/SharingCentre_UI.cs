@@ -159,7 +159,8 @@ public class SharingCentre_UI : MonoBehaviour
                 _tempReference.transform.SetParent(_container.transform);
                 _tempReference.transform.localScale = Vector3.one;
 
-                _tempReference.GetComponent<Panel_myshareddesign_prefab>().SetData(d._design_title, d._to_username, d._add_date,d);
+                // The "Shared by" column names the sender; _to_username is the user himself here.
+                _tempReference.GetComponent<Panel_myshareddesign_prefab>().SetData(d._design_title, d._from_email, d._add_date,d);
                 _tempReference.GetComponent<Panel_myshareddesign_prefab>()._select.GetComponent<Toggle>().group = _container.transform.GetComponent<ToggleGroup>();
                 _tempReference.GetComponent<Panel_myshareddesign_prefab>().myCategories = "SharedWithMe";
                 _tempReference.GetComponent<Panel_myshareddesign_prefab>()._btnStopShare.gameObject.SetActive(false);

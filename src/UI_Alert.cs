@@ -17,6 +17,8 @@ public class UI_Alert : MonoBehaviour
     }
     public void Show(string head, string msg)
     {
+        // The yes button is shared: the caller adds its own listener after Show.
+        yesBtn.onClick.RemoveAllListeners();
         gameObject.SetActive(true);
         headText.text = head;
         msgText.text = msg;

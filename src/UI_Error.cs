@@ -25,12 +25,12 @@ public class UI_Error : MonoBehaviour
         panel.gameObject.SetActive(true);
         headText.text = head;
         msgText.text = msg;
+        // A hide still pending from an earlier message would close this one early.
+        StopCoroutine("AutoHide");
 
         if (autohide)
         {
             closeBtn.SetActive(false);
-            // Calling Show again while a hide is pending does not cancel it, so the newer message
-            // may close early.
             StartCoroutine("AutoHide");
         }
         else

@@ -188,7 +188,9 @@ public class productXmlParser : MonoBehaviour
         weltaNor.selvitoXML selvitoXMLFormLogin = null;
         if (temp)
             selvitoXMLFormLogin = temp.GetComponent<LoginProductParser>().iXML;
-        if (selvitoXMLFormLogin == null)
+        // The login parser's iXML is a serialized field, never null: before a login has loaded the
+        // catalogue it holds no categories, and the catalogue is loaded here instead.
+        if (selvitoXMLFormLogin == null || selvitoXMLFormLogin.Modules == null)
         {
             // Started without waiting. It overwrites ConfigStatics.serverIP when it finishes, so
             // requests started below still use the value held when they begin.

@@ -70,14 +70,15 @@ namespace Start
 
 		public void Wait(float seconds)
 		{
+			// Done after a few frames in a row with nothing waiting: a coroutine often starts its next request a frame later.
 			Stopwatch sw = Stopwatch.StartNew();
-			Frames(1);
-			while (!Quit && Player.Busy && sw.Elapsed.TotalSeconds < seconds)
+			int idle = 0;
+			while (!Quit && idle < 5 && sw.Elapsed.TotalSeconds < seconds)
 			{
-				Thread.Sleep(2);
 				Frames(1);
+				if (Player.Busy) { idle = 0; Thread.Sleep(2); }
+				else idle++;
 			}
-			Frames(1);
 		}
 
 		// ---------------- input commands ----------------

@@ -2,7 +2,8 @@
 // Dashboard: POST /API_demo/<name>.php with form fields, JSON replies shaped for JsonUtility (Login_API.RootObject,
 // Client_Design_JSONData, DesignList_JsonData, DesignResponse_JSONData, TagList_JSON, ...).
 // Planner: /webservice2/<name> with form or query fields, XML replies shaped for ApisXML.Response.
-// Files: /images/** (uploads, else a blank PNG), /media/designxml/<id>.xml (saved design XML), /media/** extras.
+// Files: /images/** (uploads, else a blank PNG), /media/designxml/<id>.xml (saved design XML), /media/catalogue/*.obj|mtl
+// (the catalogue's models; its images are blank PNGs), /media/** extras.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -655,7 +656,7 @@ namespace ApiServer
                 {
                     var ids = s.Favourites.TryGetValue(uid, out var set) ? set : new HashSet<int>();
                     var products = new List<XElement>();
-                    XDocument cat = Catalogue(s, uid);
+                    XDocument cat = Catalogue(s, uid, r.Base);
                     foreach (int id in ids)
                     {
                         XElement p = cat.Descendants("product").FirstOrDefault(e => ParseInt(e.Element("id")?.Value, -2) == id);
@@ -685,7 +686,7 @@ namespace ApiServer
                     s.Files["images/logos/" + uid + ".png"] = new StoredFile { Bytes = f.Bytes, ContentType = Png.SniffType(f.Bytes) };
                     return X(Resp(true, "Logo uploaded.", new XElement("url", r.Base + "images/logos/" + uid + ".png")));
                 }
-                string text = Catalogue(s, uid).ToString(SaveOptions.DisableFormatting);
+                string text = Catalogue(s, uid, r.Base).ToString(SaveOptions.DisableFormatting);
                 if (r.Has("z"))
                 {
                     var ms = new MemoryStream();
@@ -723,11 +724,11 @@ namespace ApiServer
         }
 
         /// <summary>The catalogue: the file found at start (StreamingAssets/index.xml), else an empty one.</summary>
-        static XDocument Catalogue(Store s, int uid)
+        static XDocument Catalogue(Store s, int uid, string bas)
         {
             if (s.CataloguePath != null && File.Exists(s.CataloguePath))
             {
-                try { return XDocument.Load(s.CataloguePath); }
+                try { return XDocument.Parse(Rebase(File.ReadAllText(s.CataloguePath), bas)); }
                 catch (System.Xml.XmlException) { }
             }
             return new XDocument(new XElement("response", new XElement("user_id", Math.Max(uid, 0)), new XElement("result", "true"),
@@ -735,6 +736,12 @@ namespace ApiServer
         }
 
         // ------------------------------------------------------------------ files
+
+        /// <summary>The catalogue's files (catalogue/ beside the assembly: OBJ, MTL, the mask product's favIndex.xml)
+        /// name the default address; a server on another address answers with its own.</summary>
+        const string DefaultBase = "http://127.0.0.1:5080/";
+        static readonly string CatalogueDir = Path.Combine(AppContext.BaseDirectory, "catalogue");
+        static string Rebase(string text, string bas) => bas == DefaultBase ? text : text.Replace(DefaultBase, bas);
 
         static readonly string[] ImageExt = { ".png", ".jpg", ".jpeg", ".gif", ".bmp" };
 
@@ -769,7 +776,14 @@ namespace ApiServer
                         Design d = store.DesignById(ParseInt(m.Groups[1].Value, -1));
                         return d?.Cart != null ? Results.Text(CartHtml(d), "text/html", Encoding.UTF8) : Results.NotFound();
                     }
-                    if (path.EndsWith("favIndex.xml", StringComparison.OrdinalIgnoreCase)) return X(new XElement("Favourites"));
+                    // media/catalogue/<name>.obj|.mtl: the products' models (their textures and thumbnails are blank PNGs below).
+                    m = Regex.Match(path, @"^catalogue/([\w\-]+\.(obj|mtl))$", RegexOptions.IgnoreCase);
+                    if (m.Success && File.Exists(Path.Combine(CatalogueDir, m.Groups[1].Value)))
+                        return Results.Text(File.ReadAllText(Path.Combine(CatalogueDir, m.Groups[1].Value)), "text/plain", Encoding.UTF8);
+                    // The mask product (the last <product> is taken) is read from media/player/Raw/asset_bundles/webgl/favIndex.xml.
+                    string maskFile = Path.Combine(CatalogueDir, "favIndex.xml");
+                    if (path.EndsWith("favIndex.xml", StringComparison.OrdinalIgnoreCase))
+                        return File.Exists(maskFile) ? Results.Text(Rebase(File.ReadAllText(maskFile), bas), "text/xml", Encoding.UTF8) : X(new XElement("Favourites"));
                     if (path.Equals("player/supplier.xml", StringComparison.OrdinalIgnoreCase))
                         return X(new XElement("suppliers", new XElement("supplier", new XAttribute("id", 1), new XElement("title", "Demo Supplier"),
                             new XElement("logo", bas + "images/logos/supplier1.png"), new XElement("website", "https://supplier.example/"))));

@@ -31,6 +31,9 @@ namespace Program.Tests
 			Server.StartAsync().GetAwaiter().GetResult();
 			BaseUrl = Server.Urls.First() + "/";
 			File.WriteAllText(Path.Combine(assets, "selvito.txt"), BaseUrl);
+			// The catalogue's URLs name the default server address: the copy names this one.
+			foreach (string f in new[] { "index.xml", "favIndex.xml" }.Select(n => Path.Combine(assets, n)).Where(File.Exists))
+				File.WriteAllText(f, File.ReadAllText(f).Replace("http://127.0.0.1:5080/", BaseUrl));
 			Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Folder, "persistent"));
 			Directory.SetCurrentDirectory(Folder);
 			Host = Host.Boot();

@@ -100,6 +100,7 @@ namespace UnityEngine
 				bool more;
 				try { more = top.MoveNext(); }
 				catch (Exception e) { Debug.LogException(e); Finish(c); return; }
+				if (c.m_Done) return;   // the step stopped its own coroutine (its object was deactivated or destroyed)
 				if (!more) { c.m_Stack.Pop(); continue; }
 				object y = top.Current;
 				if (y is CustomYieldInstruction) { if (((CustomYieldInstruction)y).keepWaiting) { c.m_Waiting = y; return; } continue; }
@@ -146,6 +147,7 @@ namespace UnityEngine
 				if (c.m_Done || !OwnerAlive(c)) continue;
 				object w = c.m_Waiting;
 				if (w is WaitForSeconds || w is AsyncOperation) return true;
+				if (w is Coroutine && ((Coroutine)w).m_Done) return true;   // resumes next frame, maybe into a new request
 				if (w is CustomYieldInstruction && ((CustomYieldInstruction)w).Internal_IsTimedOrNetwork) return true;
 			}
 			return false;
