@@ -32,6 +32,7 @@ namespace Start
 				sc.toolButtonList.Add(b.GetComponent<tk2dUIItem>());
 			}
 			at.pointerButton = items["a_pointer"].GetComponent<tk2dUIItem>();
+			Get<BackScanPannel>().a_pointerUIITem = at.pointerButton;
 			at.btnAddNotes = items["add_note"].GetComponent<CommonSpriteFunctions>();
 			at.pointerGo = Make("pointerTools", s_GuiCam.transform);
 			at.undoGo = Make("undoPannel", s_GuiCam.transform);
@@ -51,6 +52,7 @@ namespace Start
 			Add<createDragetitems>(creater, true, "draggedObj", "lastCreated2dObjPair", "lastCreated3dObjPair", "dragsceneScript", "ThreeDCamera");
 			at.ObjCreater = creater;
 			Get<rotateGizmoOfff>().objcreater = creater;
+			Get<productInfopannel>().objReader = creater;
 			GameObject measure = Make("MeasuringTool", null);
 			Add<MeasuringTool>(measure);
 			at.measurementGo = measure;

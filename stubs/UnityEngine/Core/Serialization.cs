@@ -57,7 +57,7 @@ namespace UnityEngine
 
 		static bool IsSerializableType(Type t, int depth)
 		{
-			if (depth > 1) return false;
+			if (depth > 1 || t == typeof(object)) return false;
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
 			if (typeof(Object).IsAssignableFrom(t)) return true;
 			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsPointer) return false;
