@@ -71,12 +71,14 @@ namespace Start
 		public void Wait(float seconds)
 		{
 			// Done after a few frames in a row with nothing waiting: a coroutine often starts its next request a frame later.
+			// While a web request is out, a frame takes its real 1/30 s, so game-time timers don't run ahead of the network.
 			Stopwatch sw = Stopwatch.StartNew();
 			int idle = 0;
 			while (!Quit && idle < 5 && sw.Elapsed.TotalSeconds < seconds)
 			{
 				Frames(1);
-				if (Player.Busy) { idle = 0; Thread.Sleep(2); }
+				if (Player.WaitingOnNetwork) { idle = 0; Thread.Sleep((int)(Player.FrameTime * 1000)); }
+				else if (Player.Busy) idle = 0;
 				else idle++;
 			}
 		}

@@ -153,6 +153,19 @@ namespace UnityEngine
 			return false;
 		}
 
+		// True while a coroutine waits on a web request or a scene load (not on a clock).
+		internal static bool AnyWaitingOnNetwork()
+		{
+			foreach (Coroutine c in s_Running)
+			{
+				if (c.m_Done || !OwnerAlive(c)) continue;
+				object w = c.m_Waiting;
+				if (w is AsyncOperation && !((AsyncOperation)w).isDone) return true;
+				if (w is CustomYieldInstruction && !(w is WaitForSecondsRealtime) && ((CustomYieldInstruction)w).Internal_IsTimedOrNetwork) return true;
+			}
+			return false;
+		}
+
 		internal static void Stop(MonoBehaviour owner, object routine)
 		{
 			foreach (Coroutine c in s_Running.ToArray())

@@ -91,6 +91,9 @@ namespace UnityEngine
 		/// <summary>The object whose OnMouse* messages a pointer at this screen point reaches.</summary>
 		public static GameObject PickForMouse(Vector3 screenPoint) { return Camera.Internal_PickForMouse(screenPoint); }
 
+		/// <summary>True while a coroutine waits on a web request: the host then lets real time pass with game time.</summary>
+		public static bool WaitingOnNetwork { get { return Coroutines.AnyWaitingOnNetwork(); } }
+
 		public static IEnumerable<GameObject> RootObjects { get { return s_Roots.ToArray(); } }
 
 		// ---------------- scenes ----------------
