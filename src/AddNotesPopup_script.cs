@@ -471,7 +471,7 @@ public class AddNotesPopup_script : MonoBehaviour
         {
             if (item.name == "DropDownItem")
             {
-                fontSize = item.GetComponent<tk2dUIDropDownItem1>().GetComponentInChildren<TextMesh>().text;
+                fontSize = item.GetComponent<tk2dUIDropDownItem1>().GetComponentInChildren<TextMesh>(true).text;
                 int.TryParse(fontSize, out int mysize);
                 go_TextInput.GetComponent<TextMesh>().fontSize = mysize;
                 // Maps point size onto sprite character size: 24 gives 0.44 and 12 gives 0.22.

@@ -184,6 +184,7 @@ public class Camera2D : MonoBehaviour
             print("Clamped  desired distance  in " + desiredDistance);
             currentDistance = Mathf.Lerp(currentDistance, desiredDistance, Time.deltaTime * zoomDampening);
             Camera.main.orthographicSize = currentDistance;
+            GetComponent<FingersPanOrbitComponentScript>().desiredDistance = currentDistance;
             print("Scroll val in  " + Camera.main.orthographicSize / maxDistance);
 
             // Slider value runs from minDistance/maxDistance (0.068) to 1, because the size was
@@ -211,6 +212,7 @@ public class Camera2D : MonoBehaviour
             position.y = tempPosition.y;
             transform.position = position;
             Camera.main.orthographicSize = currentDistance;
+            GetComponent<FingersPanOrbitComponentScript>().desiredDistance = currentDistance;
             print("Clamped  desired distance out " + currentDistance);
             print("Scroll val out  " + Camera.main.orthographicSize / maxDistance);
 

@@ -33,6 +33,10 @@ public partial class DrawLine76 : MonoBehaviour
 					float yingchiVal2 = val2 + yingchi;            //英尺高度
 					val2 = (float)System.Math.Round(yingchiVal2, 3);
 				}
+				else
+				{
+					val2 = (float)System.Math.Round(val2 + val / 12f, 3);
+				}
 				float mVal = val2 / 3.2808f;
 
 				wallHeight = mVal * 4;

@@ -56,7 +56,7 @@ public partial class DrawLine76 : MonoBehaviour
            p1, p0, p6, p7,
            p3, p2, p5, p6,
            p2, p1, p7, p6,
-           p5, p4, p0, p1
+           p5, p4
         };
 
             Vector3 up = Vector3.up;
@@ -164,7 +164,7 @@ public partial class DrawLine76 : MonoBehaviour
            p1, p0, p6, p7,
            p3, p2, p5, p6,
            p2, p1, p7, p6,
-           p5, p4, p0, p1
+           p5, p4
         };
 
             Vector3 up = Vector3.up;
@@ -351,7 +351,7 @@ public partial class DrawLine76 : MonoBehaviour
                p1, p0, p6, p7,
                p3, p2, p5, p6,
                p2, p1, p7, p6,
-               p5, p4, p0, p1
+               p5, p4
             };
 
                 Vector3 up = Vector3.up;
@@ -528,7 +528,7 @@ public partial class DrawLine76 : MonoBehaviour
            p1, p0, p6, p7,
            p3, p2, p5, p6,
            p2, p1, p7, p6,
-           p5, p4, p0, p1
+           p5, p4
         };
 
             Vector3 up = Vector3.up;

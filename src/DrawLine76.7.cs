@@ -320,7 +320,8 @@ public partial class DrawLine76 : MonoBehaviour
 	/// <summary>
 	/// Finds the rooms: every closed loop of walls that holds no other wall or corner inside it.
 	/// lineList is rebuilt from linePointContainer, and huiLu gets one comma-separated string of
-	/// lineList indices per loop, all before the first yield.
+	/// lineList indices per loop. It never yields, so a caller waiting on it goes on in the same
+	/// frame, before lineList can change again.
 	/// </summary>
 	private IEnumerator getAllHuiLu(List<Vector3> linePointContainer, ArrayList huiLu)
 	{
@@ -391,7 +392,7 @@ public partial class DrawLine76 : MonoBehaviour
 				huiLu.Add(keys[i]);
 			}
 		}
-		yield return null;
+		yield break;
 	}
 
 	/// <summary>
@@ -560,13 +561,12 @@ public partial class DrawLine76 : MonoBehaviour
 	private void LoadRoomDetails(List<SaveRoomNewLocal> savedRoomList, List<Room_New> incomingRoomList)
 	{
 		// Settings are restored only when there are at most one incoming room. Otherwise it
-		// returns early, and index i of incomingRoomList is used for each saved room, so there
-		// must be at least as many incoming rooms as saved ones.
+		// returns early, and index i of incomingRoomList is used for each saved room that has one.
 		if (incomingRoomList.Count > 1)
 		{
 			return;
 		}
-		for (int i = 0; i < savedRoomList.Count; i++)
+		for (int i = 0; i < Math.Min(savedRoomList.Count, incomingRoomList.Count); i++)
 		{
 			incomingRoomList[i].isParsed = savedRoomList[i].isParsed;
 			incomingRoomList[i].room_name = savedRoomList[i].room_name;
@@ -734,9 +734,8 @@ public partial class DrawLine76 : MonoBehaviour
 				list3.Add(floor_NewComponent);
 			}
 			// Saved floors are matched to new floors by index, so restored settings follow outline
-			// order. If there are more saved entries than new outlines, list3[i] throws and the
-			// catch below runs.
-			for (int i = 0; i < savedFloorList.Count; i++)
+			// order. Saved entries beyond the new outlines (a room was removed) are left out.
+			for (int i = 0; i < Math.Min(savedFloorList.Count, list3.Count); i++)
 			{
 				Floor_New floor_New = list3[i];
 				if (savedFloorList != null && savedFloorList[i] != null)
@@ -887,7 +886,7 @@ public partial class DrawLine76 : MonoBehaviour
 			ceilNewList.Add(ceiling_New);
 			ceiling_New.name = gameObject4.name;
 		}
-		for (int n = 0; n < savedCeilingList.Count; n++)
+		for (int n = 0; n < Math.Min(savedCeilingList.Count, list3.Count); n++)
 		{
 			Ceiling_New ceiling_New2 = list3[n];
 			if ((object)savedCeilingList != null && savedCeilingList[n] != null)

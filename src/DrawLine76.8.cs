@@ -419,6 +419,13 @@ public partial class DrawLine76 : MonoBehaviour {
             // with 3 walls built so far it targets "cube2", the one made in this iteration.
             this.setCubeWidth("cube" + (this.cubeList.Count - 1), list4[1], list4[2], list4[0], list4[3]);
         }
+        // The walls were made in the Hashtable's order (last line first), so the list is turned
+        // round and renamed: "cube" + n is line n again, as the drawing tools read it.
+        this.cubeList.Reverse();
+        for (int i = 0; i < this.cubeList.Count; i++)
+        {
+            ((GameObject)this.cubeList[i]).name = "cube" + i;
+        }
     }
 
     /// <summary>
@@ -523,6 +530,9 @@ public partial class DrawLine76 : MonoBehaviour {
             }
             this.setCubeWidth("cube" + (this.cubeList.Count - 1), list2[1], list2[2], list2[0], list2[3]);
         }
+        // The walls were made in the Hashtable's order (last line first) and took saved state by
+        // list position: each is re-meshed from its own line and takes back its state by pillar points.
+        this.drawDesignHouse(linePointContainer, true);
     }
 
     /// <summary>

@@ -235,10 +235,11 @@ public partial class DrawLine76 : MonoBehaviour
         // lineList is rebuilt from the new points before setCubePoint2 reads it.
         updateLineList(linePointContainer);
 
+        // Reversed as in draw2DHouse: the walls come out of the Hashtable last line first.
         List<Vector3> c = new List<Vector3>();
-        foreach (Vector3 item in linePointContainer)
+        for (int k = linePointContainer.Count - 1; k > -1; k--)
         {
-            c.Add(item);
+            c.Add(linePointContainer[k]);
         }
         Hashtable d2 = setCubePoint2(linePointContainer, lineList);
         int e = 0;

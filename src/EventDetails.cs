@@ -172,6 +172,8 @@ public class EventDetails {
 					oldWallFace = product.GetComponent<WallSnapping>().snappingOnWall;
 					oldlastSideWall = product.GetComponent<WallSnapping>().lastSideWall;
 				}
+				UndoScene.RecordEvent("pointer", "drag", typeof(weltaNor.Product), product, new ExtraInfo(
+				new ProductInfo(product.transform.position, product.transform.localEulerAngles, pinfo.myProduct, product.GetComponent<dragSceneItems>().productInRoom, null, oldlastSideWall)), !isUndoEvent);
 				// pinfo is read without a null check; a "drag" entry must carry productInfo.
 				product.transform.position = pinfo.objPos;
 				product.transform.localEulerAngles = pinfo.objRotation;

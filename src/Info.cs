@@ -24,7 +24,7 @@ public class Info : MonoBehaviour
 			// Flags are tested in order: measure, wall, room, back scan. A room panel opens
 			// whenever isWall and isBackScan are both false.
 			if (isMeasureInfo) {
-				mousePointer.guiCamera.GetComponent<selectedMeasurePannel> ().ShowMeasurePannel (null, null);
+				mousePointer.guiCamera.GetComponent<selectedMeasurePannel> ().ShowMeasurePannel (myParent as MeasureLine, null);
 				mousePointer.guiCamera.GetComponent<clicker> ().HideCameraTools ();
 			} else if (isWall) {
 				mousePointer.guiCamera.GetComponent<selectedWallPannel> ().currentMenuName = "info";

@@ -181,6 +181,10 @@ public class MeasuringTool : MonoBehaviour
 
     public static void ResetAllLines()
     {
+        foreach (MeasureLine line in measuringLines)
+        {
+            line.resetMeasurement();
+        }
     }
     /// <summary>
     /// Both branches align to the grid, so snapping happens whatever the setting.

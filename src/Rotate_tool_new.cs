@@ -126,8 +126,7 @@ public class rotate_tool_new : MonoBehaviour
             Vector3 targetpos = target.transform.position;
             transform.position = new Vector3(worldMousePos.x, transform.position.y, worldMousePos.z);
 
-            // savedSize is never assigned here, so it stays zero and the handle snaps onto the
-            // target's position.
+            // savedSize is the target's size, taken when the tool was set on it.
             if (transform.name == "BackScanRotate_circle")
             {
                 distance = savedSize.z * 4 / 6.1f;
@@ -206,6 +205,9 @@ public class rotate_tool_new : MonoBehaviour
 
     void OnMouseUp()
     {
+        // A product turned by the handle: its pose at mouse-down is the rotation's undo.
+        if (ifRotating && target != null && target.GetComponent<dragSceneItems>() != null)
+            UndoScene.RecordEvent("pannel", "rotate", typeof(weltaNor.Product), target.gameObject, new ExtraInfo(new ProductInfo(beforeMouseDownRotation, beforeMouseDownPosition, "rotate")), true);
         ifRotating = false;
         if (target != null)
         {
@@ -219,6 +221,13 @@ public class rotate_tool_new : MonoBehaviour
 
     public void setRotateTool(GameObject incomingtarget)
     {
+        target = incomingtarget.transform;
+        // The handle keeps to a radius that follows the target's size (see OnMouseDrag), on the
+        // side it was left, at the target's height.
+        savedSize = incomingtarget.GetComponent<Renderer>().bounds.size;
+        distance = savedSize.z * (transform.name == "BackScanRotate_circle" ? 4 : 8) / 6.1f;
+        Vector3 vector = (transform.position - target.position).normalized * distance + target.position;
+        transform.position = new Vector3(vector.x, target.position.y, vector.z);
     }
 
     public void setRotateToolForRoom(GameObject incomingtarget, Vector3 incomingVector)

@@ -32,6 +32,8 @@ public class SaveScene : MonoBehaviour
 		currentScene.settings.gridViewOn = SettingsMenu.gridViewOn;
 		currentScene.settings.unitInch = SettingsMenu.unitInch;
 		currentScene.settings.unitSnap = SettingsMenu.unitSnap;
+		currentScene.settings.measureLineSnapOn = SettingsMenu.measureLineSnapOn;
+		currentScene.settings.printPillarOn = SettingsMenu.printPillarOn;
 		currentScene.settings.cameraZoomScrollValue = mousePointer.gridCam.GetComponent<cameraZoom> ().camraZoomScroll.Value;
 	}
 		
@@ -411,6 +413,8 @@ public class SaveScene : MonoBehaviour
 		if (myWallNewList.Count < 1) {
 			return;
 		}
+		// Each wall is in cubeList once; the flag left by StoreWallsNew or an earlier save must not skip it.
+		foreach (Wall_New w in myWallNewList) w.isParsed = false;
 
 		foreach (Wall_New w in myWallNewList) {
 
@@ -1291,7 +1295,7 @@ public class SaveScene : MonoBehaviour
 		print (xmlText);
 
 		form.AddField ("xml", xmlText);
-		form.AddField ("design_id", InAppBrowserActions.loadID);
+		form.AddField ("design_id", LoadScene.currentId);
 		ConfigStatics.PrintIt("save",xmlText);
 
 		UnityWebRequest www = UnityWebRequest.Post (ConfigStatics.url [ConfigStatics.apiLink]+"saveplan?post", form);

@@ -174,6 +174,9 @@ public class SelectSceneItems : MonoBehaviour
 		if (selectEdDragsceneitem != null)
 		{
 			ConfigStatics.PrintIt(AddNotesPopup_script.isDraggingNote);
+			// A product the drag moved: its pose at the press is the move's undo.
+			if (selectEdDragsceneitem.transform.position != beforeMouseDownPosition)
+				UndoScene.RecordEvent("pointer", "drag", typeof(weltaNor.Product), selectEdDragsceneitem.gameObject, new ExtraInfo(new ProductInfo(beforeMouseDownPosition, beforeMouseDownRotation, selectEdDragsceneitem.thisProduct, productInRoom, null, productInWallFace)), true);
 			selectEdDragsceneitem.OnMouseUpFunction();
 			if (selectEdDragsceneitem.thisProduct.snapto.Contains("wall"))
 			{

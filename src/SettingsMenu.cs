@@ -97,6 +97,7 @@ public class SettingsMenu : MonoBehaviour
 
 	public void RoomsLockOnOff(tk2dUIToggleButton clickedButton)
 	{
+		roomsLock = clickedButton.IsOn;
 	}
 
 	public void PrintPillarOnOff(tk2dUIToggleButton clickedButton)

@@ -36,6 +36,7 @@ public class ShoppingCart : MonoBehaviour {
 
     public void ShowShoppingCart()
     {
+        cartPopup.SetActive(true);
         this.ViewShoppingCart();
     }
 
@@ -132,6 +133,36 @@ public class ShoppingCart : MonoBehaviour {
                 netTotal += currentroomPrice;
                 // The price is reset so that each room total covers only its own products.
                 // netTotal keeps the running sum.
+                currentroomPrice = 0;
+            }
+            // The rooms of the plan DrawLine76 builds (Room_New): their floors' products, their
+            // ceilings' and the products on their walls, a wall shared by two rooms listed once.
+            List<Wall_New> listedWalls = new List<Wall_New>();
+            foreach (Room_New r in Camera.main.GetComponent<DrawLine76>().roomNewList)
+            {
+                float roomArea;
+                string roomAreaMeasurement;
+                lastContent = CreateRoomContent(r.room_label, RoomNewArea(r), currentPos, out lastcontentBoundY, ref contentLength, out roomArea, out roomAreaMeasurement);
+                ShoppingCartNodes.CartRoom myCartRoom = this.CreateCartRoom(r.room_label, roomArea, roomAreaMeasurement);
+                myCart.cartRoom.Add(myCartRoom);
+                myCartRoom.cartProduct = new List<ShoppingCartNodes.CartProduct>();
+                currentPos -= lastcontentBoundY;
+                createdCartButtons.Add(lastContent);
+                this.AddProducts(r.cartProductsList, ref lastContent, ref currentPos, ref currentroomPrice, ref contentLength, ref myCartRoom, ref icnt, ref lastcontentBoundY);
+                if (r.myCeiling != null)
+                    this.AddProducts(r.myCeiling.cartProductsList, ref lastContent, ref currentPos, ref currentroomPrice, ref contentLength, ref myCartRoom, ref icnt, ref lastcontentBoundY);
+                foreach (Wall_New w in r.walls)
+                {
+                    if (!listedWalls.Contains(w))
+                    {
+                        listedWalls.Add(w);
+                        this.AddProducts(w.cartProductsList, ref lastContent, ref currentPos, ref currentroomPrice, ref contentLength, ref myCartRoom, ref icnt, ref lastcontentBoundY);
+                    }
+                }
+                myCartRoom.total = currentroomPrice;
+                CreateRoomTotal(currency + currentroomPrice.ToString(), currentPos, out lastcontentBoundY, ref contentLength);
+                currentPos = currentPos - lastcontentBoundY;
+                netTotal += currentroomPrice;
                 currentroomPrice = 0;
             }
             myCart.currency = this.currency;
@@ -268,8 +299,12 @@ public class ShoppingCart : MonoBehaviour {
 
     public GameObject CreateRoomContent(Room r, float butPosY, out float lastcontentBoundY, ref float contentLength, out float roomArea, out string roomAreaMeasurement)
     {
+        return CreateRoomContent(r.room_label, r.PolygonArea(), butPosY, out lastcontentBoundY, ref contentLength, out roomArea, out roomAreaMeasurement);
+    }
+
+    GameObject CreateRoomContent(string room_label, float polygonArea, float butPosY, out float lastcontentBoundY, ref float contentLength, out float roomArea, out string roomAreaMeasurement)
+    {
         GameObject go = (GameObject)Instantiate(Resources.Load("RoomDetails"));
-        float polygonArea = r.PolygonArea();
         // Dividing polygon area by 16 gives square metres. The "in" branch then multiplies by
         // 10.76391 sq ft per sq m, so 4 sq m shows as 43.056 sq ft.
         float localRoomArea = polygonArea / 16;
@@ -285,7 +320,7 @@ public class ShoppingCart : MonoBehaviour {
             roomArea = localRoomArea;
             roomAreaMeasurement = "sq mt";
         }
-        go.transform.Find("RoomName").GetComponent<TextMesh>().text = r.room_label + "\n\r" + Mathf.Round(roomArea * 1000f) / 1000f + " " + roomAreaMeasurement;
+        go.transform.Find("RoomName").GetComponent<TextMesh>().text = room_label + "\n\r" + Mathf.Round(roomArea * 1000f) / 1000f + " " + roomAreaMeasurement;
         float lastContentLength = 0;
         // Only the RoomName text height counts toward layout. A further 0.1 gap is added to both
         // the block height and the total length.
@@ -402,7 +437,7 @@ public class ShoppingCart : MonoBehaviour {
         ProductDetails.transform.Find("manufacture_name").GetComponent<Title3dTrim>().setText(_product.manuf_name, temp, false, false);
         
        
-        if (_product.pricePerUnit == "item")
+        if (_product.pricePerUnit == "per_item")
         {
             ProductDetails.transform.Find("productCode").GetComponent<TextMesh>().text = _product.productCode;
         }
@@ -429,8 +464,8 @@ public class ShoppingCart : MonoBehaviour {
 
         // The star marks a size that differs from the catalogue size. An unmatched display unit
         // also counts as changed. This matches note "*" in AddShoppingCartNotes.
-        if (_product.product_size.size_length.val == _dimension.x
-            && _product.product_size.size_Width.val == _dimension.y
+        if (_product.product_size.size_Width.val == _dimension.x
+            && _product.product_size.size_length.val == _dimension.y
             && _product.product_size.size_height.val == _dimension.z
             && dimMes == productInfopannel.measurementUnit)
         {
@@ -448,7 +483,7 @@ public class ShoppingCart : MonoBehaviour {
             Texture2D manufAlogo = this.gameObject.GetComponent<productXmlParser>().GetManufacturerLogo(_product.manuf_logo);
         }
         var tHumb = ProductDetails.transform.Find("thumb").GetComponent<tk2dSpriteFromTexture>();
-        this.gameObject.GetComponent<productXmlParser>().GetTProducthumbImage(_product.thumbnailPath, tHumb);
+        StartCoroutine(this.gameObject.GetComponent<productXmlParser>().GetTProducthumbImage(_product.thumbnailPath, tHumb));
         float lastContentLength = 0;
         lastContentLength = GetCurrentPos(ProductDetails, ref contentLength, new string[] { "title", "thumb", "attribute" });
         
@@ -544,6 +579,15 @@ public class ShoppingCart : MonoBehaviour {
                 }
             }
         }
+        // The new plan's floors and ceilings hold their texture product themselves.
+        if (_product == null && go != null && go.GetComponent<Floor_New>() != null)
+        {
+            _product = go.GetComponent<Floor_New>().MyTextureProduct;
+        }
+        else if (_product == null && go != null && go.GetComponent<Ceiling_New>() != null)
+        {
+            _product = go.GetComponent<Ceiling_New>().myCeilingProduct;
+        }
         // When no product matches the surface, no object is created, and the caller must skip it
         // by its null return.
         if (_product == null)
@@ -564,7 +608,7 @@ public class ShoppingCart : MonoBehaviour {
 
      
 
-        if (_product.pricePerUnit == "item")
+        if (_product.pricePerUnit == "per_item")
         {
             ProductDetails.transform.Find("productCode").GetComponent<TextMesh>().text = _product.productCode;
         }
@@ -653,11 +697,30 @@ public class ShoppingCart : MonoBehaviour {
 
     private ShoppingCartNodes.CartRoom CreateCartRoom(Room r, float roomArea, string roomAreaMeasurement)
     {
+        return CreateCartRoom(r.room_label, roomArea, roomAreaMeasurement);
+    }
+
+    private ShoppingCartNodes.CartRoom CreateCartRoom(string room_label, float roomArea, string roomAreaMeasurement)
+    {
         ShoppingCartNodes.CartRoom myCartRoom = new ShoppingCartNodes.CartRoom();
         myCartRoom.area = roomArea;
         myCartRoom.measurementUnit = roomAreaMeasurement;
-        myCartRoom._name = r.room_label;
+        myCartRoom._name = room_label;
         return myCartRoom;
+    }
+
+    /// <summary>
+    /// The area of a Room_New's outline (x, z), in the units Room.PolygonArea gives.
+    /// </summary>
+    private float RoomNewArea(Room_New r)
+    {
+        float area = 0;
+        for (int i = 0; r.savedPoint != null && i < r.savedPoint.Length; i++)
+        {
+            Vector3 a = r.savedPoint[i], b = r.savedPoint[(i + 1) % r.savedPoint.Length];
+            area += a.x * b.z - b.x * a.z;
+        }
+        return Mathf.Abs(area) / 2f;
     }
     /// <summary>
     /// Destroys every row object made for the popup and drops the serialized cart. The list itself

@@ -309,7 +309,7 @@ public class VPad : tk2dUIBaseItemControl {
 			if(tk2dUIManager.Instance != null) {
 				if(handle) {
 							float scala = 0.5f;
-							pp = handle.InverseTransformPoint(viewingCamera.ScreenToWorldPoint(Input.mousePosition));
+							pp = handle.parent.InverseTransformPoint(viewingCamera.ScreenToWorldPoint(Input.mousePosition));
 							handle.localPosition = pp + diff;
 							// A drag to (3, 4) from a rest point of (0, 0) gives (0.3, 0.4). At 45
 							// degrees each axis is about 0.354, past the 0.15 dead zone. The
@@ -358,10 +358,11 @@ public class VPad : tk2dUIBaseItemControl {
 	void OnMouseUp() {
 		Reset();
 		
-		// Stops orbit input and zeroes the body MouseLook turn steps.
+		// Stops orbit input and zeroes the MouseLook turn steps of the body and the camera.
 		_scriptMouseOrbitImproved.updatecameraZoom(0, 0);
 		_scriptMouseLook_FPS.knobDirX = 0;
 		_scriptMouseLook_FPS.knobDirY = 0;
+		_scriptMouseLook_FPSCam.knobDirY = 0;
 		knobTouched = false; 
 	}
 	
@@ -387,6 +388,7 @@ public class VPad : tk2dUIBaseItemControl {
 		_scriptMouseLook_FPS.knobDirX = -0.1f;
 		if(newVector.y > defaultPos.y + initZone) {
 		_scriptMouseLook_FPS.knobDirX = -0.1f;
+		_scriptMouseLook_FPSCam.knobDirY = 0.05f;
 		} else if (newVector.y < defaultPos.y - initZone) {
 		_scriptMouseLook_FPS.knobDirX = -0.1f;
 		_scriptMouseLook_FPSCam.knobDirY = -0.05f;

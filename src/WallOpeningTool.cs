@@ -169,7 +169,9 @@ public class WallOpeningTool : MonoBehaviour {
 		wallOpenings.Add (newOpening);
 		// Projecting both ends onto the wall line keeps the opening on the wall even when the
 		// cursor was off it.
-		currentObject.transform.position = parentWall.NearestPoint (currentObject.transform.position);
+		// The front end goes ahead of the back one along the wall, as WallOpening.SetParentWall keeps them when the
+		// opening is dragged.
+		currentObject.transform.position = parentWall.NearestPoint (newOpening.back.transform.position + parentWall.FrontScale.forward);
 		newOpening.back.transform.position = parentWall.NearestPoint (newOpening.back.transform.position);
 		currentObject.rotate ();
 

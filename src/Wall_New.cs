@@ -233,6 +233,20 @@ public class Wall_New : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Sets the height as a y-scale, 4 units a metre (wallWorldHeight; selectedWallPannel.
+	/// IncreaseWallHeight turns the panel's field into it). A standing wall's top is moved to that
+	/// height over its base, cut-outs below it staying; the flat outline of the build mode keeps its
+	/// mesh until DrawLine76 raises the walls again.
+	/// </summary>
+	public void SetWallHeight (float heightScale)
+	{
+		foreach (Wall_New w in LinkedWalls()) {
+			w.wallWorldHeight = heightScale;
+			w.ApplyHeight ();
+		}
+	}
+
+	/// <summary>
 	/// Deletes the wall as the delete tool does on a click (DrawLine76.Deal2DModel, "delMode"): its
 	/// pair of points leaves linePointContainer and DrawLine76.delHouseLine rebuilds walls and
 	/// pillars, so a pillar left without walls goes too. The products on the wall are deleted, as
@@ -540,6 +554,43 @@ public class Wall_New : MonoBehaviour {
 		for (int i = 0; i < vertices.Length; i++) {
 			Vector3 world = transform.TransformPoint (vertices [i]);
 			vertices [i] = transform.InverseTransformPoint (MoveToSide (world, a, dir, right, innerUnits, outerUnits));
+		}
+		mesh.vertices = vertices;
+		mesh.RecalculateBounds ();
+		MeshCollider meshCollider = GetComponent<MeshCollider> ();
+		if (meshCollider != null) {
+			meshCollider.sharedMesh = null;
+			meshCollider.sharedMesh = mesh;
+		}
+	}
+
+	private void ApplyHeight ()
+	{
+		MeshFilter filter = GetComponent<MeshFilter> ();
+		if (filter == null || filter.sharedMesh == null) {
+			return;
+		}
+		Mesh mesh = filter.mesh;
+		Vector3[] vertices = mesh.vertices;
+		if (vertices.Length == 0) {
+			return;
+		}
+		float bottom = float.MaxValue, top = float.MinValue;
+		foreach (Vector3 v in vertices) {
+			float y = transform.TransformPoint (v).y;
+			bottom = Mathf.Min (bottom, y);
+			top = Mathf.Max (top, y);
+		}
+		// DrawLine76 draws the build mode's walls 0.1 high.
+		if (top - bottom <= 0.1f + POINT_TOLERANCE) {
+			return;
+		}
+		for (int i = 0; i < vertices.Length; i++) {
+			Vector3 world = transform.TransformPoint (vertices [i]);
+			if (top - world.y < POINT_TOLERANCE) {
+				world.y = bottom + wallWorldHeight;
+				vertices [i] = transform.InverseTransformPoint (world);
+			}
 		}
 		mesh.vertices = vertices;
 		mesh.RecalculateBounds ();

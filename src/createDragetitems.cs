@@ -508,7 +508,14 @@ public class createDragetitems : MonoBehaviour {
                             dragsceneScript.productInRoom.cartProductsList[dragsceneScript.thisProduct].Remove(dragsceneScript.gameObject);
                         }
                     }
-
+                    // A product dropped on a floor of the new plan is one of that floor's room's
+                    // products (wall products are the wall's, see WallSnapping).
+                    Floor_New dropFloor = hit2.collider.GetComponent<Floor_New>();
+                    if (dropFloor != null && dropFloor.room != null && !thisProduct.snapto.Contains("wall") && thisProduct != productXmlParser.maskProduct)
+                    {
+                        dragsceneScript.productInRoom_new = dropFloor.room;
+                        dropFloor.room.AddProduct(thisProduct, itemCreated);
+                    }
 
 
                     itemCreated.transform.position = new Vector3(itemCreated.transform.position.x, hit2.collider.transform.position.y + ConfigStatics.FLOOR_PRODUCT_OFFSET + AboveFloorCalc(dragsceneScript, thisProduct), itemCreated.transform.position.z);

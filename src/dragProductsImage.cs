@@ -206,7 +206,7 @@ public class dragProductsImage : MonoBehaviour {
                 if (hit.collider != null)
                 {
                     
-                    if (hit.collider.gameObject.tag.ToLower().Contains("wall") || hitDum.collider == null)
+                    if (hit.collider.gameObject.tag.ToLower().Contains("wall") || hitDum.collider != null)
                     {
                         if(savedProduct.snapto.Contains("wall"))
                         {

@@ -705,6 +705,10 @@ public class dragSceneItems : MonoBehaviour
         {
             productInRoom.RemoveProduct(thisProduct, gameObject);
         }
+        if (productInRoom_new != null)
+        {
+            productInRoom_new.RemoveProduct(thisProduct, gameObject);
+        }
         if (GetComponent<WallSnapping>() != null)
         {
             WallSnapping wallSnap = GetComponent<WallSnapping>();

@@ -360,6 +360,18 @@ public class productXmlParser : MonoBehaviour
 
     public IEnumerator ParseAllProducts()
     {
+        // Every catalogue product once, for the search and related-products lists.
+        doc.RemoveAll();
+        doc.LoadXml(xml);
+        xmlAllProducts.Clear();
+        XmlSerializer productSerializer = new XmlSerializer(typeof(weltaNor.Product), new XmlRootAttribute("product"));
+        foreach (XmlNode node in doc.GetElementsByTagName("product"))
+        {
+            weltaNor.Product product = (weltaNor.Product)productSerializer.Deserialize(new StringReader(node.OuterXml));
+            if (!xmlAllProducts.Exists(p => p.id == product.id))
+                xmlAllProducts.Add(product);
+        }
+
         string encodedurl = "file:" + Application.streamingAssetsPath + "/favIndex.xml";
         if (ConfigStatics.ClientBuild)
         {
@@ -640,8 +652,7 @@ public class productXmlParser : MonoBehaviour
                 productItems.Add(xmlAllProducts[i].manuf_name);
 
 
-            // A product is added once for each of its fields that matches, so the same product can
-            // appear several times in the results.
+            // A product is added once, at its first field that matches.
             for (int j = 0; j < productItems.Count; j++)
             {
                 if (!caseSensitive)
@@ -651,6 +662,7 @@ public class productXmlParser : MonoBehaviour
                     if (productItems[j].ToLower().Contains(text.ToLower()))
                     {
                         searchedProducts.Add(xmlAllProducts[i]);
+                        break;
                     }
                 }
                 else
@@ -658,6 +670,7 @@ public class productXmlParser : MonoBehaviour
                     if (productItems[j].Contains(text))
                     {
                         searchedProducts.Add(xmlAllProducts[i]);
+                        break;
                     }
                 }
             }

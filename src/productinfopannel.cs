@@ -645,20 +645,25 @@ public class productInfopannel : MonoBehaviour
             {
                 selectedGo.GetComponent<dragSceneItems>().productInRoom.RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo);
             }
+            if (selectedGo.GetComponent<dragSceneItems>().productInRoom_new != null)
+            {
+                selectedGo.GetComponent<dragSceneItems>().productInRoom_new.RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo);
+            }
             if (selectedGo.GetComponent<WallSnapping>() != null)
             {
                 if (displayedProduct.snapto == "wall_centre_line")
                 {
                     selectedGo.GetComponent<WallSnapping>().DestroyComponents();
-                    if (selectedGo.GetComponent<WallSnapping>().onTheWall != null)
-                    {
-						selectedGo.GetComponent<WallSnapping>().onTheWall.RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo, 0);
-						selectedGo.GetComponent<WallSnapping>().onTheWall.allCreatedProductsOnThisWall.Remove(selectedGo.GetComponent<dragSceneItems>());
-                    }
                 }
                 else if (selectedGo.GetComponent<WallSnapping>().lastSideWall != null)
                 {
 					selectedGo.GetComponent<WallSnapping>().lastSideWall.GetComponent<DetectInnerOuterCollision>().RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo);
+                }
+                // Every wall product is registered on the wall it snapped to (WallSnapping).
+                if (selectedGo.GetComponent<WallSnapping>().onTheWall != null)
+                {
+					selectedGo.GetComponent<WallSnapping>().onTheWall.RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo, 0);
+					selectedGo.GetComponent<WallSnapping>().onTheWall.allCreatedProductsOnThisWall.Remove(selectedGo.GetComponent<dragSceneItems>());
                 }
             }
             objReader.GetComponent<createDragetitems>().createdObjList.Remove(selectedGo);

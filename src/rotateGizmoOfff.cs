@@ -108,7 +108,9 @@ public class rotateGizmoOfff : MonoBehaviour
 				if (hit.collider.gameObject.tag == "Floor" && !mousePointer.touchingGuiBool && !selectWallPannelScript.decorateModeOn)
 				{
 					touchingGridBool = true;
-					newProductRoom = hit.collider.gameObject.GetComponent<Floor>().myRoom;
+					// The new plan's floors carry Floor_New, and no old Room.
+					if (hit.collider.gameObject.GetComponent<Floor>() != null)
+						newProductRoom = hit.collider.gameObject.GetComponent<Floor>().myRoom;
 				}
 				else if (hit.collider.gameObject.layer == 15 && !mousePointer.touchingGuiBool)
 				{
@@ -122,7 +124,8 @@ public class rotateGizmoOfff : MonoBehaviour
 			else if (hit.collider.gameObject.tag == "Floor" && !mousePointer.touchingGuiBool && !selectWallPannelScript.decorateModeOn)
 			{
 				touchingGridBool = true;
-				newProductRoom = hit.collider.gameObject.GetComponent<Floor>().myRoom;
+				if (hit.collider.gameObject.GetComponent<Floor>() != null)
+					newProductRoom = hit.collider.gameObject.GetComponent<Floor>().myRoom;
 			}
 			else if (hit.collider.gameObject.layer == 15 && !mousePointer.touchingGuiBool)
 			{

@@ -91,6 +91,8 @@ public class selectedMeasurePannel : MonoBehaviour
 		// destroyed tools, so they are emptied here.
 		wallMeasureToolList.Clear ();
 		PortableMeasureToolList.Clear ();
+		MeasuringTool.measuringLines.Clear ();
+		MeasuringTool.measuringLineEnds.Clear ();
     }
     /// <summary>
     /// Either argument may be null. With no tool text, the wall distance readout is hidden and the
@@ -234,7 +236,7 @@ public class selectedMeasurePannel : MonoBehaviour
             else
             {
                 ConfigStatics.PrintIt("selectedmeasurepannel", "Metric  " + selectedDimension.lineSize);
-                unitType = "mm";
+                unitType = "m";
             }
 
             // Entry 0 of the info items holds the size and entry 1 holds the name, so the list

@@ -512,10 +512,8 @@ public class selectedRoomPannel : MonoBehaviour {
 
 	private void HideRoomWallHeightMenu()
 	{
-
-
-
-
+		// Back to the info view, which hides the wall-height menu again.
+		ShowInfoMenu ();
 	}
 
 
@@ -1361,12 +1359,27 @@ public class selectedRoomPannel : MonoBehaviour {
 
 	private void ChangeAllWallsHeightofSelectedRoom()
 	{
-
+		if (selectedRoom == null) {
+			return;
+		}
+		foreach (Wall_New wall in selectedRoom.walls) {
+			selectedWallPanelScript.IncreaseWallHeight (wall, AllWallOfRoomHeightField, AllWallOfRoomHeightInchDropDown, "room panel");
+		}
 	}
 
+	/// <summary>
+	/// As the wall panel's reset: a height under the default is raised to it, so any value below
+	/// it puts every wall of the room back to the default.
+	/// </summary>
 	private void ResetDefaultWallSize()
 	{
-
+		if (selectedRoom == null) {
+			return;
+		}
+		AllWallOfRoomHeightField.Text = "1";
+		foreach (Wall_New wall in selectedRoom.walls) {
+			selectedWallPanelScript.IncreaseWallHeight (wall, AllWallOfRoomHeightField, AllWallOfRoomHeightInchDropDown, "room panel", null, true);
+		}
 	}
 
 

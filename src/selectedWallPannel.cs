@@ -331,6 +331,7 @@ public class selectedWallPannel : MonoBehaviour {
 		HideWallThicknessMenu ();
 	}
 	private void ActivateDecorateMode(){
+		decorateModeOn=true;
 	}
 
 	public void UpdateWallTexureInPannel () {
@@ -354,6 +355,9 @@ public class selectedWallPannel : MonoBehaviour {
 		
 		// Slots 0 to 5 each show the chosen texture item when there is one. Otherwise they show
 		// the raw material texture, and ForceBuild makes the sprite pick up the new texture.
+		foreach (TextMesh faceName in wallTextureNameTextmeshList) {
+			faceName.text = string.Empty;
+		}
 		if(selectedWall.textureItem0s!=null){
 			
 			wallTextureNameTextmeshList[0].text=selectedWall.textureItem0s.title;
@@ -869,11 +873,14 @@ public class selectedWallPannel : MonoBehaviour {
 	}
 	
 	private void ApplyIncreasedHeight () {
+		IncreaseWallHeight (selectedWall, wallHeightField, wallHeightinchDropDown, "self");
 	}
 	private void ApplyDefaultHeight(){
+		IncreaseWallHeight (selectedWall, wallHeightField, wallHeightinchDropDown, "self", null, true);
 	}
 	/// <summary>
-	/// Heights are stored as localScale.y, which is 4 times the metres, or inches * 0.0254 * 4.
+	/// Heights are y-scales, 4 times the metres, or inches * 0.0254 * 4: an opening's localScale.y,
+	/// a wall's wallWorldHeight (Wall_New.SetWallHeight).
 	/// Either a wall or an opening must be given; with neither the method returns at once.
 	/// </summary>
 	public void IncreaseWallHeight (Wall_New toChangeHeightWall,UITextField heightField,tk2dUIDropDownMenu heightDropDown,string calledFrom,WallOpening wallOpeningTOchange=null,bool ifDefault=false) {
@@ -887,7 +894,8 @@ public class selectedWallPannel : MonoBehaviour {
 		Transform wallToChangeTransform=null;
 
 		if (toChangeHeightWall != null) {
-			wallToChangeTransform=toChangeHeightWall.GetComponentInChildren<DetectWallCollision>().transform;
+			// A wall is one mesh with no scaled part: it takes the new height itself (below).
+			wallToChangeTransform=toChangeHeightWall.transform;
 		} else {
 			wallToChangeTransform=wallOpeningTOchange.GetComponentInChildren<MainWallOpening>().transform;
 		}
@@ -959,6 +967,10 @@ public class selectedWallPannel : MonoBehaviour {
 
 		
 		float newHeigthScale = GetIncreasedWallHeight (convertHeight);
+		if(toChangeHeightWall!=null){
+						// Only walls store the new height; an opening's height is not stored here.
+						toChangeHeightWall.SetWallHeight (newHeigthScale);
+		} else {
 		float wallheightScale = wallToChangeTransform.localScale.y;
 		
 		wallToChangeTransform.localScale = new Vector3 (wallToChangeTransform.localScale.x, newHeigthScale, wallToChangeTransform.localScale.z);
@@ -966,13 +978,8 @@ public class selectedWallPannel : MonoBehaviour {
 		// A scaled cube grows both up and down from its centre. Moving it up by half the growth
 		// keeps its base in place: going from 9.6 to 10 moves it up by 0.2.
 		wallToChangeTransform.transform.position = new Vector3 (wallToChangeTransform.transform.position.x, wallToChangeTransform.transform.position.y + (increaseHeight / 2), wallToChangeTransform.transform.position.z);
-		
-		wallToChangeTransform.SetParent (lastHierarchyWall);
-		if(toChangeHeightWall!=null){
-						// Only walls store the new height; an opening's height is not stored here.
-						toChangeHeightWall.wallWorldHeight = wallToChangeTransform.localScale.y;
-
 		}
+		wallToChangeTransform.SetParent (lastHierarchyWall);
 
 
 

@@ -47,6 +47,10 @@ namespace Start
 			Controllers();
 			PlanScripts();
 			Tools();
+			Cameras();
+			Products();
+			SaveAndPrint();
+			Walls();
 
 			// The scene file's references: shared objects first, then a child for each reference still empty.
 			foreach (var b in s_Built) Link(b.c);
@@ -54,6 +58,7 @@ namespace Start
 			foreach (var b in s_Built) SceneKit.Fill(b.c, b.skip);
 			Widgets();
 			Values();
+			Drawing();
 		}
 
 		/// <summary>Adds the component, keeps it for linking and filling; one of a kind is shared.</summary>
@@ -150,9 +155,10 @@ namespace Start
 			s_CamTarget3D = Make("CamTarget3D", null);
 			s_CamTarget3D.transform.position = new Vector3(135.3f, 1f, -87.2f);
 			GameObject go = s_PlanCam;
-			Add<DrawLine76>(go);
-			// The controllers make their own targets ("CamTarget2D", "CamTarget3D", "canzhaowu_fixed3D") in Init.
+			// The controllers make their own targets ("CamTarget2D", "CamTarget3D", "canzhaowu_fixed3D") in Init. The 2D
+			// camera's Start (its fixed pose) comes before DrawLine76's, whose switch to the build view zooms it by the slider.
 			Add<Camera2D>(go, true, "target");
+			Add<DrawLine76>(go);
 			Add<Camera2DTop>(go, true, "target").enabled = false;
 			Add<Camera3D2>(go, true, "target").enabled = false;
 			Add<Camera3DFixed>(go, true, "target").enabled = false;
@@ -278,7 +284,6 @@ namespace Start
 
 			Walktrough_script wt = Get<Walktrough_script>();
 			wt._GridCam = s_GridCam;
-			wt._3dCam = s_PlanCam;
 			wt.defaultDirectional = GameObject.Find("FirstLight");
 
 			SettingsMenu sm = Get<SettingsMenu>();

@@ -56,7 +56,7 @@ namespace Start
 			pillar.name = "Pillar";
 			pillar.tag = "Pillar";
 			pillar.layer = WallLayer;
-			pillar.transform.localScale = new Vector3(0.4f, 0.1f, 0.4f);
+			pillar.transform.localScale = new Vector3(0.4f, 1.2f, 0.4f);
 			pillar.AddComponent<Rigidbody>().isKinematic = true;
 			pillar.GetComponent<Collider>().isTrigger = true;
 			pillar.AddComponent<Pillar>();
@@ -66,6 +66,7 @@ namespace Start
 			GameObject label = Make("RoomLabel", null, typeof(TextMesh), typeof(MeshRenderer));
 			label.layer = LabelLayer;
 			label.transform.eulerAngles = new Vector3(90f, 0f, 0f);
+			Make("labelBackground", label.transform, typeof(MeshFilter), typeof(MeshRenderer)).layer = LabelLayer;
 			Resources.Register("RoomLabel", label);
 		}
 
@@ -91,6 +92,9 @@ namespace Start
 		static void WallSide(Transform main, string scale, string cube, string face, string tag)
 		{
 			GameObject c = Shape(PrimitiveType.Cube, cube, SceneKit.Make(scale, main).transform, typeof(DetectInnerOuterCollision));
+			// The side grows out of the core's face: x 0.5 on the back side, -0.5 on the front one (its scale is negative).
+			c.transform.parent.localPosition = new Vector3(scale == "LeftCube" ? 0.5f : -0.5f, 0f, 0f);
+			c.transform.localPosition = new Vector3(0.5f, 0f, 0f);
 			c.tag = tag;
 			c.layer = WallLayer;
 			Shape(PrimitiveType.Quad, face, c.transform, typeof(TextureTilingController), typeof(DetectInnerOuterCollision));
@@ -113,6 +117,9 @@ namespace Start
 			GameObject main = Shape(PrimitiveType.Cube, "Wall", ScaleChain(wall), typeof(DetectWallCollision));
 			main.tag = "Wall";
 			main.layer = WallLayer;
+			// The core runs from the back pillar (back_scale) to the front one along z, 0.2 units (5 cm) thick.
+			main.transform.localPosition = new Vector3(0f, 0f, 0.5f);
+			main.transform.localScale = new Vector3(0.2f, 1f, 1f);
 			WallSide(main.transform, "LeftCube", "BackCube", "Back", "WallInnerCube");
 			WallSide(main.transform, "RightCube", "FrontCube", "Front", "WallOuterCube");
 			Resources.Register("WALL", wall);
@@ -130,19 +137,29 @@ namespace Start
 				GameObject opening = SceneKit.Make(n, null);
 				GameObject body = Shape(PrimitiveType.Cube, "wallOpening", ScaleChain(opening));
 				body.layer = WallLayer;
+				// Like the wall's core, from its back end to its front one, but over the whole wall and above it.
+				body.transform.localPosition = new Vector3(0f, 0f, 0.5f);
+				body.transform.localScale = new Vector3(0.8f, 1.2f, 1f);
 				Shape(PrimitiveType.Cube, "BackCube", SceneKit.Make("LeftCube", body.transform).transform);
 				Shape(PrimitiveType.Cube, "FrontCube", SceneKit.Make("RightCube", body.transform).transform);
 				Resources.Register(n, opening);
 			}
-			GameObject openingEnd = Shape(PrimitiveType.Sphere, "PillarWallOpeningTool", null);
+			// An opening's end handle: a post standing above the wall and the opening, as the pillars do.
+			GameObject openingEnd = Shape(PrimitiveType.Cylinder, "PillarWallOpeningTool", null);
+			openingEnd.transform.localScale = new Vector3(0.3f, 1.4f, 0.3f);
 			openingEnd.layer = WallLayer;
 			Resources.Register("PillarWallOpeningTool", openingEnd);
 
 			GameObject lineEnd = Shape(PrimitiveType.Sphere, "PillarMeasuringTool", null);
 			lineEnd.layer = MeasureToolLayer;
 			Resources.Register("PillarMeasuringTool", lineEnd);
+			// A measure line's bar: front_scale stretches it along the line to the line's length (its other sides stay
+			// thin), and it sits half a length from the back end, so it spans the two ends.
 			GameObject line = SceneKit.Make("DimensionMeasuringLine", null);
-			Shape(PrimitiveType.Cube, "Line", ScaleChain(line)).layer = MeasureLineLayer;
+			GameObject bar = Shape(PrimitiveType.Cube, "Line", ScaleChain(line));
+			bar.layer = MeasureLineLayer;
+			bar.transform.localPosition = new Vector3(0.5f, 0f, 0.5f);
+			line.transform.Find("front_scale").localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			Resources.Register("DimensionMeasuringLine", line);
 
 			GameObject offNote = SceneKit.Make("OffScreenNotes", null, typeof(BoxCollider), typeof(DragGameObject_Mouse));
@@ -209,7 +226,8 @@ namespace Start
 			rotateGizmoOfff rg = Get<rotateGizmoOfff>();
 			rg.rayMask = ~gui;
 			rg.gridMask = 1;
-			rg.thisMask = (1 << ProductLayer) | (1 << SelectedLayer);
+			// The floors a new product is placed on (rotateGizmoOfff.cloneMask: createDragetitems, dragSceneItems).
+			rg.thisMask = 1 << FloorLayer;
 			Get<selectedRoomPannel>().FloorMask = 1 << FloorLayer;
 			Get<rotate_tool_new>().roateLayerMask = 1;
 			Get<createDragetitems>().wallDragUnMask = ~(1 << WallLayer);

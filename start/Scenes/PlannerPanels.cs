@@ -177,7 +177,7 @@ namespace Start
 			string[][] toggles = {
 				new[] { "DimensionsOn", "DimensionsOnOff", "on" }, new[] { "RoomsLabelOn", "RoomLabelsOnOff", "on" }, new[] { "RoomsLock", "RoomsLockOnOff", "" },
 				new[] { "ScreenIconsOn", "ScreenIconOnOff", "on" }, new[] { "GridViewOn", "GridToggle", "on" }, new[] { "UnitInch", "setUnitSystem", "" },
-				new[] { "unitSnap", "SetActualUnitSystem", "" }, new[] { "MeasureLineSnapOn", "MeasureLineSnapOnOff", "" }, new[] { "PrintPillarOn", "PrintPillarOnOff", "" },
+				new[] { "unitSnap", "SetActualUnitSystem", "" }, new[] { "MeasureLineSnapOn", "MeasureLineSnapOnOff", "on" }, new[] { "PrintPillarOn", "PrintPillarOnOff", "" },
 				new[] { "FullScreen", "FullScreenOOff", "" }, new[] { "WallTransparency", "SetWallTransparence", "on" } };
 			for (int i = 0; i < toggles.Length; i++)
 			{

@@ -62,12 +62,12 @@ namespace Start
 			GameObject snap = Make("GridSnap", s_GuiCam.transform, typeof(TextMesh), typeof(tk2dUIScrollbar));
 			Add<GridSlider>(snap, true);
 			at.gridSliderScript = snap.GetComponent<GridSlider>();
-			// The back scan: a plane under the plan (a Plane is 10 units; LoadScene scales it 0.4 per metre), hidden
-			// until a design with a scan loads, and its bubble.
+			// The back scan: a plane just over the grid, whose collider only the drag tool turns on (a Plane is 10 units;
+			// LoadScene scales it 0.4 per metre), hidden until a design with a scan loads, and its bubble.
 			GameObject backscan = GameObject.CreatePrimitive(PrimitiveType.Plane);
 			s_Roots.Add(backscan);
 			backscan.name = "BackScan";
-			backscan.transform.position = new Vector3(135f, -0.05f, -87f);
+			backscan.transform.position = new Vector3(135f, 0.01f, -87f);
 			Add<BackScan>(backscan);
 			backscan.AddComponent<LE_Object>();
 			GameObject scanRotater = Make("backScanRotater", null, Vector3.zero, 0, typeof(BoxCollider));
@@ -87,6 +87,7 @@ namespace Start
 			Notes();
 			Annotations();
 			Walkthrough();
+			NotesMeasure();
 		}
 
 		// The top bar's catalogue buttons: each names its top category (the catalogue's <name>, case aside), and a click
@@ -203,7 +204,7 @@ namespace Start
 			n.maskedMat = Mat("NoteMask", Color.white);
 
 			// An on-plan note: a text mesh with a collider to drag it by.
-			GameObject note = Make("Note3DText", null, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider), typeof(DragGameObject_Mouse));
+			GameObject note = Make("Note3DText", null, typeof(TextMesh), typeof(BoxCollider), typeof(DragGameObject_Mouse));
 			note.layer = LabelLayer;
 			n._prefab3dText = Player.MakeAsset(note);
 		}
@@ -223,7 +224,6 @@ namespace Start
 			GameObject go = Make("AnnotationsDesignPopup", s_GuiCam.transform);
 			go.SetActive(false);
 			Add<AnnotationsController>(go);
-			Add<AnnotLists>(go);
 			Get<rotateGizmoOfff>().annotationsDesignPopup = go;
 		}
 

@@ -43,6 +43,7 @@ namespace Program.Tests
 		public void Restart()
 		{
 			PlayerPrefs.DeleteAll();
+			Input.Host_ReleaseAll();
 			Player.LoadScene(0);
 			Host.Frames(1);
 		}

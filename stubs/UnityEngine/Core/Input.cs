@@ -48,6 +48,13 @@ namespace UnityEngine
 			if (!down && s_Keys.Remove(key)) s_KeysUp.Add(key);
 		}
 		public static void Host_Scroll(float delta) { s_Scroll += delta; }
+		/// <summary>Lets go of every button and key, as a fresh start of the program has none held.</summary>
+		public static void Host_ReleaseAll()
+		{
+			for (int i = 0; i < 3; i++) Host_MouseButton(i, false);
+			foreach (KeyCode k in new List<KeyCode>(s_Keys)) Host_Key(k, false);
+			s_Axes.Clear();
+		}
 		public static void Host_SetAxis(string axis, float value) { s_Axes[axis] = value; }
 
 		internal static void Internal_BeginFrame()

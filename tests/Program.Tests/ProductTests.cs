@@ -1,0 +1,233 @@
+// Scene 1, "planner": the product jobs P2 (catalogue menu, search, favourites), P3 (placing products from the
+// catalogue), P4 (selecting and changing a product, with undo) and P18 (the shopping cart), driven as a user does:
+// the menu's buttons, drags from its tiles into the plan, presses on the plan, the panel's and the top bar's buttons.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using ApiServer;
+using Microsoft.Extensions.DependencyInjection;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+	[Collection("player")]
+	public class ProductTests
+	{
+		readonly PlayerFixture fx;
+		public ProductTests(PlayerFixture fx) { this.fx = fx; }
+
+		static readonly HttpClient Http = new HttpClient();
+		Store Db { get { return fx.Server.Services.GetRequiredService<Store>(); } }
+		static productInfopannel Panel { get { return GameObject.Find("mainCamera").GetComponent<productInfopannel>(); } }
+
+		// Design 102 saved with the seed's XML and a 4 m x 3 m room (x 127..143, z -93..-81: walls cube0 x 127, cube1
+		// z -81, cube2 x 143, cube3 z -93), opened as the host page opens a design, and shown from the top (2D).
+		async Task OpenRoom()
+		{
+			float[][] c = { new[] { 127f, -93f }, new[] { 143f, -93f }, new[] { 143f, -81f }, new[] { 127f, -81f } };
+			string points = string.Concat(Enumerable.Range(0, 8).Select(i => c[(i + 1) / 2 % 4]).Select(p => "<pointList><x>" + p[0] + "</x><y>0</y><z>" + p[1] + "</z></pointList>"));
+			string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "designs", "102.xml")).Replace("<pointList />", "<pointList>" + points + "</pointList>");
+			var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "design_id", "102" }, { "xml", xml } });
+			Assert.Contains("<result>true</result>", await (await Http.PostAsync(fx.BaseUrl + "webservice2/saveplan", form)).Content.ReadAsStringAsync());
+			fx.Restart();
+			fx.Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked 102|1", "wait 15", "frames 30", "click top_button", "wait");
+		}
+
+		// A top button, then the menu's text buttons by their labels; the tiles' thumbnails load one after another.
+		void Menu(string top, params string[] labels)
+		{
+			fx.Run("click " + top, "wait");
+			foreach (string l in labels) { fx.Host.Click(Button(l)); fx.Run("wait"); }
+			for (int i = 0; i < 3; i++) fx.Run("frames 10", "wait");
+		}
+
+		static GameObject Button(string label) { return GameObject.Find("scrollContent").GetComponentsInChildren<TextMesh>().First(t => t.text == label).transform.parent.gameObject; }
+		static List<GameObject> TileObjects() { return GameObject.Find("scrollContent").GetComponentsInChildren<dragProductsImage>().Select(d => d.gameObject).ToList(); }
+		static List<string> Tiles() { return TileObjects().Select(t => ((weltaNor.Product)t.GetComponent<sendmessageMain>().thisRef).title).ToList(); }
+
+		static Vector3 On(Camera cam, Vector3 world) { Vector3 s = cam.WorldToScreenPoint(world); return new Vector3(s.x, s.y, 0f); }
+		static Vector3 Plan(float x, float z) { return On(Camera.main, new Vector3(x, 0f, z)); }
+		static string M(Vector3 p) { return FormattableString.Invariant($"mouse {p.x} {p.y}"); }
+		void Drag(Vector3 a, Vector3 b) { fx.Run(M(a), M(a) + " down 0", M((a + b) / 2), M(b), M(b) + " up 0", "wait", "frames 3"); }
+		void Press(Vector3 p) { fx.Run(M(p), M(p) + " down 0", M(p) + " up 0", "frames 2"); }
+
+		// A tile dragged from the menu (hovered first, as the pointer passes over it) onto the plan at x, z.
+		void Drop(string title, float x, float z)
+		{
+			GameObject tile = TileObjects().First(t => ((weltaNor.Product)t.GetComponent<sendmessageMain>().thisRef).title == title);
+			Drag(On(GameObject.Find("mainCamera").GetComponent<Camera>(), tile.GetComponent<Collider>().bounds.center), Plan(x, z));
+		}
+
+		static List<dragSceneItems> Placed(string title) { return UnityEngine.Object.FindObjectsOfType<dragSceneItems>().Where(d => d.thisProduct.title == title).ToList(); }
+		static Wall_New Wall(string name) { return GameObject.Find(name).GetComponent<Wall_New>(); }
+		static Room_New Room { get { return UnityEngine.Object.FindObjectsOfType<Room_New>().Single(r => r.name == "floor0"); } }
+
+		[Fact]
+		public void P2_TheMenuBrowsesCategoriesSuppliersAndRangesSearchesAndListsFavourites()
+		{
+			Db.Favourites[1] = new HashSet<int> { 2102 };
+			fx.Restart();
+			fx.Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked 102|1", "wait 15");
+			Menu("c_decorate");
+			string menu = fx.Screen("scrollContent");
+			foreach (string c in new[] { "Flooring", "Wall finishes", "Ceiling finishes" }) Assert.Contains("text=\"" + c + "\"", menu);
+			Menu("c_decorate", "Flooring");
+			Assert.Contains("text=\"Demo Flooring\"", fx.Screen("scrollContent"));
+			Assert.Contains("text=\"Generic Products\"", fx.Screen("scrollContent"));
+			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			Assert.Equal(new[] { "Oak planks" }, Tiles());
+			Assert.Contains("text=\"WOOD\"", fx.Screen("ProductMenu/titleBar"));
+			// The hover card, then back to the supplier's ranges.
+			fx.Run(M(On(GameObject.Find("mainCamera").GetComponent<Camera>(), TileObjects()[0].GetComponent<Collider>().bounds.center)));
+			Assert.Contains("text=\"Oak planks\"", fx.Screen("productInfoObj"));
+			fx.Run("click backButton", "wait");
+			Assert.Empty(Tiles());
+			Assert.Contains("text=\"Wood\"", fx.Screen("scrollContent"));
+
+			// Search: title, keyword, code, supplier, price and id, any case, each product once.
+			fx.Run("type searchTextField OAK", "click BasicSearch", "wait", "frames 10", "wait", "frames 10", "wait");
+			Assert.Equal(new[] { "Bedside table", "Double bed", "Oak planks" }, Tiles().OrderBy(t => t));
+			fx.Run("type searchTextField P-2202", "click BasicSearch", "wait", "frames 10", "wait");
+			Assert.Equal(new[] { "Dining chair" }, Tiles());
+			// The user's favourites, kept at the server.
+			fx.Run("click favourite_products", "wait", "frames 10", "wait");
+			Assert.Equal(new[] { "Bedside table" }, Tiles());
+		}
+
+		[Fact]
+		public async Task P3_ProductsDroppedIntoThePlanAreRegisteredOnTheirRoomOrWall()
+		{
+			await OpenRoom();
+			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			Drop("Double bed", 137f, -87f);
+			dragSceneItems bed = Placed("Double bed").Single();
+			Assert.Equal(new Vector3(137f, 0f, -87f), new Vector3(bed.transform.position.x, 0f, bed.transform.position.z));
+			Assert.Equal(Room, bed.productInRoom_new);
+			Assert.Equal(new[] { bed.gameObject }, Room.cartProductsList[bed.thisProduct]);
+			Assert.Contains("text=\" Double bed\"", fx.Screen("productPannel/ProductTitle"));
+			// A floor finish on the floor, a paint on the face of the wall under the pointer.
+			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			Drop("Oak planks", 141.5f, -82f);
+			Assert.Equal("Oak planks", Room.MyFloorTextureProduct.title);
+			Assert.Contains(Room.cartProductsList.Keys, p => p.title == "Oak planks");
+			Menu("c_decorate", "Wall finishes", "Generic Products");
+			Drop("Sage paint", 135f, -81.1f);
+			Assert.Equal(new[] { "Sage paint" }, Wall("cube1").textureProductList.Keys.Select(p => p.title));
+		}
+
+		// Asked for by an issue: a wall product placed from the catalogue is registered on the wall it snaps to, and the
+		// panel's delete takes it off that wall again.
+		[Fact]
+		public async Task AWallProductIsRegisteredOnItsWallAndLeavesItWhenDeleted()
+		{
+			await OpenRoom();
+			Menu("a_structure", "Heating and lighting", "Generic Products");
+			Drop("Panel radiator", 135f, -92f);
+			dragSceneItems radiator = Placed("Panel radiator").Single();
+			Wall_New wall = Wall("cube3");
+			Assert.Equal(wall, radiator.GetComponent<WallSnapping>().onTheWall);
+			Assert.Equal(new[] { radiator }, wall.allCreatedProductsOnThisWall);
+			Assert.Equal(new[] { radiator.gameObject }, wall.cartProductsList[radiator.thisProduct]);
+			Assert.All(new[] { "cube0", "cube1", "cube2" }, w => Assert.Empty(Wall(w).allCreatedProductsOnThisWall));
+
+			Press(On(Camera.main, radiator.GetComponent<Collider>().bounds.center));
+			Assert.Equal(radiator.gameObject, Panel.selectedGo);
+			fx.Run("click buttonPannel/Delete", "frames 2");
+			Assert.Empty(Placed("Panel radiator"));
+			Assert.Empty(wall.allCreatedProductsOnThisWall);
+			Assert.Empty(wall.cartProductsList);
+		}
+
+		[Fact]
+		public async Task P4_ASelectedProductMovesRotatesFlipsLocksWithUndoAndIsDuplicatedDeletedAndFavourited()
+		{
+			await OpenRoom();
+			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			Drop("Double bed", 137f, -87f);
+			GameObject bed = Placed("Double bed").Single().gameObject;
+			Press(Plan(137f, -87f));
+			Assert.True(Panel.isPanelup);
+			Assert.Equal(bed, Panel.selectedGo);
+			// Dragged 2 units each way; then its rotate handle, at a radius that follows its size, dragged round.
+			Drag(Plan(137f, -87f), Plan(139f, -85f));
+			Assert.Equal(new Vector3(139f, 0f, -85f), new Vector3(bed.transform.position.x, 0f, bed.transform.position.z));
+			Vector3 handle = GameObject.Find("rotater").GetComponent<Collider>().bounds.center;
+			Assert.Equal(bed.GetComponent<Renderer>().bounds.size.z * 8 / 6.1f, Vector3.Distance(new Vector3(handle.x, 0, handle.z), new Vector3(139f, 0, -85f)), 1);
+			Drag(On(Camera.main, handle), Plan(149f, -85f));
+			Assert.InRange(bed.transform.eulerAngles.y, 10f, 350f);
+			Assert.Null(bed.transform.parent);
+			fx.Run("click buttonPannel/FlipHorizontal", "click buttonPannel/Lock");
+			Assert.True(bed.transform.localScale.z < 0);
+			Assert.True(bed.GetComponent<dragSceneItems>().ifProductLocked);
+			Assert.Contains("sprite=\"Lock_blue\"", fx.Screen("buttonPannel/Lock"));
+			// Undo takes back the lock, the flip and the turn, last first.
+			fx.Run("click undo", "frames 1");
+			Assert.False(bed.GetComponent<dragSceneItems>().ifProductLocked);
+			fx.Run("click undo", "frames 1");
+			Assert.True(bed.transform.localScale.z > 0);
+			fx.Run("click undo", "frames 1");
+			Assert.Equal(0f, bed.transform.eulerAngles.y, 0);
+
+			// The related products of the shown product; its heart adds it to the favourites at the server and removes it.
+			fx.Run("click RelatedProducts", "wait", "frames 10", "wait");
+			Assert.Equal(new[] { "Bedside table" }, Tiles());
+			fx.Run("click buttonPannel/Favourite", "wait");
+			Assert.Contains(2101, Db.Favourites[1]);
+			fx.Run("click favourite_products", "wait", "frames 10", "wait");
+			Assert.Contains("Double bed", Tiles());
+			fx.Run("click buttonPannel/Favourite", "wait");
+			Assert.DoesNotContain(2101, Db.Favourites[1]);
+
+			// Its size typed in the panel, and its frame's second swatch.
+			fx.Run("click buttonPannel/Measure", "type productPannel/measureContent/widthEzField 1200", "click productPannel/measureContent/Apply");
+			Assert.Equal(1200f, bed.GetComponent<dragSceneItems>().pitemWidth);
+			Assert.Equal(0.545f * 1200 / 1600, Mathf.Abs(bed.transform.localScale.z), 3);
+			fx.Run("click buttonPannel/Attributes", "wait");
+			fx.Host.Click(GameObject.Find("productPannel/Attribute").GetComponentsInChildren<save_actualTextureList>()[1].gameObject);
+			fx.Run("wait");
+			Assert.Equal("White", bed.GetComponent<dragSceneItems>().selectedTextureList.Single(k => k.Key.partname == "Frame").Value.colorName);
+
+			fx.Run("click buttonPannel/Duplicate", "wait", "frames 3");
+			Assert.Equal(2, Placed("Double bed").Count);
+			fx.Run("click buttonPannel/Delete", "frames 2");
+			Assert.Equal(new[] { bed.GetComponent<dragSceneItems>() }, Placed("Double bed"));
+			fx.Run("click buttonPannel/Close", "frames 2");
+			Assert.False(Panel.isPanelup);
+		}
+
+		[Fact]
+		public async Task P18_TheCartListsTheRoomsProductsWithPricesAndIsPrintedAndSaved()
+		{
+			await OpenRoom();
+			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			Drop("Double bed", 137f, -87f);
+			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			Drop("Oak planks", 141.5f, -82f);
+			// A product of no supplier is left out of a client build's cart.
+			Menu("a_structure", "Heating and lighting", "Generic Products");
+			Drop("Panel radiator", 135f, -92f);
+			Db.DesignById(102).Cart = null;
+			fx.Run("click cart", "wait");
+			string cart = fx.Screen("CartPopup");
+			Assert.Contains("text=\"2 items(s)\"", cart);
+			foreach (string t in new[] { "Double bed", "P-2101", "£ 499", "(ITEM)", "£499", "1600 x 2000 x 900 mt", "Oak planks", "£0", "GRAND TOTAL : £499" })
+				Assert.Contains("text=\"" + t + "\"", cart);
+			Assert.DoesNotContain("Panel radiator", cart);
+			// The bed keeps its catalogue size: no changed-size star on its row.
+			Transform bedRow = GameObject.Find("CartPopup").GetComponentsInChildren<TextMesh>().First(t => t.text == "Double bed").transform.parent;
+			Assert.False(bedRow.Find("dimension_star").gameObject.activeSelf);
+			string printed = Db.DesignById(102).Cart;
+			Assert.Contains("<title>Double bed</title>", printed);
+			Assert.Contains("<title>Oak planks</title>", printed);
+			Db.DesignById(102).Cart = null;
+			fx.Run("click CartPopup/saveCart", "wait");
+			Assert.Contains("<cart_total>499</cart_total>", Db.DesignById(102).Cart);
+			fx.Run("click CartPopup/closeCart");
+			Assert.Null(GameObject.Find("CartPopup"));
+		}
+	}
+}

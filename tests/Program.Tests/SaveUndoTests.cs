@@ -1,0 +1,293 @@
+// Scene 1, "planner": save, save as and the new/load popup (P17), reloading a saved plan (P1), undo and redo (P16),
+// screenshot, mail and print (P19) and the back scan (P20), driven through the start's scene and the host's commands.
+using System;
+using System.IO;
+using System.Linq;
+using ApiServer;
+using Microsoft.Extensions.DependencyInjection;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+	[Collection("player")]
+	public class SaveUndoTests
+	{
+		readonly PlayerFixture fx;
+		public SaveUndoTests(PlayerFixture fx) { this.fx = fx; }
+
+		Store Db { get { return fx.Server.Services.GetRequiredService<Store>(); } }
+
+		// A design of alice's holding design 101's saved plan (or another's), opened as the dashboard opens one.
+		Design Open(int from = 101)
+		{
+			Design d;
+			lock (Db.Gate)
+			{
+				Design src = Db.DesignById(from);
+				d = new Design { id = Db.NextDesignId(), user_id = 1, created_by = 1, title = "Save test " + from, desc = "", xml = src.xml, back_scan = src.back_scan, start_date = "2024-02-01", tag_id = "" };
+				Db.Designs.Add(d);
+			}
+			Reopen(d.id);
+			return d;
+		}
+
+		void Reopen(int id)
+		{
+			fx.Restart();
+			InAppBrowserActions.loadID = id.ToString();
+			InAppBrowserActions.userID = "1";
+			fx.Run("scene planner", "wait 15", "frames 60");
+		}
+
+		void Forget(params Design[] designs) { lock (Db.Gate) foreach (Design d in designs) Db.Designs.Remove(d); }
+
+		string Logged(params string[] commands)
+		{
+			StringWriter log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try { fx.Run(commands); }
+			finally { Console.SetOut(console); }
+			return log.ToString();
+		}
+
+		static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
+		// The message, its lines joined again.
+		static string Response { get { return Text("ResponsePopup/ResponseText").Replace("\n", ""); } }
+
+		// ---------------- P1 and P17: a saved plan opened, saved and opened again ----------------
+		[Fact]
+		public void P1_ASavedPlanOpensWithItsRoomProductAndNoteAndComesBackTheSameAfterASave()
+		{
+			Design d = Open();
+			try
+			{
+				Assert.False(GameObject.Find("mainCamera").GetComponent<LoadScene>().logoAnimGo.activeSelf);
+				Assert.Equal(d.title, Text("designTitleTextMesh"));
+				string plan = Plan();
+				Assert.Contains("cube3 ", plan);
+				Assert.Contains("room floor0", plan);
+				Assert.Contains("product Double bed (133.00, 0.00, -87.00) (0.55, 0.55, 0.55)", plan);
+				Assert.Contains("note Bed against the wall (138.50, 50.00, -85.00)", plan);
+				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
+				Reopen(d.id);
+				Assert.Equal(plan, Plan());
+			}
+			finally { Forget(d); }
+		}
+
+		// What the plan shows: walls, rooms, products and notes with their places.
+		static string Plan()
+		{
+			Func<Vector3, string> v = p => FormattableString.Invariant($"({p.x:F2}, {p.y:F2}, {p.z:F2})");
+			var walls = Camera.main.GetComponent<DrawLine76>().cubeList.Cast<GameObject>().Select(c => c.name + " " + v(c.GetComponent<MeshRenderer>().bounds.center) + " " + v(c.GetComponent<MeshRenderer>().bounds.size));
+			var rooms = UnityEngine.Object.FindObjectsOfType<Room_New>().Select(r => "room " + r.room_name + " " + r.room_label);
+			var products = UnityEngine.Object.FindObjectsOfType<dragSceneItems>().Select(p => "product " + p.thisProduct.title + " " + v(p.transform.position) + " " + v(p.transform.localScale));
+			var notes = GameObject.Find("NotesList").GetComponentsInChildren<DragGameObject_Mouse>().Where(n => n.transform.parent.name == "NotesList")
+				.Select(n => "note " + n.GetComponent<TextMesh>().text + " " + v(n.transform.position));
+			return string.Join("\n", walls.Concat(rooms.OrderBy(r => r)).Concat(products.OrderBy(p => p)).Concat(notes.OrderBy(n => n)));
+		}
+
+		// ---------------- P17: save, save as, the new/load popup ----------------
+		[Fact]
+		public void P17_SaveSendsThePlanAndSaveAsMakesANewDesignThatLaterSavesGoTo()
+		{
+			Design d = Open(), copy = null;
+			try
+			{
+				d.xml = null;
+				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait", "frames 20");
+				Assert.Equal("Design saved successfully.", Response);
+				Assert.Contains("<pointList>", d.xml);
+				Assert.Contains("<wall_name>cube0</wall_name>", d.xml);
+				// The cart goes up after the plan.
+				Assert.Contains("<design_id>" + d.id + "</design_id>", d.Cart);
+
+				fx.Run("click TopRightBar/save", "click SavePopup/SaveAsToggle", "type SavePopup/PlanName Loft copy", "click SavePopup/Ok", "wait", "frames 20");
+				copy = Db.Designs.Last();
+				Assert.Equal("Loft copy", copy.title);
+				Assert.Equal(d.xml, copy.xml);
+				Assert.Equal("Design saved as \"Loft copy\".", Response);
+				Assert.Equal("Loft copy", Text("designTitleTextMesh"));
+				// The plan now open is the copy: the next save goes to it.
+				copy.xml = d.xml = null;
+				fx.Run("click TopRightBar/save", "click SavePopup/SaveToggle", "click SavePopup/Ok", "wait");
+				Assert.NotNull(copy.xml);
+				Assert.Null(d.xml);
+			}
+			finally { Forget(d, copy); }
+		}
+
+		[Fact]
+		public void P17_TheLoadPopupOpensASavedDesignWithTheSamePlan()
+		{
+			Design d = Open();
+			try
+			{
+				string plan = Plan();
+				Assert.Equal(4, Camera.main.GetComponent<DrawLine76>().cubeList.Count);
+				fx.Run("click TopRightBar/settings_icon", "click SettingsPanel/PrintPillarOn", "click TopRightBar/save", "click SavePopup/Ok", "wait", "click TopRightBar/load", "wait");
+				GameObject row = GameObject.Find("loadScrollArea/content").GetComponentsInChildren<TextMesh>().First(t => t.text == d.title).transform.parent.gameObject;
+				fx.Host.Click(row);
+				fx.Run("click NewLoadPopup/Ok", "wait 15", "frames 60");
+				Assert.Equal(d.id, LoadScene.currentId);
+				Assert.Equal(plan, Plan());
+				Assert.True(GameObject.Find("mainCamera").GetComponent<LoadScene>().toggle_buttons.First(t => t._name == "PrintPillarOn").button.IsOn);
+				// "New design" only tells where the new design is made.
+				fx.Run("click TopRightBar/load", "wait", "click NewLoadPopup/NewDesignToggle", "click NewLoadPopup/Ok", "frames 20");
+				Assert.Equal("Redirecting to the Create New Design page", Response);
+			}
+			finally { Forget(d); SettingsMenu.printPillarOn = false; }
+		}
+
+		// ---------------- P16: undo and redo ----------------
+		[Fact]
+		public void P16_UndoTakesBackAMoveAFlipAndALockLastFirstAndRedoMakesThemAgain()
+		{
+			Design d = Open();
+			try
+			{
+				fx.Run("click mainCamera/RightToolBar/top_button", "wait 5");
+				dragSceneItems bed = UnityEngine.Object.FindObjectsOfType<dragSceneItems>().Single();
+				Vector3 at = bed.transform.position, scale = bed.transform.localScale;
+				// An opened plan has nothing to undo.
+				fx.Run("click undo", "click redo");
+				Near(at, bed.transform.position);
+				Drag(at, at + new Vector3(2f, 0f, 1f));
+				Vector3 moved = bed.transform.position;
+				Near(at + new Vector3(2f, 0f, 1f), moved);
+				fx.Run("click buttonPannel/FlipHorizontal", "click buttonPannel/Lock");
+				Vector3 flipped = bed.transform.localScale;
+				Assert.NotEqual(scale, flipped);
+				Assert.True(bed.ifProductLocked);
+				fx.Run("click undo", "click undo");
+				Assert.False(bed.ifProductLocked);
+				Assert.Equal(scale, bed.transform.localScale);
+				Near(moved, bed.transform.position);
+				fx.Run("click undo");
+				Near(at, bed.transform.position);
+				fx.Run("click redo");
+				Near(moved, bed.transform.position);
+				Assert.Equal(scale, bed.transform.localScale);
+				fx.Run("click redo", "click redo");
+				Assert.Equal(flipped, bed.transform.localScale);
+				Assert.True(bed.ifProductLocked);
+				Assert.Contains("sprite=\"Lock_blue\"", fx.Screen("buttonPannel/Lock"));
+			}
+			finally { Forget(d); }
+		}
+
+		static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected.ToString("F3") + " != " + actual.ToString("F3")); }
+
+		// ---------------- P19: screenshot, mail, print ----------------
+		[Fact]
+		public void P19_APictureIsSavedAndMailedAndThePrintIsSentWithItsSettings()
+		{
+			Design d = Open();
+			try
+			{
+				fx.Run("click TopRightBar/camera", "wait", "click SaveScreenshotPopup/Save", "frames 20");
+				Assert.Equal("Please enter name of the screenshot", Response);
+				fx.Run("type SaveScreenshotPopup/PictureName Kitchen view", "click SaveScreenshotPopup/Save", "wait", "frames 20");
+				Assert.Equal("Snapshot saved.", Response);
+				Assert.Equal(1920, Png(Db.Files["images/designs/" + d.id + ".png"].Bytes).x);
+				fx.Run("click TopRightBar/share", "click ShareMenu/ShareViaEmail", "type EmailWindow/Email bob@example.com", "click EmailWindow/AsPdf", "click EmailWindow/Send", "wait", "frames 20");
+				Assert.Equal("The snapshot has been sent to bob@example.com as pdf.", Response);
+				string post = Logged("click TopRightBar/share", "click ShareMenu/ShareViaFacebook", "wait");
+				string shared = Db.Files.Keys.Last(k => k.StartsWith("media/player/test/selvito-"));
+				Assert.Contains("[ExternalCall] postToFeed(" + fx.BaseUrl + shared + ")", post);
+
+				string log = Logged("click TopRightBar/print", "click PrintFieldsPopup/Next", "wait 3", "choose PrinterPopup/DropDownsContainer/Paper_Size_DropDown 1",
+					"choose PrinterPopup/DropDownsContainer/Scale_DropDown_MM 2", "click PrinterPopup/CheckBoxesContainer/FirstColumnCheckBoxes/PrintProductList",
+					"click PrinterPopup/PrintButton", "wait", "frames 20");
+				Assert.True(Response == "Your print is ready.", log);
+				string key = Db.Files.Keys.Last(k => k.StartsWith("media/print/" + d.id + "-"));
+				Assert.Contains("[OpenURL] " + fx.BaseUrl + key, log);
+				// A3 landscape at 1:50, printed from the title block the design saved.
+				Assert.Equal(new Vector2(2400, 1250), Png(Db.Files[key].Bytes));
+				Assert.Contains("<paper_size>A3</paper_size>", log);
+				Assert.Contains("<paper_scale>1:50</paper_scale>", log);
+				Assert.Contains("<plan_title>Loft apartment</plan_title>", log);
+				Assert.Contains("<products>\n    <id>2101</id>", log.Replace("\r", ""));
+			}
+			finally { Forget(d); }
+		}
+
+		static Vector2 Png(byte[] png)
+		{
+			Texture2D t = new Texture2D(1, 1);
+			t.LoadImage(png);
+			return new Vector2(t.width, t.height);
+		}
+
+		[Fact]
+		public void P19_AnEmptyPlanHasNothingToPrintAndNoPictureToMail()
+		{
+			Design d = Open(103);
+			try
+			{
+				fx.Run("click TopRightBar/print", "click PrintFieldsPopup/Next", "wait 3", "click PrinterPopup/PrintButton", "frames 20");
+				Assert.Equal("There is nothing to print...", Response);
+				fx.Run("click ResponsePopup/Close", "click TopRightBar/share", "click ShareMenu/ShareViaEmail", "frames 20");
+				Assert.Equal("No ScreenShot Taken", Response);
+				Assert.Null(GameObject.Find("EmailWindow"));
+			}
+			finally { Forget(d); }
+		}
+
+		// ---------------- P20: the back scan ----------------
+		[Fact]
+		public void P20_TheBackScanIsShownMovedScaledRotatedLockedAndHidden()
+		{
+			Design d = Open(102);
+			int lines = MeasuringTool.lineCnt, ends = MeasuringTool.lineEndCnt;
+			try
+			{
+				Transform scan = GameObject.Find("mainCamera").GetComponent<LoadScene>().backScanObj.transform;
+				Assert.True(scan.gameObject.activeSelf);
+				Assert.Equal(new Vector3(3.2f, 1f, 2.4f), scan.localScale);
+				fx.Run("click RightToolBar/top_button", "click LeftToolBar/p_dragbackscan");
+				Vector3 start = scan.position;
+				Drag(start, start + new Vector3(2f, 0f, 1f));
+				Assert.NotEqual(start, scan.position);
+				Vector3 moved = scan.position;
+				fx.Host.Click(GameObject.Find("mainCamera").GetComponent<BackScanPannel>().info);
+				fx.Run("type BackScanPanel/MeasureMenu/Width 10", "type BackScanPanel/MeasureMenu/Height 5", "click BackScanPanel/MeasureMenu/Apply");
+				Assert.Equal(new Vector3(4f, 1f, 2f), scan.localScale);
+				float yaw = (scan.eulerAngles.y + 45f) % 360f;
+				fx.Run("click BackScanPanel/Rotate45");
+				Assert.Equal(yaw, scan.eulerAngles.y, 3);
+				fx.Run("click BackScanPanel/Lock");
+				Drag(moved, moved + new Vector3(2f, 0f, 1f));
+				Near(moved, scan.position);
+				// Scaled by a line drawn over it, 2 units (0.5 m) long, that should be 1000 mm: twice as large.
+				fx.Run("click BackScanPanel/SetScale");
+				Drag(moved + new Vector3(-1f, 0f, 0f), moved + new Vector3(1f, 0f, 0f));
+				fx.Run("mouse 5 5", "frames 2", "type SetScanScalePopup/Length 1000", "click SetScanScalePopup/Ok");
+				Near(new Vector3(8f, 1f, 4f), scan.localScale);
+				fx.Run("click BackScanPanel/ShowHide");
+				Assert.False(scan.gameObject.activeSelf);
+				Assert.NotNull(GameObject.Find("RightToolBar/ShowBackScan"));
+				// Saved and opened again: where, how large and how turned it was, locked and hidden.
+				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
+				Reopen(d.id);
+				scan = GameObject.Find("mainCamera").GetComponent<LoadScene>().backScanObj.transform;
+				Near(moved, scan.position);
+				Near(new Vector3(8f, 1f, 4f), scan.localScale);
+				Assert.Equal(yaw, scan.eulerAngles.y, 3);
+				Assert.False(scan.gameObject.activeSelf);
+				Assert.True(GameObject.Find("mainCamera").GetComponent<BackScanPannel>().backScanLocked);
+			}
+			// The scale line counts among the measure lines: the next test numbers its lines as before.
+			finally { Forget(d); MeasuringTool.lineCnt = lines; MeasuringTool.lineEndCnt = ends; }
+		}
+
+		void Drag(Vector3 from, Vector3 to)
+		{
+			Vector3 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
+			string m = FormattableString.Invariant($"mouse {a.x:F2} {a.y:F2}"), n = FormattableString.Invariant($"mouse {b.x:F2} {b.y:F2}");
+			fx.Run(m, "frames 2", m + " down 0", "frames 2", n, "frames 2", n + " up 0", "frames 2");
+		}
+	}
+}
