@@ -1,13 +1,10 @@
 // Scene 1, "planner": the cameras (P21: zoom and pan in 2D, orbit, zoom and move in 3D, walkthrough, sky time and
 // lights), the settings (P22) and the tool bar (P23, with the way back to the dashboard), driven through the start's
 // scene and the host's commands; held tk2d buttons are pressed as a pointer held on them.
-using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ApiServer;
 using GridFramework.Grids;
-using Microsoft.Extensions.DependencyInjection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -25,29 +22,11 @@ namespace Program.Tests
 		static Camera Grid { get { return GameObject.Find("GridCamera").GetComponent<Camera>(); } }
 		static Vector3 Pos { get { return Plan.transform.position; } }
 
-		// The planner on design id ("2400": none, an empty plan), as the dashboard opens it.
-		void Open(string id = "2400")
-		{
-			fx.Restart();
-			InAppBrowserActions.loadID = id;
-			InAppBrowserActions.userID = "1";
-			fx.Run("scene planner", "wait 15", "frames 5");
-		}
-
-		// A design of alice's with one 4 m x 3 m room (SaveXML's point list, two points a wall), for the walkthrough.
+		// A design of alice's with one 4 m x 3 m room, for the walkthrough.
 		string RoomDesign()
 		{
-			Store db = fx.Server.Services.GetRequiredService<Store>();
-			float[][] c = { new[] { 127f, -93f }, new[] { 143f, -93f }, new[] { 143f, -81f }, new[] { 127f, -81f } };
-			string points = string.Concat(Enumerable.Range(0, 8).Select(i => c[(i + 1) / 2 % 4])
-				.Select(p => "<pointList><x>" + p[0] + "</x><y>0</y><z>" + p[1] + "</z></pointList>"));
-			lock (db.Gate)
-			{
-				Design d = new Design { id = db.NextDesignId(), user_id = 1, created_by = 1, title = "Walk", start_date = "2024-02-01", tag_id = "",
-					xml = Regex.Replace(db.DesignById(105).xml, @"<pointList\s*/>|<pointList>\s*(<pointList>[\s\S]*?</pointList>\s*)*</pointList>", "<pointList>" + points + "</pointList>") };
-				db.Designs.Add(d);
-				return d.id.ToString();
-			}
+			return fx.AddDesign(new Design { user_id = 1, created_by = 1, title = "Walk", start_date = "2024-02-01", tag_id = "",
+				xml = Regex.Replace(fx.Db.DesignById(105).xml, @"<pointList\s*/>|<pointList>\s*(<pointList>[\s\S]*?</pointList>\s*)*</pointList>", "<pointList>" + fx.RoomPoints + "</pointList>") }).id.ToString();
 		}
 
 		static string At(GameObject go, float dx = 0, float dy = 0)
@@ -80,7 +59,7 @@ namespace Program.Tests
 		[Fact]
 		public void P21_TheZoomAndPanButtonsTheJoystickAndTheWheelMoveThePlanCamera()
 		{
-			Open();
+			fx.OpenPlanner("2400", 5);
 			Assert.Equal(new Vector3(90f, 90f, 0f), Plan.transform.eulerAngles);
 			float size = Plan.orthographicSize;
 			Assert.Equal(0.45f * 20f, size, 3); // the zoom slider's
@@ -115,7 +94,7 @@ namespace Program.Tests
 		[Fact]
 		public void P21_TheThreeDViewOrbitsZoomsMovesAndGivesBackTheTwoDView()
 		{
-			Open();
+			fx.OpenPlanner("2400", 5);
 			Plan.GetComponent<DrawLine76>().Switchd3DTwice(); // the 3D view button (P8)
 			fx.Run("wait 2");
 			Transform target = GameObject.Find("CamTarget3D").transform;
@@ -154,7 +133,7 @@ namespace Program.Tests
 		[Fact]
 		public void P21_TheWalkthroughWalksLooksAndSetsTheSkyTimeThenGivesBackThePlan()
 		{
-			Open(RoomDesign());
+			fx.OpenPlanner(RoomDesign(), 5);
 			fx.Run("click mainCamera/RightToolBar/walkthrough_button", "wait 4");
 			GameObject player = GameObject.Find("FPSController");
 			Assert.NotNull(player);
@@ -194,7 +173,7 @@ namespace Program.Tests
 		[Fact]
 		public void P22_TheSettingsTogglesSetTheDisplayUnitSnapScreenAndLights()
 		{
-			Open();
+			fx.OpenPlanner("2400", 5);
 			fx.Run("click mainCamera/TopRightBar/settings_icon");
 			Assert.NotNull(GameObject.Find("mainCamera/SettingsPanel"));
 			DrawLine76 d = Plan.GetComponent<DrawLine76>();
@@ -254,12 +233,7 @@ namespace Program.Tests
 			Assert.True(ActivateTools.basicPointerBool && !MeasuringTool.measureLineTool);
 			Assert.Equal(Color.white, measure.GetComponent<tk2dClippedSprite>().color);
 
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { fx.Run("click TopRightBar/help"); }
-			finally { Console.SetOut(console); }
-			Assert.Contains("[OpenURL] https://", log.ToString());
+			Assert.Contains("[OpenURL] https://", fx.Logged("click TopRightBar/help"));
 
 			// Exit asks first: cancel stays, OK goes back to the dashboard, still logged in.
 			fx.Run("click TopRightBar/exit", "click mainCamera/ExitPopup/Cancel_button");

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
@@ -17,8 +16,6 @@ namespace Program.Tests
 	{
 		readonly PlayerFixture fx;
 		public CatalogueTests(PlayerFixture fx) { this.fx = fx; }
-
-		static readonly HttpClient Http = new HttpClient();
 
 		static T Read<T>(string xml) { return (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(xml)); }
 
@@ -48,7 +45,7 @@ namespace Program.Tests
 				Assert.Contains(all, p => p.itemType == kind[0] && p.snapto == kind[1]);
 			Assert.Contains(all, p => !p.is_published);
 			// productXmlParser.GetMaskProduct: the last product of this file is the wall openings' mask.
-			all.Add(Read<FavoriteProducts>(await Http.GetStringAsync(fx.BaseUrl + "media/player/Raw/asset_bundles/webgl/favIndex.xml")).products.Last());
+			all.Add(Read<FavoriteProducts>(await fx.Http.GetStringAsync(fx.BaseUrl + "media/player/Raw/asset_bundles/webgl/favIndex.xml")).products.Last());
 
 			var urls = new HashSet<string>();
 			foreach (Product p in all)
@@ -63,7 +60,7 @@ namespace Program.Tests
 				if (!p.itemType.EndsWith("obj")) continue;
 				Assert.Equal("0", p.product_bundleId);
 				urls.UnionWith(new[] { p.filePath, p.mtlfilePath, p.defaultTextures[0] });
-				string obj = await Http.GetStringAsync(p.filePath), mtl = await Http.GetStringAsync(p.mtlfilePath);
+				string obj = await fx.Http.GetStringAsync(p.filePath), mtl = await fx.Http.GetStringAsync(p.mtlfilePath);
 				// A part's textures go to the model's materials whose names the texture URL contains.
 				foreach (ProductMaterial part in p.prodMaterials)
 				{
@@ -74,7 +71,7 @@ namespace Program.Tests
 				}
 			}
 			Assert.All(urls, u => Assert.StartsWith(fx.BaseUrl, u));
-			foreach (string u in urls) Assert.True((await Http.GetAsync(u)).IsSuccessStatusCode, u);
+			foreach (string u in urls) Assert.True((await fx.Http.GetAsync(u)).IsSuccessStatusCode, u);
 		}
 
 		[Fact]

@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Linq;
 using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -17,8 +16,6 @@ namespace Program.Tests
 	{
 		readonly PlayerFixture fx;
 		public DashboardTests(PlayerFixture fx) { this.fx = fx; }
-
-		Store Db { get { return fx.Server.Services.GetRequiredService<Store>(); } }
 
 		void Login(string user = "alice", bool remember = false)
 		{
@@ -36,24 +33,9 @@ namespace Program.Tests
 		static string Message { get { return Text("ErrorPopup/Panel/Message"); } }
 		static string Heading { get { return Text("TopBar/Heading"); } }
 
-		string Logged(params string[] commands)
-		{
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { fx.Run(commands); }
-			finally { Console.SetOut(console); }
-			return log.ToString();
-		}
-
 		Design AddDesign(string title, int client = 0, int user = 1)
 		{
-			lock (Db.Gate)
-			{
-				Design d = new Design { id = Db.NextDesignId(), user_id = user, created_by = user, client_id = client, title = title, start_date = "2024-02-01", tag_id = "" };
-				Db.Designs.Add(d);
-				return d;
-			}
+			return fx.AddDesign(new Design { user_id = user, created_by = user, client_id = client, title = title, start_date = "2024-02-01", tag_id = "" });
 		}
 
 		// Design manager on a client (or "My designs"), the list filtered down to one design row.
@@ -83,12 +65,12 @@ namespace Program.Tests
 		public void D2_LoginKeepsTheSessionOpensTheDashboardAndLoadsTheCatalogue()
 		{
 			fx.Restart();
-			string log = Logged("type LoginPanel/Username alice", "type LoginPanel/Password alice123", "click LoginPanel/RememberMe", "click LoginPanel/SignIn", "wait");
+			string log = fx.Logged("type LoginPanel/Username alice", "type LoginPanel/Password alice123", "click LoginPanel/RememberMe", "click LoginPanel/SignIn", "wait");
 			Assert.DoesNotContain("Exception", log);
 			Assert.True(Active("Canvas/DashboardPanel"));
 			Assert.Equal("alice", PlayerPrefs.GetString("user_key"));
 			Assert.Equal(1, PlayerPrefs.GetInt("id_key"));
-			Assert.Equal(1, Db.Tokens[PlayerPrefs.GetString("token_key")]);
+			Assert.Equal(1, fx.Db.Tokens[PlayerPrefs.GetString("token_key")]);
 			Assert.True(ScreenManager._screenManagerInstance.isRememberMebool.IsrememberMe);
 			Assert.NotNull(GameObject.Find("loginProductXmlParser(Clone)").GetComponent<LoginProductParser>().iXML);
 			Assert.False(Active("Canvas/LoadingImage"));
@@ -116,7 +98,7 @@ namespace Program.Tests
 			fx.Run("click TopBar/Back");
 			Assert.Equal("DASHBOARD", Heading);
 			Assert.False(Active("Canvas/DashboardPanel/SharingCentrePanel"));
-			Assert.Contains("[OpenURL] " + UI_ConfigAPI_Scripts.helpURL, Logged("click LeftMenu/Help"));
+			Assert.Contains("[OpenURL] " + UI_ConfigAPI_Scripts.helpURL, fx.Logged("click LeftMenu/Help"));
 			fx.Run("click LeftMenu/Logout", "wait");
 			Assert.True(Active("Canvas/LoginPanel"));
 			Assert.False(PlayerPrefs.HasKey("token_key") || PlayerPrefs.HasKey("user_key"));
@@ -167,7 +149,7 @@ namespace Program.Tests
 				"type AddEditClientPanel/StartDate 01-05-2024", "choose AddEditClientPanel/Tag 2", "click AddEditClientPanel/Confirm", "wait");
 			Assert.Equal("Client created successfully", Message);
 			Assert.Equal("DESIGN MANAGER", Heading);
-			Client c = Db.Clients.Last(x => x.lastname == "Garcia");
+			Client c = fx.Db.Clients.Last(x => x.lastname == "Garcia");
 			Assert.Equal(new[] { "Ms", "Cardiff", "2024-05-01", "5" }, new[] { c.title, c.city, c.start_date, c.tag_id });
 			string row = "ClientList/Content/" + c.id + "clientMariaGarcia";
 			Assert.True(Active(row));
@@ -179,7 +161,7 @@ namespace Program.Tests
 			fx.Run("type AddEditClientPanel/City Swansea", "click AddEditClientPanel/Confirm", "wait");
 			Assert.Equal("Client updated successfully", Message);
 			Assert.Equal(new[] { "Swansea", "2024-05-01", "5" }, new[] { c.city, c.start_date, c.tag_id });
-			lock (Db.Gate) Db.Clients.Remove(c);
+			lock (fx.Db.Gate) fx.Db.Clients.Remove(c);
 		}
 
 		[Fact]
@@ -189,7 +171,7 @@ namespace Program.Tests
 			fx.Run("click LeftMenu/DesignManager", "wait", "click ClientList/Content/14clientNoraSmithson/Select", "wait", "click ClientHead/DeleteClient");
 			Assert.Contains("delete client", Text("AlertPopup/Message"));
 			fx.Run("click AlertPopup/Yes", "wait");
-			Client nora = Db.Clients.First(x => x.id == 14);
+			Client nora = fx.Db.Clients.First(x => x.id == 14);
 			Assert.Equal(0, nora.published);
 			Assert.False(Active("ClientList/Content/14clientNoraSmithson"));
 			fx.Run("click ClientTabs/DeletedClients", "wait");
@@ -234,7 +216,7 @@ namespace Program.Tests
 			Assert.Equal("Bathroom", tags.GetChild(2).GetComponentInChildren<Text>().text);
 			fx.Host.Click(tags.GetChild(2).gameObject);
 			fx.Run("type Form/Title Anders ensuite", "type Form/Description Small", "type Form/StartDate 02-06-2024", "click Form/TemplateNo", "click Form/Confirm", "wait");
-			Design d = Db.Designs.Last(x => x.title == "Anders ensuite");
+			Design d = fx.Db.Designs.Last(x => x.title == "Anders ensuite");
 			Assert.Equal(new object[] { 12, "2", "2024-06-02", 0 }, new object[] { d.client_id, d.tag_id, d.start_date, d.is_template });
 			Assert.True(Active("Canvas/DashboardPanel/HowToStartPanel"));
 			Assert.Equal(d.id.ToString(), InAppBrowserActions.loadID);
@@ -246,7 +228,7 @@ namespace Program.Tests
 			Assert.Equal(new object[] { "Small, tiled", "1", 1, "2024-06-02" }, new object[] { d.desc, d.tag_id, d.is_template, d.start_date });
 			fx.Run("type DesignManagerPanel/Search ensuite");
 			Assert.Equal("Kitchen", Text(Row + "/Tag/Text"));
-			lock (Db.Gate) Db.Designs.Remove(d);
+			lock (fx.Db.Gate) fx.Db.Designs.Remove(d);
 		}
 
 		[Fact]
@@ -288,7 +270,7 @@ namespace Program.Tests
 			DesignRow(null, "Shed twelve");
 			fx.Run("click " + Row + "/Options/Share", "type ShareDesignPanel/Email bob@example.com", "click ShareDesignPanel/Confirm", "wait");
 			Assert.Equal("Shared Successfully", Text("ErrorPopup/Panel/Head"));
-			Assert.Contains(Db.Shares, s => s.design_id == d.id && s.from_user_id == 1 && s.to_user_id == 2 && s.active == 1);
+			Assert.Contains(fx.Db.Shares, s => s.design_id == d.id && s.from_user_id == 1 && s.to_user_id == 2 && s.active == 1);
 		}
 
 		// ---------------- D13-D14: sharing centre, photos ----------------
@@ -297,7 +279,7 @@ namespace Program.Tests
 		{
 			Design d = AddDesign("Deck thirteen");
 			Share share;
-			lock (Db.Gate) Db.Shares.Add(share = new Share { id = Db.NextShareId(), design_id = d.id, from_user_id = 1, to_user_id = 2, add_date = "2024-04-01" });
+			lock (fx.Db.Gate) fx.Db.Shares.Add(share = new Share { id = fx.Db.NextShareId(), design_id = d.id, from_user_id = 1, to_user_id = 2, add_date = "2024-04-01" });
 			Login("bob");
 			fx.Run("click LeftMenu/SharingCentre", "wait", "click SharingCentrePanel/SharedWithMeTab", "wait", "type SharingCentrePanel/Search deck thirteen");
 			string row = "SharingCentrePanel/Container/Panel_myshareddesign_prefab(Clone)";
@@ -305,7 +287,7 @@ namespace Program.Tests
 			Assert.Equal("alice@example.com", Text(row + "/User"));
 			Assert.False(Active(row + "/StopSharing"));
 			fx.Run("click " + row + "/Import", "wait");
-			Assert.Contains(Db.Designs, x => x.user_id == 2 && x.title == "Deck thirteen");
+			Assert.Contains(fx.Db.Designs, x => x.user_id == 2 && x.title == "Deck thirteen");
 
 			Login();
 			fx.Run("click LeftMenu/SharingCentre", "wait", "type SharingCentrePanel/Search deck thirteen");
@@ -319,7 +301,7 @@ namespace Program.Tests
 		public void D14_PhotosEditedDownloadedToAFolderAndDeleted()
 		{
 			Photo p;
-			lock (Db.Gate) Db.Photos.Add(p = new Photo { id = Db.NextPhotoId(), user_id = 1, client_id = 0, title = "Stairs fourteen", description = "", add_date = "2024-05-05" });
+			lock (fx.Db.Gate) fx.Db.Photos.Add(p = new Photo { id = fx.Db.NextPhotoId(), user_id = 1, client_id = 0, title = "Stairs fourteen", description = "", add_date = "2024-05-05" });
 			Login();
 			fx.Run("click LeftMenu/DesignManager", "wait", "click DesignManagerPanel/PhotosTab", "wait", "type DesignManagerPanel/Search fourteen");
 			string row = "Container/Panel_photosList_prefab(Clone)";
@@ -345,7 +327,7 @@ namespace Program.Tests
 		{
 			Login();
 			fx.Run("click LeftMenu/DesignManager", "wait", "click DesignManagerPanel/NewDesign", "wait", "type Form/Title New " + how, "click Form/Confirm", "wait", "click HowToStartPanel/" + how, "wait");
-			Design d = Db.Designs.Last(x => x.title == "New " + how);
+			Design d = fx.Db.Designs.Last(x => x.title == "New " + how);
 			if (how == "LoadTemplate")
 				fx.Run("type TemplateSelectionPanel/Search Studio", "click TemplateSelectionPanel/Container/Panel_mytemplateDesign_prefab(Clone)/Select", "click TemplateSelectionPanel/Confirm");
 			if (how == "UploadPlan")
@@ -358,7 +340,7 @@ namespace Program.Tests
 			fx.Run("wait 15");
 			Assert.Equal("planner", SceneManager.GetActiveScene().name);
 			Assert.Equal(d.id.ToString(), InAppBrowserActions.loadID);
-			if (how == "LoadTemplate") Assert.Equal(Db.DesignById(105).xml, d.xml);
+			if (how == "LoadTemplate") Assert.Equal(fx.Db.DesignById(105).xml, d.xml);
 			if (how == "UploadPlan") Assert.Equal(new[] { 0.4f, 0.3f }, new[] { d.back_scan.width, d.back_scan.height });
 		}
 
@@ -400,10 +382,10 @@ namespace Program.Tests
 			Assert.Equal("Enter valid email-id", Text("ForgotPasswordPanel/Message"));
 
 			Login();
-			int shares = Db.Shares.Count;
+			int shares = fx.Db.Shares.Count;
 			DesignRow(null, "Loft");
 			fx.Run("click " + Row + "/Options/Share", "type ShareDesignPanel/Email bob@example", "click ShareDesignPanel/Confirm", "wait");
-			Assert.Equal(shares, Db.Shares.Count);
+			Assert.Equal(shares, fx.Db.Shares.Count);
 			Assert.True(Active("Canvas/DashboardPanel/ShareDesignPanel"));
 
 			fx.Run("click ShareDesignPanel/Cancel", "click ClientHead/AddClient", "wait", "type AddEditClientPanel/FirstName Ann", "click AddEditClientPanel/Confirm");
@@ -415,14 +397,14 @@ namespace Program.Tests
 			Assert.Equal("Title field can't be left blank", Message);
 			fx.Run("type Form/Title Dated", "type Form/StartDate 2024-06-02", "click Form/Confirm");
 			Assert.Equal("Please enter start date in valid format dd-mm-yyyy", Message);
-			Assert.DoesNotContain(Db.Designs, x => x.title == "Dated");
+			Assert.DoesNotContain(fx.Db.Designs, x => x.title == "Dated");
 		}
 
 		[Fact]
 		public void ACancelledQuitLeavesTheAlertsYesButtonToTheNextQuestion()
 		{
 			Login();
-			Client nora = Db.Clients.First(x => x.id == 14);
+			Client nora = fx.Db.Clients.First(x => x.id == 14);
 			try
 			{
 				fx.Run("click LeftMenu/Quit", "click AlertPopup/No", "click LeftMenu/DesignManager", "wait",
@@ -446,7 +428,7 @@ namespace Program.Tests
 			fx.Run("message \"Inapp Load Actions(Clone)\" confirmClicked2 103|1", "type \"Inapp Load Actions(Clone)/FileBrowserCanvas/Path\" " + plan, "wait 15");
 			Assert.Equal("planner", SceneManager.GetActiveScene().name);
 			Assert.Equal("103", InAppBrowserActions.loadID);
-			Assert.NotNull(Db.DesignById(103).back_scan);
+			Assert.NotNull(fx.Db.DesignById(103).back_scan);
 		}
 	}
 }

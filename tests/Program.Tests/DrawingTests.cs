@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -22,28 +21,21 @@ namespace Program.Tests
 
 		void Plan()
 		{
-			productInfopannel.measurementUnit = "mt";   // a static: what a fresh program starts with
-			fx.Restart();
-			fx.Run("scene planner", "wait 5", "click mainCamera/LeftToolBar/straight_room");
+			fx.NewPlanner();
+			fx.Run("click mainCamera/LeftToolBar/straight_room");
 		}
 
-		static string Screen(float x, float z)
-		{
-			Vector3 s = Camera.main.WorldToScreenPoint(new Vector3(x, 0.15f, z));
-			return s.x.ToString("0.###", CultureInfo.InvariantCulture) + " " + s.y.ToString("0.###", CultureInfo.InvariantCulture);
-		}
+		// Plan points just above the floor; a click or a drag on them presses where the pointer lands, without moving it
+		// there first.
+		static Vector3 P(float x, float z) { return new Vector3(x, 0.15f, z); }
+		string At(float x, float z) { return fx.At(Camera.main, P(x, z), "0.###"); }
+		void Click(float x, float z) { fx.Click(Camera.main, P(x, z), 0, "0.###", -1, 1, 2); }
 
 		// A left drag on the plan from one point to the next, for each pair of points after the first.
 		void Drag(params float[] xz)
 		{
-			for (int i = 2; i + 1 < xz.Length; i += 2)
-			{
-				string a = Screen(xz[i - 2], xz[i - 1]), b = Screen(xz[i], xz[i + 1]), m = Screen((xz[i - 2] + xz[i]) / 2, (xz[i - 1] + xz[i + 1]) / 2);
-				fx.Run("mouse " + a + " down 0", "frames 2", "mouse " + m, "frames 1", "mouse " + b, "frames 2", "mouse " + b + " up 0", "frames 2");
-			}
+			for (int i = 2; i + 1 < xz.Length; i += 2) fx.Drag(Camera.main, P(xz[i - 2], xz[i - 1]), P(xz[i], xz[i + 1]), "0.###", -1, 2, 1, 2, 2);
 		}
-
-		void Click(float x, float z) { fx.Run("mouse " + Screen(x, z) + " down 0", "frames 1", "mouse " + Screen(x, z) + " up 0", "frames 2"); }
 
 		// The room 133..139 x -90..-86: 1500 x 1000 mm between the walls' centre lines, walls 200 mm thick.
 		void Room() { Drag(133, -90, 139, -90, 139, -86, 133, -86, 133, -90); }
@@ -54,16 +46,6 @@ namespace Program.Tests
 		}
 
 		static int Count(string screen, string line) { return Regex.Matches(screen, "^" + line, RegexOptions.Multiline).Count; }
-
-		static string Logged(Action act)
-		{
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { act(); }
-			finally { Console.SetOut(console); }
-			return log.ToString();
-		}
 
 		static string Points { get { return string.Join(" ", D.linePointContainer.Select(p => p.x.ToString("0.#", CultureInfo.InvariantCulture) + "," + p.z.ToString("0.#", CultureInfo.InvariantCulture))); } }
 
@@ -79,7 +61,7 @@ namespace Program.Tests
 		public void P5_DrawingARoomGivesWallsPillarsAndInnerAndOuterLengths()
 		{
 			Plan();
-			Assert.DoesNotContain("out of bounds", Logged(Room));
+			Assert.DoesNotContain("out of bounds", fx.Logged(Room));
 			string screen = fx.Screen();
 			Assert.Equal(4, Count(screen, "cube[0-3] "));
 			Assert.Equal(4, Count(screen, "Sphere "));
@@ -106,7 +88,7 @@ namespace Program.Tests
 			Plan();
 			Room();
 			fx.Run("click mainCamera/LeftToolBar/remove_pillar");
-			string log = Logged(() => Click(136, -86));
+			string log = fx.Logged(() => Click(136, -86));
 			Assert.DoesNotContain("Exception", log);
 			Assert.Equal("133,-90 139,-90 139,-90 139,-86 133,-86 133,-90", Points);
 			Assert.Equal(3, Count(fx.Screen(), "cube[0-2] "));
@@ -158,7 +140,7 @@ namespace Program.Tests
 			Drag(136, -90, 136, -88, 136, -86);
 			Assert.Equal(8, D.linePointContainer.Count(p => Math.Abs(p.x - 136f) < 0.01f));
 			Assert.Equal(8, Count(fx.Screen(), "cube[0-9] "));
-			fx.Run("click mainCamera/RightToolBar/top_button", "wait 3");
+			fx.TopView(3, 0);
 			string screen = fx.Screen();
 			Assert.Equal(2, D.roomNewList.Count);
 			Assert.Equal(2, Count(screen, "floor[0-9] .*Floor_New"));
@@ -177,7 +159,7 @@ namespace Program.Tests
 			fx.Run("click mainCamera/RightToolBar/top_button", "wait 3", "click mainCamera/RightToolBar/build_button", "wait 3", "click mainCamera/LeftToolBar/remove_pillar");
 			Click(136, -87);
 			Click(136, -89);
-			string log = Logged(() => fx.Run("click mainCamera/RightToolBar/top_button", "wait 3"));
+			string log = fx.Logged(() => fx.TopView(3, 0));
 			Assert.DoesNotContain("Exception", log);
 			Assert.Single(D.roomNewList);
 			Assert.Equal(6, Count(fx.Screen(), "cube[0-9] "));
@@ -190,7 +172,7 @@ namespace Program.Tests
 		{
 			Plan();
 			Drag(133, -90, 139, -90, 139, -86);
-			fx.Run("click mainCamera/RightToolBar/top_button", "wait 3");
+			fx.TopView(3, 0);
 			SortedSet<string> a = Corners("cube0"), b = Corners("cube1");
 			Assert.Equal(4, a.Count);
 			Assert.Equal(4, b.Count);
@@ -236,14 +218,14 @@ namespace Program.Tests
 		{
 			Plan();
 			Room();
-			string log = Logged(() => fx.Run("click mainCamera/RightToolBar/top_button", "wait 3", "click mainCamera/RightToolBar/build_button", "wait 3",
+			string log = fx.Logged(() => fx.Run("click mainCamera/RightToolBar/top_button", "wait 3", "click mainCamera/RightToolBar/build_button", "wait 3",
 				"click mainCamera/RightToolBar/top_button", "wait 3"));
 			Assert.Equal("2D", DrawLine76.currentCameraMode);
 			Assert.True(D.GetComponent<Camera2DTop>().enabled);
 			Assert.Contains("text=\"floor0\"", fx.Screen());
 			Assert.Equal(1, D.roomNewList.Count);
 			Assert.NotNull(D.roomNewList[0].myCeiling);
-			log += Logged(() => fx.Run("click mainCamera/RightToolBar/3d_button", "wait 3"));
+			log += fx.Logged(() => fx.Run("click mainCamera/RightToolBar/3d_button", "wait 3"));
 			Assert.Equal("3D", DrawLine76.currentCameraMode);
 			Assert.False(Camera.main.orthographic);
 			Assert.True(D.GetComponent<Camera3D2>().enabled);
@@ -274,7 +256,7 @@ namespace Program.Tests
 			fx.Run("click mainCamera/LeftToolBar/d_room", "type mainCamera/LengthEzField 4000", "type mainCamera/WidthEzField 3000");
 			Vector3 icon = GameObject.Find("mainCamera").GetComponent<Camera>().WorldToScreenPoint(GameObject.Find("mainCamera/RoomTemplate").transform.position);
 			fx.Run("mouse " + icon.x.ToString("0") + " " + icon.y.ToString("0") + " down 0", "frames 2", "mouse 500 400", "frames 2",
-				"mouse " + Screen(133, -90), "frames 2", "mouse " + Screen(133, -90) + " up 0", "frames 3");
+				At(133, -90), "frames 2", At(133, -90) + " up 0", "frames 3");
 			Assert.Equal("133,-90 149.8,-90 149.8,-90 149.8,-77.2 149.8,-77.2 133,-77.2 133,-77.2 133,-90", Points);
 			Assert.Equal(new[] { "3000mm", "3000mm", "3400mm", "3400mm", "4000mm", "4000mm", "4400mm", "4400mm" }, Labels());
 			Assert.Equal(4, Count(fx.Screen(), "Sphere "));

@@ -1,11 +1,7 @@
 // Scene 1, "planner": measuring (P13), notes (P14) and annotations (P15), driven with the mouse on the plan and the
 // panels' buttons, checked on what the plan shows.
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Globalization;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -18,7 +14,6 @@ namespace Program.Tests
 		readonly PlayerFixture fx;
 		public NotesMeasureTests(PlayerFixture fx) { this.fx = fx; }
 
-		static readonly HttpClient Http = new HttpClient();
 		const string Tools = "click mainCamera/MeasureToolBar/measureToolBox/", Group = "click mainCamera/measureGroup/measureCanvas/";
 		const string Note = "mainCamera/NotesController/kg_Popup_Note/", Annot = "click mainCamera/AnnotationsDesignPopup/";
 
@@ -26,47 +21,15 @@ namespace Program.Tests
 		// (135, -87)); optionally in the top view, where notes and annotations are made.
 		async Task Open(bool room, bool top = false)
 		{
-			if (room)
-			{
-				float[][] c = { new[] { 127f, -93f }, new[] { 143f, -93f }, new[] { 143f, -81f }, new[] { 127f, -81f } };
-				string points = string.Concat(Enumerable.Range(0, 8).Select(i => c[(i + 1) / 2 % 4])
-					.Select(p => "<pointList><x>" + p[0] + "</x><y>0</y><z>" + p[1] + "</z></pointList>"));
-				string seed = AppContext.BaseDirectory;
-				while (!File.Exists(Path.Combine(seed, "stubs/ApiServer/designs/102.xml"))) seed = Path.GetDirectoryName(seed);
-				string xml = File.ReadAllText(Path.Combine(seed, "stubs/ApiServer/designs/102.xml")).Replace("<pointList />", "<pointList>" + points + "</pointList>");
-				await Http.PostAsync(fx.BaseUrl + "webservice2/saveplan", new FormUrlEncodedContent(new Dictionary<string, string> { { "design_id", "102" }, { "xml", xml } }));
-			}
-			fx.Restart();
-			InAppBrowserActions.loadID = room ? "102" : "2400";
-			InAppBrowserActions.userID = "1";
-			fx.Run("scene planner", "wait 15", "frames 30");
-			if (top) TopView();
+			if (room) await fx.SaveRoom(102);
+			fx.OpenPlanner(room ? "102" : "2400", 30);
+			if (top) fx.TopView();
 		}
 
-		// Entering the top view also hands the plan back to the pointer tool.
-		void TopView() { fx.Run("click mainCamera/RightToolBar/top_button", "wait 5", "frames 5"); }
-
-		void Mouse(Vector3 p, string act = "")
-		{
-			Vector3 s = Camera.main.WorldToScreenPoint(p);
-			fx.Run(string.Format(CultureInfo.InvariantCulture, "mouse {0:F1} {1:F1} {2}", s.x, s.y, act).Trim(), "frames 1");
-		}
-
-		void Click(Vector3 p) { Mouse(p); Mouse(p, "down 0"); Mouse(p, "up 0"); }
-
-		void Drag(Vector3 from, Vector3 to)
-		{
-			Mouse(from);
-			Mouse(from, "down 0");
-			Mouse(Vector3.Lerp(from, to, 0.5f));
-			Mouse(to);
-			Mouse(to, "up 0");
-			fx.Run("frames 2");
-		}
+		void Click(Vector3 p) { fx.Click(Camera.main, p); }
+		void Drag(Vector3 from, Vector3 to) { fx.Drag(Camera.main, from, to); fx.Run("frames 2"); }
 
 		static Vector3 P(float x, float z) { return new Vector3(x, 0f, z); }
-
-		static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
 
 		[Fact]
 		public async Task P13_AMeasureLineShowsItsLengthAndItsPanelDeletesIt()
@@ -95,8 +58,8 @@ namespace Program.Tests
 			Click(P(135.4f, -86.85f));
 			Click(P(135.4f, -86.55f));
 			fx.Run("click \"mainCamera/MeasurePannel/measureButton 1\"");
-			Assert.Equal("0.199 m", Text("mainCamera/MeasurePannel/measureInfoItem 0"));
-			Assert.Equal("DimensionLine: 0", Text("mainCamera/MeasurePannel/measureInfoItem 1"));
+			Assert.Equal("0.199 m", fx.Text("mainCamera/MeasurePannel/measureInfoItem 0"));
+			Assert.Equal("DimensionLine: 0", fx.Text("mainCamera/MeasurePannel/measureInfoItem 1"));
 			fx.Run(Group + "DeleteMeasure", "frames 2");
 			Assert.Empty(MeasuringTool.measuringLines);
 			Assert.DoesNotContain("DimensionEnd", fx.Screen());
@@ -112,7 +75,7 @@ namespace Program.Tests
 			WallDistanceMeasureTool h = tools[0];
 			// Its label selects it: the panel shows the length; a turn of 45 degrees measures across the corner.
 			fx.Host.Click(h.LineMeasurementDisplay.gameObject);
-			Assert.Equal("3800mm", Text("mainCamera/MeasurePannel/measure_buttton_container/wallDistanceMeasureText"));
+			Assert.Equal("3800mm", fx.Text("mainCamera/MeasurePannel/measure_buttton_container/wallDistanceMeasureText"));
 			fx.Run(Group + "RotateMeasure");
 			Assert.Equal("3960mm", h.LineMeasurementDisplay.text);
 			// Dragged by its cube it measures where it lands; once locked, a drag leaves it in place.
@@ -196,7 +159,7 @@ namespace Program.Tests
 			Assert.Single(n.onScreenNotes);
 
 			// With the pointer, a click on the note shows its info icon, which opens it in the popup to edit.
-			TopView();
+			fx.TopView();
 			fx.Run("click \"NotesList/Created Note\"", "click mainCamera/NotesController/noteInfo");
 			Assert.Equal("Check the sink", GameObject.Find(Note + "NoteTextInput").GetComponent<UnityEngine.UI.InputField>().text);
 			fx.Run("type " + Note + "NoteTextInput Check the tap", "click " + Note + "Ok", "frames 2");
@@ -228,7 +191,7 @@ namespace Program.Tests
 			Assert.Equal((Color)a.color3, bubble.GetComponent<tk2dClippedSprite>().color);
 			Assert.False(a.gameObject.activeSelf);
 
-			TopView();
+			fx.TopView();
 			// The rotate handle turns the bubble round its centre.
 			Transform rotate = bubble.transform.Find("rotate");
 			float before = bubble.transform.eulerAngles.y;

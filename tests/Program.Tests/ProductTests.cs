@@ -3,12 +3,8 @@
 // the menu's buttons, drags from its tiles into the plan, presses on the plan, the panel's and the top bar's buttons.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
-using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using UnityEngine;
 using Xunit;
 
@@ -20,35 +16,21 @@ namespace Program.Tests
 		readonly PlayerFixture fx;
 		public ProductTests(PlayerFixture fx) { this.fx = fx; }
 
-		static readonly HttpClient Http = new HttpClient();
-		Store Db { get { return fx.Server.Services.GetRequiredService<Store>(); } }
 		static productInfopannel Panel { get { return GameObject.Find("mainCamera").GetComponent<productInfopannel>(); } }
 
 		// Design 102 saved with the seed's XML and a 4 m x 3 m room (x 127..143, z -93..-81: walls cube0 x 127, cube1
 		// z -81, cube2 x 143, cube3 z -93), opened as the host page opens a design, and shown from the top (2D).
 		async Task OpenRoom()
 		{
-			float[][] c = { new[] { 127f, -93f }, new[] { 143f, -93f }, new[] { 143f, -81f }, new[] { 127f, -81f } };
-			string points = string.Concat(Enumerable.Range(0, 8).Select(i => c[(i + 1) / 2 % 4]).Select(p => "<pointList><x>" + p[0] + "</x><y>0</y><z>" + p[1] + "</z></pointList>"));
-			string xml = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "designs", "102.xml")).Replace("<pointList />", "<pointList>" + points + "</pointList>");
-			var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "design_id", "102" }, { "xml", xml } });
-			Assert.Contains("<result>true</result>", await (await Http.PostAsync(fx.BaseUrl + "webservice2/saveplan", form)).Content.ReadAsStringAsync());
+			Assert.Contains("<result>true</result>", await fx.SaveRoom(102));
 			fx.Restart();
 			fx.Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked 102|1", "wait 15", "frames 30", "click top_button", "wait");
 		}
 
-		// A top button, then the menu's text buttons by their labels; the tiles' thumbnails load one after another.
-		void Menu(string top, params string[] labels)
-		{
-			fx.Run("click " + top, "wait");
-			foreach (string l in labels) { fx.Host.Click(Button(l)); fx.Run("wait"); }
-			for (int i = 0; i < 3; i++) fx.Run("frames 10", "wait");
-		}
-
-		static GameObject Button(string label) { return GameObject.Find("scrollContent").GetComponentsInChildren<TextMesh>().First(t => t.text == label).transform.parent.gameObject; }
 		static List<GameObject> TileObjects() { return GameObject.Find("scrollContent").GetComponentsInChildren<dragProductsImage>().Select(d => d.gameObject).ToList(); }
 		static List<string> Tiles() { return TileObjects().Select(t => ((weltaNor.Product)t.GetComponent<sendmessageMain>().thisRef).title).ToList(); }
 
+		// Screen points (a drag's midway point taken on the screen, between two cameras' points for a tile's drop).
 		static Vector3 On(Camera cam, Vector3 world) { Vector3 s = cam.WorldToScreenPoint(world); return new Vector3(s.x, s.y, 0f); }
 		static Vector3 Plan(float x, float z) { return On(Camera.main, new Vector3(x, 0f, z)); }
 		static string M(Vector3 p) { return FormattableString.Invariant($"mouse {p.x} {p.y}"); }
@@ -56,11 +38,7 @@ namespace Program.Tests
 		void Press(Vector3 p) { fx.Run(M(p), M(p) + " down 0", M(p) + " up 0", "frames 2"); }
 
 		// A tile dragged from the menu (hovered first, as the pointer passes over it) onto the plan at x, z.
-		void Drop(string title, float x, float z)
-		{
-			GameObject tile = TileObjects().First(t => ((weltaNor.Product)t.GetComponent<sendmessageMain>().thisRef).title == title);
-			Drag(On(GameObject.Find("mainCamera").GetComponent<Camera>(), tile.GetComponent<Collider>().bounds.center), Plan(x, z));
-		}
+		void Drop(string title, float x, float z) { Drag(On(GameObject.Find("mainCamera").GetComponent<Camera>(), fx.Tile(title).GetComponent<Collider>().bounds.center), Plan(x, z)); }
 
 		static List<dragSceneItems> Placed(string title) { return UnityEngine.Object.FindObjectsOfType<dragSceneItems>().Where(d => d.thisProduct.title == title).ToList(); }
 		static Wall_New Wall(string name) { return GameObject.Find(name).GetComponent<Wall_New>(); }
@@ -69,16 +47,16 @@ namespace Program.Tests
 		[Fact]
 		public void P2_TheMenuBrowsesCategoriesSuppliersAndRangesSearchesAndListsFavourites()
 		{
-			Db.Favourites[1] = new HashSet<int> { 2102 };
+			fx.Db.Favourites[1] = new HashSet<int> { 2102 };
 			fx.Restart();
 			fx.Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked 102|1", "wait 15");
-			Menu("c_decorate");
+			fx.Menu("c_decorate", 3);
 			string menu = fx.Screen("scrollContent");
 			foreach (string c in new[] { "Flooring", "Wall finishes", "Ceiling finishes" }) Assert.Contains("text=\"" + c + "\"", menu);
-			Menu("c_decorate", "Flooring");
+			fx.Menu("c_decorate", 3, "Flooring");
 			Assert.Contains("text=\"Demo Flooring\"", fx.Screen("scrollContent"));
 			Assert.Contains("text=\"Generic Products\"", fx.Screen("scrollContent"));
-			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			fx.Menu("c_decorate", 3, "Flooring", "Demo Flooring", "Wood");
 			Assert.Equal(new[] { "Oak planks" }, Tiles());
 			Assert.Contains("text=\"WOOD\"", fx.Screen("ProductMenu/titleBar"));
 			// The hover card, then back to the supplier's ranges.
@@ -102,7 +80,7 @@ namespace Program.Tests
 		public async Task P3_ProductsDroppedIntoThePlanAreRegisteredOnTheirRoomOrWall()
 		{
 			await OpenRoom();
-			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			fx.Menu("b_icon", 3, "Bedroom", "Demo Furniture", "Oak", "Oak beds");
 			Drop("Double bed", 137f, -87f);
 			dragSceneItems bed = Placed("Double bed").Single();
 			Assert.Equal(new Vector3(137f, 0f, -87f), new Vector3(bed.transform.position.x, 0f, bed.transform.position.z));
@@ -110,11 +88,11 @@ namespace Program.Tests
 			Assert.Equal(new[] { bed.gameObject }, Room.cartProductsList[bed.thisProduct]);
 			Assert.Contains("text=\" Double bed\"", fx.Screen("productPannel/ProductTitle"));
 			// A floor finish on the floor, a paint on the face of the wall under the pointer.
-			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			fx.Menu("c_decorate", 3, "Flooring", "Demo Flooring", "Wood");
 			Drop("Oak planks", 141.5f, -82f);
 			Assert.Equal("Oak planks", Room.MyFloorTextureProduct.title);
 			Assert.Contains(Room.cartProductsList.Keys, p => p.title == "Oak planks");
-			Menu("c_decorate", "Wall finishes", "Generic Products");
+			fx.Menu("c_decorate", 3, "Wall finishes", "Generic Products");
 			Drop("Sage paint", 135f, -81.1f);
 			Assert.Equal(new[] { "Sage paint" }, Wall("cube1").textureProductList.Keys.Select(p => p.title));
 		}
@@ -125,7 +103,7 @@ namespace Program.Tests
 		public async Task AWallProductIsRegisteredOnItsWallAndLeavesItWhenDeleted()
 		{
 			await OpenRoom();
-			Menu("a_structure", "Heating and lighting", "Generic Products");
+			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
 			Drop("Panel radiator", 135f, -92f);
 			dragSceneItems radiator = Placed("Panel radiator").Single();
 			Wall_New wall = Wall("cube3");
@@ -146,7 +124,7 @@ namespace Program.Tests
 		public async Task P4_ASelectedProductMovesRotatesFlipsLocksWithUndoAndIsDuplicatedDeletedAndFavourited()
 		{
 			await OpenRoom();
-			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			fx.Menu("b_icon", 3, "Bedroom", "Demo Furniture", "Oak", "Oak beds");
 			Drop("Double bed", 137f, -87f);
 			GameObject bed = Placed("Double bed").Single().gameObject;
 			Press(Plan(137f, -87f));
@@ -176,11 +154,11 @@ namespace Program.Tests
 			fx.Run("click RelatedProducts", "wait", "frames 10", "wait");
 			Assert.Equal(new[] { "Bedside table" }, Tiles());
 			fx.Run("click buttonPannel/Favourite", "wait");
-			Assert.Contains(2101, Db.Favourites[1]);
+			Assert.Contains(2101, fx.Db.Favourites[1]);
 			fx.Run("click favourite_products", "wait", "frames 10", "wait");
 			Assert.Contains("Double bed", Tiles());
 			fx.Run("click buttonPannel/Favourite", "wait");
-			Assert.DoesNotContain(2101, Db.Favourites[1]);
+			Assert.DoesNotContain(2101, fx.Db.Favourites[1]);
 
 			// Its size typed in the panel, and its frame's second swatch.
 			fx.Run("click buttonPannel/Measure", "type productPannel/measureContent/widthEzField 1200", "click productPannel/measureContent/Apply");
@@ -203,14 +181,14 @@ namespace Program.Tests
 		public async Task P18_TheCartListsTheRoomsProductsWithPricesAndIsPrintedAndSaved()
 		{
 			await OpenRoom();
-			Menu("b_icon", "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			fx.Menu("b_icon", 3, "Bedroom", "Demo Furniture", "Oak", "Oak beds");
 			Drop("Double bed", 137f, -87f);
-			Menu("c_decorate", "Flooring", "Demo Flooring", "Wood");
+			fx.Menu("c_decorate", 3, "Flooring", "Demo Flooring", "Wood");
 			Drop("Oak planks", 141.5f, -82f);
 			// A product of no supplier is left out of a client build's cart.
-			Menu("a_structure", "Heating and lighting", "Generic Products");
+			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
 			Drop("Panel radiator", 135f, -92f);
-			Db.DesignById(102).Cart = null;
+			fx.Db.DesignById(102).Cart = null;
 			fx.Run("click cart", "wait");
 			string cart = fx.Screen("CartPopup");
 			Assert.Contains("text=\"2 items(s)\"", cart);
@@ -220,12 +198,12 @@ namespace Program.Tests
 			// The bed keeps its catalogue size: no changed-size star on its row.
 			Transform bedRow = GameObject.Find("CartPopup").GetComponentsInChildren<TextMesh>().First(t => t.text == "Double bed").transform.parent;
 			Assert.False(bedRow.Find("dimension_star").gameObject.activeSelf);
-			string printed = Db.DesignById(102).Cart;
+			string printed = fx.Db.DesignById(102).Cart;
 			Assert.Contains("<title>Double bed</title>", printed);
 			Assert.Contains("<title>Oak planks</title>", printed);
-			Db.DesignById(102).Cart = null;
+			fx.Db.DesignById(102).Cart = null;
 			fx.Run("click CartPopup/saveCart", "wait");
-			Assert.Contains("<cart_total>499</cart_total>", Db.DesignById(102).Cart);
+			Assert.Contains("<cart_total>499</cart_total>", fx.Db.DesignById(102).Cart);
 			fx.Run("click CartPopup/closeCart");
 			Assert.Null(GameObject.Find("CartPopup"));
 		}

@@ -1,10 +1,8 @@
 // Scene 1, "planner": save, save as and the new/load popup (P17), reloading a saved plan (P1), undo and redo (P16),
 // screenshot, mail and print (P19) and the back scan (P20), driven through the start's scene and the host's commands.
 using System;
-using System.IO;
 using System.Linq;
 using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using UnityEngine;
 using Xunit;
 
@@ -16,45 +14,19 @@ namespace Program.Tests
 		readonly PlayerFixture fx;
 		public SaveUndoTests(PlayerFixture fx) { this.fx = fx; }
 
-		Store Db { get { return fx.Server.Services.GetRequiredService<Store>(); } }
-
 		// A design of alice's holding design 101's saved plan (or another's), opened as the dashboard opens one.
 		Design Open(int from = 101)
 		{
-			Design d;
-			lock (Db.Gate)
-			{
-				Design src = Db.DesignById(from);
-				d = new Design { id = Db.NextDesignId(), user_id = 1, created_by = 1, title = "Save test " + from, desc = "", xml = src.xml, back_scan = src.back_scan, start_date = "2024-02-01", tag_id = "" };
-				Db.Designs.Add(d);
-			}
-			Reopen(d.id);
+			Design src = fx.Db.DesignById(from);
+			Design d = fx.AddDesign(new Design { user_id = 1, created_by = 1, title = "Save test " + from, desc = "", xml = src.xml, back_scan = src.back_scan, start_date = "2024-02-01", tag_id = "" });
+			fx.OpenPlanner(d.id.ToString());
 			return d;
 		}
 
-		void Reopen(int id)
-		{
-			fx.Restart();
-			InAppBrowserActions.loadID = id.ToString();
-			InAppBrowserActions.userID = "1";
-			fx.Run("scene planner", "wait 15", "frames 60");
-		}
+		void Forget(params Design[] designs) { lock (fx.Db.Gate) foreach (Design d in designs) fx.Db.Designs.Remove(d); }
 
-		void Forget(params Design[] designs) { lock (Db.Gate) foreach (Design d in designs) Db.Designs.Remove(d); }
-
-		string Logged(params string[] commands)
-		{
-			StringWriter log = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(log);
-			try { fx.Run(commands); }
-			finally { Console.SetOut(console); }
-			return log.ToString();
-		}
-
-		static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
 		// The message, its lines joined again.
-		static string Response { get { return Text("ResponsePopup/ResponseText").Replace("\n", ""); } }
+		string Response { get { return fx.Text("ResponsePopup/ResponseText").Replace("\n", ""); } }
 
 		// ---------------- P1 and P17: a saved plan opened, saved and opened again ----------------
 		[Fact]
@@ -64,14 +36,14 @@ namespace Program.Tests
 			try
 			{
 				Assert.False(GameObject.Find("mainCamera").GetComponent<LoadScene>().logoAnimGo.activeSelf);
-				Assert.Equal(d.title, Text("designTitleTextMesh"));
+				Assert.Equal(d.title, fx.Text("designTitleTextMesh"));
 				string plan = Plan();
 				Assert.Contains("cube3 ", plan);
 				Assert.Contains("room floor0", plan);
 				Assert.Contains("product Double bed (133.00, 0.00, -87.00) (0.55, 0.55, 0.55)", plan);
 				Assert.Contains("note Bed against the wall (138.50, 50.00, -85.00)", plan);
 				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
-				Reopen(d.id);
+				fx.OpenPlanner(d.id.ToString());
 				Assert.Equal(plan, Plan());
 			}
 			finally { Forget(d); }
@@ -105,11 +77,11 @@ namespace Program.Tests
 				Assert.Contains("<design_id>" + d.id + "</design_id>", d.Cart);
 
 				fx.Run("click TopRightBar/save", "click SavePopup/SaveAsToggle", "type SavePopup/PlanName Loft copy", "click SavePopup/Ok", "wait", "frames 20");
-				copy = Db.Designs.Last();
+				copy = fx.Db.Designs.Last();
 				Assert.Equal("Loft copy", copy.title);
 				Assert.Equal(d.xml, copy.xml);
 				Assert.Equal("Design saved as \"Loft copy\".", Response);
-				Assert.Equal("Loft copy", Text("designTitleTextMesh"));
+				Assert.Equal("Loft copy", fx.Text("designTitleTextMesh"));
 				// The plan now open is the copy: the next save goes to it.
 				copy.xml = d.xml = null;
 				fx.Run("click TopRightBar/save", "click SavePopup/SaveToggle", "click SavePopup/Ok", "wait");
@@ -148,7 +120,7 @@ namespace Program.Tests
 			Design d = Open();
 			try
 			{
-				fx.Run("click mainCamera/RightToolBar/top_button", "wait 5");
+				fx.TopView(5, 0);
 				dragSceneItems bed = UnityEngine.Object.FindObjectsOfType<dragSceneItems>().Single();
 				Vector3 at = bed.transform.position, scale = bed.transform.localScale;
 				// An opened plan has nothing to undo.
@@ -178,6 +150,9 @@ namespace Program.Tests
 			finally { Forget(d); }
 		}
 
+		// A drag without a midway point, 2 frames after each step.
+		void Drag(Vector3 from, Vector3 to) { fx.Drag(Camera.main, from, to, "F2", 2, 2, -1, 2, 2); }
+
 		static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.05f, expected.ToString("F3") + " != " + actual.ToString("F3")); }
 
 		// ---------------- P19: screenshot, mail, print ----------------
@@ -191,21 +166,21 @@ namespace Program.Tests
 				Assert.Equal("Please enter name of the screenshot", Response);
 				fx.Run("type SaveScreenshotPopup/PictureName Kitchen view", "click SaveScreenshotPopup/Save", "wait", "frames 20");
 				Assert.Equal("Snapshot saved.", Response);
-				Assert.Equal(1920, Png(Db.Files["images/designs/" + d.id + ".png"].Bytes).x);
+				Assert.Equal(1920, Png(fx.Db.Files["images/designs/" + d.id + ".png"].Bytes).x);
 				fx.Run("click TopRightBar/share", "click ShareMenu/ShareViaEmail", "type EmailWindow/Email bob@example.com", "click EmailWindow/AsPdf", "click EmailWindow/Send", "wait", "frames 20");
 				Assert.Equal("The snapshot has been sent to bob@example.com as pdf.", Response);
-				string post = Logged("click TopRightBar/share", "click ShareMenu/ShareViaFacebook", "wait");
-				string shared = Db.Files.Keys.Last(k => k.StartsWith("media/player/test/selvito-"));
+				string post = fx.Logged("click TopRightBar/share", "click ShareMenu/ShareViaFacebook", "wait");
+				string shared = fx.Db.Files.Keys.Last(k => k.StartsWith("media/player/test/selvito-"));
 				Assert.Contains("[ExternalCall] postToFeed(" + fx.BaseUrl + shared + ")", post);
 
-				string log = Logged("click TopRightBar/print", "click PrintFieldsPopup/Next", "wait 3", "choose PrinterPopup/DropDownsContainer/Paper_Size_DropDown 1",
+				string log = fx.Logged("click TopRightBar/print", "click PrintFieldsPopup/Next", "wait 3", "choose PrinterPopup/DropDownsContainer/Paper_Size_DropDown 1",
 					"choose PrinterPopup/DropDownsContainer/Scale_DropDown_MM 2", "click PrinterPopup/CheckBoxesContainer/FirstColumnCheckBoxes/PrintProductList",
 					"click PrinterPopup/PrintButton", "wait", "frames 20");
 				Assert.True(Response == "Your print is ready.", log);
-				string key = Db.Files.Keys.Last(k => k.StartsWith("media/print/" + d.id + "-"));
+				string key = fx.Db.Files.Keys.Last(k => k.StartsWith("media/print/" + d.id + "-"));
 				Assert.Contains("[OpenURL] " + fx.BaseUrl + key, log);
 				// A3 landscape at 1:50, printed from the title block the design saved.
-				Assert.Equal(new Vector2(2400, 1250), Png(Db.Files[key].Bytes));
+				Assert.Equal(new Vector2(2400, 1250), Png(fx.Db.Files[key].Bytes));
 				Assert.Contains("<paper_size>A3</paper_size>", log);
 				Assert.Contains("<paper_scale>1:50</paper_scale>", log);
 				Assert.Contains("<plan_title>Loft apartment</plan_title>", log);
@@ -271,7 +246,7 @@ namespace Program.Tests
 				Assert.NotNull(GameObject.Find("RightToolBar/ShowBackScan"));
 				// Saved and opened again: where, how large and how turned it was, locked and hidden.
 				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
-				Reopen(d.id);
+				fx.OpenPlanner(d.id.ToString());
 				scan = GameObject.Find("mainCamera").GetComponent<LoadScene>().backScanObj.transform;
 				Near(moved, scan.position);
 				Near(new Vector3(8f, 1f, 4f), scan.localScale);
@@ -281,13 +256,6 @@ namespace Program.Tests
 			}
 			// The scale line counts among the measure lines: the next test numbers its lines as before.
 			finally { Forget(d); MeasuringTool.lineCnt = lines; MeasuringTool.lineEndCnt = ends; }
-		}
-
-		void Drag(Vector3 from, Vector3 to)
-		{
-			Vector3 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
-			string m = FormattableString.Invariant($"mouse {a.x:F2} {a.y:F2}"), n = FormattableString.Invariant($"mouse {b.x:F2} {b.y:F2}");
-			fx.Run(m, "frames 2", m + " down 0", "frames 2", n, "frames 2", n + " up 0", "frames 2");
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Scene 1, "planner": walls and rooms (P6 the old drawing tool, P10 the wall panel, P11 the room panel, P12 door and
 // window openings), driven with the mouse on the plan (world units, 4 a metre) and the tool bars and panels' items.
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -16,34 +15,14 @@ namespace Program.Tests
 
 		const string W = "mainCamera/WallPannel/", L = W + "WallMeasure/WallLength/", R = "mainCamera/RoomPannel/";
 
-		static string At(Camera cam, Vector3 p)
-		{
-			Vector3 s = cam.WorldToScreenPoint(p);
-			return "mouse " + s.x.ToString("0.##", CultureInfo.InvariantCulture) + " " + s.y.ToString("0.##", CultureInfo.InvariantCulture);
-		}
-		static string At(float x, float z, float y = 0f) { return At(Camera.main, new Vector3(x, y, z)); }
-
-		void Click(float x, float z, int button = 0, float y = 0f)
-		{
-			fx.Run(At(x, z, y), "frames 1", At(x, z, y) + " down " + button, "frames 1", At(x, z, y) + " up " + button, "frames 2");
-		}
-
-		void Drag(Vector3 a, Vector3 b)
-		{
-			fx.Run(At(Camera.main, a), "frames 1", At(Camera.main, a) + " down 0", "frames 1", At(Camera.main, (a + b) / 2), "frames 1", At(Camera.main, b), "frames 2", At(Camera.main, b) + " up 0", "wait", "frames 2");
-		}
-
-		void Planner()
-		{
-			productInfopannel.measurementUnit = "mt";   // a static: what a fresh program starts with
-			fx.Restart();
-			fx.Run("scene planner", "wait 5");
-		}
+		static Vector3 P(float x, float z, float y = 0f) { return new Vector3(x, y, z); }
+		void Click(float x, float z, int button = 0, float y = 0f) { fx.Click(Camera.main, P(x, z, y), button, "0.##", 1, 1, 2); }
+		void Drag(Vector3 a, Vector3 b) { fx.Drag(Camera.main, a, b, "0.##", 1, 1, 1, 2, 0); fx.Run("wait", "frames 2"); }
 
 		// The old tool's room 133..139 x -92..-84 (1.5 m x 2 m), drawn click by click and closed on its first pillar.
 		Room OldRoom()
 		{
-			Planner();
+			fx.NewPlanner();
 			fx.Run("click LeftToolBar/freehand_walls");
 			foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } }) Click(p[0], p[1]);
 			return CreateWallPillar.Rooms.Single();
@@ -64,15 +43,8 @@ namespace Program.Tests
 		// A catalogue tile (menu path by the buttons' labels) dropped onto the plan at x, z.
 		void Drop(string top, string[] path, string title, float x, float z)
 		{
-			fx.Run("click " + top, "wait");
-			foreach (string l in path)
-			{
-				fx.Host.Click(GameObject.Find("scrollContent").GetComponentsInChildren<TextMesh>().First(t => t.text == l).transform.parent.gameObject);
-				fx.Run("wait");
-			}
-			fx.Run("frames 10", "wait", "frames 10", "wait");
-			GameObject tile = GameObject.Find("scrollContent").GetComponentsInChildren<dragProductsImage>().First(d => ((weltaNor.Product)d.GetComponent<sendmessageMain>().thisRef).title == title).gameObject;
-			string a = At(GameObject.Find("mainCamera").GetComponent<Camera>(), tile.GetComponent<Collider>().bounds.center), b = At(x, z);
+			fx.Menu(top, 2, path);
+			string a = fx.At(GameObject.Find("mainCamera").GetComponent<Camera>(), fx.Tile(title).GetComponent<Collider>().bounds.center, "0.##"), b = fx.At(Camera.main, P(x, z), "0.##");
 			fx.Run(a, a + " down 0", b, b + " up 0", "wait", "frames 3");
 		}
 
@@ -115,7 +87,7 @@ namespace Program.Tests
 		{
 			try
 			{
-				Planner();
+				fx.NewPlanner();
 				fx.Run("click LeftToolBar/straight_walls");
 				Click(133, -92);
 				Click(139, -91.2f);
@@ -167,7 +139,7 @@ namespace Program.Tests
 		// The new tool's room 133..139 x -92..-84, drawn with the pencil, then the pointer.
 		void DrawnRoom()
 		{
-			Planner();
+			fx.NewPlanner();
 			fx.Run("click LeftToolBar/e_freehand");
 			float[] p = { 133, -92, 139, -92, 139, -84, 133, -84, 133, -92 };
 			for (int i = 2; i < p.Length; i += 2) Drag(new Vector3(p[i - 2], 0, p[i - 1]), new Vector3(p[i], 0, p[i + 1]));
