@@ -202,6 +202,8 @@ namespace Start
 				if (!(c is Transform)) comps.Add(c.GetType().Name);
 			if (comps.Count > 0) sb.Append(" (").Append(string.Join(", ", comps)).Append(')');
 			if (!(go.transform is RectTransform)) sb.Append(" @").Append(go.transform.position.ToString("F2"));
+			Vector3? screen = go.GetComponent<Collider>() != null ? ScreenPointOf(go) : null;
+			if (screen.HasValue) sb.Append(" screen=(").Append(screen.Value.x.ToString("F0")).Append(", ").Append(screen.Value.y.ToString("F0")).Append(')');
 			string info = Describe(go);
 			if (info.Length > 0) sb.Append(' ').Append(info);
 			sb.Append('\n');
@@ -227,6 +229,8 @@ namespace Start
 			tk2dUITextInput ti = go.GetComponent<tk2dUITextInput>(); if (ti != null) parts.Add("input=" + Q(ti.Text));
 			tk2dUIToggleButton tb = go.GetComponent<tk2dUIToggleButton>(); if (tb != null) parts.Add(tb.IsOn ? "[on]" : "[off]");
 			tk2dUIDropDownMenu dm = go.GetComponent<tk2dUIDropDownMenu>(); if (dm != null) parts.Add("choice=" + dm.Index + " of " + dm.ItemList.Count);
+			Camera cam = go.GetComponent<Camera>();
+			if (cam != null) parts.Add((cam.enabled ? "" : "[off] ") + (cam.orthographic ? "size=" + cam.orthographicSize.ToString("F2") : "fov=" + cam.fieldOfView.ToString("F1")) + " rot=" + go.transform.eulerAngles.ToString("F1"));
 			tk2dBaseSprite sp = go.GetComponent<tk2dBaseSprite>(); if (sp != null && sp.CurrentSprite != null) parts.Add("sprite=" + Q(sp.CurrentSprite.name));
 			return string.Join(" ", parts);
 		}

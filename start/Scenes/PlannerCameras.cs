@@ -14,8 +14,8 @@ namespace Start
 			// print camera (90, 90) and the notes, annotations and measure texts laid at (90, 90, 0) all take it.
 			s_PlanCam.GetComponent<Camera2D>().initRotation = new Vector3(90f, 90f, 0f);
 			s_PlanCam.GetComponent<Camera2DTop>().initRotation = new Vector3(90f, 90f, 0f);
-			// tk2d's UI manager: the joystick drags only while there is one.
-			Make("tk2dUIManager", null, typeof(tk2dUIManager));
+			// tk2d's UI manager: the joystick drags only while there is one; it presses the items seen by the GUI camera.
+			Make("tk2dUIManager", null, typeof(tk2dUIManager)).GetComponent<tk2dUIManager>().UICamera = s_GuiCam.GetComponent<Camera>();
 
 			switchCamera sc = Get<switchCamera>();
 			Transform gui = s_GuiCam.transform;

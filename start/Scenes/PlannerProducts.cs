@@ -25,6 +25,8 @@ namespace Start
 			// The panel at the bottom: the selected product's texts, and its buttons, each sending its handler.
 			Transform panel = p.productPannel.transform, bar = p.buttonPannel.transform;
 			panel.localPosition = bar.localPosition = new Vector3(0f, -3.2f, 5f);
+			Slide(p.productPannel, "productPannelAnim", "pannelDown");
+			Slide(p.buttonPannel, "productPannelAnim1", "pannelDown1");
 			p.ProductTitleMesh = Text("ProductTitle", panel, typeof(Title3dTrim), typeof(TextSizeChange)).GetComponent<TextMesh>();
 			p.ProductSupNameMesh = Text("ProductSupplier", panel, typeof(Title3dTrim)).GetComponent<TextMesh>();
 			string[][] buttons = {
@@ -102,6 +104,18 @@ namespace Start
 			// The rotate tool's handle is drawn (dragSceneItems hides it while a product is dragged).
 			Get<ActivateTools>().rotater.AddComponent<MeshFilter>();
 			Get<ActivateTools>().rotater.AddComponent<MeshRenderer>();
+		}
+
+		// The panel slides up into view when a product is picked and down below the screen's edge again (the clips
+		// productinfopannel plays); it starts hidden.
+		static void Slide(GameObject go, string up, string down)
+		{
+			Animation a = go.GetComponent<Animation>();
+			a.playAutomatically = false;
+			float shown = go.transform.localPosition.y, hidden = shown - 1.5f;
+			a.GetClip(up).SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, hidden, 0.5f, shown));
+			a.GetClip(down).SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, shown, 0.5f, hidden));
+			go.transform.localPosition += Vector3.down * 1.5f;
 		}
 	}
 }

@@ -60,12 +60,15 @@ public class tk2dUIItem : MonoBehaviour
 	}
 
 	/// <summary>The host's release over this item after Host_Press: IsPressed turns false, then up, click, release.</summary>
-	public void Host_Release()
+	public void Host_Release() { Host_Release(true); }
+
+	/// <summary>The release after a press: a click only when the pointer is still over the item.</summary>
+	public void Host_Release(bool overItem)
 	{
 		if (!isPressed) return;
-		Release(true);
+		Release(overItem);
 		tk2dUIItem parent = ParentTakingChildPresses();
-		if (parent != null && parent.isPressed) parent.Release(true);
+		if (parent != null && parent.isPressed) parent.Release(overItem);
 	}
 
 	/// <summary>A press and release on this item, as a user's click on it.</summary>
@@ -129,6 +132,35 @@ public class tk2dUIItem : MonoBehaviour
 public class tk2dUIManager : MonoBehaviour
 {
 	static tk2dUIManager instance;
+
+	// The camera the tk2d controls are seen through: a left press over an item's collider presses it, the release
+	// lets it go (a click when still over it).
+	public Camera UICamera;
+	tk2dUIItem pressedItem;
+
+	void Update()
+	{
+		if (Input.GetMouseButtonDown(0))
+		{
+			pressedItem = ItemAt(Input.mousePosition);
+			if (pressedItem != null) pressedItem.Host_Press();
+		}
+		if (Input.GetMouseButtonUp(0) && pressedItem != null)
+		{
+			tk2dUIItem item = pressedItem;
+			pressedItem = null;
+			item.Host_Release(ItemAt(Input.mousePosition) == item);
+		}
+	}
+
+	tk2dUIItem ItemAt(Vector3 screenPoint)
+	{
+		if (UICamera == null || !UICamera.isActiveAndEnabled || !UICamera.pixelRect.Contains(screenPoint)) return null;
+		RaycastHit hit;
+		if (!Physics.Raycast(UICamera.ScreenPointToRay(screenPoint), out hit, UICamera.farClipPlane, UICamera.cullingMask)) return null;
+		tk2dUIItem item = hit.collider.GetComponentInParent<tk2dUIItem>();
+		return item != null && item.isActiveAndEnabled ? item : null;
+	}
 
 	public static tk2dUIManager Instance
 	{
