@@ -1825,6 +1825,10 @@ public class CreateWallPillar : MonoBehaviour
 		{
 			room.EnableCeilingConvexCollider(show);
 		}
+		foreach (Ceiling_New ceiling in mousePointer.newGlobalCam.GetComponent<DrawLine76>().ceilNewList)
+		{
+			ceiling.GetComponent<MeshCollider>().convex = show;
+		}
 	}
 
 	public void changeOffset(Vector3 pos)

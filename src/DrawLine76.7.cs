@@ -560,12 +560,7 @@ public partial class DrawLine76 : MonoBehaviour
 
 	private void LoadRoomDetails(List<SaveRoomNewLocal> savedRoomList, List<Room_New> incomingRoomList)
 	{
-		// Settings are restored only when there are at most one incoming room. Otherwise it
-		// returns early, and index i of incomingRoomList is used for each saved room that has one.
-		if (incomingRoomList.Count > 1)
-		{
-			return;
-		}
+		// Index i of incomingRoomList is used for each saved room that has one.
 		for (int i = 0; i < Math.Min(savedRoomList.Count, incomingRoomList.Count); i++)
 		{
 			incomingRoomList[i].isParsed = savedRoomList[i].isParsed;

@@ -1675,13 +1675,17 @@ public class LoadScene: MonoBehaviour
                     }
 
 
+                    // The saved total (0 when the wall's thickness was never set) is split evenly over the sides.
+                    if (outerTempWallGO.thickness > 0)
+                    {
+                        outerTempWallGO.innerthickness = outerTempWallGO.thickness / 2;
+                        outerTempWallGO.outerthickness = outerTempWallGO.thickness / 2;
+                    }
                     float innerThickness, outerThickness;
                     // Thickness is stored in millimetres. When the panel unit is "in" it is
                     // converted with 0.0393701 in/mm, for example 100 mm becomes about 3.94 in.
                     if (productInfopannel.measurementUnit == "in")
                     {
-                        // These read innerthickness and outerthickness already on the component.
-                        // The saved thickness above is written to a different field, thickness.
                         innerThickness = outerTempWallGO.innerthickness * 0.0393701f;
                         outerThickness = outerTempWallGO.outerthickness * 0.0393701f;
                     }

@@ -3087,6 +3087,7 @@ public class Room : System.Object
 	{
 		if ((ceiling != null))
 		{
+			ceiling.GetComponent<MeshCollider>().convex = enable;
 		}
 	}
 

@@ -85,6 +85,7 @@ public class Room_New : MonoBehaviour {
 
 		DrawLine76 drawLine = GetDrawLine ();
 		FindWalls (drawLine);
+		FindProducts ();
 
 		if (labelTextMesh == null) {
 			GameObject labelPrefab = Resources.Load ("RoomLabel", typeof(GameObject)) as GameObject;
@@ -292,6 +293,25 @@ public class Room_New : MonoBehaviour {
 					walls.Add (wall);
 					break;
 				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// The products standing on this floor that no room holds become the room's, as a drop on the
+	/// floor makes them (createDragetitems): a rebuild makes new rooms, and a loaded plan's products
+	/// come back without a room.
+	/// </summary>
+	private void FindProducts()
+	{
+		Collider floorCollider = GetComponent<Collider> ();
+		RaycastHit hit;
+		foreach (dragSceneItems item in FindObjectsOfType<dragSceneItems> ()) {
+			Vector3 p = item.transform.position;
+			if (floorCollider != null && item.productInRoom_new == null && item.thisProduct != null && !item.thisProduct.snapto.Contains ("wall") && item.thisProduct != productXmlParser.maskProduct
+				&& floorCollider.Raycast (new Ray (new Vector3 (p.x, p.y + 1000f, p.z), Vector3.down), out hit, 2000f)) {
+				item.productInRoom_new = this;
+				AddProduct (item.thisProduct, item.gameObject);
 			}
 		}
 	}

@@ -116,11 +116,12 @@ namespace Start
 		}
 
 		// The GridFramework grid the drawing snaps to; the drawing raycasts hit it by name, and rotateGizmoOfff on it
-		// clears the selection on a click on the empty plan.
+		// clears the selection on a click on the empty plan. It lies at the old tool's ground (its pillars' height,
+		// Pillar.setObjectPosition), under everything the plan holds: the old floors 0.1 above that ground, the new ones at 0.1.
 		static GameObject Grid()
 		{
 			GameObject grid = Make("Rectangular Grid", null, typeof(RectGrid), typeof(BoxCollider));
-			grid.transform.position = new Vector3(135f, 0f, -90f);
+			grid.transform.position = new Vector3(135f, -0.7365494f, -90f);
 			grid.GetComponent<RectGrid>().Spacing = new Vector3(0.4f, 0.4f, 0.4f);
 			BoxCollider box = grid.GetComponent<BoxCollider>();
 			box.size = new Vector3(1000f, 0.01f, 1000f);

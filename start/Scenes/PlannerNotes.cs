@@ -125,6 +125,11 @@ namespace Start
 		{
 			GameObject b = Quad("Bubble_" + (n + 1), null, typeof(tk2dClippedSprite), typeof(select_annotation));
 			b.transform.localScale = new Vector3(3f, 2f, 1f);
+			// tk2d gives a sprite's mesh bounds its collider's depth: the box the code fits anew to them stands above a
+			// floor too, and the handles go that height above the bubble (EditMe_script_arrows.Positioning_Scaletool).
+			Mesh deep = UnityEngine.Object.Instantiate(b.GetComponent<MeshFilter>().sharedMesh);
+			deep.bounds = new Bounds(Vector3.zero, Vector3.one);
+			b.GetComponent<MeshFilter>().sharedMesh = deep;
 			GameObject close = Quad("close", b.transform, typeof(CloseAnnot)), scale = Quad("scale", b.transform, typeof(EditMe_script_arrows));
 			GameObject rotate = Quad("rotate", b.transform, typeof(RotateAnnotations));
 			foreach (GameObject h in new[] { close, scale, rotate }) h.transform.localScale = new Vector3(0.15f, 0.2f, 1f);

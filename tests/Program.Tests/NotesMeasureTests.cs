@@ -208,5 +208,22 @@ namespace Program.Tests
 			Assert.True(bubble == null && marker == null);
 			Assert.Empty(GameObject.Find("Annotations").GetComponentsInChildren<AnnotStyle_Info>(true));
 		}
+
+		// A bubble over a floor is dragged by its body (its box stands above the floor); its handles stay shown.
+		[Fact]
+		public async Task P15_ABubbleOverAFloorIsDraggedByItsBody()
+		{
+			await Open(true, top: true);
+			fx.Run("click mainCamera/LeftToolBar/add_annotation");
+			Click(P(133f, -87f));
+			fx.Run(Annot + "Ok", "frames 2");
+			fx.TopView();
+			AnnotStyle_Info marker = GameObject.Find("Annotations").GetComponentInChildren<AnnotStyle_Info>();
+			Transform bubble = marker.linkedAnnotation.transform;
+			Drag(bubble.position, bubble.position + new Vector3(0f, 0f, 2f));
+			Assert.Equal(-85f, bubble.position.z, 1);
+			Assert.Equal(-85f, marker.transform.position.z, 1);
+			Assert.True(bubble.Find("scale").gameObject.activeSelf);
+		}
 	}
 }

@@ -95,6 +95,10 @@ namespace Program.Tests
 			fx.Menu("c_decorate", 3, "Wall finishes", "Generic Products");
 			Drop("Sage paint", 135f, -81.1f);
 			Assert.Equal(new[] { "Sage paint" }, Wall("cube1").textureProductList.Keys.Select(p => p.title));
+			// A ceiling finish, dropped from above onto the room's ceiling (made solid while a ceiling finish is dragged).
+			fx.Menu("c_decorate", 3, "Ceiling finishes", "Generic Products");
+			Drop("White plaster", 137f, -87f);
+			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
 		}
 
 		// Asked for by an issue: a wall product placed from the catalogue is registered on the wall it snaps to, and the

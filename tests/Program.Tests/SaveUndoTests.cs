@@ -113,6 +113,72 @@ namespace Program.Tests
 			finally { Forget(d); SettingsMenu.printPillarOn = false; }
 		}
 
+		// ---------------- P17: what a plan opened again keeps ----------------
+		// Two rooms drawn side by side (133..136 and 136..139 x -90..-86) and labelled from the room panel.
+		[Fact]
+		public void P17_TwoRoomsGetTheirLabelsBackWhenThePlanIsOpenedAgain()
+		{
+			Design d = Open(103);
+			try
+			{
+				fx.Run("click LeftToolBar/straight_room");
+				float[][] lines = { new float[] { 133, -90, 139, -90, 139, -86, 133, -86, 133, -90 }, new float[] { 136, -90, 136, -86 } };
+				foreach (float[] p in lines)
+					for (int i = 2; i < p.Length; i += 2) fx.Drag(Camera.main, new Vector3(p[i - 2], 0.15f, p[i - 1]), new Vector3(p[i], 0.15f, p[i + 1]), "0.###", -1, 2, 1, 2, 2);
+				fx.TopView(3, 0);
+				foreach (var room in new[] { (x: 134.5f, label: "Kitchen"), (x: 137.5f, label: "Pantry") })
+				{
+					fx.Click(Camera.main, new Vector3(room.x, 0.1f, -88f), 0, "F2", 1, 1, 2);
+					fx.Run("click info(Clone)", "type RoomPannel/RoomLabelField " + room.label);
+				}
+				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
+				fx.OpenPlanner(d.id.ToString());
+				fx.TopView();
+				Assert.Equal(new[] { "Kitchen", "Pantry" }, UnityEngine.Object.FindObjectsOfType<Room_New>().Where(r => r.labelTextMesh).Select(r => r.labelTextMesh.GetComponent<TextMesh>().text).OrderBy(t => t));
+			}
+			finally { Forget(d); }
+		}
+
+		// Design 101's south wall (z -91) given 300 mm from the wall panel; its other walls were saved without a thickness.
+		[Fact]
+		public void P17_AWallComesBackAtTheThicknessItWasGivenAndTheOthersAtTheDefault()
+		{
+			Design d = Open();
+			try
+			{
+				fx.TopView();
+				fx.Click(Camera.main, new Vector3(135f, 9.6f, -91f), 0, "F2", 1, 1, 2);
+				const string T = "WallPannel/WallThickness/";
+				fx.Run("click wallInfoIcon", "click WallPannel/ThicknessTab", "type " + T + "InnerThicknessField 150", "type " + T + "OuterThicknessField 150", "click " + T + "ApplyThickness");
+				fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
+				fx.OpenPlanner(d.id.ToString());
+				var walls = Camera.main.GetComponent<DrawLine76>().cubeList.Cast<GameObject>().Select(g => g.GetComponent<Wall_New>()).ToList();
+				Wall_New south = walls.Single(w => Mathf.Abs(w.GetComponent<Renderer>().bounds.center.z + 91f) < 0.01f);
+				Assert.Equal(new[] { 150f, 150f }, new[] { south.innerthickness, south.outerthickness });
+				Assert.Equal(1.2f, south.GetComponent<Renderer>().bounds.size.z, 3);
+				Assert.All(walls.Where(w => w != south), w => Assert.Equal(0.8f, Mathf.Min(w.GetComponent<Renderer>().bounds.size.x, w.GetComponent<Renderer>().bounds.size.z), 3));
+			}
+			finally { Forget(d); }
+		}
+
+		// Design 101's bed stands in its room: opened, the top view builds the room and the cart lists the bed.
+		[Fact]
+		public void P17_AProductOfAnOpenedPlanIsInItsRoomsCart()
+		{
+			Design d = Open();
+			try
+			{
+				fx.TopView();
+				fx.Run("click cart", "wait");
+				string cart = fx.Screen("CartPopup");
+				Assert.Contains("text=\"1 items(s)\"", cart);
+				Assert.Contains("text=\"Double bed\"", cart);
+				Assert.Contains("text=\"GRAND TOTAL : £499\"", cart);
+				fx.Run("click CartPopup/closeCart");
+			}
+			finally { Forget(d); }
+		}
+
 		// ---------------- P16: undo and redo ----------------
 		[Fact]
 		public void P16_UndoTakesBackAMoveAFlipAndALockLastFirstAndRedoMakesThemAgain()

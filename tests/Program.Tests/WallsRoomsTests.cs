@@ -82,6 +82,22 @@ namespace Program.Tests
 			finally { fx.Run("click LeftToolBar/a_pointer"); }
 		}
 
+		// The old room's floor lies 0.1 above the old tool's ground, over the grid: a press on it drags the room.
+		[Fact]
+		public void P6_AnOldRoomIsDraggedByItsFloor()
+		{
+			try
+			{
+				Room room = OldRoom();
+				fx.Run("click LeftToolBar/a_pointer");
+				Drag(P(136, -88), P(137.2f, -88));
+				Assert.Equal(134.2f, room.pillars.Min(p => p.transform.position.x), 3);
+				Assert.Equal(140.2f, room.pillars.Max(p => p.transform.position.x), 3);
+				Assert.Equal(134.2f, room.floor.GetComponent<Renderer>().bounds.min.x, 3);
+			}
+			finally { fx.Run("click LeftToolBar/a_pointer"); }
+		}
+
 		[Fact]
 		public void P6_StraightWallsKeepToAnAxisAndARightClickLeavesTheRoomOpen()
 		{

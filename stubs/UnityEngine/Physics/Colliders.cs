@@ -300,7 +300,8 @@ namespace UnityEngine
 				if ((uint)i0 >= (uint)w.Length || (uint)i1 >= (uint)w.Length || (uint)i2 >= (uint)w.Length) continue;
 				Vector3 a = w[i0], b = w[i1], c = w[i2];
 				Vector3 n = Vector3.Cross(b - a, c - a) * sign;
-				if (Vector3.Dot(n, d) >= 0f) continue;
+				// A convex collider is a solid hull: its faces are hit from either side.
+				if (Vector3.Dot(n, d) >= 0f) { if (!m_Convex) continue; n = -n; }
 				float t, u, v;
 				if (!Geometry.RayTriangle(o, d, a, b, c, out t, out u, out v) || t > best) continue;
 				best = t; bestTri = i / 3; bu = u; bv = v; bestN = n;
