@@ -25,6 +25,8 @@ namespace Start
 			// The panel at the bottom: the selected product's texts, and its buttons, each sending its handler.
 			Transform panel = p.productPannel.transform, bar = p.buttonPannel.transform;
 			panel.localPosition = bar.localPosition = new Vector3(0f, -3.2f, 5f);
+			// The wall, room and measure contents show in that panel too (their Update...Details slide it up).
+			foreach (string content in new[] { "WallPannel", "RoomPannel", "MeasurePannel" }) gui.transform.Find(content).SetParent(panel, true);
 			Slide(p.productPannel, "productPannelAnim", "pannelDown");
 			Slide(p.buttonPannel, "productPannelAnim1", "pannelDown1");
 			p.ProductTitleMesh = Text("ProductTitle", panel, typeof(Title3dTrim), typeof(TextSizeChange)).GetComponent<TextMesh>();

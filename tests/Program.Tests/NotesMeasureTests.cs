@@ -57,9 +57,9 @@ namespace Program.Tests
 			fx.Run("click mainCamera/LeftToolBar/a_pointer");
 			Click(P(135.4f, -86.85f));
 			Click(P(135.4f, -86.55f));
-			fx.Run("click \"mainCamera/MeasurePannel/measureButton 1\"");
-			Assert.Equal("0.199 m", fx.Text("mainCamera/MeasurePannel/measureInfoItem 0"));
-			Assert.Equal("DimensionLine: 0", fx.Text("mainCamera/MeasurePannel/measureInfoItem 1"));
+			fx.Run("click \"mainCamera/productPannel/MeasurePannel/measureButton 1\"");
+			Assert.Equal("0.199 m", fx.Text("mainCamera/productPannel/MeasurePannel/measureInfoItem 0"));
+			Assert.Equal("DimensionLine: 0", fx.Text("mainCamera/productPannel/MeasurePannel/measureInfoItem 1"));
 			fx.Run(Group + "DeleteMeasure", "frames 2");
 			Assert.Empty(MeasuringTool.measuringLines);
 			Assert.DoesNotContain("DimensionEnd", fx.Screen());
@@ -75,7 +75,7 @@ namespace Program.Tests
 			WallDistanceMeasureTool h = tools[0];
 			// Its label selects it: the panel shows the length; a turn of 45 degrees measures across the corner.
 			fx.Host.Click(h.LineMeasurementDisplay.gameObject);
-			Assert.Equal("3800mm", fx.Text("mainCamera/MeasurePannel/measure_buttton_container/wallDistanceMeasureText"));
+			Assert.Equal("3800mm", fx.Text("mainCamera/productPannel/MeasurePannel/measure_buttton_container/wallDistanceMeasureText"));
 			fx.Run(Group + "RotateMeasure");
 			Assert.Equal("3960mm", h.LineMeasurementDisplay.text);
 			// Dragged by its cube it measures where it lands; once locked, a drag leaves it in place.
@@ -109,9 +109,9 @@ namespace Program.Tests
 			PortablePillarMeasureTool p = selectedMeasurePannel.PortableMeasureToolList.Single();
 			Assert.Equal("1000mm", p.LineMeasurementDisplay.text);
 			fx.Host.Click(p.LineMeasurementDisplay.gameObject);
-			string field = "mainCamera/MeasurePannel/measure_buttton_container/measureTextField";
+			string field = "mainCamera/productPannel/MeasurePannel/measure_buttton_container/measureTextField";
 			Assert.Equal("1000", GameObject.Find(field).GetComponent<UITextField>().Text);
-			fx.Run("type " + field + " 1500", "click mainCamera/MeasurePannel/measure_buttton_container/ApplyMeasure");
+			fx.Run("type " + field + " 1500", "click mainCamera/productPannel/MeasurePannel/measure_buttton_container/ApplyMeasure");
 			Assert.Equal("1500mm", p.LineMeasurementDisplay.text);
 			Drag(p.right.position, p.right.position + new Vector3(1f, 0f, 0f));
 			Assert.Equal("1750mm", p.LineMeasurementDisplay.text);

@@ -13,7 +13,7 @@ namespace Program.Tests
 		readonly PlayerFixture fx;
 		public WallsRoomsTests(PlayerFixture fx) { this.fx = fx; }
 
-		const string W = "mainCamera/WallPannel/", L = W + "WallMeasure/WallLength/", R = "mainCamera/RoomPannel/";
+		const string W = "mainCamera/productPannel/WallPannel/", L = W + "WallMeasure/WallLength/", R = "mainCamera/productPannel/RoomPannel/";
 
 		static Vector3 P(float x, float z, float y = 0f) { return new Vector3(x, y, z); }
 		void Click(float x, float z, int button = 0, float y = 0f) { fx.Click(Camera.main, P(x, z, y), button, "0.##", 1, 1, 2); }
