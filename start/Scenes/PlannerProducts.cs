@@ -114,10 +114,10 @@ namespace Start
 		{
 			Animation a = go.GetComponent<Animation>();
 			a.playAutomatically = false;
-			float shown = go.transform.localPosition.y, hidden = shown - 1.5f;
+			float shown = go.transform.localPosition.y, hidden = shown - 2.5f;
 			a.GetClip(up).SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, hidden, 0.5f, shown));
 			a.GetClip(down).SetCurve("", typeof(Transform), "localPosition.y", AnimationCurve.Linear(0f, shown, 0.5f, hidden));
-			go.transform.localPosition += Vector3.down * 1.5f;
+			go.transform.localPosition += Vector3.down * 2.5f;
 		}
 	}
 }
