@@ -210,18 +210,24 @@ public class Room_New : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Area of the outline on the plan (x, z), in the units the old Room's PolygonArea gives.
+	/// </summary>
+	public float PolygonArea()
+	{
+		float area = 0f;
+		for (int i = 0; savedPoint != null && i < savedPoint.Length; i++) {
+			Vector3 a = savedPoint [i], b = savedPoint [(i + 1) % savedPoint.Length];
+			area += a.x * b.z - b.x * a.z;
+		}
+		return Mathf.Abs (area) / 2f;
+	}
+
+	/// <summary>
 	/// A click selects the room for the room panel. Drawing and deleting use the click themselves.
 	/// </summary>
 	void OnMouseUpAsButton ()
 	{
-		if (mousePointer.touchingGuiBool || mousePointer.guiCamera == null) {
-			return;
-		}
-		if (DrawLine76.operationMode == "drawMode" || DrawLine76.operationMode == "delMode") {
-			return;
-		}
-		productInfopannel productInfoScript = mousePointer.guiCamera.GetComponent<productInfopannel> ();
-		if (productInfoScript != null && productInfoScript.ifGizmoClicked) {
+		if (!Wall_New.IsSelectionClick ()) {
 			return;
 		}
 		selectedRoomPannel roomPannel = mousePointer.guiCamera.GetComponent<selectedRoomPannel> ();

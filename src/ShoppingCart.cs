@@ -142,7 +142,7 @@ public class ShoppingCart : MonoBehaviour {
             {
                 float roomArea;
                 string roomAreaMeasurement;
-                lastContent = CreateRoomContent(r.room_label, RoomNewArea(r), currentPos, out lastcontentBoundY, ref contentLength, out roomArea, out roomAreaMeasurement);
+                lastContent = CreateRoomContent(r.room_label, r.PolygonArea(), currentPos, out lastcontentBoundY, ref contentLength, out roomArea, out roomAreaMeasurement);
                 ShoppingCartNodes.CartRoom myCartRoom = this.CreateCartRoom(r.room_label, roomArea, roomAreaMeasurement);
                 myCart.cartRoom.Add(myCartRoom);
                 myCartRoom.cartProduct = new List<ShoppingCartNodes.CartProduct>();
@@ -709,19 +709,6 @@ public class ShoppingCart : MonoBehaviour {
         return myCartRoom;
     }
 
-    /// <summary>
-    /// The area of a Room_New's outline (x, z), in the units Room.PolygonArea gives.
-    /// </summary>
-    private float RoomNewArea(Room_New r)
-    {
-        float area = 0;
-        for (int i = 0; r.savedPoint != null && i < r.savedPoint.Length; i++)
-        {
-            Vector3 a = r.savedPoint[i], b = r.savedPoint[(i + 1) % r.savedPoint.Length];
-            area += a.x * b.z - b.x * a.z;
-        }
-        return Mathf.Abs(area) / 2f;
-    }
     /// <summary>
     /// Destroys every row object made for the popup and drops the serialized cart. The list itself
     /// is not cleared, so the destroyed entries stay in it.

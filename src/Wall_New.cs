@@ -93,14 +93,7 @@ public class Wall_New : MonoBehaviour {
 	/// </summary>
 	void OnMouseUpAsButton ()
 	{
-		if (mousePointer.touchingGuiBool || mousePointer.guiCamera == null) {
-			return;
-		}
-		if (DrawLine76.operationMode == "drawMode" || DrawLine76.operationMode == "delMode") {
-			return;
-		}
-		productInfopannel productInfoScript = mousePointer.guiCamera.GetComponent<productInfopannel> ();
-		if (productInfoScript != null && productInfoScript.ifGizmoClicked) {
+		if (!IsSelectionClick ()) {
 			return;
 		}
 		selectedWallPannel wallPannel = mousePointer.guiCamera.GetComponent<selectedWallPannel> ();
@@ -110,6 +103,22 @@ public class Wall_New : MonoBehaviour {
 		// Set first, so the panel refresh inside SetWallInfoButton shows this wall.
 		selectedWallPannel.selectedWall = this;
 		wallPannel.SetWallInfoButton (transform);
+	}
+
+	/// <summary>
+	/// Whether a click on the plan selects what it lands on: not over the GUI, not with the drawing or
+	/// delete tool, which use the click themselves, and not on a product's gizmo.
+	/// </summary>
+	public static bool IsSelectionClick ()
+	{
+		if (mousePointer.touchingGuiBool || mousePointer.guiCamera == null) {
+			return false;
+		}
+		if (DrawLine76.operationMode == "drawMode" || DrawLine76.operationMode == "delMode") {
+			return false;
+		}
+		productInfopannel productInfoScript = mousePointer.guiCamera.GetComponent<productInfopannel> ();
+		return productInfoScript == null || !productInfoScript.ifGizmoClicked;
 	}
 
 	public void SetLockOn ()

@@ -84,8 +84,9 @@ public class cameraZoom : MonoBehaviour {
     {
         // The grid camera (this one), through which the legacy tools place things, stands for the plan camera's 2D
         // views: on with them and at their zoom.
-        GetComponent<Camera>().orthographicSize = thiscamera.orthographicSize;
-        GetComponent<Camera>().enabled = thiscamera.orthographic;
+        Camera gridCamera = GetComponent<Camera>();
+        gridCamera.orthographicSize = thiscamera.orthographicSize;
+        gridCamera.enabled = thiscamera.orthographic;
         // The scroll wheel is ignored while the pointer is over the GUI or the camera is disabled.
         if (mousePointer.touchingGuiBool == false && thiscamera.enabled)
         {

@@ -100,7 +100,7 @@ namespace Start
 
 		void ClickCollider(GameObject go)
 		{
-			Vector3? screen = ScreenPointOf(go);
+			Vector3? screen = ScreenPointOf(go, CamerasByDepth());
 			if (screen.HasValue && Player.PickForMouse(screen.Value) == go)
 			{
 				Input.Host_SetMousePosition(screen.Value);
@@ -117,12 +117,18 @@ namespace Start
 			Frames(1);
 		}
 
-		static Vector3? ScreenPointOf(GameObject go)
+		static List<Camera> CamerasByDepth()
+		{
+			List<Camera> cams = new List<Camera>(Camera.allCameras);
+			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
+			return cams;
+		}
+
+		// Where the object shows on the screen: through the deepest camera that sees its layer and has it in view.
+		static Vector3? ScreenPointOf(GameObject go, List<Camera> cams)
 		{
 			Collider c = go.GetComponent<Collider>();
 			Vector3 p = c != null ? c.bounds.center : go.transform.position;
-			List<Camera> cams = new List<Camera>(Camera.allCameras);
-			cams.Sort((a, b) => b.depth.CompareTo(a.depth));
 			foreach (Camera cam in cams)
 			{
 				if ((cam.cullingMask & (1 << go.layer)) == 0) continue;
@@ -188,13 +194,14 @@ namespace Start
 		public static string Show(string path)
 		{
 			StringBuilder sb = new StringBuilder();
-			if (path.Length > 0) Print(Find(path), 0, sb);
-			else foreach (GameObject root in Player.RootObjects) if (root.activeSelf) Print(root, 0, sb);
+			List<Camera> cams = CamerasByDepth();
+			if (path.Length > 0) Print(Find(path), 0, sb, cams);
+			else foreach (GameObject root in Player.RootObjects) if (root.activeSelf) Print(root, 0, sb, cams);
 			foreach (string label in GUI.Host_LastFrameLabels) sb.Append("OnGUI ").Append(label).Append('\n');
 			return sb.ToString();
 		}
 
-		static void Print(GameObject go, int depth, StringBuilder sb)
+		static void Print(GameObject go, int depth, StringBuilder sb, List<Camera> cams)
 		{
 			sb.Append(' ', depth * 2).Append(go.name);
 			List<string> comps = new List<string>();
@@ -202,13 +209,13 @@ namespace Start
 				if (!(c is Transform)) comps.Add(c.GetType().Name);
 			if (comps.Count > 0) sb.Append(" (").Append(string.Join(", ", comps)).Append(')');
 			if (!(go.transform is RectTransform)) sb.Append(" @").Append(go.transform.position.ToString("F2"));
-			Vector3? screen = go.GetComponent<Collider>() != null ? ScreenPointOf(go) : null;
+			Vector3? screen = go.GetComponent<Collider>() != null ? ScreenPointOf(go, cams) : null;
 			if (screen.HasValue) sb.Append(" screen=(").Append(screen.Value.x.ToString("F0")).Append(", ").Append(screen.Value.y.ToString("F0")).Append(')');
 			string info = Describe(go);
 			if (info.Length > 0) sb.Append(' ').Append(info);
 			sb.Append('\n');
 			foreach (Transform child in go.transform)
-				if (child.gameObject.activeSelf) Print(child.gameObject, depth + 1, sb);
+				if (child.gameObject.activeSelf) Print(child.gameObject, depth + 1, sb, cams);
 		}
 
 		static string Q(string s) { return "\"" + (s ?? "").Replace("\n", "\\n") + "\""; }

@@ -178,7 +178,7 @@ namespace UnityEngine
 					if (g != null) return g;
 					continue;
 				}
-				if (root.m_Name != parts[0] && !(!rooted && parts.Length > 1)) continue;
+				if (rooted && root.m_Name != parts[0]) continue;
 				if (root.m_Name == parts[0])
 				{
 					Transform t = root.transform;

@@ -44,12 +44,11 @@ namespace UnityEngine
 			if (s_All.TryGetValue(type, out r)) return r;
 			List<FieldInfo> list = new List<FieldInfo>();
 			for (Type t = type; t != null && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+			{
+				if (t == typeof(Behaviour) || t == typeof(Transform)) continue;
 				foreach (FieldInfo f in t.GetFields(Fields))
-				{
-					if (f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					if (t == typeof(Behaviour) || t == typeof(Transform)) continue;
-					list.Add(f);
-				}
+					if (!f.IsLiteral && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)) list.Add(f);
+			}
 			r = list.ToArray();
 			s_All[type] = r;
 			return r;
