@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -61,9 +62,29 @@ namespace Start
 		public static GameObject Find(string path)
 		{
 			path = path.Trim('"');
-			GameObject go = GameObject.Find(path);
+			GameObject go = path.Contains("#") ? FindNth(path.Split('/')) : GameObject.Find(path);
 			if (go == null) throw new ArgumentException("no active object at " + path);
 			return go;
+		}
+
+		// NAME#N in a path: the Nth active child of that name (from 1) where the path has got to, as rows made from one
+		// prefab share a name. The path up to the first such part finds where it starts, as GameObject.Find does.
+		static GameObject FindNth(string[] parts)
+		{
+			int i = Array.FindIndex(parts, p => p.Contains("#"));
+			string head = string.Join("/", parts, 0, i + 1);
+			GameObject first = GameObject.Find(head.Substring(0, head.LastIndexOf('#')));
+			if (first == null) return null;
+			Transform at = first.transform.parent;
+			for (; i < parts.Length; i++)
+			{
+				string[] p = parts[i].Split('#');
+				int n = p.Length > 1 ? int.Parse(p[1]) : 1;
+				IEnumerable<Transform> children = at != null ? at.Cast<Transform>() : Player.RootObjects.Select(r => r.transform);
+				at = children.Where(t => t.gameObject.activeSelf && t.name == p[0]).Skip(n - 1).FirstOrDefault();
+				if (at == null) return null;
+			}
+			return at.gameObject;
 		}
 
 		public void Frames(int n) { for (int i = 0; i < n && !Quit; i++) Player.RunFrame(); }
@@ -87,7 +108,7 @@ namespace Start
 		public void Click(GameObject go)
 		{
 			tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-			if (item != null && item.enabled) { item.Host_Click(); Frames(1); return; }
+			if (item != null && item.enabled) { PointAt(go); item.Host_Click(); Frames(1); return; }
 			if (go.GetComponent<Selectable>() != null || go.GetComponent<IEventSystemHandler>() != null)
 			{
 				HostPointer.Click(go);
@@ -114,6 +135,15 @@ namespace Start
 			Player.SendEngineMessage(go, "OnMouseDown");
 			Player.SendEngineMessage(go, "OnMouseUp");
 			Player.SendEngineMessage(go, "OnMouseUpAsButton");
+			Frames(1);
+		}
+
+		// A user's pointer passes over the object before pressing it (its OnMouseEnter, a hover sprite): on its screen point for a frame.
+		void PointAt(GameObject go)
+		{
+			Vector3? screen = ScreenPointOf(go, CamerasByDepth());
+			if (!screen.HasValue) return;
+			Input.Host_SetMousePosition(screen.Value);
 			Frames(1);
 		}
 

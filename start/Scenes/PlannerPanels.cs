@@ -236,6 +236,7 @@ namespace Start
 			l.loadScrollArea.contentContainer = Make("content", area.transform);
 			l.loadScrollArea.VisibleAreaLength = 2.4f;
 			GameObject row = Make("loadOption", area.transform, new Vector3(0f, 1f, 0f), GuiLayer, typeof(BoxCollider), typeof(tk2dUIItem));
+			row.GetComponent<BoxCollider>().size = new Vector3(4f, 0.4f, 0.1f);   // LoadScene puts the rows 0.4 apart
 			row.GetComponent<tk2dUIItem>().sendMessageTarget = gui.gameObject;
 			row.GetComponent<tk2dUIItem>().SendMessageOnClickMethodName = "SelectDesignname";
 			Make("title", row.transform, typeof(TextMesh));

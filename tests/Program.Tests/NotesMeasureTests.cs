@@ -192,11 +192,13 @@ namespace Program.Tests
 			Assert.False(a.gameObject.activeSelf);
 
 			fx.TopView();
-			// The rotate handle turns the bubble round its centre.
+			// The rotate handle (set out towards where the pointer was when the bubble was made) turns the bubble round
+			// its centre by the angle it is dragged through.
 			Transform rotate = bubble.transform.Find("rotate");
 			float before = bubble.transform.eulerAngles.y;
+			float turn = Vector3.Angle(rotate.position - bubble.transform.position, Vector3.forward);
 			Drag(rotate.position, bubble.transform.position + new Vector3(0f, 0f, 3f));
-			Assert.Equal(90f, Mathf.Abs(Mathf.DeltaAngle(before, bubble.transform.eulerAngles.y)), 0);
+			Assert.Equal(turn, Mathf.Abs(Mathf.DeltaAngle(before, bubble.transform.eulerAngles.y)), 0);
 			// The scale handle dragged to the right on the screen makes the bubble larger.
 			float scale = bubble.GetComponent<tk2dClippedSprite>().scale.x;
 			Transform grip = bubble.transform.Find("scale");
