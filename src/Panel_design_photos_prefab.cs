@@ -240,7 +240,8 @@ public class Panel_design_photos_prefab : MonoBehaviour
 
             UI_Error.instance.Show("Design Deleted", "The design has been successfully deleted.",true);
 
-            // The row hides itself instead of the list being refetched.
+            // The row is marked deleted and hides itself instead of the list being refetched.
+            UpdateData(true);
             this.gameObject.SetActive(false);
           
         }
@@ -281,6 +282,7 @@ public class Panel_design_photos_prefab : MonoBehaviour
 
 
 
+            UpdateData(false);
             this.gameObject.SetActive(false);
 
         }

@@ -383,12 +383,11 @@ public class ScreenManager : MonoBehaviour
                 TagList_JSON tag_JSON = JsonUtility.FromJson<TagList_JSON>(www.downloadHandler.text);
                 if (tag_JSON.responseCode == "success")
                 {
+                    tagListDesign_main.Clear();
                     foreach (TagList item in tag_JSON.tagList)
                     {
                         if (item._tag_type == "design")
                         {
-                            // Items are appended to the entries the list already holds, so each
-                            // login adds another copy of the design tags.
                             tagListDesign_main.Add(item);
                         }
                     }
@@ -433,6 +432,7 @@ public class ScreenManager : MonoBehaviour
                 TagList_JSON tag_JSON = JsonUtility.FromJson<TagList_JSON>(www.downloadHandler.text);
                 if (tag_JSON.responseCode == "success")
                 {
+                    _clientTagList.Clear();
                     foreach (TagList item in tag_JSON.tagList)
                     {
                         if (item._tag_type == "client")
@@ -443,8 +443,6 @@ public class ScreenManager : MonoBehaviour
                             _newtag._id = item._id;
                             _newtag._title = item._title;
                             _newtag._tag_type = item._tag_type;
-                            // The list is appended to and not cleared, so repeated logins add
-                            // another copy of each client tag.
                             _clientTagList.Add(_newtag);
 
                         }
@@ -697,8 +695,8 @@ public class ScreenManager : MonoBehaviour
                 _dashboardPanel.SetActive(false);
                 _selectedScreen = ScreenName.LoginScreen;
                 _lastScreen= ScreenName.LoginScreen;
-
-                break;
+                // The login screen is shown here, so OpenAtBack must not hide it again.
+                return;
             case ScreenManager.ScreenName.DashboardScreen:
                 _screenManagerInstance.ResetAllScreens_setActive();
                 _dash.ShowAllLabels();

@@ -116,6 +116,18 @@ namespace Program.Tests
 			finally { Unquit(); }
 		}
 
+		[Fact]
+		public void BackRightAfterLoginShowsTheLoginScreenAndLoggingInAgainListsEachTagOnce()
+		{
+			Login();
+			fx.Run("click TopBar/Back");
+			Assert.True(Active("Canvas/LoginPanel/SignIn"));
+			Assert.False(Active("Canvas/DashboardPanel"));
+			fx.Run("type LoginPanel/Username alice", "type LoginPanel/Password alice123", "click LoginPanel/SignIn", "wait", "click LeftMenu/DesignManager", "wait", "click ClientHead/AddClient", "wait");
+			Assert.Contains("choice=0 \"No Tag\" of 3", fx.Screen("AddEditClientPanel/Tag"));
+			Assert.Equal(new[] { "Kitchen", "Bathroom", "Living room" }, ScreenManager._screenManagerInstance.tagListDesign_main.Select(t => t._title));
+		}
+
 		// ---------------- D5-D7: clients ----------------
 		[Fact]
 		public void D5_ClientsGroupedByLetterSearchedAndShown()
@@ -232,6 +244,19 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void EditingATaggedDesignOnceTheTagsAreListedTicksItsTag()
+		{
+			Login();
+			fx.Run("click LeftMenu/DesignManager", "wait", "click ClientList/Content/11clientJohnSmith/Select", "wait", "click DesignManagerPanel/NewDesign", "wait", "click TopBar/Back");
+			string log = fx.Logged("click LeftMenu/DesignManager", "wait", "click ClientList/Content/11clientJohnSmith/Select", "wait", "type DesignManagerPanel/Search Smith kitchen", "click " + Row + "/Options/Edit", "wait");
+			Assert.DoesNotContain("Exception", log);
+			Assert.Equal("EDIT DESIGN DETAILS", Heading);
+			string kitchen = fx.Screen("Form/Tags/tag_toggle_prefab(Clone)#2");
+			Assert.Contains("[on]", kitchen);
+			Assert.Contains("text=\"Kitchen\"", kitchen);
+		}
+
+		[Fact]
 		public void D10_DeleteADesignThenRestoreIt()
 		{
 			Design d = AddDesign("Attic ten");
@@ -240,10 +265,14 @@ namespace Program.Tests
 			fx.Run("click " + Row + "/Options/Delete", "wait");
 			Assert.Equal(0, d.published);
 			Assert.False(Active(Row));
-			fx.Run("click StartNewDesignScreen/MyDesigns", "wait", "click DesignManagerPanel/ViewDeleted", "type DesignManagerPanel/Search Attic ten");
+			// The list is not fetched again: the search and the deleted view go by the row's own flag.
+			fx.Run("type DesignManagerPanel/Search Attic");
+			Assert.False(Active(Row));
+			fx.Run("click DesignManagerPanel/ViewDeleted", "type DesignManagerPanel/Search Attic ten");
 			Assert.True(Active(Row + "/Options/Restore"));
-			fx.Run("click " + Row + "/Options/Restore", "wait");
+			fx.Run("click " + Row + "/Options/Restore", "wait", "click DesignManagerPanel/ViewDeleted", "type DesignManagerPanel/Search Attic");
 			Assert.Equal(1, d.published);
+			Assert.True(Active(Row + "/Options/Delete"));
 		}
 
 		[Fact]

@@ -71,7 +71,8 @@ namespace UnityEngine
 				Player.EnabledChanged(this);
 			}
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed; } }
+		// As in Unity, a script is not active and enabled until its OnEnable has been called.
+		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy && !m_Destroyed && (!(this is MonoBehaviour mb) || mb.m_EnableCalled); } }
 		internal override bool Internal_IsEnabled { get { return m_Enabled; } }
 	}
 
