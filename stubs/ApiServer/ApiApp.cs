@@ -545,7 +545,7 @@ namespace ApiServer
                     new XElement("user_id", u.id)));
             });
 
-            // SaveScene.SaveApi: fields xml and design_id (InAppBrowserActions.loadID).
+            // SaveScene.SaveApi: fields xml and design_id (LoadScene.currentId).
             Any(app, store, W + "saveplan", (r, s) =>
             {
                 Design d = s.DesignById(r.Int("design_id", -1));
@@ -698,11 +698,6 @@ namespace ApiServer
                 return Results.Text(text, "text/xml", Encoding.UTF8);
             });
 
-            // productXmlParser.ParseSchedule: ?user_id=&schedule= -> weltaNor.MainSchedule (root <root>).
-            Any(app, store, W + "xml", (r, s) => X(new XElement("root", new XElement("userid", r.Int("user_id", 0)),
-                new XElement("schedule", new XElement("user_id", r.Int("user_id", 0)), new XElement("id", r.Int("schedule", 0)), new XElement("title", "Schedule " + r["schedule"])),
-                new XElement("categories"))));
-
             // clicker.PrintToFileApi: file (PNG), xml (print settings), user_id, plan_id; reads result, msg and pdfurl.
             Any(app, store, W + "printimage", (r, s) =>
             {
@@ -784,9 +779,6 @@ namespace ApiServer
                     string maskFile = Path.Combine(CatalogueDir, "favIndex.xml");
                     if (path.EndsWith("favIndex.xml", StringComparison.OrdinalIgnoreCase))
                         return File.Exists(maskFile) ? Results.Text(Rebase(File.ReadAllText(maskFile), bas), "text/xml", Encoding.UTF8) : X(new XElement("Favourites"));
-                    if (path.Equals("player/supplier.xml", StringComparison.OrdinalIgnoreCase))
-                        return X(new XElement("suppliers", new XElement("supplier", new XAttribute("id", 1), new XElement("title", "Demo Supplier"),
-                            new XElement("logo", bas + "images/logos/supplier1.png"), new XElement("website", "https://supplier.example/"))));
                     if (ImageExt.Any(e => path.EndsWith(e, StringComparison.OrdinalIgnoreCase))) return Results.Bytes(Png.Blank, "image/png");
                     // Asset bundles (media/player/Raw/asset_bundles/..., media/product/asset_bundles/...): placeholder bytes.
                     if (path.Contains("asset_bundles/", StringComparison.OrdinalIgnoreCase))
