@@ -83,7 +83,7 @@ public class Room_New : MonoBehaviour {
 			room_label = room_name;
 		}
 
-		DrawLine76 drawLine = GetDrawLine ();
+		DrawLine76 drawLine = Wall_New.GetDrawLine ();
 		FindWalls (drawLine);
 		FindProducts ();
 
@@ -240,7 +240,7 @@ public class Room_New : MonoBehaviour {
 	{
 		// The label goes with its room; DrawLine76 rebuilds rooms with new floors.
 		if (labelTextMesh != null) {
-			DrawLine76 drawLine = GetDrawLine ();
+			DrawLine76 drawLine = Wall_New.GetDrawLine ();
 			if (drawLine != null) {
 				drawLine.allcreatedRoomLabelMesh.Remove (labelTextMesh);
 			}
@@ -295,7 +295,7 @@ public class Room_New : MonoBehaviour {
 				Vector3 q = savedPoint [(i + 1) % savedPoint.Length];
 				Vector3 a = wall.wallPillarPointList [0];
 				Vector3 b = wall.wallPillarPointList [1];
-				if ((SamePlanPoint (a, p) && SamePlanPoint (b, q)) || (SamePlanPoint (a, q) && SamePlanPoint (b, p))) {
+				if ((Wall_New.SamePlanPoint (a, p) && Wall_New.SamePlanPoint (b, q)) || (Wall_New.SamePlanPoint (a, q) && Wall_New.SamePlanPoint (b, p))) {
 					walls.Add (wall);
 					break;
 				}
@@ -320,21 +320,5 @@ public class Room_New : MonoBehaviour {
 				AddProduct (item.thisProduct, item.gameObject);
 			}
 		}
-	}
-
-	private static bool SamePlanPoint(Vector3 a, Vector3 b)
-	{
-		return Mathf.Abs (a.x - b.x) < 0.01f && Mathf.Abs (a.z - b.z) < 0.01f;
-	}
-
-	private static DrawLine76 GetDrawLine()
-	{
-		if (mousePointer.newGlobalCam != null && mousePointer.newGlobalCam.GetComponent<DrawLine76> () != null) {
-			return mousePointer.newGlobalCam.GetComponent<DrawLine76> ();
-		}
-		if (Camera.main != null) {
-			return Camera.main.GetComponent<DrawLine76> ();
-		}
-		return null;
 	}
 }

@@ -650,12 +650,12 @@ public class Wall_New : MonoBehaviour {
 		return null;
 	}
 
-	private static bool SamePlanPoint (Vector3 a, Vector3 b)
+	public static bool SamePlanPoint (Vector3 a, Vector3 b)
 	{
 		return Mathf.Abs (a.x - b.x) < POINT_TOLERANCE && Mathf.Abs (a.z - b.z) < POINT_TOLERANCE;
 	}
 
-	private static DrawLine76 GetDrawLine ()
+	public static DrawLine76 GetDrawLine ()
 	{
 		if (mousePointer.newGlobalCam != null && mousePointer.newGlobalCam.GetComponent<DrawLine76> () != null) {
 			return mousePointer.newGlobalCam.GetComponent<DrawLine76> ();
