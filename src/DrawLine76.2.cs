@@ -96,7 +96,7 @@ public partial class DrawLine76 : MonoBehaviour
 
     Vector3 manYouInitPos = new Vector3(24.95f, 0f, 15.0435f);
 
-    private ArrayList textPointList = new ArrayList();
+    public ArrayList textPointList = new ArrayList();
 
     //中间板块
     private ArrayList centerPlaneList = new ArrayList();

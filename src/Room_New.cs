@@ -148,13 +148,24 @@ public class Room_New : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Records whether the room's wall dimensions are shown (roomDimension true shows them). The
-	/// new walls' dimension labels belong to DrawLine76 and follow the camera's culling mask.
+	/// Shows or hides the length labels of the room's walls (roomDimension true shows them), as
+	/// the old Room's. Whether dimensions show at all follows the camera's culling mask.
 	/// </summary>
 	public void ShowHideRoomDimensions(bool roomDimension, bool changeShowDimension = true)
 	{
 		if (changeShowDimension) {
 			showDimension = roomDimension;
+		}
+		// A wall's two length labels (DrawLine76.makeText4) lie either side of its middle.
+		foreach (GameObject label in Wall_New.GetDrawLine ().textPointList) {
+			Vector3 middle = (label.transform.GetChild (0).position + label.transform.GetChild (1).position) / 2f;
+			Ray down = new Ray (new Vector3 (middle.x, 1000f, middle.z), Vector3.down);
+			RaycastHit hit;
+			foreach (Wall_New w in walls) {
+				if (w != null && w.GetComponent<Collider> ().Raycast (down, out hit, 2000f)) {
+					label.SetActive (roomDimension);
+				}
+			}
 		}
 	}
 

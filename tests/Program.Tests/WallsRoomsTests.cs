@@ -2,6 +2,7 @@
 // window openings), driven with the mouse on the plan (world units, 4 a metre) and the tool bars and panels' items.
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -227,13 +228,16 @@ namespace Program.Tests
 			Assert.Contains("text=\"None Specified\"", fx.Screen(R + "CeilingTextureName"));
 			Assert.Null(GameObject.Find(R + "CeilingTextureName/CeilingThumbnail"));
 
+			// The walls' length labels (two a wall) hide and show again.
+			Assert.Equal(8, Labels());
 			fx.Run("type " + R + "RoomLabelField Kitchen", "click " + R + "RoomDimensions", "click " + R + "RoomViewButtons/ShowHideCeiling");
 			Assert.Equal("Kitchen", room.labelTextMesh.GetComponent<TextMesh>().text);
-			Assert.False(room.showDimension);
+			Assert.Equal(0, Labels());
 			Assert.False(room.myCeiling.gameObject.activeSelf);
-			fx.Run("click " + R + "ShowHideLabel", "click " + R + "RoomViewButtons/ShowHideCeiling");
+			fx.Run("click " + R + "ShowHideLabel", "click " + R + "RoomViewButtons/ShowHideCeiling", "click " + R + "RoomDimensions");
 			Assert.False(room.labelTextMesh.GetComponent<Renderer>().enabled);
 			Assert.True(room.myCeiling.gameObject.activeSelf);
+			Assert.Equal(8, Labels());
 
 			// All the room's walls at 3 m, then back to the default 2.4 m; closing the menu shows the room's info again.
 			fx.Run("click " + R + "RoomViewButtons/WallHeightsButton", "type " + R + "RoomWallHeights/AllWallsHeightField 3", "click " + R + "RoomWallHeights/ApplyAllWallsHeight");
@@ -246,6 +250,8 @@ namespace Program.Tests
 			Assert.Null(GameObject.Find(R + "RoomWallHeights"));
 			Assert.NotNull(GameObject.Find(R + "RoomLabelField"));
 		}
+
+		int Labels() { return Regex.Matches(fx.Screen(), @"\(MakeText,").Count; }
 
 		// In feet and inches the panel shows a wall's height as whole feet and an inch, takes it back the same way, and
 		// its reset (any height under the default) gives the default 2.4 m (7' 10").
