@@ -352,7 +352,7 @@ namespace Program.Tests
 			fx.Run("click " + Row + "/Options/Load", "wait 15");
 			Assert.Equal("planner", SceneManager.GetActiveScene().name);
 			Assert.Equal("101", InAppBrowserActions.loadID);
-			fx.Run("scene phase1_ui", "wait"); // the planner's exit
+			fx.Run("click TopRightBar/exit", "click mainCamera/ExitPopup/Ok_button", "wait");
 			Assert.Equal("DASHBOARD", Heading);
 			Assert.False(Active("Canvas/LoginPanel"));
 			// The session is kept, tag titles included.

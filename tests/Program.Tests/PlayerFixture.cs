@@ -105,13 +105,11 @@ namespace Program.Tests
 			return await (await Http.PostAsync(BaseUrl + "webservice2/saveplan", form)).Content.ReadAsStringAsync();
 		}
 
-		/// <summary>The planner on a design of alice's (id "2400": none, an empty plan), as the dashboard opens one, and some frames more.</summary>
+		/// <summary>The planner on a design of alice's (id "2400": none, an empty plan), opened by the host page's message, and some frames more.</summary>
 		public void OpenPlanner(string designId, int frames = 60)
 		{
 			Restart();
-			InAppBrowserActions.loadID = designId;
-			InAppBrowserActions.userID = "1";
-			Run("scene planner", "wait 15", "frames " + frames);
+			Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked " + designId + "|1", "wait 15", "frames " + frames);
 		}
 
 		/// <summary>The planner started again on the design it last had (none set here), in metres as a fresh program starts.</summary>
