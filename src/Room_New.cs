@@ -83,7 +83,7 @@ public class Room_New : MonoBehaviour {
 			room_label = room_name;
 		}
 
-		DrawLine76 drawLine = GetDrawLine ();
+		DrawLine76 drawLine = Wall_New.GetDrawLine ();
 		FindWalls (drawLine);
 		FindProducts ();
 
@@ -148,13 +148,24 @@ public class Room_New : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Records whether the room's wall dimensions are shown (roomDimension true shows them). The
-	/// new walls' dimension labels belong to DrawLine76 and follow the camera's culling mask.
+	/// Shows or hides the length labels of the room's walls (roomDimension true shows them), as
+	/// the old Room's. Whether dimensions show at all follows the camera's culling mask.
 	/// </summary>
 	public void ShowHideRoomDimensions(bool roomDimension, bool changeShowDimension = true)
 	{
 		if (changeShowDimension) {
 			showDimension = roomDimension;
+		}
+		// A wall's two length labels (DrawLine76.makeText4) lie either side of its middle.
+		foreach (GameObject label in Wall_New.GetDrawLine ().textPointList) {
+			Vector3 middle = (label.transform.GetChild (0).position + label.transform.GetChild (1).position) / 2f;
+			Ray down = new Ray (new Vector3 (middle.x, 1000f, middle.z), Vector3.down);
+			RaycastHit hit;
+			foreach (Wall_New w in walls) {
+				if (w != null && w.GetComponent<Collider> ().Raycast (down, out hit, 2000f)) {
+					label.SetActive (roomDimension);
+				}
+			}
 		}
 	}
 
@@ -240,7 +251,7 @@ public class Room_New : MonoBehaviour {
 	{
 		// The label goes with its room; DrawLine76 rebuilds rooms with new floors.
 		if (labelTextMesh != null) {
-			DrawLine76 drawLine = GetDrawLine ();
+			DrawLine76 drawLine = Wall_New.GetDrawLine ();
 			if (drawLine != null) {
 				drawLine.allcreatedRoomLabelMesh.Remove (labelTextMesh);
 			}
@@ -295,7 +306,7 @@ public class Room_New : MonoBehaviour {
 				Vector3 q = savedPoint [(i + 1) % savedPoint.Length];
 				Vector3 a = wall.wallPillarPointList [0];
 				Vector3 b = wall.wallPillarPointList [1];
-				if ((SamePlanPoint (a, p) && SamePlanPoint (b, q)) || (SamePlanPoint (a, q) && SamePlanPoint (b, p))) {
+				if ((Wall_New.SamePlanPoint (a, p) && Wall_New.SamePlanPoint (b, q)) || (Wall_New.SamePlanPoint (a, q) && Wall_New.SamePlanPoint (b, p))) {
 					walls.Add (wall);
 					break;
 				}
@@ -320,21 +331,5 @@ public class Room_New : MonoBehaviour {
 				AddProduct (item.thisProduct, item.gameObject);
 			}
 		}
-	}
-
-	private static bool SamePlanPoint(Vector3 a, Vector3 b)
-	{
-		return Mathf.Abs (a.x - b.x) < 0.01f && Mathf.Abs (a.z - b.z) < 0.01f;
-	}
-
-	private static DrawLine76 GetDrawLine()
-	{
-		if (mousePointer.newGlobalCam != null && mousePointer.newGlobalCam.GetComponent<DrawLine76> () != null) {
-			return mousePointer.newGlobalCam.GetComponent<DrawLine76> ();
-		}
-		if (Camera.main != null) {
-			return Camera.main.GetComponent<DrawLine76> ();
-		}
-		return null;
 	}
 }
