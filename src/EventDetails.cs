@@ -318,6 +318,24 @@ public class EventDetails {
 
 	private void PerformRoomOperations()
 	{
+		// The room panel records its Room_New under typeof(Room) too; those steps are left alone here.
+		Room room = this.currentObj as Room;
+		if(room == null)
+		{
+			return;
+		}
+		switch(this.undoEventName)
+		{
+			case "deletePredefinedRoom":
+				room.DeleteRoom();
+				if(extraInfo.roomInfo.templateRoom2 != null)
+					extraInfo.roomInfo.templateRoom2.DeleteRoom();
+			break;
+
+			case "duplicateDelete":
+				room.DeleteRoom();
+			break;
+		}
 	}
 
 	private void PerformRoomWallHeightOperations()
@@ -355,6 +373,42 @@ public class EventDetails {
 
 	private void PerformWallOperations()
 	{
+		// The wall panel records its Wall_New under typeof(Wall) too; those steps are left alone here.
+		if(!(this.currentObj is Wall))
+		{
+			return;
+		}
+		Wall wall = (Wall)this.currentObj;
+		if(wall == null)
+		{
+			UndoScene.SkipToPreviousOperation(isUndoEvent);
+			return;
+		}
+		switch(this.undoEventName)
+		{
+			case "delete":
+				wall.DeleteWall();
+			break;
+
+			// SetWallTexture and SetWallThickness record an undo step of their own, which is taken
+			// off again after the step recorded here.
+			case "decorate":
+				WallInfo winfo = extraInfo.wallInfo;
+				UndoScene.RecordEvent("pointer", "decorate", typeof(Wall), wall, new ExtraInfo(
+				new WallInfo(winfo.isFront ? wall.frontTextureMat : wall.backTextureMat, winfo.myProduct, winfo.isFront)), !isUndoEvent);
+				wall.SetWallTexture(winfo.mythumb, winfo.myProduct, winfo.isFront);
+				UndoScene.RemoveLastOperation();
+			break;
+
+			case "thickness":
+				UndoScene.RecordEvent("pannel", "thickness", typeof(Wall), wall, new ExtraInfo(
+				new WallInfo(wall.innerthickness, wall.outerthickness)), !isUndoEvent);
+				// The thicknesses are kept in millimetres and set in the unit shown, as a load does.
+				float unit = productInfopannel.measurementUnit == "in" ? 0.0393701f : 1f;
+				wall.SetWallThickness(extraInfo.wallInfo.innerThickness * unit, extraInfo.wallInfo.outerThickness * unit);
+				UndoScene.RemoveLastOperation();
+			break;
+		}
 	}
 
 	private void PerformPillarOperations()

@@ -113,6 +113,12 @@ namespace Program.Tests
 				Assert.Empty(CreateWallPillar.Rooms);
 				Assert.Equal(new[] { new Vector3(133, 0, -92), new Vector3(139, 0, -92), new Vector3(139, 0, -85.2f) }, room.walls.Select(w => Flat(w.wallFront)).Prepend(Flat(room.walls.First.Value.wallBack)));
 				Assert.Null(room.floor);
+				// Undo takes the last wall back, its end pillar with it.
+				Wall last = room.walls.Last.Value;
+				fx.Run("click TopRightBar/undo", "frames 2");
+				Assert.Single(room.walls);
+				Assert.False(last);
+				Assert.False(last.wallFront);
 			}
 			finally { fx.Run("click LeftToolBar/a_pointer"); }
 		}
