@@ -252,6 +252,8 @@ namespace Start
 
 			ActivateTools at = Get<ActivateTools>();
 			at.freehandConstrucour = Get<CreateWallPillar>().gameObject;
+			// The walls' and products' measures read its axes as the plan's: up is up, right and forward lie flat.
+			at.objMeasurementDirection = Make("objMeasurementDirection", null);
 			LoadScene ls = Get<LoadScene>();
 			ls.ScriptController = Get<CreateWallPillar>().gameObject;
 

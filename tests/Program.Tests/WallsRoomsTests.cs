@@ -61,6 +61,7 @@ namespace Program.Tests
 				Assert.Contains(room.room_name + " ceiling (", screen);
 				Assert.Equal(room.room_name, room.labelTextMesh.GetComponent<TextMesh>().text);
 				Assert.Equal("1.500 m", WallAt(room, 136, -92).DimensionsLeft.GetComponent<TextMesh>().text);
+				Assert.All(room.walls, w => Assert.True(w.WallCenterMeasureDisplay.activeSelf));
 
 				// The split tool cuts the wall under the click in two at that point.
 				fx.Run("click LeftToolBar/g_split");
