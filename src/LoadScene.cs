@@ -1267,7 +1267,7 @@ public class LoadScene: MonoBehaviour
             {
                 if (currentResponse.back_scan != null)
                 {
-                    yield return CreateBackScanning(currentResponse.back_scan);
+                    yield return CreateBackScanning(currentResponse.back_scan, false);
                 }
                 else
                 {
@@ -1286,7 +1286,7 @@ public class LoadScene: MonoBehaviour
     }
 
 
-    IEnumerator CreateBackScanning(ApisXML.BackScanning backscan)
+    IEnumerator CreateBackScanning(ApisXML.BackScanning backscan, bool loadXml = true)
     {
         Vector3 scaleFactor = backScanObj.transform.localScale;
         if (backscan.format == "imperial")
@@ -1325,11 +1325,11 @@ public class LoadScene: MonoBehaviour
         // Any format other than "imperial" is recorded as "mt". ScaleBackScanning later tests this
         // unit against "in".
         attachedBackScanScript.measureUnit = backscan.format == "imperial" ? "in" : "mt";
-        yield return StartCoroutine(DownloadBackScan(backscan));
+        yield return StartCoroutine(DownloadBackScan(backscan, loadXml));
     }
 
 
-    IEnumerator DownloadBackScan(ApisXML.BackScanning backscan)
+    IEnumerator DownloadBackScan(ApisXML.BackScanning backscan, bool loadXml)
     {
         Texture2D texture = new Texture2D(195, 97);
         print(backscan.file);
@@ -1350,8 +1350,9 @@ public class LoadScene: MonoBehaviour
         BackScanDownloadComplete = true;
         CheckLoadComplete();
         // The design XML is loaded only after the back scan image, so SetBackScan sees a non-empty
-        // BackScan.file and applies the saved transform.
-        mousePointer.guiCamera.GetComponent<LoadScene>().LoadASceneFromXml();
+        // BackScan.file and applies the saved transform. A design never saved has no XML to load.
+        if (loadXml)
+            mousePointer.guiCamera.GetComponent<LoadScene>().LoadASceneFromXml();
     }
     public void ScaleBackScanning(BackScan backscan)
     {

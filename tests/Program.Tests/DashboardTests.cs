@@ -342,6 +342,10 @@ namespace Program.Tests
 			Assert.Equal(d.id.ToString(), InAppBrowserActions.loadID);
 			if (how == "LoadTemplate") Assert.Equal(fx.Db.DesignById(105).xml, d.xml);
 			if (how == "UploadPlan") Assert.Equal(new[] { 0.4f, 0.3f }, new[] { d.back_scan.width, d.back_scan.height });
+			// The old drawing tool is off: a press with the pencil draws none of its pillars.
+			fx.Run("click LeftToolBar/e_freehand");
+			fx.Click(Camera.main, new Vector3(136f, 0f, -88f));
+			Assert.Empty(UnityEngine.Object.FindObjectsOfType<Pillar>());
 		}
 
 		[Fact]
