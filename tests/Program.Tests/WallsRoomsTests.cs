@@ -62,6 +62,7 @@ namespace Program.Tests
 				Assert.Contains(room.room_name + " ceiling (", screen);
 				Assert.Equal(room.room_name, room.labelTextMesh.GetComponent<TextMesh>().text);
 				Assert.Equal("1.500 m", WallAt(room, 136, -92).DimensionsLeft.GetComponent<TextMesh>().text);
+				Assert.All(room.walls, w => Assert.True(w.WallCenterMeasureDisplay.activeSelf));
 
 				// The split tool cuts the wall under the click in two at that point.
 				fx.Run("click LeftToolBar/g_split");
@@ -114,6 +115,12 @@ namespace Program.Tests
 				Assert.Empty(CreateWallPillar.Rooms);
 				Assert.Equal(new[] { new Vector3(133, 0, -92), new Vector3(139, 0, -92), new Vector3(139, 0, -85.2f) }, room.walls.Select(w => Flat(w.wallFront)).Prepend(Flat(room.walls.First.Value.wallBack)));
 				Assert.Null(room.floor);
+				// Undo takes the last wall back, its end pillar with it.
+				Wall last = room.walls.Last.Value;
+				fx.Run("click TopRightBar/undo", "frames 2");
+				Assert.Single(room.walls);
+				Assert.False(last);
+				Assert.False(last.wallFront);
 			}
 			finally { fx.Run("click LeftToolBar/a_pointer"); }
 		}
