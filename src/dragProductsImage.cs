@@ -138,7 +138,7 @@ public class dragProductsImage : MonoBehaviour {
 		}
 		LayerMask dragLayerMask =  GetDragOnMask();	
 		RaycastHit hit;
-		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition),out hit,(int)dragLayerMask );
+		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition),out hit,Mathf.Infinity,(int)dragLayerMask );
 		
 		DetectFaceOfPolygon();
 
@@ -294,7 +294,7 @@ public class dragProductsImage : MonoBehaviour {
 		Physics.Raycast(mousePointer.guiCamera.ScreenPointToRay(Input.mousePosition), out temp,Mathf.Infinity, (int)productInfoPannelScript.uiLayerMask);
 		 
 		RaycastHit hit;
-		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition), out hit,(int)dragLayerMask);
+		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition), out hit,Mathf.Infinity,(int)dragLayerMask);
 		
 		// Nothing is created unless the scene raycast hits something. The dragged copy is
 		// destroyed either way.

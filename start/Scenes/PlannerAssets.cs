@@ -217,7 +217,8 @@ namespace Start
 
 			Get<mousePointer>().wallRaycastMask = 1 << WallLayer;
 			productInfopannel p = Get<productInfopannel>();
-			p.floorLayerMask = 1 << FloorLayer;
+			// What a tile is dropped on (dragProductsImage): floors, and walls for the wall finishes.
+			p.floorLayerMask = (1 << FloorLayer) | (1 << WallLayer);
 			p.cielingLayerMask = 1 << CeilingLayer;
 			p.productDrag_3d_layrmsk = (1 << FloorLayer) | (1 << 0);
 			p.productWallDrag_3d_layrmsk = 1 << WallLayer;

@@ -87,6 +87,9 @@ namespace Program.Tests
 			Assert.Equal(Room, bed.productInRoom_new);
 			Assert.Equal(new[] { bed.gameObject }, Room.cartProductsList[bed.thisProduct]);
 			Assert.Contains("text=\" Double bed\"", fx.Screen("productPannel/ProductTitle"));
+			// A drop over another product: the tile's ray goes through it to the floor.
+			Drop("Bedside table", 137f, -87.5f);
+			Assert.Equal(Room, Placed("Bedside table").Single().productInRoom_new);
 			// A floor finish on the floor, a paint on the face of the wall under the pointer.
 			fx.Menu("c_decorate", 3, "Flooring", "Demo Flooring", "Wood");
 			Drop("Oak planks", 141.5f, -82f);
