@@ -79,9 +79,6 @@ public class Ceiling_New : MonoBehaviour {
 		}
 		
 		cartProductsList[savedProduct].Add(newProductObject);
-		// Adding also makes this the current ceiling product, even when the call does not come
-		// from SetCeilingTexture.
-		myCeilingProduct=savedProduct;
 	}
 	
 	

@@ -543,11 +543,11 @@ public class createDragetitems : MonoBehaviour {
                     {
                         ConfigStatics.PrintIt("createdragetitems", "obj creating on the Cieling");
 
-                        Ceiling useRoom = hit2.collider.gameObject.GetComponent<Ceiling>();
+                        Ceiling_New useRoom = hit2.collider.gameObject.GetComponent<Ceiling_New>();
                         if (useRoom != null)
                         {
                             useRoom.AddProduct(thisProduct, createdObject);
-                            dragsceneScript.productInRoom = useRoom.myRoom;
+                            dragsceneScript.productInRoom_new = useRoom.myRoom;
                         }
                     }
                 }

@@ -69,13 +69,11 @@ public class dragProductsImage : MonoBehaviour {
 				
 			if(savedProduct.snapto == "ceiling")
 			{
-				// Ceiling colliders are enabled only while a ceiling product is dragged.
-				// SwitchOffCeilingCollider turns them off after the drop.
+				// Ceiling colliders are enabled, and made solid so that a drop from above meets
+				// them, only while a ceiling product is dragged. SwitchOffCeilingCollider turns
+				// them off after the drop.
 				CreateWallPillar.EnableAllCeilingsCollider(true);
-				if(savedProduct.itemType != "obj")
-				{
-					CreateWallPillar.EnableAllCeilingtoConvex(true);
-				}					
+				CreateWallPillar.EnableAllCeilingtoConvex(true);
 			}
         }
 	}

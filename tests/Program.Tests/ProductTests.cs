@@ -102,6 +102,14 @@ namespace Program.Tests
 			fx.Menu("c_decorate", 3, "Ceiling finishes", "Generic Products");
 			Drop("White plaster", 137f, -87f);
 			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
+			// A ceiling product hangs under the ceiling, at the catalogue's height above the floor, as one of its products.
+			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
+			Drop("Pendant light", 137f, -85f);
+			dragSceneItems pendant = Placed("Pendant light").Single();
+			Assert.Equal(7.2f, pendant.transform.position.y, 3);
+			Assert.InRange(pendant.GetComponent<Renderer>().bounds.max.y, 9.5f, Room.myCeiling.transform.position.y);
+			Assert.Equal(new[] { pendant.gameObject }, Room.myCeiling.cartProductsList[pendant.thisProduct]);
+			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
 		}
 
 		// Asked for by an issue: a wall product placed from the catalogue is registered on the wall it snaps to, and the
