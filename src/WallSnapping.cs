@@ -565,6 +565,14 @@ public class WallSnapping : MonoBehaviour
             if (tempSelectedCollider != null)
             {
                 SnapObjToWall(tempSelectedCollider);
+                if (tempSelectedCollider.tag == "Wall")
+                {
+                    // The ray from the product to the nearest point of the wall's line meets the
+                    // face on the product's side.
+                    RaycastHit hitMin;
+                    Physics.Raycast(transform.position, NearestPoint(snappingOnWall.wallPillarPointList[0], snappingOnWall.wallPillarPointList[1], transform.position) - transform.position, out hitMin, Mathf.Infinity, mousePointer.gridCam.GetComponent<mousePointer>().wallRaycastMask);
+                    PerformSnapping(hitMin, WallDragSnap);
+                }
             }
             else
             {
@@ -690,6 +698,16 @@ public class WallSnapping : MonoBehaviour
             if (hitMin.collider.gameObject.tag == "Wall")
             {
                 print("hit wall  " + hitMin.collider.gameObject.name);
+                // The product's back (the least z of its mesh) goes on the face.
+                nearestpoint = hitMin.point - hitMin.normal * GetComponent<MeshFilter>().sharedMesh.bounds.min.z * transform.lossyScale.z;
+                if (thisProduct.snapto == "wall_centre_line")
+                {
+                    SetWallCenterLineSnap(hitMin);
+                }
+                else
+                {
+                    SetWallFaceSnap(hitMin);
+                }
             }
             else
             {
@@ -1221,15 +1239,16 @@ public class WallSnapping : MonoBehaviour
     private Vector3 offSetOff;
 
     /// <summary>
-    /// Matches the wall's rotation unless the user has rotated the product. The first Wall-tagged
-    /// hit is kept in lastSideWall, while any other collider replaces it each time.
+    /// Turns the product to face away from the face it is snapped to, unless the user has rotated
+    /// it, and moves it to nearestpoint. The first Wall-tagged hit is kept in lastSideWall, while
+    /// any other collider replaces it each time.
     /// </summary>
     private void SetWallFaceSnap(RaycastHit hitMin)
     {
         shouldMove = true;
         if (!dragsceneScript.ifRotated)
         {
-            transform.rotation = snappingOnWall.MainWall.transform.rotation;
+            transform.rotation = Quaternion.LookRotation(hitMin.normal);
         }
         Vector3 newPos;
         if (thisProduct.itemType.Contains("sprite") && transform.name.Contains("2dItem"))
@@ -1250,6 +1269,8 @@ public class WallSnapping : MonoBehaviour
             lastSideWall = hitMin.collider.transform;
         }
         newPos = new Vector3(nearestpoint.x, transform.position.y, nearestpoint.z);
+        transform.position = newPos;
+        CheckBeforMovingForSideSnap(snappingOnWall, nearestpoint);
     }
 
     private void DoNotTouchTheObj()

@@ -655,7 +655,7 @@ public class productInfopannel : MonoBehaviour
                 {
                     selectedGo.GetComponent<WallSnapping>().DestroyComponents();
                 }
-                else if (selectedGo.GetComponent<WallSnapping>().lastSideWall != null)
+                else if (selectedGo.GetComponent<WallSnapping>().lastSideWall != null && selectedGo.GetComponent<WallSnapping>().lastSideWall.GetComponent<DetectInnerOuterCollision>() != null)
                 {
 					selectedGo.GetComponent<WallSnapping>().lastSideWall.GetComponent<DetectInnerOuterCollision>().RemoveProduct(selectedGo.GetComponent<dragSceneItems>().thisProduct, selectedGo);
                 }

@@ -112,15 +112,23 @@ namespace Program.Tests
 			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
 		}
 
-		// Asked for by an issue: a wall product placed from the catalogue is registered on the wall it snaps to, and the
-		// panel's delete takes it off that wall again.
+		// Asked for by issues: a wall product placed from the catalogue near a wall is registered on that wall and ends
+		// against its face (200 mm thick), facing the room; the panel's delete takes it off that wall again.
 		[Fact]
 		public async Task AWallProductIsRegisteredOnItsWallAndLeavesItWhenDeleted()
 		{
 			await OpenRoom();
 			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
-			Drop("Panel radiator", 135f, -92f);
+			Drop("Panel radiator", 128.3f, -87f);
+			dragSceneItems onCube0 = Placed("Panel radiator").Single();
+			Assert.Equal(Wall("cube0"), onCube0.GetComponent<WallSnapping>().onTheWall);
+			Assert.Equal(127.4f + 0.2f, onCube0.transform.position.x, 3);
+			Assert.Equal(90f, onCube0.transform.eulerAngles.y, 2);
+			fx.Run("click buttonPannel/Delete", "frames 2");
+			Drop("Panel radiator", 135f, -91.7f);
 			dragSceneItems radiator = Placed("Panel radiator").Single();
+			Assert.Equal(-92.6f + 0.2f, radiator.transform.position.z, 3);
+			Assert.Equal(0f, radiator.transform.eulerAngles.y, 2);
 			Wall_New wall = Wall("cube3");
 			Assert.Equal(wall, radiator.GetComponent<WallSnapping>().onTheWall);
 			Assert.Equal(new[] { radiator }, wall.allCreatedProductsOnThisWall);
