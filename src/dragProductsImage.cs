@@ -69,13 +69,11 @@ public class dragProductsImage : MonoBehaviour {
 				
 			if(savedProduct.snapto == "ceiling")
 			{
-				// Ceiling colliders are enabled only while a ceiling product is dragged.
-				// SwitchOffCeilingCollider turns them off after the drop.
+				// Ceiling colliders are enabled, and made solid so that a drop from above meets
+				// them, only while a ceiling product is dragged. SwitchOffCeilingCollider turns
+				// them off after the drop.
 				CreateWallPillar.EnableAllCeilingsCollider(true);
-				if(savedProduct.itemType != "obj")
-				{
-					CreateWallPillar.EnableAllCeilingtoConvex(true);
-				}					
+				CreateWallPillar.EnableAllCeilingtoConvex(true);
 			}
         }
 	}
@@ -138,7 +136,7 @@ public class dragProductsImage : MonoBehaviour {
 		}
 		LayerMask dragLayerMask =  GetDragOnMask();	
 		RaycastHit hit;
-		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition),out hit,(int)dragLayerMask );
+		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition),out hit,Mathf.Infinity,(int)dragLayerMask );
 		
 		DetectFaceOfPolygon();
 
@@ -294,7 +292,7 @@ public class dragProductsImage : MonoBehaviour {
 		Physics.Raycast(mousePointer.guiCamera.ScreenPointToRay(Input.mousePosition), out temp,Mathf.Infinity, (int)productInfoPannelScript.uiLayerMask);
 		 
 		RaycastHit hit;
-		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition), out hit,(int)dragLayerMask);
+		Physics.Raycast(dragCam.ScreenPointToRay(Input.mousePosition), out hit,Mathf.Infinity,(int)dragLayerMask);
 		
 		// Nothing is created unless the scene raycast hits something. The dragged copy is
 		// destroyed either way.

@@ -87,6 +87,9 @@ namespace Program.Tests
 			Assert.Equal(Room, bed.productInRoom_new);
 			Assert.Equal(new[] { bed.gameObject }, Room.cartProductsList[bed.thisProduct]);
 			Assert.Contains("text=\" Double bed\"", fx.Screen("productPannel/ProductTitle"));
+			// A drop over another product: the tile's ray goes through it to the floor.
+			Drop("Bedside table", 137f, -87.5f);
+			Assert.Equal(Room, Placed("Bedside table").Single().productInRoom_new);
 			// A floor finish on the floor, a paint on the face of the wall under the pointer.
 			fx.Menu("c_decorate", 3, "Flooring", "Demo Flooring", "Wood");
 			Drop("Oak planks", 141.5f, -82f);
@@ -99,17 +102,33 @@ namespace Program.Tests
 			fx.Menu("c_decorate", 3, "Ceiling finishes", "Generic Products");
 			Drop("White plaster", 137f, -87f);
 			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
+			// A ceiling product hangs under the ceiling, at the catalogue's height above the floor, as one of its products.
+			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
+			Drop("Pendant light", 137f, -85f);
+			dragSceneItems pendant = Placed("Pendant light").Single();
+			Assert.Equal(7.2f, pendant.transform.position.y, 3);
+			Assert.InRange(pendant.GetComponent<Renderer>().bounds.max.y, 9.5f, Room.myCeiling.transform.position.y);
+			Assert.Equal(new[] { pendant.gameObject }, Room.myCeiling.cartProductsList[pendant.thisProduct]);
+			Assert.Equal("White plaster", Room.MyCeilTextureProduct.title);
 		}
 
-		// Asked for by an issue: a wall product placed from the catalogue is registered on the wall it snaps to, and the
-		// panel's delete takes it off that wall again.
+		// Asked for by issues: a wall product placed from the catalogue near a wall is registered on that wall and ends
+		// against its face (200 mm thick), facing the room; the panel's delete takes it off that wall again.
 		[Fact]
 		public async Task AWallProductIsRegisteredOnItsWallAndLeavesItWhenDeleted()
 		{
 			await OpenRoom();
 			fx.Menu("a_structure", 3, "Heating and lighting", "Generic Products");
-			Drop("Panel radiator", 135f, -92f);
+			Drop("Panel radiator", 128.3f, -87f);
+			dragSceneItems onCube0 = Placed("Panel radiator").Single();
+			Assert.Equal(Wall("cube0"), onCube0.GetComponent<WallSnapping>().onTheWall);
+			Assert.Equal(127.4f + 0.2f, onCube0.transform.position.x, 3);
+			Assert.Equal(90f, onCube0.transform.eulerAngles.y, 2);
+			fx.Run("click buttonPannel/Delete", "frames 2");
+			Drop("Panel radiator", 135f, -91.7f);
 			dragSceneItems radiator = Placed("Panel radiator").Single();
+			Assert.Equal(-92.6f + 0.2f, radiator.transform.position.z, 3);
+			Assert.Equal(0f, radiator.transform.eulerAngles.y, 2);
 			Wall_New wall = Wall("cube3");
 			Assert.Equal(wall, radiator.GetComponent<WallSnapping>().onTheWall);
 			Assert.Equal(new[] { radiator }, wall.allCreatedProductsOnThisWall);
