@@ -211,8 +211,7 @@ namespace Program.Tests
 		{
 			fx.Restart();
 			fx.Run("type LoginPanel/Username alice", "type LoginPanel/Password alice123", "click LoginPanel/SignIn", "wait");
-			InAppBrowserActions.loadID = "2400";
-			fx.Run("scene planner", "wait 15");
+			fx.Run("message \"Inapp Load Actions(Clone)\" confirmClicked 2400|1", "wait 15");
 			GameObject pointer = GameObject.Find("LeftToolBar/a_pointer"), measure = GameObject.Find("LeftToolBar/i_measurement");
 			Color orange = new Color32(255, 174, 49, 255);
 			Assert.Equal(orange, pointer.GetComponent<tk2dClippedSprite>().color);
@@ -241,7 +240,7 @@ namespace Program.Tests
 			Assert.Equal("planner", SceneManager.GetActiveScene().name);
 			fx.Run("click TopRightBar/exit", "click mainCamera/ExitPopup/Ok_button", "wait");
 			Assert.Equal("DASHBOARD", GameObject.Find("TopBar/Heading").GetComponent<Text>().text);
-			fx.Run("scene planner", "wait 15", "click TopRightBar/BackToUI", "wait");
+			fx.Run("message \"Inapp Load Actions(Clone)\" confirmClicked 2400|1", "wait 15", "click TopRightBar/BackToUI", "wait");
 			Assert.Equal("DASHBOARD", GameObject.Find("TopBar/Heading").GetComponent<Text>().text);
 		}
 	}

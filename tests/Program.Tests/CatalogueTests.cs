@@ -13,9 +13,9 @@ namespace Program.Tests
 		[Fact]
 		public void PlannerMenuListsOnlyPublishedProducts()
 		{
-			fx.Restart();
+			fx.OpenPlanner("2400", 0);
 			// Decorate > Ceiling finishes > Generic Products: White plaster, and an unpublished product.
-			fx.Run("scene planner", "wait", "click c_decorate", "wait", "click scrollContent/ProductButton(Clone)", "wait",
+			fx.Run("click c_decorate", "wait", "click scrollContent/ProductButton(Clone)", "wait",
 				"click scrollContent/ProductButton(Clone)", "wait");
 			// The tiles' thumbnails are fetched one after another, with frames between them.
 			for (int i = 0; i < 3; i++) fx.Run("frames 10", "wait");

@@ -21,7 +21,7 @@ namespace Program.Tests
 
 		void Plan()
 		{
-			fx.NewPlanner();
+			fx.OpenPlanner("2400", 0);
 			fx.Run("click mainCamera/LeftToolBar/straight_room");
 		}
 

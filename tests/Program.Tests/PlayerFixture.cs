@@ -112,14 +112,6 @@ namespace Program.Tests
 			Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked " + designId + "|1", "wait 15", "frames " + frames);
 		}
 
-		/// <summary>The planner started again on the design it last had (none set here), in metres as a fresh program starts.</summary>
-		public void NewPlanner()
-		{
-			productInfopannel.measurementUnit = "mt";   // a static: what a fresh program starts with
-			Restart();
-			Run("scene planner", "wait 5");
-		}
-
 		/// <summary>The top view (which also hands the plan back to the pointer tool), then some frames.</summary>
 		public void TopView(int wait = 5, int frames = 5)
 		{

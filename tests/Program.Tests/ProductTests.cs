@@ -23,8 +23,8 @@ namespace Program.Tests
 		async Task OpenRoom()
 		{
 			Assert.Contains("<result>true</result>", await fx.SaveRoom(102));
-			fx.Restart();
-			fx.Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked 102|1", "wait 15", "frames 30", "click top_button", "wait");
+			fx.OpenPlanner("102", 30);
+			fx.Run("click top_button", "wait");
 		}
 
 		static List<GameObject> TileObjects() { return GameObject.Find("scrollContent").GetComponentsInChildren<dragProductsImage>().Select(d => d.gameObject).ToList(); }

@@ -23,7 +23,7 @@ namespace Program.Tests
 		// The old tool's room 133..139 x -92..-84 (1.5 m x 2 m), drawn click by click and closed on its first pillar.
 		Room OldRoom()
 		{
-			fx.NewPlanner();
+			fx.OpenPlanner("2400", 0);
 			fx.Run("click LeftToolBar/freehand_walls");
 			foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } }) Click(p[0], p[1]);
 			return CreateWallPillar.Rooms.Single();
@@ -105,7 +105,7 @@ namespace Program.Tests
 		{
 			try
 			{
-				fx.NewPlanner();
+				fx.OpenPlanner("2400", 0);
 				fx.Run("click LeftToolBar/straight_walls");
 				Click(133, -92);
 				Click(139, -91.2f);
@@ -163,7 +163,7 @@ namespace Program.Tests
 		// The new tool's room 133..139 x -92..-84, drawn with the pencil, then the pointer.
 		void DrawnRoom()
 		{
-			fx.NewPlanner();
+			fx.OpenPlanner("2400", 0);
 			fx.Run("click LeftToolBar/e_freehand");
 			float[] p = { 133, -92, 139, -92, 139, -84, 133, -84, 133, -92 };
 			for (int i = 2; i < p.Length; i += 2) Drag(new Vector3(p[i - 2], 0, p[i - 1]), new Vector3(p[i], 0, p[i + 1]));
