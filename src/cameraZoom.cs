@@ -82,11 +82,6 @@ public class cameraZoom : MonoBehaviour {
 
        void Update()
     {
-        // The grid camera (this one), through which the legacy tools place things, stands for the plan camera's 2D
-        // views: on with them and at their zoom.
-        Camera gridCamera = GetComponent<Camera>();
-        gridCamera.orthographicSize = thiscamera.orthographicSize;
-        gridCamera.enabled = thiscamera.orthographic;
         // The scroll wheel is ignored while the pointer is over the GUI or the camera is disabled.
         if (mousePointer.touchingGuiBool == false && thiscamera.enabled)
         {

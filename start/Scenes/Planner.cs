@@ -171,10 +171,21 @@ namespace Start
 			Add<SelectSceneItems>(go);
 		}
 
-		// The legacy plan camera, kept in step with the plan camera as its child (nothing is drawn through it).
+		// The legacy plan camera, kept in step with the plan camera as its child (nothing is drawn through it): on with
+		// the plan camera's 2D views and at their zoom, since the legacy tools place things through it.
+		sealed class FollowPlanCamera : MonoBehaviour
+		{
+			void Update()
+			{
+				Camera plan = s_PlanCam.GetComponent<Camera>(), grid = GetComponent<Camera>();
+				grid.orthographicSize = plan.orthographicSize;
+				grid.enabled = plan.orthographic;
+			}
+		}
+
 		static GameObject GridCamera()
 		{
-			GameObject go = Make("GridCamera", s_PlanCam.transform, typeof(Camera));
+			GameObject go = Make("GridCamera", s_PlanCam.transform, typeof(Camera), typeof(FollowPlanCamera));
 			Camera cam = go.GetComponent<Camera>();
 			cam.orthographic = true;
 			cam.orthographicSize = 6.268f;
