@@ -3,13 +3,13 @@ using UnityEngine;
 
 // An on-screen joystick: a round zone of ZoneRadius pixels round JoystickPositionOffset (pixels
 // from the screen's bottom-left corner). While the left button, pressed inside the zone, is held,
-// the knob follows the pointer: JoystickAxis is the knob's offset in [-1, 1] per axis and
-// JoystickValue is that times speed. Each frame the value moves XAxisTransform along the xAI axis
+// the knob follows the pointer: JoystickValue is the knob's offset in [-1, 1] per axis
+// times speed. Each frame the value moves XAxisTransform along the xAI axis
 // and YAxisTransform along the yAI axis (their own axes), by value × seconds; inverseYAxis turns
 // the Y direction round. Global namespace, as src/ names it.
 public class EasyJoystick : MonoBehaviour
 {
-	public enum AxisInfluenced { X, Y, Z, XYZ }
+	public enum AxisInfluenced { X, Y, Z }
 
 	public Transform XAxisTransform;
 	public Transform YAxisTransform;
@@ -24,7 +24,6 @@ public class EasyJoystick : MonoBehaviour
 	Vector2 m_Axis;
 	bool m_Touching;
 
-	public Vector2 JoystickAxis { get { return m_Axis; } }
 	public Vector2 JoystickValue { get { return new Vector2(m_Axis.x * speed.x, m_Axis.y * speed.y); } }
 
 	void Update()

@@ -9,7 +9,7 @@ namespace GridFramework.Grids
 	public class RectGrid : MonoBehaviour
 	{
 		// World (the cast `(CoordinateSystem)1` in DrawLine76.3) asks for world-space results.
-		public enum CoordinateSystem { Grid = 0, World = 1 }
+		public enum CoordinateSystem { World = 1 }
 
 		[SerializeField] Vector3 _spacing = Vector3.one;
 

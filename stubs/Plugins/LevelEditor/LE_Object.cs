@@ -34,8 +34,6 @@ public class LE_Object : MonoBehaviour
 		}
 	}
 
-	public bool MoveGizmoActive { get { return m_moveGizmoActive; } }
-
 	void CreateHandle(LE_EObjectEditMode mode)
 	{
 		GameObject go = new GameObject("LE_ObjectEditHandle (" + name + ")");

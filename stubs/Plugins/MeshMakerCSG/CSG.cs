@@ -14,7 +14,7 @@ namespace MeshMakerNamespace
 	// hideGameObjects switches the renderers of Target and Brush off.
 	public class CSG
 	{
-		public enum Operation { Subtract, Union, Intersection }
+		public enum Operation { Subtract, Union }
 
 		public static float EPSILON = 1e-5f;
 

@@ -1,14 +1,12 @@
 // Stand-in of SimpleJSON (Unify wiki): the members src/ calls, written from those callers, handed on to System.Text.Json.
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace SimpleJSON
 {
-	// A JSON value. Indexing an object by key or an array by position gives the child, or — for a
-	// key or position that is not there — an empty node that equals null, converts to a null
+	// A JSON value. Indexing an object by key gives the child, or — for a
+	// key that is not there — an empty node that equals null, converts to a null
 	// string and has Value "". Value is a string's text or a number's or boolean's JSON text.
 	public class JSONNode
 	{
@@ -42,34 +40,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public virtual JSONNode this[int index]
-		{
-			get
-			{
-				JsonArray a = m_Node as JsonArray;
-				if (a != null && index >= 0 && index < a.Count)
-					return Wrap(a[index]);
-				JsonObject o = m_Node as JsonObject;
-				if (o != null && index >= 0 && index < o.Count)
-				{
-					int i = 0;
-					foreach (KeyValuePair<string, JsonNode> kv in o)
-						if (i++ == index) return Wrap(kv.Value);
-				}
-				return s_Missing;
-			}
-		}
-
-		public int Count
-		{
-			get
-			{
-				if (m_Node is JsonArray) return ((JsonArray)m_Node).Count;
-				if (m_Node is JsonObject) return ((JsonObject)m_Node).Count;
-				return 0;
-			}
-		}
-
 		public virtual string Value
 		{
 			get
@@ -83,39 +53,6 @@ namespace SimpleJSON
 				return v.ToJsonString();
 			}
 		}
-
-		public int AsInt
-		{
-			get
-			{
-				double d;
-				return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)d : 0;
-			}
-		}
-
-		public float AsFloat
-		{
-			get
-			{
-				float f;
-				return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : 0f;
-			}
-		}
-
-		public bool AsBool
-		{
-			get
-			{
-				string v = Value;
-				bool b;
-				if (bool.TryParse(v, out b))
-					return b;
-				return !string.IsNullOrEmpty(v) && v != "0";
-			}
-		}
-
-		public JSONArray AsArray { get { return this as JSONArray; } }
-		public JSONObject AsObject { get { return this as JSONObject; } }
 
 		// The node as JSON text ("null" for null, "" for a key that is not there).
 		public override string ToString()

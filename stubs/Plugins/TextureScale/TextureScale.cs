@@ -4,11 +4,6 @@ using UnityEngine;
 // Resizes a texture in place to the new size, its pixels resampled.
 public class TextureScale
 {
-	public static void Point(Texture2D tex, int newWidth, int newHeight)
-	{
-		Scale(tex, newWidth, newHeight, false);
-	}
-
 	public static void Bilinear(Texture2D tex, int newWidth, int newHeight)
 	{
 		Scale(tex, newWidth, newHeight, true);

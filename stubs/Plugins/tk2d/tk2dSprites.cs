@@ -185,13 +185,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		collection = newCollection;
 		SetSprite(newSpriteId);
 	}
-
-	/// <summary>Switches to another collection and shows the sprite with that name in it.</summary>
-	public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
-	{
-		collection = newCollection;
-		return SetSprite(spriteName);
-	}
 }
 
 public class tk2dSprite : tk2dBaseSprite
@@ -271,16 +264,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
 	string currentClip;
 	bool playing;
 	float clipFps;
-
-	public bool Playing { get { return playing; } }
-
-	public bool IsPlaying(string clipName) { return playing && currentClip == clipName; }
-
-	public float ClipFps
-	{
-		get { return clipFps; }
-		set { clipFps = value; }
-	}
 
 	protected virtual void Start()
 	{

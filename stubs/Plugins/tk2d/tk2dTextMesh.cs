@@ -9,8 +9,6 @@ public class tk2dTextMesh : MonoBehaviour
 {
 	[SerializeField] string _text = "";
 	[SerializeField] Color _color = Color.white;
-	[SerializeField] Vector3 _scale = Vector3.one;
-	[SerializeField] TextAnchor _anchor = TextAnchor.LowerLeft;
 	[SerializeField] int _maxChars = 255;
 
 	public string text
@@ -19,39 +17,6 @@ public class tk2dTextMesh : MonoBehaviour
 		set
 		{
 			_text = value ?? "";
-			Commit();
-		}
-	}
-
-	public Color color
-	{
-		get { return _color; }
-		set
-		{
-			_color = value;
-			Commit();
-		}
-	}
-
-	public Vector3 scale
-	{
-		get { return _scale; }
-		set { _scale = value; }
-	}
-
-	public TextAnchor anchor
-	{
-		get { return _anchor; }
-		set { _anchor = value; }
-	}
-
-	/// <summary>How many characters the mesh has room for; the text shown is cut there, the text kept is not.</summary>
-	public int maxChars
-	{
-		get { return _maxChars; }
-		set
-		{
-			_maxChars = value;
 			Commit();
 		}
 	}

@@ -38,9 +38,6 @@ public class tk2dUIItem : MonoBehaviour
 	/// <summary>True from the press until the release.</summary>
 	public bool IsPressed { get { return isPressed; } }
 
-	/// <summary>Whether this item sits under another item (set by whoever builds the hierarchy).</summary>
-	public bool IsChildOfAnotherUIItem { get { return isChildOfAnotherUIItem; } }
-
 	public void InternalSetIsChildOfAnotherUIItem(bool state)
 	{
 		isChildOfAnotherUIItem = state;

@@ -14,7 +14,6 @@ public class tk2dUILayout : MonoBehaviour
 public class tk2dUILayoutItem
 {
 	public bool fixedSize = false;
-	public float sizeProportion = 1.0f;
 	public tk2dUILayout layout = null;
 	public GameObject gameObj = null;
 

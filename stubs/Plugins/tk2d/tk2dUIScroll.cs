@@ -11,7 +11,6 @@ public class tk2dUIScrollbar : MonoBehaviour
 {
 	/// <summary>The draggable thumb; callers poll its IsPressed.</summary>
 	public tk2dUIItem thumbBtn;
-	public float scrollBarLength = 1.0f;
 	public float thumbLength = 0.1f;
 	[SerializeField] float value = 0.0f;
 

@@ -26,8 +26,6 @@ public abstract class tk2dUITextInputBase<TSelf> : MonoBehaviour where TSelf : t
 	static MonoBehaviour s_Focused;
 	bool isFocus;
 
-	public bool IsFocus { get { return isFocus; } }
-
 	public string Text
 	{
 		get { return text; }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -32,27 +31,12 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
 		internal override bool Internal_IsTimedOrNetwork { get { return true; } }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return m_Predicate(); } }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		internal volatile bool m_IsDone;
 		internal float m_Progress;
 		public bool isDone { get { return m_IsDone; } }
-		public float progress { get { return m_IsDone ? 1f : m_Progress; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 		public event Action<AsyncOperation> completed;
 		internal void Internal_Complete()
 		{
@@ -175,6 +159,5 @@ namespace UnityEngine
 			}
 		}
 		internal static void StopAll(MonoBehaviour owner) { foreach (Coroutine c in s_Running.ToArray()) if (c.m_Owner == owner) Finish(c); }
-		internal static void Clear() { s_Running.Clear(); }
 	}
 }

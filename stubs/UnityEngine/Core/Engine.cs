@@ -11,17 +11,15 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13,
-		LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20
+		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
+		WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19
 	}
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsEditor; } }
 		public static bool isEditor { get { return true; } }
-		public static bool isPlaying { get { return true; } }
 		public static string dataPath { get { return Directory.GetCurrentDirectory().Replace('\\', '/'); } }
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 		public static string persistentDataPath
@@ -34,21 +32,15 @@ namespace UnityEngine
 				return p.Replace('\\', '/');
 			}
 		}
-		public static string temporaryCachePath { get { return persistentDataPath; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version { get { return "1.0"; } }
 		public static string loadedLevelName { get { return SceneManager.GetActiveScene().name; } }
-		public static int loadedLevel { get { return SceneManager.GetActiveScene().buildIndex; } }
 		public static void Quit() { Debug.Log("[Application.Quit]"); Player.Quit(); }
 		public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
 		public static void ExternalEval(string script) { Console.WriteLine("[ExternalEval] " + script); }
 		public static void ExternalCall(string functionName, params object[] args) { Console.WriteLine("[ExternalCall] " + functionName + "(" + string.Join(", ", args) + ")"); }
 		public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
 		public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
-		public static AsyncOperation LoadLevelAsync(int index) { return SceneManager.LoadSceneAsync(index); }
-		public static AsyncOperation LoadLevelAsync(string name) { return SceneManager.LoadSceneAsync(name); }
 	}
 
 	public static class Time
@@ -56,19 +48,13 @@ namespace UnityEngine
 		static float s_Time, s_DeltaTime = 1f / 30f;
 		static int s_FrameCount;
 		public static float time { get { return s_Time; } }
-		public static float timeSinceLevelLoad { get { return s_Time; } }
 		public static float unscaledTime { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return s_DeltaTime; } }
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float realtimeSinceStartup { get { return s_Time; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale { get; set; } = 1f;
 		internal static void Internal_BeginFrame(float dt) { s_DeltaTime = dt; s_Time += dt; s_FrameCount++; }
 	}
-
-	public struct Resolution { public int width; public int height; public int refreshRate; }
 
 	public static class Screen
 	{
@@ -77,43 +63,24 @@ namespace UnityEngine
 		public static float dpi { get { return 96f; } }
 		public static bool fullScreen { get; set; }
 		public static int sleepTimeout { get; set; }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum CursorLockMode { None = 0, Locked = 1, Confined = 2 }
-	public enum CursorMode { Auto = 0, ForceSoftware = 1 }
 	public static class Cursor
 	{
 		public static bool visible { get; set; } = true;
-		public static CursorLockMode lockState { get; set; }
-		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		static void Write(string prefix, object message) { Console.Out.WriteLine(prefix + (message == null ? "Null" : message.ToString())); Console.Out.Flush(); }
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(CultureInfo.InvariantCulture, format, args)); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(CultureInfo.InvariantCulture, format, args)); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(CultureInfo.InvariantCulture, format, args)); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-		public static void Break() { }
 	}
 
 	// Kept as "key<TAB>type<TAB>value" lines in a file under persistentDataPath.
@@ -154,15 +121,11 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		internal static void Internal_Reload() { s_Values = null; }
 	}
 
 	public class ScriptableObject : Object
@@ -174,10 +137,7 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly string m_Text;
-		public TextAsset() { m_Text = ""; }
 		public TextAsset(string text) { m_Text = text ?? ""; }
-		public string text { get { return m_Text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_Text); } }
 	}
 
 	// Prefabs and assets that the host registers; any other texture, material, font or sprite is a blank placeholder.
@@ -208,16 +168,13 @@ namespace UnityEngine
 			if (o != null) s_Placeholders[key] = o;
 			return o;
 		}
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-		public static Object[] LoadAll(string path) { return new Object[0]; }
 		public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Internal_Complete(); return op; }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
+	public enum LoadSceneMode { Single = 0 }
 
 	public struct Scene
 	{
@@ -226,18 +183,6 @@ namespace UnityEngine.SceneManagement
 		readonly int m_Index;
 		internal Scene(int handle, string name, int index) { m_Handle = handle; m_Name = name; m_Index = index; }
 		public string name { get { return m_Name; } }
-		public int buildIndex { get { return m_Name == null ? -1 : m_Index; } }
-		public int handle { get { return m_Handle; } }
-		public bool isLoaded { get { return m_Name != null; } }
-		public bool IsValid() { return m_Name != null; }
-		public GameObject[] GetRootGameObjects()
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in Player.RootObjects) if (go.m_SceneHandle == m_Handle) l.Add(go);
-			return l.ToArray();
-		}
-		public static bool operator ==(Scene a, Scene b) { return a.m_Handle == b.m_Handle; }
-		public static bool operator !=(Scene a, Scene b) { return a.m_Handle != b.m_Handle; }
 		public override bool Equals(object o) { return o is Scene && ((Scene)o).m_Handle == m_Handle; }
 		public override int GetHashCode() { return m_Handle; }
 	}
@@ -245,17 +190,11 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
-		public static int sceneCountInBuildSettings { get { return Player.SceneCountInBuild; } }
-		public static int sceneCount { get { return 1; } }
 		public static Scene GetActiveScene() { return Player.ActiveScene; }
 		public static void LoadScene(int sceneBuildIndex) { Player.RequestLoad(sceneBuildIndex, null, false); }
 		public static void LoadScene(string sceneName) { Player.RequestLoad(-1, sceneName, false); }
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(sceneBuildIndex); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Player.RequestLoad(sceneBuildIndex, null, true); }
 		public static AsyncOperation LoadSceneAsync(string sceneName) { return Player.RequestLoad(-1, sceneName, true); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(sceneBuildIndex); }
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
 		internal static void Internal_SceneLoaded(Scene s, LoadSceneMode mode) { Action<Scene, LoadSceneMode> h = sceneLoaded; if (h != null) h(s, mode); }
 	}
 }

@@ -23,8 +23,6 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
 	}
 
-	public struct Touch { public int fingerId; public Vector2 position; public Vector2 deltaPosition; public int tapCount; }
-
 	public static class Input
 	{
 		static Vector3 s_MousePosition, s_LastMousePosition, s_MouseDelta;
@@ -55,7 +53,6 @@ namespace UnityEngine
 			foreach (KeyCode k in new List<KeyCode>(s_Keys)) Host_Key(k, false);
 			s_Axes.Clear();
 		}
-		public static void Host_SetAxis(string axis, float value) { s_Axes[axis] = value; }
 
 		internal static void Internal_BeginFrame()
 		{
@@ -75,27 +72,12 @@ namespace UnityEngine
 		// ---- script API ----
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static Vector2 mouseScrollDelta { get { return new Vector2(0f, s_ScrollFrame); } }
-		public static bool mousePresent { get { return true; } }
-		public static bool touchSupported { get { return false; } }
-		public static bool multiTouchEnabled { get; set; }
-		public static int touchCount { get { return 0; } }
-		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool anyKey { get { return s_Keys.Count > 0 || s_Mouse[0] || s_Mouse[1] || s_Mouse[2]; } }
-		public static bool anyKeyDown { get { return s_KeysDown.Count > 0 || s_MouseDown[0] || s_MouseDown[1] || s_MouseDown[2]; } }
-		public static string inputString { get { return ""; } }
-		public static string compositionString { get { return ""; } }
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown[button]; }
 		public static bool GetMouseButtonUp(int button) { return s_MouseUp[button]; }
 		public static bool GetKey(KeyCode key) { return key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2 ? s_Mouse[key - KeyCode.Mouse0] : s_Keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2 ? s_MouseDown[key - KeyCode.Mouse0] : s_KeysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2 ? s_MouseUp[key - KeyCode.Mouse0] : s_KeysUp.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-		public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-		public static bool GetButton(string name) { return GetAxisRaw(name) != 0f; }
-		public static bool GetButtonDown(string name) { return false; }
-		public static bool GetButtonUp(string name) { return false; }
 
 		public static KeyCode KeyFromName(string name)
 		{

@@ -46,7 +46,6 @@ namespace UnityEngine
 		}
 
 		public static void LoadScene(int buildIndex) { DoLoad(FindScene(buildIndex, null)); }
-		public static void LoadScene(string name) { DoLoad(FindScene(-1, name)); }
 
 		/// <summary>Runs one frame of FrameTime game time.</summary>
 		public static void RunFrame()
@@ -133,13 +132,6 @@ namespace UnityEngine
 		}
 
 		internal static Scene ActiveScene { get { return s_Active == null ? new Scene() : new Scene(s_SceneHandle, s_Active.name, s_Active.index); } }
-		internal static int SceneCountInBuild { get { return s_Scenes.Count; } }
-		internal static Scene SceneOf(GameObject go)
-		{
-			GameObject root = go.transform.root.gameObject;
-			if (root.m_SceneHandle == DontDestroyOnLoadHandle) return new Scene(DontDestroyOnLoadHandle, "DontDestroyOnLoad", -1);
-			return go.m_IsAsset ? new Scene() : ActiveScene;
-		}
 		internal static void MarkDontDestroyOnLoad(GameObject root) { root.m_SceneHandle = DontDestroyOnLoadHandle; }
 
 		// ---------------- registry ----------------
@@ -151,7 +143,6 @@ namespace UnityEngine
 		}
 		internal static void RootRemoved(GameObject go) { s_Roots.Remove(go); }
 		internal static void RootAdded(GameObject go) { if (!go.m_IsAsset && !go.m_Destroyed) { s_Roots.Add(go); if (go.m_SceneHandle != DontDestroyOnLoadHandle) go.m_SceneHandle = s_SceneHandle; } }
-		internal static int RootIndex(GameObject go) { return s_Roots.IndexOf(go); }
 
 		internal static IEnumerable<GameObject> ActiveGameObjects()
 		{
@@ -222,20 +213,6 @@ namespace UnityEngine
 				if (c.m_Destroyed || !c.m_GameObject.m_ActiveSelf) continue;
 				GameObject g = FindByName(c.m_GameObject, n);
 				if (g != null) return g;
-			}
-			return null;
-		}
-
-		/// <summary>Finds an object by hierarchy path, active or not (for the host's commands).</summary>
-		public static GameObject FindAny(string path)
-		{
-			string[] parts = path.Trim('/').Split('/');
-			foreach (GameObject root in s_Roots.ToArray())
-			{
-				if (root.m_Destroyed || root.m_Name != parts[0]) continue;
-				Transform t = root.transform;
-				for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
-				if (t != null) return t.m_GameObject;
 			}
 			return null;
 		}
@@ -384,8 +361,6 @@ namespace UnityEngine
 		{
 			s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { s_Invokes.RemoveAll(e => e.owner == owner && (method == null || e.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return s_Invokes.Exists(e => e.owner == owner && (method == null || e.method == method)); }
 		static void RunInvokes()
 		{
 			foreach (InvokeEntry e in s_Invokes.ToArray())

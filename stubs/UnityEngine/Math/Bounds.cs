@@ -46,9 +46,6 @@ namespace UnityEngine
             set { SetMinMax(min, value); }
         }
 
-        public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
-        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
-
         public void SetMinMax(Vector3 min, Vector3 max)
         {
             extents = (max - min) * 0.5F;
@@ -65,7 +62,6 @@ namespace UnityEngine
             amount *= .5f;
             extents += new Vector3(amount, amount, amount);
         }
-        public void Expand(Vector3 amount) { extents += amount * .5f; }
 
         public bool Intersects(Bounds bounds)
         {
@@ -83,57 +79,13 @@ namespace UnityEngine
             return true;
         }
 
-        public float SqrDistance(Vector3 point)
-        {
-            Vector3 closest = ClosestPoint(point);
-            return (point - closest).sqrMagnitude;
-        }
-
         public Vector3 ClosestPoint(Vector3 point)
         {
             Vector3 mn = min, mx = max;
             return new Vector3(Mathf.Clamp(point.x, mn.x, mx.x), Mathf.Clamp(point.y, mn.y, mx.y), Mathf.Clamp(point.z, mn.z, mx.z));
         }
 
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
-        // The distance is that of the entry point: negative when the ray starts inside.
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            distance = 0F;
-            float tmin = float.NegativeInfinity;
-            float tmax = float.PositiveInfinity;
-            Vector3 t = m_Center - ray.origin;
-            Vector3 e = m_Extents;
-            Vector3 d = ray.direction;
-            for (int i = 0; i < 3; ++i)
-            {
-                if (Mathf.Abs(d[i]) < Vector3.kEpsilon)
-                {
-                    if (Mathf.Abs(t[i]) > e[i]) return false;
-                }
-                else
-                {
-                    float f = 1.0F / d[i];
-                    float t0 = (t[i] + e[i]) * f;
-                    float t1 = (t[i] - e[i]) * f;
-                    if (t0 > t1) { float tmp = t0; t0 = t1; t1 = tmp; }
-                    if (t0 > tmin) tmin = t0;
-                    if (t1 < tmax) tmax = t1;
-                    if (tmin > tmax) return false;
-                    if (tmax < 0.0F) return false;
-                }
-            }
-            distance = tmin;
-            return true;
-        }
-
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F1";

@@ -31,46 +31,11 @@ namespace UnityEngine
             return mask;
         }
 
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         // Registers (or renames) a layer, as the project's Tags and Layers settings would. Null or "" clears it.
         public static void SetLayerName(int layer, string name)
         {
             if (layer < 0 || layer > 31) throw new ArgumentOutOfRangeException("layer", "Layer numbers must be between 0 and 31");
             lock (s_LayerNames) s_LayerNames[layer] = name ?? "";
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer > 31) return "";
-            lock (s_LayerNames) return s_LayerNames[layer];
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            if (string.IsNullOrEmpty(layerName)) return -1;
-            lock (s_LayerNames)
-            {
-                for (int i = 0; i < 32; i++)
-                    if (s_LayerNames[i] == layerName) return i;
-            }
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null) throw new ArgumentNullException("layerNames");
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

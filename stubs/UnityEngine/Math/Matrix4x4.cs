@@ -1,5 +1,4 @@
 // Part of the engine stand-in: UnityEngine.Matrix4x4 (column-major fields mRowColumn), with Unity's formulas.
-// Projection matrices follow Unity's OpenGL convention (clip z in [-1,1], camera looks down -Z).
 using System;
 
 namespace UnityEngine
@@ -127,16 +126,6 @@ namespace UnityEngine
             return res;
         }
 
-        public static Vector4 operator *(Matrix4x4 lhs, Vector4 vector)
-        {
-            Vector4 res;
-            res.x = lhs.m00 * vector.x + lhs.m01 * vector.y + lhs.m02 * vector.z + lhs.m03 * vector.w;
-            res.y = lhs.m10 * vector.x + lhs.m11 * vector.y + lhs.m12 * vector.z + lhs.m13 * vector.w;
-            res.z = lhs.m20 * vector.x + lhs.m21 * vector.y + lhs.m22 * vector.z + lhs.m23 * vector.w;
-            res.w = lhs.m30 * vector.x + lhs.m31 * vector.y + lhs.m32 * vector.z + lhs.m33 * vector.w;
-            return res;
-        }
-
         public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)
         {
             return lhs.GetColumn(0) == rhs.GetColumn(0) && lhs.GetColumn(1) == rhs.GetColumn(1)
@@ -155,26 +144,6 @@ namespace UnityEngine
                 default: throw new IndexOutOfRangeException("Invalid column index!");
             }
         }
-        public Vector4 GetRow(int index)
-        {
-            switch (index)
-            {
-                case 0: return new Vector4(m00, m01, m02, m03);
-                case 1: return new Vector4(m10, m11, m12, m13);
-                case 2: return new Vector4(m20, m21, m22, m23);
-                case 3: return new Vector4(m30, m31, m32, m33);
-                default: throw new IndexOutOfRangeException("Invalid row index!");
-            }
-        }
-        public void SetColumn(int index, Vector4 column)
-        {
-            this[0, index] = column.x; this[1, index] = column.y; this[2, index] = column.z; this[3, index] = column.w;
-        }
-        public void SetRow(int index, Vector4 row)
-        {
-            this[index, 0] = row.x; this[index, 1] = row.y; this[index, 2] = row.z; this[index, 3] = row.w;
-        }
-        public Vector3 GetPosition() { return new Vector3(m03, m13, m23); }
 
         public Vector3 MultiplyPoint(Vector3 point)
         {
@@ -196,34 +165,11 @@ namespace UnityEngine
             res.z = m20 * point.x + m21 * point.y + m22 * point.z + m23;
             return res;
         }
-        public Vector3 MultiplyVector(Vector3 vector)
-        {
-            Vector3 res;
-            res.x = m00 * vector.x + m01 * vector.y + m02 * vector.z;
-            res.y = m10 * vector.x + m11 * vector.y + m12 * vector.z;
-            res.z = m20 * vector.x + m21 * vector.y + m22 * vector.z;
-            return res;
-        }
 
         static readonly Matrix4x4 zeroMatrix = new Matrix4x4(new Vector4(0, 0, 0, 0), new Vector4(0, 0, 0, 0), new Vector4(0, 0, 0, 0), new Vector4(0, 0, 0, 0));
         static readonly Matrix4x4 identityMatrix = new Matrix4x4(new Vector4(1, 0, 0, 0), new Vector4(0, 1, 0, 0), new Vector4(0, 0, 1, 0), new Vector4(0, 0, 0, 1));
-        public static Matrix4x4 zero { get { return zeroMatrix; } }
         public static Matrix4x4 identity { get { return identityMatrix; } }
 
-        public bool isIdentity { get { return Equals(identityMatrix); } }
-
-        public static Matrix4x4 Scale(Vector3 vector)
-        {
-            Matrix4x4 m = identityMatrix;
-            m.m00 = vector.x; m.m11 = vector.y; m.m22 = vector.z;
-            return m;
-        }
-        public static Matrix4x4 Translate(Vector3 vector)
-        {
-            Matrix4x4 m = identityMatrix;
-            m.m03 = vector.x; m.m13 = vector.y; m.m23 = vector.z;
-            return m;
-        }
         public static Matrix4x4 Rotate(Quaternion q)
         {
             float x = q.x * 2.0F, y = q.y * 2.0F, z = q.z * 2.0F;
@@ -246,14 +192,6 @@ namespace UnityEngine
             m.m02 *= s.z; m.m12 *= s.z; m.m22 *= s.z;
             m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
             return m;
-        }
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
-        public static bool Inverse3DAffine(Matrix4x4 input, ref Matrix4x4 result)
-        {
-            Matrix4x4 inv = Inverse(input);
-            result = inv;
-            return !inv.Equals(zeroMatrix);
         }
 
         // General inverse (cofactors, in double); a singular matrix gives the zero matrix.
@@ -287,106 +225,7 @@ namespace UnityEngine
         }
         public Matrix4x4 inverse { get { return Inverse(this); } }
 
-        public static Matrix4x4 Transpose(Matrix4x4 m)
-        {
-            Matrix4x4 r = new Matrix4x4();
-            for (int row = 0; row < 4; row++)
-                for (int col = 0; col < 4; col++)
-                    r[row, col] = m[col, row];
-            return r;
-        }
-        public Matrix4x4 transpose { get { return Transpose(this); } }
-
-        public static float Determinant(Matrix4x4 m)
-        {
-            double[] a = new double[16];
-            for (int i = 0; i < 16; i++) a[i] = m[i];
-            double c0 = a[5] * a[10] * a[15] - a[5] * a[11] * a[14] - a[9] * a[6] * a[15] + a[9] * a[7] * a[14] + a[13] * a[6] * a[11] - a[13] * a[7] * a[10];
-            double c4 = -a[4] * a[10] * a[15] + a[4] * a[11] * a[14] + a[8] * a[6] * a[15] - a[8] * a[7] * a[14] - a[12] * a[6] * a[11] + a[12] * a[7] * a[10];
-            double c8 = a[4] * a[9] * a[15] - a[4] * a[11] * a[13] - a[8] * a[5] * a[15] + a[8] * a[7] * a[13] + a[12] * a[5] * a[11] - a[12] * a[7] * a[9];
-            double c12 = -a[4] * a[9] * a[14] + a[4] * a[10] * a[13] + a[8] * a[5] * a[14] - a[8] * a[6] * a[13] - a[12] * a[5] * a[10] + a[12] * a[6] * a[9];
-            return (float)(a[0] * c0 + a[1] * c4 + a[2] * c8 + a[3] * c12);
-        }
-        public float determinant { get { return Determinant(this); } }
-
-        // The rotation part (columns normalized), as a quaternion.
-        public Quaternion rotation
-        {
-            get
-            {
-                Vector3 c0 = new Vector3(m00, m10, m20).normalized;
-                Vector3 c1 = new Vector3(m01, m11, m21).normalized;
-                Vector3 c2 = new Vector3(m02, m12, m22).normalized;
-                if (Vector3.Dot(Vector3.Cross(c0, c1), c2) < 0) c0 = -c0;
-                float[,] r = new float[3, 3];
-                r[0, 0] = c0.x; r[1, 0] = c0.y; r[2, 0] = c0.z;
-                r[0, 1] = c1.x; r[1, 1] = c1.y; r[2, 1] = c1.z;
-                r[0, 2] = c2.x; r[1, 2] = c2.y; r[2, 2] = c2.z;
-                return Quaternion.FromMatrix(r);
-            }
-        }
-        public Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 s = new Vector3(new Vector3(m00, m10, m20).magnitude, new Vector3(m01, m11, m21).magnitude, new Vector3(m02, m12, m22).magnitude);
-                if (determinant < 0) s.x = -s.x;
-                return s;
-            }
-        }
-        public bool ValidTRS()
-        {
-            for (int i = 0; i < 16; i++) if (float.IsNaN(this[i]) || float.IsInfinity(this[i])) return false;
-            return m30 == 0F && m31 == 0F && m32 == 0F && m33 == 1F;
-        }
-
-        public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-        {
-            Matrix4x4 m = identityMatrix;
-            m.m00 = 2.0F / (right - left);
-            m.m11 = 2.0F / (top - bottom);
-            m.m22 = -2.0F / (zFar - zNear);
-            m.m03 = -(right + left) / (right - left);
-            m.m13 = -(top + bottom) / (top - bottom);
-            m.m23 = -(zFar + zNear) / (zFar - zNear);
-            m.m33 = 1.0F;
-            return m;
-        }
-        public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-        {
-            float cotangent = 1.0F / MathF.Tan(fov * Mathf.Deg2Rad / 2.0F);
-            float deltaZ = zNear - zFar;
-            Matrix4x4 m = zeroMatrix;
-            m.m00 = cotangent / aspect;
-            m.m11 = cotangent;
-            m.m22 = (zFar + zNear) / deltaZ;
-            m.m23 = 2.0F * zNear * zFar / deltaZ;
-            m.m32 = -1.0F;
-            return m;
-        }
-        public static Matrix4x4 Frustum(float left, float right, float bottom, float top, float zNear, float zFar)
-        {
-            Matrix4x4 m = zeroMatrix;
-            m.m00 = 2.0F * zNear / (right - left);
-            m.m02 = (right + left) / (right - left);
-            m.m11 = 2.0F * zNear / (top - bottom);
-            m.m12 = (top + bottom) / (top - bottom);
-            m.m22 = -(zFar + zNear) / (zFar - zNear);
-            m.m23 = -(2.0F * zFar * zNear) / (zFar - zNear);
-            m.m32 = -1.0F;
-            return m;
-        }
-        // An object-to-world matrix at 'from' whose +Z looks at 'to'.
-        public static Matrix4x4 LookAt(Vector3 from, Vector3 to, Vector3 up)
-        {
-            Vector3 z = (to - from).normalized;
-            Vector3 x = Vector3.Cross(up, z).normalized;
-            Vector3 y = Vector3.Cross(z, x);
-            return new Matrix4x4(new Vector4(x.x, x.y, x.z, 0), new Vector4(y.x, y.y, y.z, 0), new Vector4(z.x, z.y, z.z, 0), new Vector4(from.x, from.y, from.z, 1));
-        }
-
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F5";

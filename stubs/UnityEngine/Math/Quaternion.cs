@@ -17,34 +17,6 @@ namespace UnityEngine
 
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
         static readonly Quaternion identityQuaternion = new Quaternion(0F, 0F, 0F, 1F);
         public static Quaternion identity { get { return identityQuaternion; } }
 
@@ -80,9 +52,6 @@ namespace UnityEngine
 
         static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
 
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
         public static float Angle(Quaternion a, Quaternion b)
@@ -97,7 +66,6 @@ namespace UnityEngine
             if (mag < Mathf.Epsilon) return identity;
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
-        public void Normalize() { this = Normalize(this); }
         public Quaternion normalized { get { return Normalize(this); } }
 
         // Unity's Inverse is the conjugate.
@@ -179,22 +147,6 @@ namespace UnityEngine
             return identity;
         }
 
-        public void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            angle = 2.0f * MathF.Acos(Mathf.Clamp(q.w, -1F, 1F));
-            if (Mathf.Abs(angle) <= 0.000001F)
-            {
-                axis = Vector3.right;
-            }
-            else
-            {
-                float div = 1.0f / MathF.Sqrt(1.0f - q.w * q.w);
-                axis = new Vector3(q.x * div, q.y * div, q.z * div);
-            }
-            angle *= Mathf.Rad2Deg;
-        }
-
         // ---- from/to and look rotations (Unity's native algorithms) ----
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
         {
@@ -203,8 +155,6 @@ namespace UnityEngine
             if (lhsMag < Vector3.kEpsilon || rhsMag < Vector3.kEpsilon) return identity;
             return FromToUnit(fromDirection / lhsMag, toDirection / rhsMag);
         }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
 
         static Quaternion FromToUnit(Vector3 from, Vector3 to)
         {
@@ -270,9 +220,6 @@ namespace UnityEngine
             return FromToUnit(Vector3.forward, zAxis);
         }
 
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
         // Rotation matrix (row, column) to quaternion, as Unity's MatrixToQuaternion.
         internal static Quaternion FromMatrix(float[,] kRot)
         {
@@ -321,8 +268,6 @@ namespace UnityEngine
             return Normalize(r);
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
         public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             float dot = Dot(a, b);
@@ -365,7 +310,6 @@ namespace UnityEngine
         public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
         public string ToString(string format, IFormatProvider formatProvider)
         {
             if (string.IsNullOrEmpty(format)) format = "F1";

@@ -20,15 +20,6 @@ namespace UnityEngine
         public int horizontal { get { return left + right; } }
         public int vertical { get { return top + bottom; } }
 
-        public Rect Add(Rect rect)
-        {
-            return new Rect(rect.x - left, rect.y - top, rect.width + left + right, rect.height + top + bottom);
-        }
-        public Rect Remove(Rect rect)
-        {
-            return new Rect(rect.x + left, rect.y + top, rect.width - left - right, rect.height - top - bottom);
-        }
-
         public override string ToString()
         {
             return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";

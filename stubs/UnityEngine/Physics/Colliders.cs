@@ -357,10 +357,7 @@ namespace UnityEngine
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
-		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+		FreezeRotation = 112
 	}
 
 	// Holds its settings; it only takes part in trigger and collision messages (nothing is simulated).
@@ -373,14 +370,11 @@ namespace UnityEngine
 
 		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
-		public RigidbodyConstraints constraints { get { return m_Constraints; } set { m_Constraints = value; } }
 		public bool freezeRotation
 		{
 			get { return (m_Constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
 			set { m_Constraints = value ? m_Constraints | RigidbodyConstraints.FreezeRotation : m_Constraints & ~RigidbodyConstraints.FreezeRotation; }
 		}
 		public void WakeUp() { m_Sleeping = false; }
-		public void Sleep() { m_Sleeping = true; }
-		public bool IsSleeping() { return m_Sleeping; }
 	}
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1 }
 
 	public struct RaycastHit
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
 		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
 		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-		public Vector3 barycentricCoordinate { get { return m_Barycentric; } set { m_Barycentric = value; } }
 		public int triangleIndex { get { return m_FaceID; } }
 		public Vector2 textureCoord { get { return m_UV; } }
 		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
@@ -40,10 +39,6 @@ namespace UnityEngine
 	{
 		internal Collider m_Collider;
 		internal Rigidbody m_Rigidbody;
-		public Collider collider { get { return m_Collider; } }
-		public Rigidbody rigidbody { get { return m_Rigidbody; } }
-		public GameObject gameObject { get { return m_Rigidbody != null ? m_Rigidbody.gameObject : m_Collider != null ? m_Collider.gameObject : null; } }
-		public Transform transform { get { return m_Rigidbody != null ? m_Rigidbody.transform : m_Collider != null ? m_Collider.transform : null; } }
 	}
 
 	public static class Physics
@@ -141,10 +136,6 @@ namespace UnityEngine
 			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
 			return hits.Count > 0;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			return Raycast(ray.origin, ray.direction, maxDistance, layerMask, queryTriggerInteraction);
-		}
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
@@ -161,11 +152,6 @@ namespace UnityEngine
 		}
 
 		// ---------------- Linecast ----------------
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask, queryTriggerInteraction);
-		}
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
 			Vector3 dir = end - start;
@@ -200,10 +186,6 @@ namespace UnityEngine
 		{
 			if (collider1 == null || collider2 == null) return;
 			if (ignore) s_Ignored.Add(Key(collider1, collider2)); else s_Ignored.Remove(Key(collider1, collider2));
-		}
-		public static bool GetIgnoreCollision(Collider collider1, Collider collider2)
-		{
-			return collider1 != null && collider2 != null && s_Ignored.Contains(Key(collider1, collider2));
 		}
 
 		// ---------------- trigger and collision messages ----------------

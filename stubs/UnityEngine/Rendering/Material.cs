@@ -49,9 +49,6 @@ namespace UnityEngine
 				return 2000;
 			}
 		}
-		public bool isSupported { get { return true; } }
-		public int maximumLOD { get; set; } = -1;
-		public static int globalMaximumLOD { get; set; } = -1;
 	}
 
 	public class Material : Object
@@ -94,58 +91,34 @@ namespace UnityEngine
 			get { return m_RenderQueue >= 0 ? m_RenderQueue : m_Shader != null ? m_Shader.renderQueue : 2000; }
 			set { m_RenderQueue = value < 0 ? -1 : value; }
 		}
-		public int passCount { get { return 1; } }
-		public bool enableInstancing { get; set; }
-		public string[] shaderKeywords { get { return m_Keywords.ToArray(); } set { m_Keywords = new List<string>(value ?? new string[0]); } }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
 		static string N(int id) { return Shader.Internal_PropertyName(id); }
 
 		public void SetColor(string name, Color value) { m_Colors[name] = value; }
-		public void SetColor(int nameID, Color value) { SetColor(N(nameID), value); }
 		public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : default(Color); }
-		public Color GetColor(int nameID) { return GetColor(N(nameID)); }
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
-		public void SetFloat(int nameID, float value) { SetFloat(N(nameID), value); }
 		public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
-		public float GetFloat(int nameID) { return GetFloat(N(nameID)); }
 		public void SetInt(string name, int value) { SetFloat(name, value); }
-		public void SetInt(int nameID, int value) { SetFloat(nameID, value); }
-		public int GetInt(string name) { return (int)GetFloat(name); }
-		public int GetInt(int nameID) { return (int)GetFloat(nameID); }
-		public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
-		public void SetVector(int nameID, Vector4 value) { SetVector(N(nameID), value); }
-		public Vector4 GetVector(string name) { Vector4 v; if (m_Vectors.TryGetValue(name, out v)) return v; Color c; return m_Colors.TryGetValue(name, out c) ? (Vector4)c : Vector4.zero; }
-		public Vector4 GetVector(int nameID) { return GetVector(N(nameID)); }
 		public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
 		public void SetTexture(int nameID, Texture value) { SetTexture(N(nameID), value); }
 		public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) && t ? t : null; }
-		public Texture GetTexture(int nameID) { return GetTexture(N(nameID)); }
 
 		Vector4 ST(string name) { Vector4 st; return m_TextureST.TryGetValue(name, out st) ? st : new Vector4(1f, 1f, 0f, 0f); }
 		public void SetTextureScale(string name, Vector2 value) { Vector4 st = ST(name); st.x = value.x; st.y = value.y; m_TextureST[name] = st; }
-		public void SetTextureScale(int nameID, Vector2 value) { SetTextureScale(N(nameID), value); }
 		public Vector2 GetTextureScale(string name) { Vector4 st = ST(name); return new Vector2(st.x, st.y); }
-		public Vector2 GetTextureScale(int nameID) { return GetTextureScale(N(nameID)); }
-		public void SetTextureOffset(string name, Vector2 value) { Vector4 st = ST(name); st.z = value.x; st.w = value.y; m_TextureST[name] = st; }
-		public void SetTextureOffset(int nameID, Vector2 value) { SetTextureOffset(N(nameID), value); }
-		public Vector2 GetTextureOffset(string name) { Vector4 st = ST(name); return new Vector2(st.z, st.w); }
-		public Vector2 GetTextureOffset(int nameID) { return GetTextureOffset(N(nameID)); }
 
 		// No shader source is known: a property exists once it is set, and every shader has _Color and _MainTex.
 		public bool HasProperty(string name)
 		{
 			return name == "_Color" || name == "_MainTex" || m_Colors.ContainsKey(name) || m_Floats.ContainsKey(name) || m_Vectors.ContainsKey(name) || m_Textures.ContainsKey(name);
 		}
-		public bool HasProperty(int nameID) { return HasProperty(N(nameID)); }
 
 		public void EnableKeyword(string keyword) { if (!m_Keywords.Contains(keyword)) m_Keywords.Add(keyword); }
 		public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
-		public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
 
 		public void CopyPropertiesFromMaterial(Material mat)
 		{
@@ -171,9 +144,6 @@ namespace UnityEngine
 	{
 		bool m_WarmedUp;
 		public bool isWarmedUp { get { return m_WarmedUp; } }
-		public int shaderCount { get { return 0; } }
-		public int variantCount { get { return 0; } }
 		public void WarmUp() { m_WarmedUp = true; }
-		public void Clear() { m_WarmedUp = false; }
 	}
 }

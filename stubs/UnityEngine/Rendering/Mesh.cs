@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+	public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3 }
 
 	public sealed class Mesh : Object
 	{
@@ -23,7 +23,6 @@ namespace UnityEngine
 		public Mesh() { }
 
 		public int vertexCount { get { return m_Vertices.Length; } }
-		public bool isReadable { get { return true; } }
 		public Bounds bounds { get { return m_Bounds; } set { m_Bounds = value; } }
 
 		public Vector3[] vertices
@@ -61,31 +60,8 @@ namespace UnityEngine
 			return true;
 		}
 		public Vector3[] normals { get { return (Vector3[])m_Normals.Clone(); } set { Channel(ref m_Normals, value, "normals"); } }
-		public Vector4[] tangents { get { return (Vector4[])m_Tangents.Clone(); } set { Channel(ref m_Tangents, value, "tangents"); } }
 		public Vector2[] uv { get { return (Vector2[])m_UV.Clone(); } set { Channel(ref m_UV, value, "uv"); } }
-		public Vector2[] uv2 { get { return (Vector2[])m_UV2.Clone(); } set { Channel(ref m_UV2, value, "uv2"); } }
-		public Vector2[] uv3 { get { return (Vector2[])m_UV3.Clone(); } set { Channel(ref m_UV3, value, "uv3"); } }
-		public Vector2[] uv4 { get { return (Vector2[])m_UV4.Clone(); } set { Channel(ref m_UV4, value, "uv4"); } }
 		public Color[] colors { get { return (Color[])m_Colors.Clone(); } set { Channel(ref m_Colors, value, "colors"); } }
-		public Color32[] colors32
-		{
-			get { Color32[] c = new Color32[m_Colors.Length]; for (int i = 0; i < c.Length; i++) c[i] = m_Colors[i]; return c; }
-			set
-			{
-				Color[] c = null;
-				if (value != null) { c = new Color[value.Length]; for (int i = 0; i < c.Length; i++) c[i] = value[i]; }
-				Channel(ref m_Colors, c, "colors32");
-			}
-		}
-		public void SetVertices(List<Vector3> inVertices) { vertices = inVertices == null ? null : inVertices.ToArray(); }
-		public void GetVertices(List<Vector3> v) { v.Clear(); v.AddRange(m_Vertices); }
-		public void SetNormals(List<Vector3> inNormals) { normals = inNormals == null ? null : inNormals.ToArray(); }
-		public void SetColors(List<Color> inColors) { colors = inColors == null ? null : inColors.ToArray(); }
-		public void SetUVs(int channel, List<Vector2> uvs)
-		{
-			Vector2[] a = uvs == null ? null : uvs.ToArray();
-			switch (channel) { case 0: uv = a; break; case 1: uv2 = a; break; case 2: uv3 = a; break; case 3: uv4 = a; break; }
-		}
 
 		// ---- submeshes ----
 		int MaxIndex()
@@ -141,12 +117,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void SetTriangles(int[] triangles, int submesh) { SetIndices(triangles, MeshTopology.Triangles, submesh, true, 0); }
-		public void SetTriangles(int[] triangles, int submesh, bool calculateBounds) { SetIndices(triangles, MeshTopology.Triangles, submesh, calculateBounds, 0); }
-		public void SetTriangles(int[] triangles, int submesh, bool calculateBounds, int baseVertex) { SetIndices(triangles, MeshTopology.Triangles, submesh, calculateBounds, baseVertex); }
-		public void SetTriangles(List<int> triangles, int submesh) { SetIndices(triangles == null ? null : triangles.ToArray(), MeshTopology.Triangles, submesh, true, 0); }
-		public void SetTriangles(List<int> triangles, int submesh, bool calculateBounds) { SetIndices(triangles == null ? null : triangles.ToArray(), MeshTopology.Triangles, submesh, calculateBounds, 0); }
-		public void SetIndices(int[] indices, MeshTopology topology, int submesh) { SetIndices(indices, topology, submesh, true, 0); }
-		public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds) { SetIndices(indices, topology, submesh, calculateBounds, 0); }
 		public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds, int baseVertex)
 		{
 			if (submesh < 0 || submesh >= m_SubMeshes.Count) { Debug.LogError("Failed setting triangles. Submesh index is out of bounds."); return; }
@@ -164,12 +134,6 @@ namespace UnityEngine
 			if (submesh < 0 || submesh >= m_SubMeshes.Count) { Debug.LogError("Failed getting triangles. Submesh index is out of bounds."); return new int[0]; }
 			return m_Topology[submesh] == MeshTopology.Triangles ? (int[])m_SubMeshes[submesh].Clone() : new int[0];
 		}
-		public int[] GetIndices(int submesh)
-		{
-			if (submesh < 0 || submesh >= m_SubMeshes.Count) { Debug.LogError("Failed getting indices. Submesh index is out of bounds."); return new int[0]; }
-			return (int[])m_SubMeshes[submesh].Clone();
-		}
-		public MeshTopology GetTopology(int submesh) { return m_Topology[submesh]; }
 
 		// ---- recalculation ----
 		public void RecalculateBounds()
@@ -209,9 +173,6 @@ namespace UnityEngine
 			m_Bounds = new Bounds(Vector3.zero, Vector3.zero);
 			m_Version++;
 		}
-		public void MarkDynamic() { }
-		public void UploadMeshData(bool markNoLongerReadable) { }
-		public void Optimize() { }
 
 		internal override Object Internal_CloneAsset()
 		{

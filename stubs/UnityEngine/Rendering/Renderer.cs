@@ -5,7 +5,7 @@ using UnityEngine.Rendering;
 
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+	public enum ShadowCastingMode { On = 1, TwoSided = 2 }
 }
 
 namespace UnityEngine
@@ -16,16 +16,7 @@ namespace UnityEngine
 		internal Material[] m_Materials = new Material[0];
 
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
 		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
-		public bool receiveShadows { get; set; } = true;
-		public bool castShadows { get { return shadowCastingMode != ShadowCastingMode.Off; } set { shadowCastingMode = value ? ShadowCastingMode.On : ShadowCastingMode.Off; } }
-		public int lightmapIndex { get; set; } = -1;
-		public bool isPartOfStaticBatch { get { return false; } }
-		public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
-		public Matrix4x4 worldToLocalMatrix { get { return transform.worldToLocalMatrix; } }
 
 		// ---- materials ----
 		public Material sharedMaterial
@@ -121,8 +112,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SpriteDrawMode { Simple = 0, Sliced = 1, Tiled = 2 }
-	public enum SpriteMeshType { FullRect = 0, Tight = 1 }
+	public enum SpriteMeshType { Tight = 1 }
 
 	public sealed class SpriteRenderer : Renderer
 	{
@@ -130,8 +120,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
 		public bool flipY { get; set; }
-		public SpriteDrawMode drawMode { get; set; }
-		public Vector2 size { get; set; } = Vector2.one;
 		internal override bool Internal_LocalBounds(out Bounds b)
 		{
 			if (!sprite) { b = default(Bounds); return false; }
@@ -149,41 +137,18 @@ namespace UnityEngine
 		Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
 
 		public bool useWorldSpace { get; set; } = true;
-		public bool loop { get; set; }
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
 		public float widthMultiplier { get; set; } = 1f;
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public int numCapVertices { get; set; }
-		public int numCornerVertices { get; set; }
 
-		public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, Math.Max(0, value)); } }
-		public int numPositions { get { return positionCount; } set { positionCount = value; } }
-		public void SetVertexCount(int count) { positionCount = count; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
-		public void SetPosition(int index, Vector3 position)
-		{
-			if (index < 0 || index >= m_Positions.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
-			m_Positions[index] = position;
-		}
-		public Vector3 GetPosition(int index)
-		{
-			if (index < 0 || index >= m_Positions.Length) { Debug.LogError("LineRenderer.GetPosition index out of bounds!"); return Vector3.zero; }
-			return m_Positions[index];
-		}
-		// Sets the first positionCount points (positionCount is not changed).
+		// Sets the line's first points (their number is not changed).
 		public void SetPositions(Vector3[] positions)
 		{
 			if (positions == null) return;
 			Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
-		}
-		public int GetPositions(Vector3[] positions)
-		{
-			int n = Math.Min(positions.Length, m_Positions.Length);
-			Array.Copy(m_Positions, positions, n);
-			return n;
 		}
 
 		internal override bool Internal_WorldBounds(out Bounds b)
@@ -216,9 +181,6 @@ namespace UnityEngine
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f, 0, SpriteMeshType.Tight, Vector4.zero); }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) { return Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) { return Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) { return Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border, bool generateFallbackPhysicsShape) { return Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, border); }
 		// pivot is normalized (0..1) over the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
 		{
@@ -231,13 +193,6 @@ namespace UnityEngine
 		}
 
 		public Texture2D texture { get { return m_Texture; } }
-		public Rect rect { get { return m_Rect; } }
-		public Rect textureRect { get { return m_Rect; } }
-		public Vector2 textureRectOffset { get { return Vector2.zero; } }
-		public Vector2 pivot { get { return m_Pivot; } }
-		public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
-		public Vector4 border { get { return m_Border; } }
-		public bool packed { get { return false; } }
 		public Bounds bounds
 		{
 			get

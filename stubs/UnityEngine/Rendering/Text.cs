@@ -4,28 +4,16 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-	public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
+	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, MiddleCenter = 4, LowerRight = 8 }
+	public enum TextAlignment { Center = 1 }
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
 	public sealed class Font : Object
 	{
-		public Font() { }
 		public Font(string name) { m_Name = name ?? ""; }
 
 		public Material material { get; set; }
-		public string[] fontNames { get; set; } = new string[0];
-		public bool dynamic { get { return true; } }
 		public int fontSize { get; internal set; } = 16;
-		public int lineHeight { get { return Mathf.CeilToInt(fontSize * 1.15f); } }
-		public int ascent { get { return fontSize; } }
-		public bool HasCharacter(char c) { return true; }
-		public void RequestCharactersInTexture(string characters) { }
-		public void RequestCharactersInTexture(string characters, int size) { }
-		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
-		public static Font CreateDynamicFontFromOSFont(string fontname, int size) { Font f = new Font(fontname); f.fontSize = size; return f; }
-		public static Font CreateDynamicFontFromOSFont(string[] fontnames, int size) { Font f = CreateDynamicFontFromOSFont(fontnames != null && fontnames.Length > 0 ? fontnames[0] : "Arial", size); f.fontNames = fontnames; return f; }
-		public static string[] GetOSInstalledFontNames() { return new[] { "Arial" }; }
 	}
 
 	[RequireComponent(typeof(MeshRenderer))]
@@ -40,7 +28,6 @@ namespace UnityEngine
 		public TextAnchor anchor { get; set; }
 		public float characterSize { get; set; } = 1f;
 		public float lineSpacing { get; set; } = 1f;
-		public float tabSize { get; set; } = 4f;
 		public bool richText { get; set; } = true;
 		public Color color { get; set; } = Color.white;
 

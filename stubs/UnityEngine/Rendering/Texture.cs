@@ -13,20 +13,18 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14,
-		RHalf = 15, RGHalf = 16, RGBAHalf = 17, RFloat = 18, RGFloat = 19, RGBAFloat = 20, YUY2 = 21, BC4 = 26, BC5 = 27, BC7 = 25,
-		PVRTC_RGB2 = 30, PVRTC_RGBA2 = 31, PVRTC_RGB4 = 32, PVRTC_RGBA4 = 33, ETC_RGB4 = 34, ETC2_RGB = 45, ETC2_RGBA8 = 47, RG16 = 62, R8 = 63
+		Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, RGBA4444 = 13, BGRA32 = 14,
+		RHalf = 15, RGHalf = 16, RFloat = 18, RGFloat = 19, YUY2 = 21, BC4 = 26, BC5 = 27,
+		PVRTC_RGB2 = 30, PVRTC_RGB4 = 32, ETC_RGB4 = 34, ETC2_RGB = 45, RG16 = 62, R8 = 63
 	}
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-	public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Shadowmap = 3, RGB565 = 4, ARGB4444 = 5, ARGB1555 = 6, Default = 7, ARGB2101010 = 8, DefaultHDR = 9, ARGBFloat = 11, RGFloat = 12, RGHalf = 13, RFloat = 14, RHalf = 15, R8 = 16, BGRA32 = 20 }
-	public enum RenderTextureReadWrite { Default = 0, Linear = 1, sRGB = 2 }
+	public enum FilterMode { Point = 0, Bilinear = 1 }
+	public enum TextureWrapMode { Repeat = 0, Mirror = 2, MirrorOnce = 3 }
+	public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
+	public enum RenderTextureReadWrite { Default = 0, sRGB = 2 }
 
 	public class UnityException : Exception
 	{
-		public UnityException() : base("A Unity Runtime error occurred!") { }
 		public UnityException(string message) : base(message) { }
-		public UnityException(string message, Exception innerException) : base(message, innerException) { }
 	}
 
 	public class Texture : Object
@@ -38,14 +36,10 @@ namespace UnityEngine
 		public virtual int height { get { return m_Height; } set { throw new NotSupportedException("not implemented"); } }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
-		public float mipMapBias { get; set; }
 		public TextureWrapMode wrapMode { get { return m_WrapU; } set { m_WrapU = m_WrapV = m_WrapW = value; } }
 		public TextureWrapMode wrapModeU { get { return m_WrapU; } set { m_WrapU = value; } }
 		public TextureWrapMode wrapModeV { get { return m_WrapV; } set { m_WrapV = value; } }
-		public TextureWrapMode wrapModeW { get { return m_WrapW; } set { m_WrapW = value; } }
 		public virtual int mipmapCount { get { return 1; } }
-		public Vector2 texelSize { get { return new Vector2(1f / width, 1f / height); } }
-		public IntPtr GetNativeTexturePtr() { return IntPtr.Zero; }
 
 		// The pixels (row 0 = bottom) that Blit and ReadPixels copy from; null for a texture without a CPU picture.
 		internal virtual Color32[] Internal_Pixels { get { return null; } }
@@ -91,7 +85,7 @@ namespace UnityEngine
 		bool m_MipChain;
 		bool m_Readable = true;
 
-		static Texture2D s_White, s_Black;
+		static Texture2D s_White;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true, false) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height, textureFormat, mipChain, false) { }
@@ -102,7 +96,6 @@ namespace UnityEngine
 			m_MipChain = mipChain;
 			Allocate(width, height);
 		}
-		public Texture2D(int width, int height, TextureFormat textureFormat, int mipCount, bool linear) : this(width, height, textureFormat, mipCount != 1, linear) { }
 
 		// A new texture holds Unity's uninitialised grey (205, 205, 205, 205).
 		void Allocate(int w, int h)
@@ -114,7 +107,6 @@ namespace UnityEngine
 		}
 
 		public static Texture2D whiteTexture { get { if (!s_White) s_White = Filled(Color.white, "UnityWhite"); return s_White; } }
-		public static Texture2D blackTexture { get { if (!s_Black) s_Black = Filled(new Color(0f, 0f, 0f, 0f), "UnityBlack"); return s_Black; } }
 		internal static Texture2D Filled(Color c, string name)
 		{
 			Texture2D t = new Texture2D(4, 4, TextureFormat.RGBA32, false);
@@ -127,7 +119,6 @@ namespace UnityEngine
 		public TextureFormat format { get { return m_Format; } }
 		public override int mipmapCount { get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(m_Width, m_Height), 2)) : 1; } }
 		public bool isReadable { get { return m_Readable; } }
-		public bool alphaIsTransparency { get; set; }
 		internal override Color32[] Internal_Pixels { get { return m_Pixels; } }
 
 		static bool HasAlpha(TextureFormat f)
@@ -161,19 +152,7 @@ namespace UnityEngine
 			CheckReadable();
 			return m_Pixels[Wrap(y, m_Height, wrapModeV) * m_Width + Wrap(x, m_Width, wrapModeU)];
 		}
-		public Color GetPixel(int x, int y, int mipLevel) { return GetPixel(x, y); }
-		public Color GetPixelBilinear(float u, float v)
-		{
-			CheckReadable();
-			float fx = u * m_Width - 0.5f, fy = v * m_Height - 0.5f;
-			int x0 = Mathf.FloorToInt(fx), y0 = Mathf.FloorToInt(fy);
-			float tx = fx - x0, ty = fy - y0;
-			Color a = GetPixel(x0, y0), b = GetPixel(x0 + 1, y0), c = GetPixel(x0, y0 + 1), d = GetPixel(x0 + 1, y0 + 1);
-			return Color.LerpUnclamped(Color.LerpUnclamped(a, b, tx), Color.LerpUnclamped(c, d, tx), ty);
-		}
 		public Color[] GetPixels() { return GetPixels(0, 0, m_Width, m_Height); }
-		public Color[] GetPixels(int miplevel) { return GetPixels(); }
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight, int miplevel) { return GetPixels(x, y, blockWidth, blockHeight); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
 			CheckReadable();
@@ -184,18 +163,13 @@ namespace UnityEngine
 				for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = m_Pixels[(y + j) * m_Width + x + i];
 			return r;
 		}
-		public Color32[] GetPixels32() { CheckReadable(); return (Color32[])m_Pixels.Clone(); }
-		public Color32[] GetPixels32(int miplevel) { return GetPixels32(); }
 
 		public void SetPixel(int x, int y, Color color)
 		{
 			CheckReadable();
 			m_Pixels[Wrap(y, m_Height, wrapModeV) * m_Width + Wrap(x, m_Width, wrapModeU)] = Store(color);
 		}
-		public void SetPixel(int x, int y, Color color, int mipLevel) { SetPixel(x, y, color); }
 		public void SetPixels(Color[] colors) { SetPixels(0, 0, m_Width, m_Height, colors); }
-		public void SetPixels(Color[] colors, int miplevel) { SetPixels(colors); }
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors, int miplevel) { SetPixels(x, y, blockWidth, blockHeight, colors); }
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			CheckReadable();
@@ -206,23 +180,10 @@ namespace UnityEngine
 			for (int j = 0; j < blockHeight; j++)
 				for (int i = 0; i < blockWidth; i++) m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
 		}
-		public void SetPixels32(Color32[] colors) { SetPixels32(0, 0, m_Width, m_Height, colors); }
-		public void SetPixels32(Color32[] colors, int miplevel) { SetPixels32(colors); }
-		public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
-		{
-			CheckReadable();
-			if (colors == null) throw new ArgumentNullException("colors");
-			if (blockWidth < 0 || blockHeight < 0 || x < 0 || y < 0 || x + blockWidth > m_Width || y + blockHeight > m_Height)
-				throw new ArgumentException("Texture2D.SetPixels32: texture rect out of bounds");
-			if (colors.Length < blockWidth * blockHeight) throw new ArgumentException("Texture2D.SetPixels32: size of data to be filled was larger than the size of data to be filled.");
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++) m_Pixels[(y + j) * m_Width + x + i] = Store(colors[j * blockWidth + i]);
-		}
 
 		public void Apply() { Apply(true, false); }
 		public void Apply(bool updateMipmaps) { Apply(updateMipmaps, false); }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { if (makeNoLongerReadable) m_Readable = false; }
-		public void Compress(bool highQuality) { }
 
 		// Like Unity, Resize reallocates: the old picture is not kept.
 		public bool Resize(int width, int height) { return Resize(width, height, m_Format, m_MipChain); }
@@ -233,8 +194,6 @@ namespace UnityEngine
 			Allocate(width, height);
 			return true;
 		}
-		public bool Reinitialize(int width, int height) { return Resize(width, height); }
-		public bool Reinitialize(int width, int height, TextureFormat format, bool hasMipMap) { return Resize(width, height, format, hasMipMap); }
 
 		// ---- raw data (mip 0 only), laid out as the format stores it ----
 		int BytesPerPixel
@@ -424,7 +383,6 @@ namespace UnityEngine
 		}
 
 		// ---- atlas ----
-		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048, false); }
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize) { return PackTextures(textures, padding, maximumAtlasSize, false); }
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
 		{
@@ -524,13 +482,11 @@ namespace UnityEngine
 		bool m_Temporary;
 
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
-		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth, format, RenderTextureReadWrite.Default) { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite)
 		{
 			m_Width = width; m_Height = height; m_Depth = depth;
 			m_Format = format == RenderTextureFormat.Default ? RenderTextureFormat.ARGB32 : format;
 		}
-		public RenderTexture(RenderTexture other) : this(other.width, other.height, other.depth, other.format) { }
 
 		public override int width
 		{
@@ -542,14 +498,7 @@ namespace UnityEngine
 			get { return m_Height; }
 			set { if (m_Created) { Debug.LogError("Setting height of already created render texture is not supported!"); return; } m_Height = value; }
 		}
-		public int depth { get { return m_Depth; } set { m_Depth = value; } }
-		public RenderTextureFormat format { get { return m_Format; } set { m_Format = value; } }
 		public int antiAliasing { get; set; } = 1;
-		public bool useMipMap { get; set; }
-		public bool autoGenerateMips { get; set; } = true;
-		public bool enableRandomWrite { get; set; }
-		public bool sRGB { get { return true; } }
-		public bool isPowerOfTwo { get { return Mathf.IsPowerOfTwo(m_Width) && Mathf.IsPowerOfTwo(m_Height); } set { } }
 
 		public bool Create()
 		{
@@ -560,8 +509,6 @@ namespace UnityEngine
 		}
 		public void Release() { m_Buffer = null; m_Created = false; }
 		public bool IsCreated() { return m_Created && m_Buffer != null; }
-		public void DiscardContents() { }
-		public void MarkRestoreExpected() { }
 
 		// The pixels (row 0 = bottom); a render texture that is used is created first, as Unity does.
 		internal Color32[] Internal_Buffer()
@@ -577,9 +524,6 @@ namespace UnityEngine
 			set { s_Active = value; if (value != null && !value.IsCreated()) value.Create(); }
 		}
 
-		public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0, RenderTextureFormat.Default, RenderTextureReadWrite.Default, 1); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default, RenderTextureReadWrite.Default, 1); }
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return GetTemporary(width, height, depthBuffer, format, RenderTextureReadWrite.Default, 1); }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) { return GetTemporary(width, height, depthBuffer, format, readWrite, 1); }
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing)
 		{
@@ -619,34 +563,19 @@ namespace UnityEngine
 	{
 		bool m_Playing;
 		float m_StartTime, m_Duration;
-		public MovieTexture() { m_Width = m_Height = 16; }
 		public void Play() { if (!m_Playing) m_StartTime = Time.time; m_Playing = true; }
-		public void Pause() { m_Playing = false; }
-		public void Stop() { m_Playing = false; }
 		public bool isPlaying { get { return m_Playing && (loop || Time.time < m_StartTime + m_Duration); } }
-		public bool isReadyToPlay { get { return true; } }
 		public bool loop { get; set; }
-		public float duration { get { return m_Duration; } }
 	}
 
 	// Obsolete GUI texture element: holds its values.
 	public sealed class GUITexture : Behaviour
 	{
-		public Texture texture { get; set; }
-		public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset { get; set; }
-		public RectOffset border { get; set; }
-		public bool HitTest(Vector3 screenPosition) { return pixelInset.Contains(screenPosition); }
-		public Rect GetScreenRect() { return pixelInset; }
 	}
 
 	public sealed class Graphics
 	{
 		public static void Blit(Texture source, RenderTexture dest) { Blit(source, dest, Vector2.one, Vector2.zero); }
-		public static void Blit(Texture source, RenderTexture dest, Material mat) { Blit(source, dest, Vector2.one, Vector2.zero); }
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { Blit(source, dest, Vector2.one, Vector2.zero); }
-		public static void Blit(Texture source, Material mat) { }
-		public static void Blit(Texture source, Material mat, int pass) { }
 		// Copies the source picture into dest (scaled to fit); to the screen (dest null) nothing is kept.
 		public static void Blit(Texture source, RenderTexture dest, Vector2 scale, Vector2 offset)
 		{
@@ -659,12 +588,6 @@ namespace UnityEngine
 			Color32[] src = source.Internal_Pixels;
 			if (ReferenceEquals(src, dst)) src = (Color32[])src.Clone();
 			Texture.Internal_CopyScaled(src, source.width, source.height, dst, dw, dh, scale, offset);
-		}
-		public static void CopyTexture(Texture src, Texture dst)
-		{
-			Color32[] s = src.Internal_Pixels, d = dst.Internal_Pixels;
-			if (s == null || d == null) return;
-			Array.Copy(s, d, Math.Min(s.Length, d.Length));
 		}
 	}
 }

@@ -10,10 +10,8 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	[Serializable]
 	public struct Keyframe
@@ -45,36 +43,6 @@ namespace UnityEngine
 		public int length { get { return m_Keys.Count; } }
 		public WrapMode preWrapMode { get { return m_PreWrapMode; } set { m_PreWrapMode = value; } }
 		public WrapMode postWrapMode { get { return m_PostWrapMode; } set { m_PostWrapMode = value; } }
-
-		public int AddKey(float time, float value)
-		{
-			int i = AddKey(new Keyframe(time, value));
-			if (i >= 0) SmoothTangents(i, 0f);
-			return i;
-		}
-		public int AddKey(Keyframe key)
-		{
-			foreach (Keyframe k in m_Keys) if (k.time == key.time) return -1;
-			int i = 0;
-			while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-			m_Keys.Insert(i, key);
-			return i;
-		}
-		public int MoveKey(int index, Keyframe key) { m_Keys.RemoveAt(index); int i = AddKey(key); return i >= 0 ? i : index; }
-		public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
-		public void SmoothTangents(int index, float weight)
-		{
-			if (index < 0 || index >= m_Keys.Count) return;
-			Keyframe k = m_Keys[index];
-			float slope = 0f;
-			if (index > 0 && index < m_Keys.Count - 1)
-			{
-				Keyframe a = m_Keys[index - 1], b = m_Keys[index + 1];
-				if (b.time > a.time) slope = (b.value - a.value) / (b.time - a.time);
-			}
-			k.inTangent = k.outTangent = slope;
-			m_Keys[index] = k;
-		}
 
 		// Hermite interpolation between keys by their tangents, as Unity evaluates curves.
 		public float Evaluate(float time)
@@ -108,12 +76,6 @@ namespace UnityEngine
 			float t = (valueEnd - valueStart) / (timeEnd - timeStart);
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, t), new Keyframe(timeEnd, valueEnd, t, 0f));
 		}
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value) { return Linear(timeStart, value, timeEnd, value); }
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-		}
 	}
 
 	public sealed class AnimationClip : Object
@@ -127,11 +89,7 @@ namespace UnityEngine
 		/// <summary>Host helper: a clip of the given length without curves (a clip that only takes time).</summary>
 		public static AnimationClip Host_Create(string name, float length) { return new AnimationClip { name = name, m_MinLength = Mathf.Max(0f, length) }; }
 
-		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
-		public bool empty { get { return m_Bindings.Count == 0; } }
-		public bool isLooping { get { return wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong; } }
 		public float length
 		{
 			get
@@ -147,8 +105,6 @@ namespace UnityEngine
 			m_Bindings.RemoveAll(b => b.path == (relativePath ?? "") && b.type == type && b.property == propertyName);
 			if (curve != null) m_Bindings.Add(new Binding { path = relativePath ?? "", type = type, property = propertyName, curve = curve });
 		}
-		public void ClearCurves() { m_Bindings.Clear(); }
-		public void EnsureQuaternionContinuity() { }
 
 		// Writes the value of every curve at the time onto the object's (or its child's) component property.
 		public void SampleAnimation(GameObject go, float time)
@@ -252,15 +208,9 @@ namespace UnityEngine
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
 		public int layer { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public AnimationClip clip { get { return m_Clip; } }
 		public string name { get { return m_Name; } set { m_Name = value; } }
 		public float length { get { return m_Clip != null ? m_Clip.length : 0f; } }
-		public float normalizedTime { get { float l = length; return l > 0f ? time / l : 0f; } set { time = value * length; } }
-		public float normalizedSpeed { get { float l = length; return l > 0f ? speed / l : 0f; } set { speed = value * length; } }
-		public void AddMixingTransform(Transform mix) { }
-		public void AddMixingTransform(Transform mix, bool recursive) { }
-		public void RemoveMixingTransform(Transform mix) { }
 
 		// The time at which the clip is sampled, after the wrap mode.
 		internal float SampleTime
@@ -284,16 +234,12 @@ namespace UnityEngine
 		List<AnimationClip> m_Animations = new List<AnimationClip>();
 		WrapMode m_WrapMode;
 		bool m_PlayAutomatically = true;
-		bool m_AnimatePhysics;
 		[NonSerialized] List<AnimationState> m_States;
 
 		static readonly List<Animation> s_Live = new List<Animation>();
 
 		public AnimationClip clip { get { return m_Animation; } set { m_Animation = value; if (value != null && m_States != null && Find(value.name) == null) AddState(value, value.name); } }
 		public bool playAutomatically { get { return m_PlayAutomatically; } set { m_PlayAutomatically = value; } }
-		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
-		public bool animatePhysics { get { return m_AnimatePhysics; } set { m_AnimatePhysics = value; } }
-		public bool isPlaying { get { foreach (AnimationState s in States) if (s.enabled) return true; return false; } }
 		public AnimationState this[string name] { get { return Find(name); } }
 
 		List<AnimationState> States
@@ -326,17 +272,11 @@ namespace UnityEngine
 			m_Animations.Add(c);
 			if (m_States != null) AddState(c, newName);
 		}
-		public void RemoveClip(AnimationClip clip)
-		{
-			m_Animations.RemoveAll(c => c == clip);
-			if (m_States != null) m_States.RemoveAll(s => s.clip == clip);
-		}
 		public void RemoveClip(string clipName)
 		{
 			m_Animations.RemoveAll(c => c != null && c.name == clipName);
 			if (m_States != null) m_States.RemoveAll(s => s.name == clipName);
 		}
-		public int GetClipCount() { return m_Animations.Count; }
 		public AnimationClip GetClip(string name) { AnimationState s = Find(name); return s != null ? s.clip : null; }
 		public IEnumerator GetEnumerator() { return States.ToArray().GetEnumerator(); }
 
@@ -362,9 +302,6 @@ namespace UnityEngine
 			s.weight = 1f;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
 		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 		public void Blend(string animation, float targetWeight, float fadeLength)
@@ -374,13 +311,6 @@ namespace UnityEngine
 			s.enabled = true;
 			s.weight = targetWeight;
 		}
-
-		public void Stop() { foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; } }
-		public void Stop(string name) { AnimationState s = Find(name); if (s != null) { s.enabled = false; s.time = 0f; } }
-		public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
-		public void Rewind(string name) { AnimationState s = Find(name); if (s != null) s.time = 0f; }
-		public bool IsPlaying(string name) { AnimationState s = Find(name); return s != null && s.enabled; }
-		public void Sample() { foreach (AnimationState s in States) if (s.enabled && s.clip != null) s.clip.SampleAnimation(gameObject, s.SampleTime); }
 
 		// ---- engine hooks ----
 		internal override void Internal_OnEnable()

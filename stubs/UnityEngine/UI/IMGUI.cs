@@ -1,6 +1,6 @@
 // Engine stand-in: Unity's immediate-mode GUI (GUI, GUIUtility). Nothing is drawn and nothing is hit by the pointer:
 // controls return what Unity returns when nothing is clicked, except that the host's `gui LABEL` command
-// (GUI.Host_ClickNext) makes the next Button/RepeatButton/Toggle/Toolbar item drawn with that text report a click.
+// (GUI.Host_ClickNext) makes the next Button drawn with that text report a click.
 // The texts drawn in a frame are published at its end (GUI.Host_LastFrameLabels) for the host's screen print.
 // The frame loop calls Internal_BeginOnGUI before each script's OnGUI and Internal_EndFrame after all of them;
 using System;
@@ -47,7 +47,7 @@ namespace UnityEngine
 		static GUISkin s_Skin;
 		static string s_Tooltip = "";
 		static int s_Depth;
-		static string s_NextControlName, s_FocusedControl = "";
+		static string s_NextControlName;
 
 		internal static bool s_InOnGUI;
 		static int s_ModalDepth;
@@ -57,12 +57,10 @@ namespace UnityEngine
 		static IReadOnlyList<string> s_LastFrameLabels = new string[0];
 
 		// ---------------- host API ----------------
-		/// <summary>The next Button, RepeatButton, Toggle or Toolbar/SelectionGrid item drawn (enabled, not behind a modal
+		/// <summary>The next Button drawn (enabled, not behind a modal
 		/// window) whose text (or image name when it has no text) is LABEL reports a click, once.</summary>
 		public static void Host_ClickNext(string label) { s_PendingClicks.Add(label ?? ""); }
-		public static int Host_PendingClickCount { get { return s_PendingClicks.Count; } }
-		public static void Host_ClearPendingClicks() { s_PendingClicks.Clear(); }
-		/// <summary>What the OnGUI calls of the last frame drew: "Label: ...", "Button: ...", "Toggle: ... (on)", "Window 3: ..."</summary>
+		/// <summary>What the OnGUI calls of the last frame drew: "Label: ...", "Button: ...", "Window 3: ..."</summary>
 		public static IReadOnlyList<string> Host_LastFrameLabels { get { return s_LastFrameLabels; } }
 
 		// ---------------- frame hooks ----------------
@@ -98,13 +96,8 @@ namespace UnityEngine
 
 		// ---------------- state ----------------
 		public static Color color { get { return s_Color; } set { s_Color = value; } }
-		public static Color backgroundColor { get { return s_BackgroundColor; } set { s_BackgroundColor = value; } }
-		public static Color contentColor { get { return s_ContentColor; } set { s_ContentColor = value; } }
 		public static bool enabled { get { return s_Enabled; } set { s_Enabled = value; } }
-		public static bool changed { get { return s_Changed; } set { s_Changed = value; } }
 		public static Matrix4x4 matrix { get { return s_Matrix; } set { s_Matrix = value; } }
-		public static int depth { get { return s_Depth; } set { s_Depth = value; } }
-		public static string tooltip { get { return s_Tooltip; } set { s_Tooltip = value ?? ""; } }
 		public static GUISkin skin
 		{
 			get { return s_Skin != null ? s_Skin : GUISkin.Default; }
@@ -143,7 +136,6 @@ namespace UnityEngine
 			if (position.Contains(Event.current.mousePosition)) s_Tooltip = content.tooltip;
 		}
 
-		internal static bool Internal_HasModal { get { return s_ModalThisFrame || s_ModalLastFrame; } }
 		// A null style falls back to the skin's style for the control.
 		internal static GUIStyle Or(GUIStyle style, GUIStyle fallback) { return style ?? fallback; }
 
@@ -164,156 +156,26 @@ namespace UnityEngine
 			return Clicked(key);
 		}
 
-		internal static bool DoToggle(Rect position, bool value, GUIContent content, GUIStyle style)
-		{
-			GUIUtility.CheckOnGUI();
-			GUIUtility.GetControlID(FocusType.Passive, position);
-			Hover(position, content);
-			string key = Key(content);
-			s_FrameLabels.Add(("Toggle: " + key).TrimEnd() + (value ? " (on)" : " (off)"));
-			return Clicked(key) ? !value : value;
-		}
-
-		internal static string DoTextField(Rect position, string text, int maxLength, GUIStyle style, string kind)
-		{
-			GUIUtility.CheckOnGUI();
-			int id = GUIUtility.GetControlID(FocusType.Keyboard, position);
-			if (s_NextControlName != null) { GUIUtility.s_ControlNames[id] = s_NextControlName; s_NextControlName = null; }
-			if (text == null) text = "";
-			if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
-			s_FrameLabels.Add(kind + ": " + text);
-			return text;
-		}
-
-		internal static float DoSlider(Rect position, float value, float size, float start, float end, string kind)
-		{
-			GUIUtility.CheckOnGUI();
-			GUIUtility.GetControlID(FocusType.Passive, position);
-			float lo = Mathf.Min(start, end), hi = Mathf.Max(start, end);
-			value = Mathf.Clamp(value, lo, Mathf.Max(lo, hi - size));
-			s_FrameLabels.Add(kind + ": " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-			return value;
-		}
-
-		internal static int DoToolbar(Rect position, int selected, GUIContent[] contents, string kind)
-		{
-			GUIUtility.CheckOnGUI();
-			GUIUtility.GetControlID(FocusType.Passive, position);
-			if (contents == null) return selected;
-			List<string> parts = new List<string>();
-			for (int i = 0; i < contents.Length; i++) parts.Add(i == selected ? "[" + Key(contents[i]) + "]" : Key(contents[i]));
-			s_FrameLabels.Add(kind + ": " + string.Join(" | ", parts));
-			for (int i = 0; i < contents.Length; i++)
-				if (Clicked(Key(contents[i]))) return i;
-			return selected;
-		}
-
-		internal static GUIContent[] Contents(string[] texts) { return texts == null ? null : Array.ConvertAll(texts, t => GUIContent.Temp(t)); }
-		internal static GUIContent[] Contents(Texture[] images) { return images == null ? null : Array.ConvertAll(images, t => GUIContent.Temp(t)); }
-
 		// ---------------- Label / Box ----------------
-		public static void Label(Rect position, string text) { DoLabel(position, GUIContent.Temp(text), skin.label, "Label"); }
-		public static void Label(Rect position, Texture image) { DoLabel(position, GUIContent.Temp(image), skin.label, "Label"); }
 		public static void Label(Rect position, GUIContent content) { DoLabel(position, content, skin.label, "Label"); }
 		public static void Label(Rect position, string text, GUIStyle style) { DoLabel(position, GUIContent.Temp(text), Or(style, skin.label), "Label"); }
-		public static void Label(Rect position, Texture image, GUIStyle style) { DoLabel(position, GUIContent.Temp(image), Or(style, skin.label), "Label"); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { DoLabel(position, content, Or(style, skin.label), "Label"); }
 
 		public static void Box(Rect position, string text) { DoLabel(position, GUIContent.Temp(text), skin.box, "Box"); }
-		public static void Box(Rect position, Texture image) { DoLabel(position, GUIContent.Temp(image), skin.box, "Box"); }
-		public static void Box(Rect position, GUIContent content) { DoLabel(position, content, skin.box, "Box"); }
-		public static void Box(Rect position, string text, GUIStyle style) { DoLabel(position, GUIContent.Temp(text), Or(style, skin.box), "Box"); }
-		public static void Box(Rect position, Texture image, GUIStyle style) { DoLabel(position, GUIContent.Temp(image), Or(style, skin.box), "Box"); }
-		public static void Box(Rect position, GUIContent content, GUIStyle style) { DoLabel(position, content, Or(style, skin.box), "Box"); }
 
-		// ---------------- Button / RepeatButton ----------------
+		// ---------------- Button ----------------
 		public static bool Button(Rect position, string text) { return DoButton(position, GUIContent.Temp(text), skin.button, "Button"); }
-		public static bool Button(Rect position, Texture image) { return DoButton(position, GUIContent.Temp(image), skin.button, "Button"); }
-		public static bool Button(Rect position, GUIContent content) { return DoButton(position, content, skin.button, "Button"); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return DoButton(position, GUIContent.Temp(text), Or(style, skin.button), "Button"); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return DoButton(position, GUIContent.Temp(image), Or(style, skin.button), "Button"); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, Or(style, skin.button), "Button"); }
-
-		public static bool RepeatButton(Rect position, string text) { return DoButton(position, GUIContent.Temp(text), skin.button, "RepeatButton"); }
-		public static bool RepeatButton(Rect position, Texture image) { return DoButton(position, GUIContent.Temp(image), skin.button, "RepeatButton"); }
-		public static bool RepeatButton(Rect position, GUIContent content) { return DoButton(position, content, skin.button, "RepeatButton"); }
-		public static bool RepeatButton(Rect position, string text, GUIStyle style) { return DoButton(position, GUIContent.Temp(text), Or(style, skin.button), "RepeatButton"); }
-		public static bool RepeatButton(Rect position, Texture image, GUIStyle style) { return DoButton(position, GUIContent.Temp(image), Or(style, skin.button), "RepeatButton"); }
-		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style) { return DoButton(position, content, Or(style, skin.button), "RepeatButton"); }
-
-		// ---------------- Toggle / Toolbar / SelectionGrid ----------------
-		public static bool Toggle(Rect position, bool value, string text) { return DoToggle(position, value, GUIContent.Temp(text), skin.toggle); }
-		public static bool Toggle(Rect position, bool value, Texture image) { return DoToggle(position, value, GUIContent.Temp(image), skin.toggle); }
-		public static bool Toggle(Rect position, bool value, GUIContent content) { return DoToggle(position, value, content, skin.toggle); }
-		public static bool Toggle(Rect position, bool value, string text, GUIStyle style) { return DoToggle(position, value, GUIContent.Temp(text), Or(style, skin.toggle)); }
-		public static bool Toggle(Rect position, bool value, Texture image, GUIStyle style) { return DoToggle(position, value, GUIContent.Temp(image), Or(style, skin.toggle)); }
-		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style) { return DoToggle(position, value, content, Or(style, skin.toggle)); }
-
-		public static int Toolbar(Rect position, int selected, string[] texts) { return DoToolbar(position, selected, Contents(texts), "Toolbar"); }
-		public static int Toolbar(Rect position, int selected, Texture[] images) { return DoToolbar(position, selected, Contents(images), "Toolbar"); }
-		public static int Toolbar(Rect position, int selected, GUIContent[] contents) { return DoToolbar(position, selected, contents, "Toolbar"); }
-		public static int Toolbar(Rect position, int selected, string[] texts, GUIStyle style) { return DoToolbar(position, selected, Contents(texts), "Toolbar"); }
-		public static int Toolbar(Rect position, int selected, Texture[] images, GUIStyle style) { return DoToolbar(position, selected, Contents(images), "Toolbar"); }
-		public static int Toolbar(Rect position, int selected, GUIContent[] contents, GUIStyle style) { return DoToolbar(position, selected, contents, "Toolbar"); }
-		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount) { return DoToolbar(position, selected, Contents(texts), "SelectionGrid"); }
-		public static int SelectionGrid(Rect position, int selected, Texture[] images, int xCount) { return DoToolbar(position, selected, Contents(images), "SelectionGrid"); }
-		public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount) { return DoToolbar(position, selected, content, "SelectionGrid"); }
-		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style) { return DoToolbar(position, selected, Contents(texts), "SelectionGrid"); }
-		public static int SelectionGrid(Rect position, int selected, Texture[] images, int xCount, GUIStyle style) { return DoToolbar(position, selected, Contents(images), "SelectionGrid"); }
-		public static int SelectionGrid(Rect position, int selected, GUIContent[] contents, int xCount, GUIStyle style) { return DoToolbar(position, selected, contents, "SelectionGrid"); }
-
-		// ---------------- text fields ----------------
-		public static string TextField(Rect position, string text) { return DoTextField(position, text, -1, skin.textField, "TextField"); }
-		public static string TextField(Rect position, string text, int maxLength) { return DoTextField(position, text, maxLength, skin.textField, "TextField"); }
-		public static string TextField(Rect position, string text, GUIStyle style) { return DoTextField(position, text, -1, Or(style, skin.textField), "TextField"); }
-		public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return DoTextField(position, text, maxLength, Or(style, skin.textField), "TextField"); }
-		public static string TextArea(Rect position, string text) { return DoTextField(position, text, -1, skin.textArea, "TextArea"); }
-		public static string TextArea(Rect position, string text, int maxLength) { return DoTextField(position, text, maxLength, skin.textArea, "TextArea"); }
-		public static string TextArea(Rect position, string text, GUIStyle style) { return DoTextField(position, text, -1, Or(style, skin.textArea), "TextArea"); }
-		public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { return DoTextField(position, text, maxLength, Or(style, skin.textArea), "TextArea"); }
-		public static string PasswordField(Rect position, string password, char maskChar) { return PasswordField(position, password, maskChar, -1, skin.textField); }
-		public static string PasswordField(Rect position, string password, char maskChar, int maxLength) { return PasswordField(position, password, maskChar, maxLength, skin.textField); }
-		public static string PasswordField(Rect position, string password, char maskChar, GUIStyle style) { return PasswordField(position, password, maskChar, -1, style); }
-		public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
-		{
-			GUIUtility.CheckOnGUI();
-			GUIUtility.GetControlID(FocusType.Keyboard, position);
-			if (password == null) password = "";
-			if (maxLength >= 0 && password.Length > maxLength) password = password.Substring(0, maxLength);
-			s_FrameLabels.Add("PasswordField: " + new string(maskChar, password.Length));
-			return password;
-		}
-
-		// ---------------- sliders and scrollbars ----------------
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return DoSlider(position, value, 0f, leftValue, rightValue, "Slider"); }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) { return DoSlider(position, value, 0f, leftValue, rightValue, "Slider"); }
-		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue) { return DoSlider(position, value, 0f, topValue, bottomValue, "Slider"); }
-		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb) { return DoSlider(position, value, 0f, topValue, bottomValue, "Slider"); }
-		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue) { return DoSlider(position, value, size, leftValue, rightValue, "Scrollbar"); }
-		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue, GUIStyle style) { return DoSlider(position, value, size, leftValue, rightValue, "Scrollbar"); }
-		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue) { return DoSlider(position, value, size, topValue, bottomValue, "Scrollbar"); }
-		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue, GUIStyle style) { return DoSlider(position, value, size, topValue, bottomValue, "Scrollbar"); }
 
 		// ---------------- textures ----------------
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true, 0f); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true, 0f); }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture(position, image, scaleMode, alphaBlend, 0f); }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
 		{
 			GUIUtility.CheckOnGUI();
 			if (image == null) Debug.LogWarning("null texture passed to GUI.DrawTexture");
 		}
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { DrawTextureWithTexCoords(position, image, texCoords, true); }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { GUIUtility.CheckOnGUI(); }
 
 		// ---------------- groups and scroll views ----------------
-		public static void BeginGroup(Rect position) { BeginGroup(position, GUIContent.none, GUIStyle.none); }
-		public static void BeginGroup(Rect position, string text) { BeginGroup(position, GUIContent.Temp(text), GUIStyle.none); }
-		public static void BeginGroup(Rect position, Texture image) { BeginGroup(position, GUIContent.Temp(image), GUIStyle.none); }
-		public static void BeginGroup(Rect position, GUIContent content) { BeginGroup(position, content, GUIStyle.none); }
-		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position, GUIContent.none, style); }
-		public static void BeginGroup(Rect position, string text, GUIStyle style) { BeginGroup(position, GUIContent.Temp(text), style); }
-		public static void BeginGroup(Rect position, Texture image, GUIStyle style) { BeginGroup(position, GUIContent.Temp(image), style); }
 		public static void BeginGroup(Rect position, GUIContent content, GUIStyle style)
 		{
 			GUIUtility.CheckOnGUI();
@@ -324,9 +186,6 @@ namespace UnityEngine
 		public static void EndGroup() { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.Group, "EndGroup"); }
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return BeginScrollView(position, scrollPosition, viewRect, false, false, skin.horizontalScrollbar, skin.verticalScrollbar, skin.scrollView); }
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical) { return BeginScrollView(position, scrollPosition, viewRect, alwaysShowHorizontal, alwaysShowVertical, skin.horizontalScrollbar, skin.verticalScrollbar, skin.scrollView); }
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar) { return BeginScrollView(position, scrollPosition, viewRect, false, false, horizontalScrollbar, verticalScrollbar, skin.scrollView); }
-		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar) { return BeginScrollView(position, scrollPosition, viewRect, alwaysShowHorizontal, alwaysShowVertical, horizontalScrollbar, verticalScrollbar, skin.scrollView); }
 		// The scroll position comes back clamped to the content, and 0 on an axis whose content fits, as Unity's scrollbars make it.
 		internal static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar, GUIStyle background)
 		{
@@ -348,22 +207,12 @@ namespace UnityEngine
 		}
 		public static void EndScrollView() { EndScrollView(true); }
 		public static void EndScrollView(bool handleScrollWheel) { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.ScrollView, "EndScrollView"); }
-		public static void ScrollTo(Rect position) { }
 
 		// ---------------- windows ----------------
 		// The window function runs during the call, in the window's own coordinates, as Unity runs it.
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, false, null); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, Texture image) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), skin.window, false, null); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content) { return DoWindow(id, clientRect, func, content, skin.window, false, null); }
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), false, null); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, Texture image, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), Or(style, skin.window), false, null); }
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style) { return DoWindow(id, clientRect, func, title, Or(style, skin.window), false, null); }
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, true, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, Texture image) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), skin.window, true, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, GUIContent content) { return DoWindow(id, clientRect, func, content, skin.window, true, null); }
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), true, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, Texture image, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(image), Or(style, skin.window), true, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, GUIContent content, GUIStyle style) { return DoWindow(id, clientRect, func, content, Or(style, skin.window), true, null); }
 
 		internal static Rect DoWindow(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style, bool modal, GUILayoutOption[] layoutOptions)
 		{
@@ -393,22 +242,6 @@ namespace UnityEngine
 			}
 			return clientRect;
 		}
-
-		public static void DragWindow() { }
-		public static void DragWindow(Rect position) { }
-		public static void BringWindowToFront(int windowID) { }
-		public static void BringWindowToBack(int windowID) { }
-		public static void FocusWindow(int windowID) { }
-		public static void UnfocusWindow() { }
-
-		// ---------------- focus ----------------
-		public static void SetNextControlName(string name) { s_NextControlName = name; }
-		public static string GetNameOfFocusedControl() { return s_FocusedControl; }
-		public static void FocusControl(string name)
-		{
-			s_FocusedControl = name ?? "";
-			foreach (var kv in GUIUtility.s_ControlNames) if (kv.Value == name) GUIUtility.keyboardControl = kv.Key;
-		}
 	}
 
 	public static class GUIUtility
@@ -417,9 +250,6 @@ namespace UnityEngine
 		internal static readonly Dictionary<int, string> s_ControlNames = new Dictionary<int, string>();
 
 		public static int hotControl { get; set; }
-		public static int keyboardControl { get; set; }
-		public static string systemCopyBuffer { get; set; } = "";
-		public static bool hasModalWindow { get { return GUI.Internal_HasModal; } }
 
 		internal static void Internal_BeginOnGUI() { s_NextControlID = 1; s_ControlNames.Clear(); }
 
@@ -428,10 +258,6 @@ namespace UnityEngine
 
 		public static int GetControlID(FocusType focus) { return s_NextControlID++; }
 		public static int GetControlID(FocusType focus, Rect position) { return s_NextControlID++; }
-		public static int GetControlID(int hint, FocusType focus) { return s_NextControlID++; }
-		public static int GetControlID(int hint, FocusType focus, Rect position) { return s_NextControlID++; }
-		public static int GetControlID(GUIContent contents, FocusType focus) { return s_NextControlID++; }
-		public static int GetControlID(GUIContent contents, FocusType focus, Rect position) { return s_NextControlID++; }
 
 		// GUI space of the current group, through GUI.matrix, to screen space with the origin at the top left.
 		public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
@@ -444,29 +270,6 @@ namespace UnityEngine
 		{
 			Vector3 p = GUI.matrix.inverse.MultiplyPoint(new Vector3(screenPoint.x, screenPoint.y, 0f));
 			return GUIClip.Clip(new Vector2(p.x, p.y));
-		}
-		public static Rect GUIToScreenRect(Rect guiRect)
-		{
-			Vector2 a = GUIToScreenPoint(new Vector2(guiRect.xMin, guiRect.yMin)), b = GUIToScreenPoint(new Vector2(guiRect.xMax, guiRect.yMax));
-			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
-		}
-		public static Rect ScreenToGUIRect(Rect screenRect)
-		{
-			Vector2 a = ScreenToGUIPoint(new Vector2(screenRect.xMin, screenRect.yMin)), b = ScreenToGUIPoint(new Vector2(screenRect.xMax, screenRect.yMax));
-			return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
-		}
-
-		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
-		{
-			Vector2 p = GUIClip.Unclip(pivotPoint);
-			Matrix4x4 m = Matrix4x4.TRS(p, Quaternion.Euler(0f, 0f, angle), Vector3.one) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one);
-			GUI.matrix = m * GUI.matrix;
-		}
-		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
-		{
-			Vector2 p = GUIClip.Unclip(pivotPoint);
-			Matrix4x4 m = Matrix4x4.TRS(p, Quaternion.identity, new Vector3(scale.x, scale.y, 1f)) * Matrix4x4.TRS(-p, Quaternion.identity, Vector3.one);
-			GUI.matrix = m * GUI.matrix;
 		}
 	}
 }

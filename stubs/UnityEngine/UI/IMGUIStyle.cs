@@ -7,10 +7,10 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
+	public enum ScaleMode { StretchToFill = 0 }
 	public enum ImagePosition { ImageLeft = 0, ImageAbove = 1, ImageOnly = 2, TextOnly = 3 }
-	public enum TextClipping { Overflow = 0, Clip = 1, Ellipsis = 2 }
-	public enum FocusType { Native = 0, Keyboard = 1, Passive = 2 }
+	public enum TextClipping { Clip = 1 }
+	public enum FocusType { Passive = 2 }
 
 	[Serializable]
 	public class GUIContent
@@ -24,11 +24,8 @@ namespace UnityEngine
 		public GUIContent() { }
 		public GUIContent(string text) : this(text, null, "") { }
 		public GUIContent(Texture image) : this("", image, "") { }
-		public GUIContent(string text, Texture image) : this(text, image, "") { }
 		public GUIContent(string text, string tooltip) : this(text, null, tooltip) { }
-		public GUIContent(Texture image, string tooltip) : this("", image, tooltip) { }
 		public GUIContent(string text, Texture image, string tooltip) { this.text = text; this.image = image; this.tooltip = tooltip; }
-		public GUIContent(GUIContent src) { m_Text = src.m_Text; m_Image = src.m_Image; m_Tooltip = src.m_Tooltip; }
 
 		public string text { get { return m_Text; } set { m_Text = value; } }
 		public Texture image { get { return m_Image; } set { m_Image = value; } }
@@ -36,7 +33,6 @@ namespace UnityEngine
 
 		internal static GUIContent Temp(string t) { return new GUIContent(t ?? ""); }
 		internal static GUIContent Temp(Texture i) { return new GUIContent(i); }
-		internal static GUIContent Temp(string t, string tip) { return new GUIContent(t ?? "", null, tip); }
 	}
 
 	[Serializable]
@@ -47,7 +43,6 @@ namespace UnityEngine
 		Color m_TextColor = Color.black;
 
 		public Texture2D background { get { return m_Background; } set { m_Background = value; } }
-		public Texture2D[] scaledBackgrounds { get { return m_ScaledBackgrounds; } set { m_ScaledBackgrounds = value; } }
 		public Color textColor { get { return m_TextColor; } set { m_TextColor = value; } }
 
 		internal GUIStyleState Copy()
@@ -108,21 +103,15 @@ namespace UnityEngine
 		public RectOffset border { get { return m_Border; } set { m_Border = value; } }
 		public RectOffset margin { get { return m_Margin; } set { m_Margin = value; } }
 		public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
-		public RectOffset overflow { get { return m_Overflow; } set { m_Overflow = value; } }
-		public Font font { get { return m_Font; } set { m_Font = value; } }
 		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-		public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
 		public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
 		public bool wordWrap { get { return m_WordWrap; } set { m_WordWrap = value; } }
-		public bool richText { get { return m_RichText; } set { m_RichText = value; } }
 		public TextClipping clipping { get { return m_Clipping; } set { m_Clipping = value; } }
-		public ImagePosition imagePosition { get { return m_ImagePosition; } set { m_ImagePosition = value; } }
 		public Vector2 contentOffset { get { return m_ContentOffset; } set { m_ContentOffset = value; } }
 		public float fixedWidth { get { return m_FixedWidth; } set { m_FixedWidth = value; } }
 		public float fixedHeight { get { return m_FixedHeight; } set { m_FixedHeight = value; } }
 		public bool stretchWidth { get { return m_StretchWidth; } set { m_StretchWidth = value; } }
 		public bool stretchHeight { get { return m_StretchHeight; } set { m_StretchHeight = value; } }
-		public bool isHeightDependantOnWidth { get { return m_FixedHeight == 0f && m_WordWrap && m_ImagePosition != ImagePosition.ImageOnly; } }
 
 		// ---- rough text metric: a character is 0.6 of the font size wide, a line 1.2 of it high ----
 		float Size { get { return m_FontSize > 0 ? m_FontSize : DefaultFontSize; } }
@@ -177,31 +166,6 @@ namespace UnityEngine
 			return Mathf.Ceil(h + m_Padding.vertical);
 		}
 
-		public void CalcMinMaxWidth(GUIContent content, out float minWidth, out float maxWidth)
-		{
-			maxWidth = CalcSize(content).x;
-			minWidth = maxWidth;
-			if (m_WordWrap && m_FixedWidth == 0f && HasText(content))
-			{
-				int longestWord = 0;
-				foreach (string l in Lines(content))
-					foreach (string word in l.Split(' ')) longestWord = Math.Max(longestWord, word.Length);
-				minWidth = Mathf.Ceil(longestWord * CharWidth + m_Padding.horizontal);
-			}
-		}
-
-		public Vector2 CalcScreenSize(Vector2 contentSize)
-		{
-			return new Vector2(m_FixedWidth != 0f ? m_FixedWidth : Mathf.Ceil(contentSize.x + m_Padding.horizontal), m_FixedHeight != 0f ? m_FixedHeight : Mathf.Ceil(contentSize.y + m_Padding.vertical));
-		}
-
-		// Drawing happens only in a real player; a style draws nothing here.
-		public void Draw(Rect position, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
-		public void Draw(Rect position, string text, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
-		public void Draw(Rect position, GUIContent content, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { }
-		public void Draw(Rect position, GUIContent content, int controlID) { }
-		public void Draw(Rect position, GUIContent content, int controlID, bool on) { }
-
 		public override string ToString() { return "GUIStyle '" + m_Name + "'"; }
 	}
 
@@ -217,7 +181,6 @@ namespace UnityEngine
 
 	public sealed class GUISkin : ScriptableObject, IEnumerable
 	{
-		[SerializeField] Font m_Font;
 		[SerializeField] GUIStyle m_box, m_button, m_toggle, m_label, m_textField, m_textArea, m_window;
 		[SerializeField] GUIStyle m_horizontalSlider, m_horizontalSliderThumb, m_verticalSlider, m_verticalSliderThumb;
 		[SerializeField] GUIStyle m_horizontalScrollbar, m_horizontalScrollbarThumb, m_horizontalScrollbarLeftButton, m_horizontalScrollbarRightButton;
@@ -239,29 +202,13 @@ namespace UnityEngine
 			m_ScrollView = new GUIStyle();
 		}
 
-		public Font font { get { return m_Font; } set { m_Font = value; } }
 		public GUIStyle box { get { return m_box; } set { m_box = value; } }
 		public GUIStyle button { get { return m_button; } set { m_button = value; } }
-		public GUIStyle toggle { get { return m_toggle; } set { m_toggle = value; } }
 		public GUIStyle label { get { return m_label; } set { m_label = value; } }
-		public GUIStyle textField { get { return m_textField; } set { m_textField = value; } }
-		public GUIStyle textArea { get { return m_textArea; } set { m_textArea = value; } }
 		public GUIStyle window { get { return m_window; } set { m_window = value; } }
-		public GUIStyle horizontalSlider { get { return m_horizontalSlider; } set { m_horizontalSlider = value; } }
-		public GUIStyle horizontalSliderThumb { get { return m_horizontalSliderThumb; } set { m_horizontalSliderThumb = value; } }
-		public GUIStyle verticalSlider { get { return m_verticalSlider; } set { m_verticalSlider = value; } }
-		public GUIStyle verticalSliderThumb { get { return m_verticalSliderThumb; } set { m_verticalSliderThumb = value; } }
 		public GUIStyle horizontalScrollbar { get { return m_horizontalScrollbar; } set { m_horizontalScrollbar = value; } }
-		public GUIStyle horizontalScrollbarThumb { get { return m_horizontalScrollbarThumb; } set { m_horizontalScrollbarThumb = value; } }
-		public GUIStyle horizontalScrollbarLeftButton { get { return m_horizontalScrollbarLeftButton; } set { m_horizontalScrollbarLeftButton = value; } }
-		public GUIStyle horizontalScrollbarRightButton { get { return m_horizontalScrollbarRightButton; } set { m_horizontalScrollbarRightButton = value; } }
 		public GUIStyle verticalScrollbar { get { return m_verticalScrollbar; } set { m_verticalScrollbar = value; } }
-		public GUIStyle verticalScrollbarThumb { get { return m_verticalScrollbarThumb; } set { m_verticalScrollbarThumb = value; } }
-		public GUIStyle verticalScrollbarUpButton { get { return m_verticalScrollbarUpButton; } set { m_verticalScrollbarUpButton = value; } }
-		public GUIStyle verticalScrollbarDownButton { get { return m_verticalScrollbarDownButton; } set { m_verticalScrollbarDownButton = value; } }
 		public GUIStyle scrollView { get { return m_ScrollView; } set { m_ScrollView = value; } }
-		public GUIStyle[] customStyles { get { return m_CustomStyles; } set { m_CustomStyles = value; } }
-		public GUISettings settings { get { return m_Settings; } }
 
 		// The style the lookups fall back to, as Unity's "StyleNotFound".
 		internal static GUIStyle error { get { return s_Error ?? (s_Error = new GUIStyle { name = "StyleNotFound" }); } }

@@ -23,21 +23,6 @@ namespace UnityEngine
 			return Path.GetFileName(p.TrimEnd('/'));
 		}
 
-		public static AssetBundle LoadFromFile(string path)
-		{
-			if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
-			return Internal_Create(Path.GetFileName(path), null);
-		}
-		public static AssetBundle LoadFromMemory(byte[] binary)
-		{
-			if (binary == null || binary.Length == 0) { Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'."); return null; }
-			return Internal_Create("", binary);
-		}
-		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest(LoadFromFile(path)); }
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest(LoadFromMemory(binary)); }
-
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
 			if (name == null) throw new NullReferenceException("The input asset name cannot be null.");
@@ -73,7 +58,6 @@ namespace UnityEngine
 		}
 
 		public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(LoadAsset(name, typeof(Object)), null); }
-		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return new AssetBundleRequest(LoadAsset(name, typeof(T)), null); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(LoadAsset(name, type), null); }
 
 		// The stand-in knows only the assets loaded so far.
@@ -84,14 +68,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 		public AssetBundleRequest LoadAllAssetsAsync() { Object[] all = LoadAllAssets(); return new AssetBundleRequest(all.Length > 0 ? all[0] : null, all); }
-		public string[] GetAllAssetNames() { return m_Names.ToArray(); }
-
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-			if (unloadAllLoadedObjects) foreach (Object o in m_Assets.Values) if (o) DestroyImmediate(o, true);
-			m_Assets.Clear();
-			m_Destroyed = true;
-		}
 	}
 
 	public class AssetBundleRequest : AsyncOperation
@@ -100,27 +76,17 @@ namespace UnityEngine
 		readonly Object[] m_All;
 		internal AssetBundleRequest(Object asset, Object[] all) { m_Asset = asset; m_All = all; Internal_Complete(); }
 		public Object asset { get { return m_Asset; } }
-		public Object[] allAssets { get { return m_All ?? (m_Asset != null ? new[] { m_Asset } : new Object[0]); } }
-	}
-
-	public class AssetBundleCreateRequest : AsyncOperation
-	{
-		readonly AssetBundle m_Bundle;
-		internal AssetBundleCreateRequest(AssetBundle bundle) { m_Bundle = bundle; Internal_Complete(); }
-		public AssetBundle assetBundle { get { return m_Bundle; } }
 	}
 
 	public class AssetBundleManifest : Object
 	{
 		internal AssetBundleManifest() { }
 		public string[] GetAllAssetBundles() { return new string[0]; }
-		public string[] GetAllDependencies(string assetBundleName) { return new string[0]; }
 		public string[] GetDirectDependencies(string assetBundleName) { return new string[0]; }
 	}
 
 	public static class Caching
 	{
-		public static bool ready { get { return true; } }
 		public static bool ClearCache() { return true; }
 	}
 }

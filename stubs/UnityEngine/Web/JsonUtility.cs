@@ -1,17 +1,13 @@
 // Engine stand-in: JsonUtility with Unity's serializer rules: fields only (public or [SerializeField], not static,
 // readonly or [NonSerialized]) of serializable types (primitives, enums as numbers, strings, engine structs,
-// [Serializable] classes and structs, List<T> and T[] of those, UnityEngine.Object as {"instanceID":..}); keys are
+// [Serializable] classes and structs, List<T> and T[] of those); keys are
 // case-sensitive; missing keys and values of another JSON kind leave the field as it was; unknown keys are ignored;
 // a null class, list or array field is given an empty one; nesting stops at depth 10.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -24,20 +20,6 @@ namespace UnityEngine
 		static readonly Assembly s_Engine = typeof(Object).Assembly;
 
 		// ---------------- public API ----------------
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-		public static string ToJson(object obj, bool prettyPrint)
-		{
-			if (obj == null) return "";
-			if (obj is Object && !(obj is MonoBehaviour) && !(obj is ScriptableObject)) throw new ArgumentException("JsonUtility.ToJson does not support engine types.");
-			Type type = obj.GetType();
-			if (type.IsPrimitive || type == typeof(string) || type.IsEnum || obj is IEnumerable) return "{}";
-			JsonWriterOptions opt = new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, NewLine = "\n", Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, SkipValidation = true };
-			using (MemoryStream ms = new MemoryStream())
-			{
-				using (Utf8JsonWriter w = new Utf8JsonWriter(ms, opt)) WriteObject(w, obj, type, 0);
-				return Encoding.UTF8.GetString(ms.ToArray());
-			}
-		}
 
 		public static T FromJson<T>(string json)
 		{
@@ -56,15 +38,6 @@ namespace UnityEngine
 				ReadObject(doc.RootElement, obj, type, 0);
 				return obj;
 			}
-		}
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			if (string.IsNullOrEmpty(json)) return;
-			if (objectToOverwrite == null) throw new ArgumentNullException("objectToOverwrite");
-			if (objectToOverwrite is Object && !(objectToOverwrite is MonoBehaviour) && !(objectToOverwrite is ScriptableObject))
-				throw new ArgumentException("Engine types cannot be overwritten from JSON outside of the Editor.");
-			using (JsonDocument doc = Parse(json)) ReadObject(doc.RootElement, objectToOverwrite, objectToOverwrite.GetType(), 0);
 		}
 
 		// ---------------- fields ----------------
@@ -213,53 +186,6 @@ namespace UnityEngine
 			else if (u == typeof(sbyte)) r = unchecked((sbyte)l);
 			else r = unchecked((char)l);
 			return t.IsEnum ? Enum.ToObject(t, r) : r;
-		}
-
-		// ---------------- writing ----------------
-		static void WriteObject(Utf8JsonWriter w, object obj, Type type, int depth)
-		{
-			w.WriteStartObject();
-			foreach (FieldInfo f in Fields(type))
-			{
-				Type ft = f.FieldType;
-				if (IsComposite(ft) && depth >= MaxDepth) continue;
-				w.WritePropertyName(f.Name);
-				WriteValue(w, f.GetValue(obj), ft, depth);
-			}
-			w.WriteEndObject();
-		}
-
-		static void WriteValue(Utf8JsonWriter w, object v, Type t, int depth)
-		{
-			if (t == typeof(string)) { w.WriteStringValue((string)v ?? ""); return; }
-			if (t == typeof(bool)) { w.WriteBooleanValue((bool)v); return; }
-			if (t == typeof(float)) { w.WriteRawValue(FormatReal(((float)v).ToString("R", CultureInfo.InvariantCulture)), true); return; }
-			if (t == typeof(double)) { w.WriteRawValue(FormatReal(((double)v).ToString("R", CultureInfo.InvariantCulture)), true); return; }
-			if (t == typeof(ulong)) { w.WriteNumberValue((ulong)v); return; }
-			if (t.IsPrimitive || t.IsEnum) { w.WriteNumberValue(Convert.ToInt64(v, CultureInfo.InvariantCulture)); return; }
-			if (typeof(Object).IsAssignableFrom(t))
-			{
-				Object o = v as Object;
-				w.WriteStartObject();
-				w.WriteNumber("instanceID", o != null ? o.GetInstanceID() : 0);
-				w.WriteEndObject();
-				return;
-			}
-			if (t.IsArray || IsList(t))
-			{
-				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-				w.WriteStartArray();
-				if (v != null) foreach (object item in (IList)v) WriteValue(w, item, et, depth);
-				w.WriteEndArray();
-				return;
-			}
-			WriteObject(w, v ?? Create(t), t, depth + 1);
-		}
-
-		static string FormatReal(string s)
-		{
-			if (s == "NaN" || s == "Infinity" || s == "-Infinity") return s;
-			return s.IndexOf('.') < 0 && s.IndexOf('E') < 0 ? s + ".0" : s;
 		}
 	}
 }

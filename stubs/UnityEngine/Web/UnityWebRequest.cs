@@ -49,9 +49,6 @@ namespace UnityEngine.Networking
 		string m_Error;
 		bool m_NetworkError;
 
-		public UnityWebRequest() { }
-		public UnityWebRequest(string url) { this.url = url; }
-		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 		public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
 		{
 			this.url = url; this.method = method; m_DownloadHandler = downloadHandler; m_UploadHandler = uploadHandler;
@@ -71,14 +68,6 @@ namespace UnityEngine.Networking
 			return r;
 		}
 
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			UnityWebRequest r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), null);
-			byte[] data = string.IsNullOrEmpty(postData) ? null : System.Text.Encoding.UTF8.GetBytes(WWWTranscoder.DataEncode(postData));
-			r.m_UploadHandler = new UploadHandlerRaw(data) { contentType = "application/x-www-form-urlencoded" };
-			return r;
-		}
-
 		// ---------------- request ----------------
 		public string url
 		{
@@ -93,7 +82,6 @@ namespace UnityEngine.Networking
 		public int timeout { get; set; }
 		public bool chunkedTransfer { get; set; }
 		public DownloadHandler downloadHandler { get { return m_DownloadHandler; } set { CheckNotSent(); m_DownloadHandler = value; } }
-		public UploadHandler uploadHandler { get { return m_UploadHandler; } set { CheckNotSent(); m_UploadHandler = value; } }
 
 		public void SetRequestHeader(string name, string value)
 		{
@@ -108,12 +96,6 @@ namespace UnityEngine.Networking
 		public bool isNetworkError { get { return m_Done && m_NetworkError; } }
 		public bool isHttpError { get { return m_Done && !m_NetworkError && m_ResponseCode >= 400; } }
 		public string error { get { return m_Done ? m_Error : null; } }
-		public long responseCode { get { return m_Done ? m_ResponseCode : -1; } }
-		public string GetResponseHeader(string name)
-		{
-			string v;
-			return m_Done && m_ResponseHeaders != null && m_ResponseHeaders.TryGetValue(name, out v) ? v : null;
-		}
 
 		// ---------------- sending ----------------
 		public UnityWebRequestAsyncOperation SendWebRequest()
@@ -133,7 +115,6 @@ namespace UnityEngine.Networking
 			Task.Run(() => Transfer(msg, cts, dh));
 			return m_Op;
 		}
-		public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
 
 		public void Abort()
 		{
@@ -303,13 +284,6 @@ namespace UnityEngine.Networking
 			else if (!s_Scheme.IsMatch(t) || s_HostPort.IsMatch(t)) t = "http://" + t;
 			return Uri.TryCreate(t, UriKind.Absolute, out uri) ? uri.AbsoluteUri : t;
 		}
-
-		// Local file path of a file: URL or plain path, else null.
-		internal static string LocalPath(string url)
-		{
-			Uri uri;
-			return Uri.TryCreate(MakeUrl(url), UriKind.Absolute, out uri) && uri.IsFile ? uri.LocalPath : null;
-		}
 	}
 
 	// ---------------- handlers ----------------
@@ -320,7 +294,6 @@ namespace UnityEngine.Networking
 		internal bool m_Ok;
 		internal volatile bool m_Complete;
 
-		public bool isDone { get { return m_Complete; } }
 		public byte[] data { get { return GetData(); } }
 		public string text { get { return GetText(); } }
 
@@ -366,7 +339,6 @@ namespace UnityEngine.Networking
 	{
 		readonly bool m_Readable = true;
 		Texture2D m_Texture;
-		public DownloadHandlerTexture() { }
 		public DownloadHandlerTexture(bool readable) { m_Readable = readable; }
 
 		// Built on first use (on the main thread) from the downloaded bytes, as Texture2D.LoadImage does.

@@ -33,8 +33,6 @@ namespace UnityEngine
 		}
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{
 			containsFiles = true;
@@ -130,7 +128,6 @@ namespace UnityEngine
 		}
 
 		internal static byte[] DataEncode(byte[] toEncode) { return Encode(toEncode, (byte)'%', "+", UrlForbidden); }
-		internal static string DataEncode(string toEncode) { return Encoding.ASCII.GetString(DataEncode(Encoding.UTF8.GetBytes(toEncode))); }
 		internal static byte[] QPEncode(byte[] toEncode) { return Encode(toEncode, (byte)'=', "_", QpForbidden); }
 	}
 }

@@ -5,18 +5,12 @@ namespace CI.WSANative.Pickers
 
 	public enum WSAPickerLocationId
 	{
-		DocumentsLibrary, ComputerFolder, Desktop, Downloads, HomeGroup, MusicLibrary, PicturesLibrary, VideosLibrary, Objects3D, Unspecified
+		DocumentsLibrary, ComputerFolder, Desktop, Downloads, HomeGroup, MusicLibrary, PicturesLibrary
 	}
 
 	// A file that a picker gave: its full path and its name.
 	public class WSAStorageFile
 	{
-		public WSAStorageFile(string path)
-		{
-			Path = path;
-			Name = System.IO.Path.GetFileName(path);
-		}
-
 		public string Path { get; private set; }
 		public string Name { get; private set; }
 	}

@@ -11,32 +11,10 @@ namespace UnityEngine
 	{
 		RenderMode m_RenderMode = RenderMode.ScreenSpaceOverlay;
 		Camera m_Camera;
-		float m_PlaneDistance = 100f;
-		bool m_PixelPerfect;
-		bool m_OverridePixelPerfect;
-		bool m_OverrideSorting;
-		int m_SortingOrder;
-		int m_TargetDisplay;
-		int m_SortingLayerID;
-		string m_SortingLayerName = "Default";
 		float m_ScaleFactor = 1f;
 		float m_ReferencePixelsPerUnit = 100f;
-		float m_NormalizedSortingGridSize = 0.1f;
-		static Material s_DefaultMaterial;
 
 		public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; Internal_UpdateRect(); } }
-		public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; Internal_UpdateRect(); } }
-		public float planeDistance { get { return m_PlaneDistance; } set { m_PlaneDistance = value; } }
-		public bool pixelPerfect { get { return m_PixelPerfect; } set { m_PixelPerfect = value; } }
-		public bool overridePixelPerfect { get { return m_OverridePixelPerfect; } set { m_OverridePixelPerfect = value; } }
-		public bool overrideSorting { get { return m_OverrideSorting; } set { m_OverrideSorting = value; } }
-		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-		public int targetDisplay { get { return m_TargetDisplay; } set { m_TargetDisplay = value; } }
-		public int sortingLayerID { get { return m_SortingLayerID; } set { m_SortingLayerID = value; } }
-		public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value ?? "Default"; } }
-		public float normalizedSortingGridSize { get { return m_NormalizedSortingGridSize; } set { m_NormalizedSortingGridSize = value; } }
-		public int renderOrder { get { return m_SortingOrder; } }
-		public int cachedSortingLayerValue { get { return 0; } }
 
 		// Nested canvases take the root's scale.
 		public float scaleFactor
@@ -68,23 +46,6 @@ namespace UnityEngine
 		}
 		bool Overlay { get { return m_RenderMode == RenderMode.ScreenSpaceOverlay || m_RenderMode == RenderMode.ScreenSpaceCamera && m_Camera == null; } }
 
-		public Rect pixelRect
-		{
-			get
-			{
-				if (m_RenderMode == RenderMode.ScreenSpaceCamera && m_Camera != null) return m_Camera.pixelRect;
-				return new Rect(0f, 0f, Screen.width, Screen.height);
-			}
-		}
-
-		public static Material GetDefaultCanvasMaterial()
-		{
-			if (s_DefaultMaterial == null) s_DefaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
-			return s_DefaultMaterial;
-		}
-		public static Material GetETC1SupportedCanvasMaterial() { return GetDefaultCanvasMaterial(); }
-		public static void ForceUpdateCanvases() { }
-
 		internal override void Internal_OnEnable() { Internal_UpdateRect(); }
 
 		// What Unity does natively for a root screen-space canvas: it spans the screen, scaled by scaleFactor.
@@ -103,16 +64,13 @@ namespace UnityEngine
 
 	public sealed class CanvasGroup : Behaviour
 	{
-		float m_Alpha = 1f;
 		bool m_Interactable = true;
 		bool m_BlocksRaycasts = true;
 		bool m_IgnoreParentGroups;
 
-		public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
 		public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
-		public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return m_BlocksRaycasts; }
 	}
 }
 
@@ -137,9 +95,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected float m_DynamicPixelsPerUnit = 1f;
 		[NonSerialized] Canvas m_Canvas;
 
-		public ScaleMode uiScaleMode { get { return m_UiScaleMode; } set { m_UiScaleMode = value; Handle(); } }
-		public float referencePixelsPerUnit { get { return m_ReferencePixelsPerUnit; } set { m_ReferencePixelsPerUnit = value; Handle(); } }
-		public float scaleFactor { get { return m_ScaleFactor; } set { m_ScaleFactor = Mathf.Max(0.01f, value); Handle(); } }
 		public Vector2 referenceResolution
 		{
 			get { return m_ReferenceResolution; }
@@ -152,12 +107,6 @@ namespace UnityEngine.UI
 				Handle();
 			}
 		}
-		public ScreenMatchMode screenMatchMode { get { return m_ScreenMatchMode; } set { m_ScreenMatchMode = value; Handle(); } }
-		public float matchWidthOrHeight { get { return m_MatchWidthOrHeight; } set { m_MatchWidthOrHeight = Mathf.Clamp01(value); Handle(); } }
-		public Unit physicalUnit { get { return m_PhysicalUnit; } set { m_PhysicalUnit = value; Handle(); } }
-		public float fallbackScreenDPI { get { return m_FallbackScreenDPI; } set { m_FallbackScreenDPI = value; Handle(); } }
-		public float defaultSpriteDPI { get { return m_DefaultSpriteDPI; } set { m_DefaultSpriteDPI = Mathf.Max(1f, value); Handle(); } }
-		public float dynamicPixelsPerUnit { get { return m_DynamicPixelsPerUnit; } set { m_DynamicPixelsPerUnit = value; Handle(); } }
 
 		protected override void OnEnable() { m_Canvas = GetComponent<Canvas>(); Handle(); }
 		protected override void OnDisable()
@@ -220,25 +169,5 @@ namespace UnityEngine.UI
 	[RequireComponent(typeof(Canvas))]
 	public class GraphicRaycaster : BaseRaycaster
 	{
-		public enum BlockingObjects { None = 0, TwoD = 1, ThreeD = 2, All = 3 }
-
-		[SerializeField] bool m_IgnoreReversedGraphics = true;
-		[SerializeField] BlockingObjects m_BlockingObjects = BlockingObjects.None;
-
-		public bool ignoreReversedGraphics { get { return m_IgnoreReversedGraphics; } set { m_IgnoreReversedGraphics = value; } }
-		public BlockingObjects blockingObjects { get { return m_BlockingObjects; } set { m_BlockingObjects = value; } }
-
-		Canvas canvas { get { return GetComponent<Canvas>(); } }
-		public override int sortOrderPriority { get { Canvas c = canvas; return c != null && c.renderMode == RenderMode.ScreenSpaceOverlay ? c.sortingOrder : base.sortOrderPriority; } }
-		public override int renderOrderPriority { get { Canvas c = canvas; return c != null && c.renderMode == RenderMode.ScreenSpaceOverlay ? c.rootCanvas.renderOrder : base.renderOrderPriority; } }
-		public override Camera eventCamera
-		{
-			get
-			{
-				Canvas c = canvas;
-				if (c == null || c.renderMode == RenderMode.ScreenSpaceOverlay || c.renderMode == RenderMode.ScreenSpaceCamera && c.worldCamera == null) return null;
-				return c.worldCamera != null ? c.worldCamera : Camera.main;
-			}
-		}
 	}
 }

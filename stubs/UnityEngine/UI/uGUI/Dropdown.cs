@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+	public class Dropdown : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class OptionData
@@ -18,8 +18,6 @@ namespace UnityEngine.UI
 			public Sprite image { get { return m_Image; } set { m_Image = value; } }
 			public OptionData() { }
 			public OptionData(string text) { m_Text = text; }
-			public OptionData(Sprite image) { m_Image = image; }
-			public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 		}
 
 		[Serializable]
@@ -34,30 +32,19 @@ namespace UnityEngine.UI
 		[SerializeField] RectTransform m_Template;
 		[SerializeField] Text m_CaptionText;
 		[SerializeField] Image m_CaptionImage;
-		[SerializeField] Text m_ItemText;
-		[SerializeField] Image m_ItemImage;
 		[SerializeField] int m_Value;
 		[SerializeField] OptionDataList m_Options = new OptionDataList();
 		[SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
-		[SerializeField] float m_AlphaFadeSpeed = 0.15f;
 		bool m_Expanded;
 
-		public RectTransform template { get { return m_Template; } set { m_Template = value; } }
-		public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
-		public Image captionImage { get { return m_CaptionImage; } set { m_CaptionImage = value; RefreshShownValue(); } }
-		public Text itemText { get { return m_ItemText; } set { m_ItemText = value; } }
-		public Image itemImage { get { return m_ItemImage; } set { m_ItemImage = value; } }
 		public List<OptionData> options
 		{
 			get { if (m_Options == null) m_Options = new OptionDataList(); return m_Options.options; }
 			set { m_Options.options = value; RefreshShownValue(); }
 		}
 		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		public float alphaFadeSpeed { get { return m_AlphaFadeSpeed; } set { m_AlphaFadeSpeed = value; } }
-		public bool IsExpanded { get { return m_Expanded; } }
 
 		public int value { get { return m_Value; } set { Set(value, true); } }
-		public void SetValueWithoutNotify(int input) { Set(input, false); }
 
 		void Set(int input, bool sendCallback)
 		{
@@ -79,15 +66,9 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
 		public void AddOptions(List<string> options)
 		{
 			foreach (string s in options) this.options.Add(new OptionData(s));
-			RefreshShownValue();
-		}
-		public void AddOptions(List<Sprite> options)
-		{
-			foreach (Sprite s in options) this.options.Add(new OptionData(s));
 			RefreshShownValue();
 		}
 		public void ClearOptions()
@@ -121,7 +102,5 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void OnPointerClick(PointerEventData eventData) { Show(); }
-		public virtual void OnSubmit(BaseEventData eventData) { Show(); }
-		public virtual void OnCancel(BaseEventData eventData) { Hide(); }
 	}
 }

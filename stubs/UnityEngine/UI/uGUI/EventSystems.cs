@@ -1,5 +1,5 @@
 // Engine stand-in: UnityEngine.EventSystems (UIBehaviour, EventSystem, event data, handler interfaces, ExecuteEvents,
-// EventTrigger) and HostPointer, the host's mouse on the UI (click, hover, drop-down pick).
+// EventTrigger) and HostPointer, the host's mouse on the UI (click, drop-down pick).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -16,77 +16,36 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnDisable() { }
 		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() { return isActiveAndEnabled; }
-		public bool IsDestroyed() { return m_Destroyed; }
 	}
 
 	public interface IEventSystemHandler { }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-	public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-	public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
-	public interface IUpdateSelectedHandler : IEventSystemHandler { void OnUpdateSelected(BaseEventData eventData); }
 	public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
 	public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-	public interface IMoveHandler : IEventSystemHandler { void OnMove(AxisEventData eventData); }
-	public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-	public interface ICancelHandler : IEventSystemHandler { void OnCancel(BaseEventData eventData); }
-
-	public enum MoveDirection { Left = 0, Up = 1, Right = 2, Down = 3, None = 4 }
 
 	public abstract class AbstractEventData
 	{
-		protected bool m_Used;
-		public virtual bool used { get { return m_Used; } }
-		public virtual void Reset() { m_Used = false; }
-		public virtual void Use() { m_Used = true; }
 	}
 
 	public class BaseEventData : AbstractEventData
 	{
 		readonly EventSystem m_EventSystem;
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-		}
-	}
-
-	public class AxisEventData : BaseEventData
-	{
-		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveVector = Vector2.zero; moveDir = MoveDirection.None; }
-		public Vector2 moveVector { get; set; }
-		public MoveDirection moveDir { get; set; }
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
 		public BaseRaycaster module;
-		public float distance;
-		public float index;
-		public int depth;
-		public int sortingLayer;
-		public int sortingOrder;
-		public Vector3 worldPosition;
-		public Vector3 worldNormal;
 		public Vector2 screenPosition;
-		public bool isValid { get { return module != null && gameObject != null; } }
-		public void Clear() { this = default(RaycastResult); }
 		public override string ToString() { return gameObject == null ? "" : "Name: " + gameObject.name; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-		public enum FramePressState { Pressed = 0, Released = 1, PressedAndReleased = 2, NotChanged = 3 }
+		public enum InputButton { Left = 0 }
 
 		public List<GameObject> hovered = new List<GameObject>();
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { eligibleForClick = false; pointerId = -1; useDragThreshold = true; }
@@ -100,7 +59,6 @@ namespace UnityEngine.EventSystems
 			set { if (m_PointerPress == value) return; lastPress = m_PointerPress; m_PointerPress = value; }
 		}
 		public GameObject rawPointerPress { get; set; }
-		public GameObject pointerDrag { get; set; }
 		public RaycastResult pointerCurrentRaycast { get; set; }
 		public RaycastResult pointerPressRaycast { get; set; }
 		public bool eligibleForClick { get; set; }
@@ -110,30 +68,20 @@ namespace UnityEngine.EventSystems
 		public Vector2 pressPosition { get; set; }
 		public float clickTime { get; set; }
 		public int clickCount { get; set; }
-		public Vector2 scrollDelta { get; set; }
 		public bool useDragThreshold { get; set; }
 		public bool dragging { get; set; }
 		public InputButton button { get; set; }
-		public Camera enterEventCamera { get { return pointerCurrentRaycast.module != null ? pointerCurrentRaycast.module.eventCamera : null; } }
-		public Camera pressEventCamera { get { return pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null; } }
-		public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-		public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
 		public override string ToString() { return "<b>Position</b>: " + position + "\n<b>button</b>: " + button + "\n<b>clickCount</b>: " + clickCount + "\n<b>pointerPress</b>: " + pointerPress; }
 	}
 
 	public abstract class BaseRaycaster : UIBehaviour
 	{
-		public abstract Camera eventCamera { get; }
-		public virtual int sortOrderPriority { get { return int.MinValue; } }
-		public virtual int renderOrderPriority { get { return int.MinValue; } }
 	}
 
 	public class EventSystem : UIBehaviour
 	{
 		static readonly List<EventSystem> s_EventSystems = new List<EventSystem>();
 		[SerializeField] GameObject m_FirstSelected;
-		[SerializeField] bool m_sendNavigationEvents = true;
-		[SerializeField] int m_DragThreshold = 10;
 		GameObject m_CurrentSelected;
 		bool m_SelectionGuard;
 		BaseEventData m_DummyData;
@@ -143,13 +91,8 @@ namespace UnityEngine.EventSystems
 			get { return s_EventSystems.Count > 0 ? s_EventSystems[0] : null; }
 			set { int i = s_EventSystems.IndexOf(value); if (i >= 0) { s_EventSystems.RemoveAt(i); s_EventSystems.Insert(0, value); } }
 		}
-		public bool sendNavigationEvents { get { return m_sendNavigationEvents; } set { m_sendNavigationEvents = value; } }
-		public int pixelDragThreshold { get { return m_DragThreshold; } set { m_DragThreshold = value; } }
-		public GameObject firstSelectedGameObject { get { return m_FirstSelected; } set { m_FirstSelected = value; } }
 		public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-		public GameObject lastSelectedGameObject { get { return null; } }
 		public bool alreadySelecting { get { return m_SelectionGuard; } }
-		public bool isFocused { get { return true; } }
 
 		protected override void OnEnable() { s_EventSystems.Add(this); }
 		protected override void OnDisable() { s_EventSystems.Remove(this); }
@@ -170,9 +113,6 @@ namespace UnityEngine.EventSystems
 			finally { m_SelectionGuard = false; }
 		}
 
-		// True while the host's pointer is over a UI object (HostPointer.Enter) or clicked one this frame.
-		public bool IsPointerOverGameObject() { return HostPointer.Internal_IsOverUI(); }
-		public bool IsPointerOverGameObject(int pointerId) { return HostPointer.Internal_IsOverUI(); }
 		public override string ToString() { return "<b>Selected:</b>" + m_CurrentSelected; }
 	}
 
@@ -187,23 +127,11 @@ namespace UnityEngine.EventSystems
 			return t;
 		}
 
-		public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, e) => h.OnPointerEnter(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, e) => h.OnPointerExit(ValidateEventData<PointerEventData>(e));
 		public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, e) => h.OnPointerDown(ValidateEventData<PointerEventData>(e));
 		public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, e) => h.OnPointerUp(ValidateEventData<PointerEventData>(e));
 		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, e) => h.OnPointerClick(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, e) => h.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, e) => h.OnBeginDrag(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IDragHandler> dragHandler { get; } = (h, e) => h.OnDrag(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, e) => h.OnEndDrag(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IDropHandler> dropHandler { get; } = (h, e) => h.OnDrop(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, e) => h.OnScroll(ValidateEventData<PointerEventData>(e));
-		public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, e) => h.OnUpdateSelected(e);
 		public static EventFunction<ISelectHandler> selectHandler { get; } = (h, e) => h.OnSelect(e);
 		public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, e) => h.OnDeselect(e);
-		public static EventFunction<IMoveHandler> moveHandler { get; } = (h, e) => h.OnMove(ValidateEventData<AxisEventData>(e));
-		public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, e) => h.OnSubmit(e);
-		public static EventFunction<ICancelHandler> cancelHandler { get; } = (h, e) => h.OnCancel(e);
 
 		static bool ShouldSendToComponent<T>(Component c) where T : IEventSystemHandler
 		{
@@ -253,15 +181,14 @@ namespace UnityEngine.EventSystems
 
 	public enum EventTriggerType
 	{
-		PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Drag = 5, Drop = 6, Scroll = 7,
-		UpdateSelected = 8, Select = 9, Deselect = 10, Move = 11, InitializePotentialDrag = 12, BeginDrag = 13, EndDrag = 14,
-		Submit = 15, Cancel = 16
+		PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4,
+		Select = 9, Deselect = 10
 	}
 
 	// Handles every event and passes each to its entries of that type (as Unity's, it swallows them all).
-	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
-		IPointerClickHandler, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
-		IScrollHandler, IUpdateSelectedHandler, ISelectHandler, IDeselectHandler, IMoveHandler, ISubmitHandler, ICancelHandler
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
+		IPointerClickHandler,
+		ISelectHandler, IDeselectHandler
 	{
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
 
@@ -285,23 +212,11 @@ namespace UnityEngine.EventSystems
 				if (e.eventID == id && e.callback != null) e.callback.Invoke(eventData);
 		}
 
-		public virtual void OnPointerEnter(PointerEventData eventData) { Execute(EventTriggerType.PointerEnter, eventData); }
-		public virtual void OnPointerExit(PointerEventData eventData) { Execute(EventTriggerType.PointerExit, eventData); }
-		public virtual void OnDrag(PointerEventData eventData) { Execute(EventTriggerType.Drag, eventData); }
-		public virtual void OnDrop(PointerEventData eventData) { Execute(EventTriggerType.Drop, eventData); }
 		public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
 		public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
 		public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
 		public virtual void OnSelect(BaseEventData eventData) { Execute(EventTriggerType.Select, eventData); }
 		public virtual void OnDeselect(BaseEventData eventData) { Execute(EventTriggerType.Deselect, eventData); }
-		public virtual void OnScroll(PointerEventData eventData) { Execute(EventTriggerType.Scroll, eventData); }
-		public virtual void OnMove(AxisEventData eventData) { Execute(EventTriggerType.Move, eventData); }
-		public virtual void OnUpdateSelected(BaseEventData eventData) { Execute(EventTriggerType.UpdateSelected, eventData); }
-		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { Execute(EventTriggerType.InitializePotentialDrag, eventData); }
-		public virtual void OnBeginDrag(PointerEventData eventData) { Execute(EventTriggerType.BeginDrag, eventData); }
-		public virtual void OnEndDrag(PointerEventData eventData) { Execute(EventTriggerType.EndDrag, eventData); }
-		public virtual void OnSubmit(BaseEventData eventData) { Execute(EventTriggerType.Submit, eventData); }
-		public virtual void OnCancel(BaseEventData eventData) { Execute(EventTriggerType.Cancel, eventData); }
 	}
 
 	// The host's mouse on the UI, as the standalone input module delivers a left click: pointer down to the first object
@@ -369,52 +284,6 @@ namespace UnityEngine.EventSystems
 			d.Show();
 			d.Internal_SelectItem(index);
 			return true;
-		}
-
-		/// <summary>The pointer moves onto the object: exit for what it leaves, enter for it and its parents.</summary>
-		public static bool Enter(GameObject go)
-		{
-			if (go == null || !go.activeInHierarchy || !Reachable(go)) return false;
-			return MoveTo(go);
-		}
-
-		/// <summary>The pointer leaves the object (and whatever it hovers below it).</summary>
-		public static bool Exit(GameObject go)
-		{
-			if (go == null) return MoveTo(null);
-			if (s_Hovered.Contains(go)) return MoveTo(null);
-			PointerEventData ev = NewData(go);
-			bool any = false;
-			for (Transform t = go.transform; t != null; t = t.parent) any |= ExecuteEvents.Execute(t.gameObject, ev, ExecuteEvents.pointerExitHandler);
-			return any;
-		}
-
-		internal static bool Internal_IsOverUI()
-		{
-			if (s_ClickFrame == Time.frameCount) return true;
-			s_Hovered.RemoveAll(g => g == null || !g.activeInHierarchy);
-			return s_Hovered.Count > 0;
-		}
-
-		static bool MoveTo(GameObject target)
-		{
-			s_Hovered.RemoveAll(g => g == null);
-			List<GameObject> chain = new List<GameObject>();
-			if (target != null) for (Transform t = target.transform; t != null; t = t.parent) chain.Add(t.gameObject);
-			PointerEventData ev = NewData(target);
-			bool any = false;
-			foreach (GameObject old in s_Hovered.ToArray())
-				if (!chain.Contains(old)) { any |= ExecuteEvents.Execute(old, ev, ExecuteEvents.pointerExitHandler); s_Hovered.Remove(old); ev.hovered.Remove(old); }
-			ev.pointerEnter = target;
-			for (int i = chain.Count - 1; i >= 0; i--)
-			{
-				if (s_Hovered.Contains(chain[i])) continue;
-				any |= ExecuteEvents.Execute(chain[i], ev, ExecuteEvents.pointerEnterHandler);
-				s_Hovered.Insert(0, chain[i]);
-			}
-			ev.hovered.Clear();
-			ev.hovered.AddRange(s_Hovered);
-			return any;
 		}
 
 		static PointerEventData NewData(GameObject over)

@@ -7,13 +7,9 @@ using System.Runtime.ExceptionServices;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 	public enum PersistentListenerMode { EventDefined = 0, Void = 1, Object = 2, Int = 3, Float = 4, String = 5, Bool = 6 }
-	public enum UnityEventCallState { Off = 0, EditorAndRuntime = 1, RuntimeOnly = 2 }
+	public enum UnityEventCallState { Off = 0, RuntimeOnly = 2 }
 
 	// The Inspector's static parameter of a persistent call.
 	[Serializable]
@@ -38,10 +34,6 @@ namespace UnityEngine.Events
 		public PersistentListenerMode m_Mode;
 		public ArgumentCache m_Arguments = new ArgumentCache();
 		public UnityEventCallState m_CallState = UnityEventCallState.RuntimeOnly;
-
-		public Object target { get { return m_Target; } }
-		public string methodName { get { return m_MethodName; } }
-		public PersistentListenerMode mode { get { return m_Mode; } }
 	}
 
 	public abstract class UnityEventBase
@@ -56,10 +48,6 @@ namespace UnityEngine.Events
 		internal abstract Type[] Internal_ArgumentTypes { get; }
 
 		// ---- Unity API ----
-		public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-		public Object GetPersistentTarget(int index) { return index >= 0 && index < m_PersistentCalls.Count ? m_PersistentCalls[index].m_Target : null; }
-		public string GetPersistentMethodName(int index) { return index >= 0 && index < m_PersistentCalls.Count ? m_PersistentCalls[index].m_MethodName : ""; }
-		public void SetPersistentListenerState(int index, UnityEventCallState state) { if (index >= 0 && index < m_PersistentCalls.Count) m_PersistentCalls[index].m_CallState = state; }
 		public void RemoveAllListeners() { m_RuntimeCalls.Clear(); }
 		public override string ToString() { return base.ToString() + " " + GetType().FullName; }
 
@@ -88,7 +76,6 @@ namespace UnityEngine.Events
 			if (Resolve(c) == null) Debug.LogWarning("UnityEvent: no method " + methodName + "(" + argument + ") on " + target);
 			m_PersistentCalls.Add(c);
 		}
-		public void RemovePersistentListeners() { m_PersistentCalls.Clear(); }
 
 		// ---- runtime listeners ----
 		protected void AddCall(Delegate call) { if (call != null) m_RuntimeCalls.Add(call); }
@@ -196,28 +183,6 @@ namespace UnityEngine.Events
 	{
 		static readonly Type[] s_Args = { typeof(T0) };
 		internal override Type[] Internal_ArgumentTypes { get { return s_Args; } }
-		public void AddListener(UnityAction<T0> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 		public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		static readonly Type[] s_Args = { typeof(T0), typeof(T1) };
-		internal override Type[] Internal_ArgumentTypes { get { return s_Args; } }
-		public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-		public void Invoke(T0 arg0, T1 arg1) { InvokeAll(new object[] { arg0, arg1 }); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2> : UnityEventBase
-	{
-		static readonly Type[] s_Args = { typeof(T0), typeof(T1), typeof(T2) };
-		internal override Type[] Internal_ArgumentTypes { get { return s_Args; } }
-		public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(call); }
-		public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeAll(new object[] { arg0, arg1, arg2 }); }
 	}
 }

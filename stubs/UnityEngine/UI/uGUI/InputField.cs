@@ -6,12 +6,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class InputField : Selectable, IPointerClickHandler, ISubmitHandler
+	public class InputField : Selectable, IPointerClickHandler
 	{
-		public enum ContentType { Standard = 0, Autocorrected = 1, IntegerNumber = 2, DecimalNumber = 3, Alphanumeric = 4, Name = 5, EmailAddress = 6, Password = 7, Pin = 8, Custom = 9 }
+		public enum ContentType { Standard = 0, Autocorrected = 1, IntegerNumber = 2, DecimalNumber = 3, Alphanumeric = 4, Name = 5, EmailAddress = 6, Password = 7, Pin = 8 }
 		public enum InputType { Standard = 0, AutoCorrect = 1, Password = 2 }
 		public enum CharacterValidation { None = 0, Integer = 1, Decimal = 2, Alphanumeric = 3, Name = 4, EmailAddress = 5 }
-		public enum LineType { SingleLine = 0, MultiLineSubmit = 1, MultiLineNewline = 2 }
+		public enum LineType { SingleLine = 0, MultiLineNewline = 2 }
 		public delegate char OnValidateInput(string text, int charIndex, char addedChar);
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
@@ -24,18 +24,12 @@ namespace UnityEngine.UI
 		[SerializeField] InputType m_InputType = InputType.Standard;
 		[SerializeField] char m_AsteriskChar = '*';
 		[SerializeField] LineType m_LineType = LineType.SingleLine;
-		[SerializeField] bool m_HideMobileInput;
 		[SerializeField] CharacterValidation m_CharacterValidation = CharacterValidation.None;
 		[SerializeField] int m_CharacterLimit;
 		[SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
 		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 		OnValidateInput m_OnValidateInput;
-		[SerializeField] Color m_CaretColor = new Color(50f / 255f, 50f / 255f, 50f / 255f, 1f);
-		[SerializeField] bool m_CustomCaretColor;
-		[SerializeField] Color m_SelectionColor = new Color(168f / 255f, 206f / 255f, 255f / 255f, 192f / 255f);
 		[SerializeField] protected string m_Text = "";
-		[SerializeField] float m_CaretBlinkRate = 0.85f;
-		[SerializeField] int m_CaretWidth = 1;
 		[SerializeField] bool m_ReadOnly;
 
 		protected int m_CaretPosition;
@@ -50,52 +44,13 @@ namespace UnityEngine.UI
 			get { return m_Text; }
 			set { SetText(value, true); }
 		}
-		public void SetTextWithoutNotify(string input) { SetText(input, false); }
 
 		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
-		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; UpdateLabel(); } }
-		public bool isFocused { get { return m_AllowInput; } }
-		public bool readOnly { get { return m_ReadOnly; } set { m_ReadOnly = value; } }
-		public bool multiLine { get { return m_LineType == LineType.MultiLineNewline || m_LineType == LineType.MultiLineSubmit; } }
-		public bool wasCanceled { get { return m_WasCanceled; } }
-		public char asteriskChar { get { return m_AsteriskChar; } set { m_AsteriskChar = value; UpdateLabel(); } }
-		public bool shouldHideMobileInput { get { return m_HideMobileInput; } set { m_HideMobileInput = value; } }
-		public float caretBlinkRate { get { return m_CaretBlinkRate; } set { m_CaretBlinkRate = value; } }
-		public int caretWidth { get { return m_CaretWidth; } set { m_CaretWidth = value; } }
-		public Color caretColor { get { return m_CustomCaretColor ? m_CaretColor : (m_TextComponent != null ? m_TextComponent.color : m_CaretColor); } set { m_CaretColor = value; } }
-		public bool customCaretColor { get { return m_CustomCaretColor; } set { m_CustomCaretColor = value; } }
-		public Color selectionColor { get { return m_SelectionColor; } set { m_SelectionColor = value; } }
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); } }
 		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
 		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		[Obsolete("onValueChange has been renamed to onValueChanged")]
-		public OnChangeEvent onValueChange { get { return onValueChanged; } set { onValueChanged = value; } }
-		public OnValidateInput onValidateInput { get { return m_OnValidateInput; } set { m_OnValidateInput = value; } }
-
-		public int caretPosition
-		{
-			get { return m_CaretSelectPosition; }
-			set { selectionAnchorPosition = value; selectionFocusPosition = value; }
-		}
-		public int selectionAnchorPosition { get { return m_CaretPosition; } set { m_CaretPosition = Mathf.Clamp(value, 0, m_Text.Length); } }
-		public int selectionFocusPosition { get { return m_CaretSelectPosition; } set { m_CaretSelectPosition = Mathf.Clamp(value, 0, m_Text.Length); } }
 
 		// Setting a content type sets the line type, input type and validation it stands for.
 		public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; EnforceContentType(); } }
-		public LineType lineType
-		{
-			get { return m_LineType; }
-			set
-			{
-				m_LineType = value;
-				if (m_LineType != LineType.SingleLine && m_ContentType != ContentType.Standard && m_ContentType != ContentType.Autocorrected && m_ContentType != ContentType.Custom)
-					m_ContentType = ContentType.Standard;
-			}
-		}
-		public InputType inputType { get { return m_InputType; } set { m_InputType = value; SetToCustom(); UpdateLabel(); } }
-		public CharacterValidation characterValidation { get { return m_CharacterValidation; } set { m_CharacterValidation = value; SetToCustom(); } }
-
-		void SetToCustom() { if (m_ContentType != ContentType.Custom) m_ContentType = ContentType.Custom; }
 
 		void EnforceContentType()
 		{
@@ -207,8 +162,6 @@ namespace UnityEngine.UI
 
 		// ---- editing ----
 		public void SelectAll() { m_CaretPosition = m_Text.Length; m_CaretSelectPosition = 0; }
-		public void MoveTextEnd(bool shift) { m_CaretSelectPosition = m_Text.Length; if (!shift) m_CaretPosition = m_CaretSelectPosition; }
-		public void MoveTextStart(bool shift) { m_CaretSelectPosition = 0; if (!shift) m_CaretPosition = 0; }
 
 		bool HasSelection { get { return m_CaretPosition != m_CaretSelectPosition; } }
 
@@ -271,8 +224,6 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public void ForceLabelUpdate() { UpdateLabel(); }
-
 		/// <summary>Host: click into the field, type text over what it holds (each character validated as a key press),
 		/// then leave it (onEndEdit). False when the field cannot take focus.</summary>
 		public bool Host_Type(string typed)
@@ -333,11 +284,6 @@ namespace UnityEngine.UI
 		{
 			if (eventData.button != PointerEventData.InputButton.Left) return;
 			ActivateInputField();
-		}
-		public virtual void OnSubmit(BaseEventData eventData)
-		{
-			if (!IsActive() || !IsInteractable()) return;
-			if (!isFocused) ActivateInputField();
 		}
 	}
 }

@@ -1,43 +1,21 @@
 // Engine stand-in: uGUI ScrollRect: content scrolled inside the viewport, the normalized position worked out from
-// their rects (content position in the viewport's space), velocity, and onValueChanged when the scroll position moves.
+// their rects (content position in the viewport's space), and onValueChanged when the scroll position moves.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class ScrollRect : UIBehaviour, IScrollHandler
+	public class ScrollRect : UIBehaviour
 	{
-		public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
-		public enum ScrollbarVisibility { Permanent = 0, AutoHide = 1, AutoHideAndExpandViewport = 2 }
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
 		[SerializeField] RectTransform m_Content;
-		[SerializeField] bool m_Horizontal = true;
-		[SerializeField] bool m_Vertical = true;
-		[SerializeField] MovementType m_MovementType = MovementType.Elastic;
-		[SerializeField] float m_Elasticity = 0.1f;
-		[SerializeField] bool m_Inertia = true;
-		[SerializeField] float m_DecelerationRate = 0.135f;
-		[SerializeField] float m_ScrollSensitivity = 1f;
 		[SerializeField] RectTransform m_Viewport;
 		[SerializeField] ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 		Vector2 m_Velocity;
 		Vector2 m_PrevPosition;
 		bool m_HasPrev;
-
-		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-		public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-		public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-		public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
-		public float elasticity { get { return m_Elasticity; } set { m_Elasticity = value; } }
-		public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-		public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-		public float scrollSensitivity { get { return m_ScrollSensitivity; } set { m_ScrollSensitivity = value; } }
-		public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-		public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public void StopMovement() { m_Velocity = Vector2.zero; }
 
 		RectTransform ViewRect { get { return m_Viewport != null ? m_Viewport : transform as RectTransform; } }
 
@@ -98,20 +76,6 @@ namespace UnityEngine.UI
 		{
 			get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
 			set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
-		}
-
-		// The wheel moves the content by scrollSensitivity per notch along the enabled axes.
-		public virtual void OnScroll(PointerEventData data)
-		{
-			if (!IsActive() || m_Content == null) return;
-			Vector2 delta = data.scrollDelta;
-			delta.y *= -1f;
-			if (m_Vertical && !m_Horizontal) { if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y)) delta.y = delta.x; delta.x = 0f; }
-			if (m_Horizontal && !m_Vertical) { if (Mathf.Abs(delta.y) > Mathf.Abs(delta.x)) delta.x = delta.y; delta.y = 0f; }
-			Vector3 p = m_Content.localPosition;
-			p.x += delta.x * m_ScrollSensitivity;
-			p.y -= delta.y * m_ScrollSensitivity;
-			m_Content.localPosition = p;
 		}
 
 		protected override void OnEnable() { m_HasPrev = false; }

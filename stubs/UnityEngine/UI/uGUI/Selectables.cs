@@ -7,24 +7,17 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, ISelectHandler, IDeselectHandler
 	{
-		public enum Transition { None = 0, ColorTint = 1, SpriteSwap = 2, Animation = 3 }
-
-		[SerializeField] Transition m_Transition = Transition.ColorTint;
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] Graphic m_TargetGraphic;
 
 		static readonly List<Selectable> s_List = new List<Selectable>();
-		public static List<Selectable> allSelectables { get { return s_List; } }
 
 		protected bool isPointerInside { get; set; }
 		protected bool isPointerDown { get; set; }
 		protected bool hasSelection { get; set; }
 
-		public Transition transition { get { return m_Transition; } set { m_Transition = value; } }
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 		public bool interactable
 		{
 			get { return m_Interactable; }
@@ -78,13 +71,11 @@ namespace UnityEngine.UI
 			isPointerDown = true;
 		}
 		public virtual void OnPointerUp(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) isPointerDown = false; }
-		public virtual void OnPointerEnter(PointerEventData eventData) { isPointerInside = true; }
-		public virtual void OnPointerExit(PointerEventData eventData) { isPointerInside = false; }
 		public virtual void OnSelect(BaseEventData eventData) { hasSelection = true; }
 		public virtual void OnDeselect(BaseEventData eventData) { hasSelection = false; }
 	}
 
-	public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Button : Selectable, IPointerClickHandler
 	{
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 
@@ -97,10 +88,9 @@ namespace UnityEngine.UI
 			m_OnClick.Invoke();
 		}
 		public virtual void OnPointerClick(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) Press(); }
-		public virtual void OnSubmit(BaseEventData eventData) { Press(); }
 	}
 
-	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+	public class Toggle : Selectable, IPointerClickHandler
 	{
 		public enum ToggleTransition { None = 0, Fade = 1 }
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
@@ -163,7 +153,6 @@ namespace UnityEngine.UI
 			isOn = !isOn;
 		}
 		public virtual void OnPointerClick(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left) InternalToggle(); }
-		public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
 	}
 
 	public class ToggleGroup : UIBehaviour
@@ -193,39 +182,12 @@ namespace UnityEngine.UI
 		public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
 		public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
 
-		// With switch-off forbidden, the first toggle is switched on when none is, and only the first on stays on.
-		public void EnsureValidState()
-		{
-			if (!m_AllowSwitchOff && !AnyTogglesOn() && m_Toggles.Count != 0)
-			{
-				m_Toggles[0].isOn = true;
-				NotifyToggleOn(m_Toggles[0]);
-			}
-			Toggle first = GetFirstActiveToggle();
-			foreach (Toggle t in new List<Toggle>(ActiveToggles())) if (t != first) t.isOn = false;
-		}
-
 		public bool AnyTogglesOn() { return m_Toggles.Find(x => x.isOn) != null; }
-		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(x => x.isOn); }
-		public Toggle GetFirstActiveToggle() { return m_Toggles.Find(x => x.isOn); }
-
-		public void SetAllTogglesOff() { SetAllTogglesOff(true); }
-		public void SetAllTogglesOff(bool sendCallback)
-		{
-			bool old = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			try
-			{
-				foreach (Toggle t in m_Toggles.ToArray())
-					if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-			}
-			finally { m_AllowSwitchOff = old; }
-		}
 	}
 
 	public class Slider : Selectable
 	{
-		public enum Direction { LeftToRight = 0, RightToLeft = 1, BottomToTop = 2, TopToBottom = 3 }
+		public enum Direction { LeftToRight = 0, RightToLeft = 1, TopToBottom = 3 }
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 
 		[SerializeField] RectTransform m_FillRect;
@@ -237,9 +199,6 @@ namespace UnityEngine.UI
 		[SerializeField] protected float m_Value;
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public RectTransform fillRect { get { return m_FillRect; } set { m_FillRect = value; UpdateVisuals(); } }
-		public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; UpdateVisuals(); } }
-		public Direction direction { get { return m_Direction; } set { m_Direction = value; UpdateVisuals(); } }
 		public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); UpdateVisuals(); } }
 		public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); UpdateVisuals(); } }
 		public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); UpdateVisuals(); } }
@@ -250,7 +209,6 @@ namespace UnityEngine.UI
 			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
 		}
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		public void SetValueWithoutNotify(float input) { Set(input, false); }
 
 		protected override void OnEnable() { base.OnEnable(); Set(m_Value, false); UpdateVisuals(); }
 
