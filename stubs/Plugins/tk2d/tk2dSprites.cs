@@ -258,12 +258,9 @@ public class tk2dSpriteFromTexture : MonoBehaviour
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public string defaultClipName = "";
-	public float defaultClipFps = 15.0f;
 	public bool playAutomatically = false;
 
 	string currentClip;
-	bool playing;
-	float clipFps;
 
 	protected virtual void Start()
 	{
@@ -278,13 +275,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void Play(string clipName)
 	{
-		if (currentClip != clipName || !playing) clipFps = defaultClipFps;
 		currentClip = clipName;
-		playing = true;
 	}
 
 	public void Stop()
 	{
-		playing = false;
 	}
 }

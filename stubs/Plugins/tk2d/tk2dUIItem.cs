@@ -22,8 +22,6 @@ public class tk2dUIItem : MonoBehaviour
 	/// <summary>A press on a child item also presses this one (see Host_Press).</summary>
 	public bool registerPressFromChildren = false;
 
-	[SerializeField] bool isChildOfAnotherUIItem = false;
-
 	public event Action OnDown;
 	public event Action OnUp;
 	public event Action OnClick;
@@ -40,7 +38,6 @@ public class tk2dUIItem : MonoBehaviour
 
 	public void InternalSetIsChildOfAnotherUIItem(bool state)
 	{
-		isChildOfAnotherUIItem = state;
 	}
 
 	/// <summary>The host's press on this item: IsPressed turns true, then the down event, UIItem event and message.</summary>

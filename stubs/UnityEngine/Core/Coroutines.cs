@@ -35,7 +35,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		internal volatile bool m_IsDone;
-		internal float m_Progress;
 		public bool isDone { get { return m_IsDone; } }
 		public event Action<AsyncOperation> completed;
 		internal void Internal_Complete()

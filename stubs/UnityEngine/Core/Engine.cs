@@ -136,8 +136,6 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		readonly string m_Text;
-		public TextAsset(string text) { m_Text = text ?? ""; }
 	}
 
 	// Prefabs and assets that the host registers; any other texture, material, font or sprite is a blank placeholder.
@@ -180,8 +178,7 @@ namespace UnityEngine.SceneManagement
 	{
 		readonly int m_Handle;
 		readonly string m_Name;
-		readonly int m_Index;
-		internal Scene(int handle, string name, int index) { m_Handle = handle; m_Name = name; m_Index = index; }
+		internal Scene(int handle, string name) { m_Handle = handle; m_Name = name; }
 		public string name { get { return m_Name; } }
 		public override bool Equals(object o) { return o is Scene && ((Scene)o).m_Handle == m_Handle; }
 		public override int GetHashCode() { return m_Handle; }

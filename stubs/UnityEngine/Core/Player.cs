@@ -57,7 +57,6 @@ namespace UnityEngine
 			MouseEvents.Process();
 			ForEachBehaviour("Update");
 			Animation.Internal_Update(Time.deltaTime);
-			Animator.Internal_Update(Time.deltaTime);
 			RunInvokes();
 			Coroutines.Resume(false);
 			ForEachBehaviour("LateUpdate");
@@ -131,7 +130,7 @@ namespace UnityEngine
 			SceneManager.Internal_SceneLoaded(SceneManager.GetActiveScene(), LoadSceneMode.Single);
 		}
 
-		internal static Scene ActiveScene { get { return s_Active == null ? new Scene() : new Scene(s_SceneHandle, s_Active.name, s_Active.index); } }
+		internal static Scene ActiveScene { get { return s_Active == null ? new Scene() : new Scene(s_SceneHandle, s_Active.name); } }
 		internal static void MarkDontDestroyOnLoad(GameObject root) { root.m_SceneHandle = DontDestroyOnLoadHandle; }
 
 		// ---------------- registry ----------------

@@ -20,11 +20,6 @@ namespace UnityEngine
             return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
         }
 
-        [XmlIgnore] public Vector2 position
-        {
-            get { return new Vector2(x, y); }
-            set { x = value.x; y = value.y; }
-        }
         [XmlIgnore] public Vector2 center
         {
             get { return new Vector2(x + width / 2f, y + height / 2f); }

@@ -309,7 +309,6 @@ namespace UnityEngine
 			if (bestTri < 0) return false;
 			hit = Internal_Hit(o, d, best, bestN.normalized);
 			hit.m_FaceID = bestTri;
-			hit.m_Barycentric = new Vector3(1f - bu - bv, bu, bv);
 			Vector2[] uv = m_Mesh.uv;
 			if (uv != null && uv.Length == w.Length)
 			{
@@ -366,7 +365,6 @@ namespace UnityEngine
 		internal bool m_IsKinematic;
 		internal bool m_UseGravity = true;
 		internal RigidbodyConstraints m_Constraints;
-		[NonSerialized] internal bool m_Sleeping;
 
 		public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
 		public bool useGravity { get { return m_UseGravity; } set { m_UseGravity = value; } }
@@ -375,6 +373,6 @@ namespace UnityEngine
 			get { return (m_Constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
 			set { m_Constraints = value ? m_Constraints | RigidbodyConstraints.FreezeRotation : m_Constraints & ~RigidbodyConstraints.FreezeRotation; }
 		}
-		public void WakeUp() { m_Sleeping = false; }
+		public void WakeUp() { }
 	}
 }

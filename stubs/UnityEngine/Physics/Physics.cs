@@ -9,7 +9,7 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		internal Vector3 m_Point, m_Normal, m_Barycentric;
+		internal Vector3 m_Point, m_Normal;
 		internal float m_Distance;
 		internal int m_FaceID;
 		internal Vector2 m_UV;
@@ -34,11 +34,9 @@ namespace UnityEngine
 		}
 	}
 
-	// What OnCollisionEnter/Exit receive: the other collider and its body.
+	// What OnCollisionEnter/Exit receive.
 	public class Collision
 	{
-		internal Collider m_Collider;
-		internal Rigidbody m_Rigidbody;
 	}
 
 	public static class Physics
@@ -263,7 +261,7 @@ namespace UnityEngine
 		{
 			if (self.m_Destroyed || self.m_GameObject == null || self.m_GameObject.m_Destroyed) return;
 			object arg = other;
-			if (!trigger) arg = new Collision { m_Collider = other, m_Rigidbody = other.attachedRigidbody };
+			if (!trigger) arg = new Collision();
 			GameObject go = self.m_GameObject;
 			Player.SendEngineMessage(go, name, arg);
 			Rigidbody body = self.attachedRigidbody;

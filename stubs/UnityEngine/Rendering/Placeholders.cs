@@ -23,7 +23,7 @@ namespace UnityEngine
 				m.mainTexture = Texture2D.Filled(Color.white, "Font Texture");
 				o = new Font(name) { material = m };
 			}
-			else if (type == typeof(TextAsset)) o = new TextAsset("");
+			else if (type == typeof(TextAsset)) o = new TextAsset();
 			else if (type == typeof(RenderTexture)) o = new RenderTexture(256, 256, 24);
 			else return null;
 			o.name = name;

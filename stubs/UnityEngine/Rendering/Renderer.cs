@@ -175,7 +175,6 @@ namespace UnityEngine
 		Rect m_Rect;
 		Vector2 m_Pivot;             // in pixels from the rect's bottom-left corner
 		float m_PixelsPerUnit;
-		Vector4 m_Border;
 
 		Sprite() { }
 
@@ -189,7 +188,7 @@ namespace UnityEngine
 				throw new ArgumentException(string.Format(System.Globalization.CultureInfo.InvariantCulture,
 					"Could not create sprite ({0:F6}, {1:F6}, {2:F6}, {3:F6}) from a {4}x{5} texture.", rect.x, rect.y, rect.width, rect.height, texture.width, texture.height));
 			if (pixelsPerUnit <= 0f) pixelsPerUnit = 100f;
-			return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), m_PixelsPerUnit = pixelsPerUnit, m_Border = border };
+			return new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), m_PixelsPerUnit = pixelsPerUnit };
 		}
 
 		public Texture2D texture { get { return m_Texture; } }

@@ -30,13 +30,13 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		internal int m_Width, m_Height;
-		TextureWrapMode m_WrapU, m_WrapV, m_WrapW;
+		TextureWrapMode m_WrapU, m_WrapV;
 
 		public virtual int width { get { return m_Width; } set { throw new NotSupportedException("not implemented"); } }
 		public virtual int height { get { return m_Height; } set { throw new NotSupportedException("not implemented"); } }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
 		public int anisoLevel { get; set; } = 1;
-		public TextureWrapMode wrapMode { get { return m_WrapU; } set { m_WrapU = m_WrapV = m_WrapW = value; } }
+		public TextureWrapMode wrapMode { get { return m_WrapU; } set { m_WrapU = m_WrapV = value; } }
 		public TextureWrapMode wrapModeU { get { return m_WrapU; } set { m_WrapU = value; } }
 		public TextureWrapMode wrapModeV { get { return m_WrapV; } set { m_WrapV = value; } }
 		public virtual int mipmapCount { get { return 1; } }

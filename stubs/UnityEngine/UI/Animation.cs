@@ -302,15 +302,6 @@ namespace UnityEngine
 			s.weight = 1f;
 			return true;
 		}
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState s = Find(animation);
-			if (s == null) return;
-			s.enabled = true;
-			s.weight = targetWeight;
-		}
 
 		// ---- engine hooks ----
 		internal override void Internal_OnEnable()

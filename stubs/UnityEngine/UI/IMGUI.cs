@@ -8,19 +8,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// The offsets of the nested groups, windows and scroll views (Unity's GUIClip), without clipping.
+	// The nesting of the groups, windows and scroll views (Unity's GUIClip), without clipping.
 	internal static class GUIClip
 	{
 		internal enum Kind { Group, Window, ScrollView }
-		struct Entry { public Kind kind; public Vector2 offset; }
+		struct Entry { public Kind kind; }
 		static readonly List<Entry> s_Stack = new List<Entry>();
-		static Vector2 s_Offset;
 
-		internal static void Reset() { s_Stack.Clear(); s_Offset = Vector2.zero; }
-		internal static void Push(Kind kind, Vector2 delta)
+		internal static void Reset() { s_Stack.Clear(); }
+		internal static void Push(Kind kind)
 		{
-			s_Stack.Add(new Entry { kind = kind, offset = s_Offset });
-			s_Offset += delta;
+			s_Stack.Add(new Entry { kind = kind });
 		}
 		internal static bool Pop(Kind kind, string caller)
 		{
@@ -29,25 +27,19 @@ namespace UnityEngine
 				Debug.LogError("GUI Error: " + caller + " was called without a matching Begin call. You are popping more GUIClips than you are pushing. Make sure they are balanced.");
 				return false;
 			}
-			s_Offset = s_Stack[s_Stack.Count - 1].offset;
 			s_Stack.RemoveAt(s_Stack.Count - 1);
 			return true;
 		}
-		internal static Vector2 Unclip(Vector2 local) { return local + s_Offset; }
-		internal static Vector2 Clip(Vector2 top) { return top - s_Offset; }
 	}
 
 	public class GUI
 	{
 		public delegate void WindowFunction(int id);
 
-		static Color s_Color = Color.white, s_BackgroundColor = Color.white, s_ContentColor = Color.white;
-		static bool s_Enabled = true, s_Changed;
+		static Color s_Color = Color.white;
+		static bool s_Enabled = true;
 		static Matrix4x4 s_Matrix = Matrix4x4.identity;
 		static GUISkin s_Skin;
-		static string s_Tooltip = "";
-		static int s_Depth;
-		static string s_NextControlName;
 
 		internal static bool s_InOnGUI;
 		static int s_ModalDepth;
@@ -66,15 +58,11 @@ namespace UnityEngine
 		// ---------------- frame hooks ----------------
 		internal static void Internal_BeginOnGUI()
 		{
-			s_Color = s_BackgroundColor = s_ContentColor = Color.white;
+			s_Color = Color.white;
 			s_Enabled = true;
-			s_Changed = false;
 			s_Matrix = Matrix4x4.identity;
 			s_Skin = null;
-			s_Depth = 0;
-			s_Tooltip = "";
 			s_ModalDepth = 0;
-			s_NextControlName = null;
 			s_InOnGUI = true;
 			GUIClip.Reset();
 			GUIUtility.Internal_BeginOnGUI();
@@ -87,7 +75,6 @@ namespace UnityEngine
 			s_InOnGUI = false;
 			Event.current = null;
 			GUIClip.Reset();
-			GUILayoutUtility.Internal_EndFrame();
 			s_ModalLastFrame = s_ModalThisFrame;
 			s_ModalThisFrame = false;
 			s_LastFrameLabels = s_FrameLabels.AsReadOnly();
@@ -123,17 +110,9 @@ namespace UnityEngine
 			{
 				if (!Matches(s_PendingClicks[i], key)) continue;
 				s_PendingClicks.RemoveAt(i);
-				s_Changed = true;
 				return true;
 			}
 			return false;
-		}
-
-		// GUI.tooltip takes the tooltip of the control under the pointer.
-		internal static void Hover(Rect position, GUIContent content)
-		{
-			if (content == null || string.IsNullOrEmpty(content.tooltip) || Event.current == null) return;
-			if (position.Contains(Event.current.mousePosition)) s_Tooltip = content.tooltip;
 		}
 
 		// A null style falls back to the skin's style for the control.
@@ -142,7 +121,6 @@ namespace UnityEngine
 		static void DoLabel(Rect position, GUIContent content, GUIStyle style, string kind)
 		{
 			GUIUtility.CheckOnGUI();
-			Hover(position, content);
 			Record(kind, content == null ? null : content.text);
 		}
 
@@ -150,7 +128,6 @@ namespace UnityEngine
 		{
 			GUIUtility.CheckOnGUI();
 			GUIUtility.GetControlID(FocusType.Passive, position);
-			Hover(position, content);
 			string key = Key(content);
 			Record(kind, key);
 			return Clicked(key);
@@ -181,7 +158,7 @@ namespace UnityEngine
 			GUIUtility.CheckOnGUI();
 			GUIUtility.GetControlID(FocusType.Passive);
 			if (content != null && !string.IsNullOrEmpty(content.text)) DoLabel(position, content, style, "Box");
-			GUIClip.Push(GUIClip.Kind.Group, position.position);
+			GUIClip.Push(GUIClip.Kind.Group);
 		}
 		public static void EndGroup() { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.Group, "EndGroup"); }
 
@@ -202,19 +179,19 @@ namespace UnityEngine
 			if (!needV && viewRect.height > clip.height) { needV = true; clip.width -= vBar; }
 			scrollPosition.x = needH ? Mathf.Clamp(scrollPosition.x, 0f, Mathf.Max(0f, viewRect.width - clip.width)) : 0f;
 			scrollPosition.y = needV ? Mathf.Clamp(scrollPosition.y, 0f, Mathf.Max(0f, viewRect.height - clip.height)) : 0f;
-			GUIClip.Push(GUIClip.Kind.ScrollView, new Vector2(position.x - scrollPosition.x - viewRect.x, position.y - scrollPosition.y - viewRect.y));
+			GUIClip.Push(GUIClip.Kind.ScrollView);
 			return scrollPosition;
 		}
 		public static void EndScrollView() { EndScrollView(true); }
 		public static void EndScrollView(bool handleScrollWheel) { GUIUtility.CheckOnGUI(); GUIClip.Pop(GUIClip.Kind.ScrollView, "EndScrollView"); }
 
 		// ---------------- windows ----------------
-		// The window function runs during the call, in the window's own coordinates, as Unity runs it.
-		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), false, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, true, null); }
-		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), true, null); }
+		// The window function runs during the call, as Unity runs it.
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), false); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), skin.window, true); }
+		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style) { return DoWindow(id, clientRect, func, GUIContent.Temp(text), Or(style, skin.window), true); }
 
-		internal static Rect DoWindow(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style, bool modal, GUILayoutOption[] layoutOptions)
+		internal static Rect DoWindow(int id, Rect clientRect, WindowFunction func, GUIContent title, GUIStyle style, bool modal)
 		{
 			GUIUtility.CheckOnGUI();
 			if (func == null) throw new ArgumentNullException("func");
@@ -222,23 +199,15 @@ namespace UnityEngine
 			s_FrameLabels.Add(("Window " + id + ": " + t).TrimEnd());
 			if (modal) { s_ModalThisFrame = true; s_ModalDepth++; }
 			bool wasEnabled = s_Enabled;
-			Color wasColor = s_Color, wasBackground = s_BackgroundColor, wasContent = s_ContentColor;
-			GUIClip.Push(GUIClip.Kind.Window, clientRect.position);
-			if (layoutOptions != null) GUILayoutUtility.Internal_BeginWindow(clientRect, style, layoutOptions);
-			Vector2 used = Vector2.zero;
+			Color wasColor = s_Color;
+			GUIClip.Push(GUIClip.Kind.Window);
 			try { func(id); }
 			finally
 			{
-				if (layoutOptions != null) used = GUILayoutUtility.Internal_EndWindow();
 				GUIClip.Pop(GUIClip.Kind.Window, "Window");
 				if (modal) s_ModalDepth--;
 				s_Enabled = wasEnabled;
-				s_Color = wasColor; s_BackgroundColor = wasBackground; s_ContentColor = wasContent;
-			}
-			if (layoutOptions != null)
-			{
-				clientRect.width = Mathf.Max(clientRect.width, used.x);
-				clientRect.height = Mathf.Max(clientRect.height, used.y);
+				s_Color = wasColor;
 			}
 			return clientRect;
 		}
@@ -247,29 +216,15 @@ namespace UnityEngine
 	public static class GUIUtility
 	{
 		static int s_NextControlID;
-		internal static readonly Dictionary<int, string> s_ControlNames = new Dictionary<int, string>();
 
 		public static int hotControl { get; set; }
 
-		internal static void Internal_BeginOnGUI() { s_NextControlID = 1; s_ControlNames.Clear(); }
+		internal static void Internal_BeginOnGUI() { s_NextControlID = 1; }
 
 		// Unity throws this from GUI calls made outside OnGUI.
 		internal static void CheckOnGUI() { if (!GUI.s_InOnGUI) throw new ArgumentException("You can only call GUI functions from inside OnGUI."); }
 
 		public static int GetControlID(FocusType focus) { return s_NextControlID++; }
 		public static int GetControlID(FocusType focus, Rect position) { return s_NextControlID++; }
-
-		// GUI space of the current group, through GUI.matrix, to screen space with the origin at the top left.
-		public static Vector2 GUIToScreenPoint(Vector2 guiPoint)
-		{
-			Vector2 p = GUIClip.Unclip(guiPoint);
-			Vector3 s = GUI.matrix.MultiplyPoint(new Vector3(p.x, p.y, 0f));
-			return new Vector2(s.x, s.y);
-		}
-		public static Vector2 ScreenToGUIPoint(Vector2 screenPoint)
-		{
-			Vector3 p = GUI.matrix.inverse.MultiplyPoint(new Vector3(screenPoint.x, screenPoint.y, 0f));
-			return GUIClip.Clip(new Vector2(p.x, p.y));
-		}
 	}
 }

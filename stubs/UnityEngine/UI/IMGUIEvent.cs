@@ -1,5 +1,5 @@
 // Engine stand-in: the immediate-mode GUI's Event (Event.current during OnGUI: one Repaint event a frame, with the
-// pointer in GUI space: Input.mousePosition with y flipped, relative to the current group, window or scroll view).
+// modifier keys held).
 using System;
 
 namespace UnityEngine
@@ -17,8 +17,6 @@ namespace UnityEngine
 		static Event s_Current;
 
 		EventType m_Type;
-		Vector2 m_MousePosition;          // in top-level GUI space (before GUI.matrix and group offsets)
-		int m_Button;
 		EventModifiers m_Modifiers;
 		KeyCode m_KeyCode;
 		char m_Character;
@@ -28,12 +26,6 @@ namespace UnityEngine
 		public static Event current { get { return s_Current; } set { s_Current = value; } }
 
 		public EventType type { get { return m_Type; } set { m_Type = value; } }
-		// The pointer relative to the current group (window, scroll view, area) and GUI.matrix, as Unity gives it.
-		public Vector2 mousePosition
-		{
-			get { return ReferenceEquals(this, s_Current) ? GUIUtility.ScreenToGUIPoint(m_MousePosition) : m_MousePosition; }
-			set { m_MousePosition = ReferenceEquals(this, s_Current) ? GUIUtility.GUIToScreenPoint(value) : value; }
-		}
 
 		public override string ToString() { return "Event:" + m_Type + "   Character:" + (int)m_Character + "   Modifiers:" + m_Modifiers + "   KeyCode:" + m_KeyCode; }
 
@@ -41,9 +33,6 @@ namespace UnityEngine
 		internal static void Internal_MakeCurrent()
 		{
 			Event e = new Event { m_Type = EventType.Repaint };
-			Vector3 p = Input.mousePosition;
-			e.m_MousePosition = new Vector2(p.x, Screen.height - p.y);
-			e.m_Button = Input.GetMouseButton(1) ? 1 : Input.GetMouseButton(2) ? 2 : 0;
 			if (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)) e.m_Modifiers |= EventModifiers.Shift;
 			if (Input.GetKey(KeyCode.LeftControl) || Input.GetKey(KeyCode.RightControl)) e.m_Modifiers |= EventModifiers.Control;
 			if (Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt)) e.m_Modifiers |= EventModifiers.Alt;

@@ -15,16 +15,14 @@ namespace UnityEngine
 
 	public static class GUILayoutUtility
 	{
-		internal enum Kind { Top, Area, Group, Scroll, Window }
+		internal enum Kind { Top, Area }
 
 		internal sealed class Group
 		{
 			public Kind kind;
 			public bool horizontal;
-			public float x, y, availW, availH;     // content origin (inside padding) and room, in the current GUIClip space
+			public float x, y, availW;     // content origin (inside padding) and room, in the current GUIClip space
 			public float cursor, cross;            // used along the flow and across it
-			public GUIStyle style;
-			public Opts opts;
 
 			public Vector2 Next(RectOffset m) { return horizontal ? new Vector2(x + cursor + m.left, y + m.top) : new Vector2(x + m.left, y + cursor + m.top); }
 			public float FreeW(RectOffset m) { return Mathf.Max(0f, (horizontal ? availW - cursor : availW) - m.horizontal); }
@@ -33,7 +31,6 @@ namespace UnityEngine
 				if (horizontal) { cursor += w + m.horizontal; cross = Mathf.Max(cross, h + m.vertical); }
 				else { cursor += h + m.vertical; cross = Mathf.Max(cross, w + m.horizontal); }
 			}
-			public Vector2 Used { get { return horizontal ? new Vector2(cursor, cross) : new Vector2(cross, cursor); } }
 		}
 
 		internal struct Opts
@@ -43,21 +40,12 @@ namespace UnityEngine
 		}
 
 		static readonly List<Group> s_Stack = new List<Group>();
-		static Rect s_LastRect;
-		static int s_ScrollOrdinal;
-		static Dictionary<int, Vector2> s_ScrollContent = new Dictionary<int, Vector2>(), s_ScrollContentNext = new Dictionary<int, Vector2>();
 		static readonly RectOffset s_NoMargin = new RectOffset();
 
 		internal static void Internal_Begin()
 		{
 			s_Stack.Clear();
-			s_Stack.Add(new Group { kind = Kind.Top, availW = Screen.width, availH = Screen.height });
-		}
-		internal static void Internal_EndFrame()
-		{
-			s_ScrollContent = s_ScrollContentNext;
-			s_ScrollContentNext = new Dictionary<int, Vector2>();
-			s_ScrollOrdinal = 0;
+			s_Stack.Add(new Group { kind = Kind.Top, availW = Screen.width });
 		}
 
 		static Group Current { get { if (s_Stack.Count == 0) Internal_Begin(); return s_Stack[s_Stack.Count - 1]; } }
@@ -110,7 +98,7 @@ namespace UnityEngine
 			h = Limit(h, o.minH, o.maxH);
 			Vector2 p = g.Next(m);
 			g.Advance(w, h, m);
-			return s_LastRect = new Rect(p.x, p.y, w, h);
+			return new Rect(p.x, p.y, w, h);
 		}
 
 		// ---- GetRect ----
@@ -129,7 +117,7 @@ namespace UnityEngine
 			style = style ?? GUIStyle.none;
 			GUI.BeginGroup(screenRect, content, style);
 			RectOffset pad = style.padding ?? s_NoMargin;
-			s_Stack.Add(new Group { kind = Kind.Area, style = style, x = pad.left, y = pad.top, availW = Mathf.Max(0f, screenRect.width - pad.horizontal), availH = Mathf.Max(0f, screenRect.height - pad.vertical) });
+			s_Stack.Add(new Group { kind = Kind.Area, x = pad.left, y = pad.top, availW = Mathf.Max(0f, screenRect.width - pad.horizontal) });
 		}
 		internal static void EndArea()
 		{
@@ -138,27 +126,6 @@ namespace UnityEngine
 			if (g == null || g.kind != Kind.Area) { Debug.LogError("GUILayout: Mismatched LayoutGroup.EndArea"); return; }
 			s_Stack.RemoveAt(s_Stack.Count - 1);
 			GUI.EndGroup();
-		}
-
-		internal static void Internal_BeginWindow(Rect clientRect, GUIStyle style, GUILayoutOption[] options)
-		{
-			RectOffset pad = style.padding ?? s_NoMargin;
-			Opts o = Parse(options);
-			float w = o.width ?? clientRect.width, h = o.height ?? clientRect.height;
-			s_Stack.Add(new Group { kind = Kind.Window, style = style, opts = o, x = pad.left, y = pad.top, availW = Mathf.Max(0f, w - pad.horizontal), availH = Mathf.Max(0f, h - pad.vertical) });
-		}
-		// The size the window's content needs, with the window's padding.
-		internal static Vector2 Internal_EndWindow()
-		{
-			while (s_Stack.Count > 1 && Current.kind != Kind.Window) s_Stack.RemoveAt(s_Stack.Count - 1);
-			if (s_Stack.Count <= 1) return Vector2.zero;
-			Group g = Current;
-			s_Stack.RemoveAt(s_Stack.Count - 1);
-			RectOffset pad = g.style.padding ?? s_NoMargin;
-			Vector2 used = g.Used;
-			float w = Limit(g.opts.width ?? used.x + pad.horizontal, g.opts.minW, g.opts.maxW);
-			float h = Limit(g.opts.height ?? used.y + pad.vertical, g.opts.minH, g.opts.maxH);
-			return new Vector2(w, h);
 		}
 	}
 

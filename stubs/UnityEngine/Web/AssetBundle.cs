@@ -57,8 +57,8 @@ namespace UnityEngine
 			return o;
 		}
 
-		public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(LoadAsset(name, typeof(Object)), null); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(LoadAsset(name, type), null); }
+		public AssetBundleRequest LoadAssetAsync(string name) { return new AssetBundleRequest(LoadAsset(name, typeof(Object))); }
+		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest(LoadAsset(name, type)); }
 
 		// The stand-in knows only the assets loaded so far.
 		public Object[] LoadAllAssets()
@@ -67,14 +67,13 @@ namespace UnityEngine
 			foreach (Object o in m_Assets.Values) if (o) l.Add(o);
 			return l.ToArray();
 		}
-		public AssetBundleRequest LoadAllAssetsAsync() { Object[] all = LoadAllAssets(); return new AssetBundleRequest(all.Length > 0 ? all[0] : null, all); }
+		public AssetBundleRequest LoadAllAssetsAsync() { Object[] all = LoadAllAssets(); return new AssetBundleRequest(all.Length > 0 ? all[0] : null); }
 	}
 
 	public class AssetBundleRequest : AsyncOperation
 	{
 		readonly Object m_Asset;
-		readonly Object[] m_All;
-		internal AssetBundleRequest(Object asset, Object[] all) { m_Asset = asset; m_All = all; Internal_Complete(); }
+		internal AssetBundleRequest(Object asset) { m_Asset = asset; Internal_Complete(); }
 		public Object asset { get { return m_Asset; } }
 	}
 

@@ -38,7 +38,6 @@ namespace UnityEngine.Networking
 		string m_Url = "";
 		string m_Method = kHttpVerbGET;
 		readonly Dictionary<string, string> m_RequestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-		Dictionary<string, string> m_ResponseHeaders;
 		DownloadHandler m_DownloadHandler;
 		UploadHandler m_UploadHandler;
 		UnityWebRequestAsyncOperation m_Op;
@@ -167,7 +166,6 @@ namespace UnityEngine.Networking
 					foreach (var h in resp.Headers) headers[h.Key] = string.Join(", ", h.Value);
 					foreach (var h in resp.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
 					int code = (int)resp.StatusCode;
-					m_ResponseHeaders = headers;
 					m_ResponseCode = code;
 					if (code >= 400) m_Error = "HTTP/1.1 " + code + " " + StatusText(code, resp.ReasonPhrase);
 					string type;
@@ -192,7 +190,6 @@ namespace UnityEngine.Networking
 			catch (IOException) { }
 			catch (UnauthorizedAccessException) { }
 			if (bytes == null) { Fail("Cannot connect to destination host"); return; }
-			m_ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 			if (m_DownloadHandler != null) m_DownloadHandler.Internal_Receive(bytes, null, true);
 			Complete();
 		}
@@ -209,7 +206,6 @@ namespace UnityEngine.Networking
 		void Complete()
 		{
 			m_Done = true;
-			m_Op.m_Progress = 1f;
 			m_Op.Internal_Complete();
 		}
 

@@ -31,14 +31,12 @@ namespace UnityEngine.EventSystems
 
 	public class BaseEventData : AbstractEventData
 	{
-		readonly EventSystem m_EventSystem;
-		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public BaseRaycaster module;
 		public Vector2 screenPosition;
 		public override string ToString() { return gameObject == null ? "" : "Name: " + gameObject.name; }
 	}
@@ -47,10 +45,8 @@ namespace UnityEngine.EventSystems
 	{
 		public enum InputButton { Left = 0 }
 
-		public List<GameObject> hovered = new List<GameObject>();
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { eligibleForClick = false; pointerId = -1; useDragThreshold = true; }
 
-		public GameObject pointerEnter { get; set; }
 		public GameObject lastPress { get; private set; }
 		GameObject m_PointerPress;
 		public GameObject pointerPress
@@ -227,15 +223,12 @@ namespace UnityEngine.EventSystems
 		static GameObject s_LastPress;
 		static float s_LastClickTime = -1f;
 		static int s_ClickCount;
-		static int s_ClickFrame = -1;
-		static readonly List<GameObject> s_Hovered = new List<GameObject>();
 
 		/// <summary>A left press and release on the object. False when it is inactive, blocked, or nothing handled it.</summary>
 		public static bool Click(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy || !Reachable(go)) return false;
 			PointerEventData ev = NewData(go);
-			s_ClickFrame = Time.frameCount;
 			ev.eligibleForClick = true;
 			ev.delta = Vector2.zero;
 			ev.dragging = false;
@@ -280,7 +273,6 @@ namespace UnityEngine.EventSystems
 			if (dropdownGo == null || !dropdownGo.activeInHierarchy || !Reachable(dropdownGo)) return false;
 			Dropdown d = dropdownGo.GetComponent<Dropdown>();
 			if (d == null || !d.IsActive() || !d.IsInteractable() || index < 0 || index >= d.options.Count) return false;
-			s_ClickFrame = Time.frameCount;
 			d.Show();
 			d.Internal_SelectItem(index);
 			return true;
@@ -293,21 +285,8 @@ namespace UnityEngine.EventSystems
 			ev.pointerId = -1;
 			ev.button = PointerEventData.InputButton.Left;
 			ev.position = new Vector2(mp.x, mp.y);
-			ev.pointerCurrentRaycast = new RaycastResult { gameObject = over, module = RaycasterOf(over), screenPosition = ev.position };
-			ev.pointerEnter = s_Hovered.Count > 0 ? s_Hovered[0] : null;
-			ev.hovered.AddRange(s_Hovered);
+			ev.pointerCurrentRaycast = new RaycastResult { gameObject = over, screenPosition = ev.position };
 			return ev;
-		}
-
-		static BaseRaycaster RaycasterOf(GameObject go)
-		{
-			if (go == null) return null;
-			for (Transform t = go.transform; t != null; t = t.parent)
-			{
-				BaseRaycaster r = t.GetComponent<BaseRaycaster>();
-				if (r != null) return r;
-			}
-			return null;
 		}
 
 		// Whether a pointer could reach the object: no CanvasGroup above it blocks raycasts, and the nearest
