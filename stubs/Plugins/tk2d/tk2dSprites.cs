@@ -185,13 +185,6 @@ public abstract class tk2dBaseSprite : MonoBehaviour
 		collection = newCollection;
 		SetSprite(newSpriteId);
 	}
-
-	/// <summary>Switches to another collection and shows the sprite with that name in it.</summary>
-	public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
-	{
-		collection = newCollection;
-		return SetSprite(spriteName);
-	}
 }
 
 public class tk2dSprite : tk2dBaseSprite
@@ -265,22 +258,9 @@ public class tk2dSpriteFromTexture : MonoBehaviour
 public class tk2dSpriteAnimator : MonoBehaviour
 {
 	public string defaultClipName = "";
-	public float defaultClipFps = 15.0f;
 	public bool playAutomatically = false;
 
 	string currentClip;
-	bool playing;
-	float clipFps;
-
-	public bool Playing { get { return playing; } }
-
-	public bool IsPlaying(string clipName) { return playing && currentClip == clipName; }
-
-	public float ClipFps
-	{
-		get { return clipFps; }
-		set { clipFps = value; }
-	}
 
 	protected virtual void Start()
 	{
@@ -295,13 +275,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public void Play(string clipName)
 	{
-		if (currentClip != clipName || !playing) clipFps = defaultClipFps;
 		currentClip = clipName;
-		playing = true;
 	}
 
 	public void Stop()
 	{
-		playing = false;
 	}
 }

@@ -38,7 +38,6 @@ namespace UnityEngine.Networking
 		string m_Url = "";
 		string m_Method = kHttpVerbGET;
 		readonly Dictionary<string, string> m_RequestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-		Dictionary<string, string> m_ResponseHeaders;
 		DownloadHandler m_DownloadHandler;
 		UploadHandler m_UploadHandler;
 		UnityWebRequestAsyncOperation m_Op;
@@ -49,9 +48,6 @@ namespace UnityEngine.Networking
 		string m_Error;
 		bool m_NetworkError;
 
-		public UnityWebRequest() { }
-		public UnityWebRequest(string url) { this.url = url; }
-		public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
 		public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
 		{
 			this.url = url; this.method = method; m_DownloadHandler = downloadHandler; m_UploadHandler = uploadHandler;
@@ -71,14 +67,6 @@ namespace UnityEngine.Networking
 			return r;
 		}
 
-		public static UnityWebRequest Post(string uri, string postData)
-		{
-			UnityWebRequest r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), null);
-			byte[] data = string.IsNullOrEmpty(postData) ? null : System.Text.Encoding.UTF8.GetBytes(WWWTranscoder.DataEncode(postData));
-			r.m_UploadHandler = new UploadHandlerRaw(data) { contentType = "application/x-www-form-urlencoded" };
-			return r;
-		}
-
 		// ---------------- request ----------------
 		public string url
 		{
@@ -93,7 +81,6 @@ namespace UnityEngine.Networking
 		public int timeout { get; set; }
 		public bool chunkedTransfer { get; set; }
 		public DownloadHandler downloadHandler { get { return m_DownloadHandler; } set { CheckNotSent(); m_DownloadHandler = value; } }
-		public UploadHandler uploadHandler { get { return m_UploadHandler; } set { CheckNotSent(); m_UploadHandler = value; } }
 
 		public void SetRequestHeader(string name, string value)
 		{
@@ -108,12 +95,6 @@ namespace UnityEngine.Networking
 		public bool isNetworkError { get { return m_Done && m_NetworkError; } }
 		public bool isHttpError { get { return m_Done && !m_NetworkError && m_ResponseCode >= 400; } }
 		public string error { get { return m_Done ? m_Error : null; } }
-		public long responseCode { get { return m_Done ? m_ResponseCode : -1; } }
-		public string GetResponseHeader(string name)
-		{
-			string v;
-			return m_Done && m_ResponseHeaders != null && m_ResponseHeaders.TryGetValue(name, out v) ? v : null;
-		}
 
 		// ---------------- sending ----------------
 		public UnityWebRequestAsyncOperation SendWebRequest()
@@ -133,7 +114,6 @@ namespace UnityEngine.Networking
 			Task.Run(() => Transfer(msg, cts, dh));
 			return m_Op;
 		}
-		public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
 
 		public void Abort()
 		{
@@ -186,7 +166,6 @@ namespace UnityEngine.Networking
 					foreach (var h in resp.Headers) headers[h.Key] = string.Join(", ", h.Value);
 					foreach (var h in resp.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
 					int code = (int)resp.StatusCode;
-					m_ResponseHeaders = headers;
 					m_ResponseCode = code;
 					if (code >= 400) m_Error = "HTTP/1.1 " + code + " " + StatusText(code, resp.ReasonPhrase);
 					string type;
@@ -211,7 +190,6 @@ namespace UnityEngine.Networking
 			catch (IOException) { }
 			catch (UnauthorizedAccessException) { }
 			if (bytes == null) { Fail("Cannot connect to destination host"); return; }
-			m_ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 			if (m_DownloadHandler != null) m_DownloadHandler.Internal_Receive(bytes, null, true);
 			Complete();
 		}
@@ -228,7 +206,6 @@ namespace UnityEngine.Networking
 		void Complete()
 		{
 			m_Done = true;
-			m_Op.m_Progress = 1f;
 			m_Op.Internal_Complete();
 		}
 
@@ -303,13 +280,6 @@ namespace UnityEngine.Networking
 			else if (!s_Scheme.IsMatch(t) || s_HostPort.IsMatch(t)) t = "http://" + t;
 			return Uri.TryCreate(t, UriKind.Absolute, out uri) ? uri.AbsoluteUri : t;
 		}
-
-		// Local file path of a file: URL or plain path, else null.
-		internal static string LocalPath(string url)
-		{
-			Uri uri;
-			return Uri.TryCreate(MakeUrl(url), UriKind.Absolute, out uri) && uri.IsFile ? uri.LocalPath : null;
-		}
 	}
 
 	// ---------------- handlers ----------------
@@ -320,7 +290,6 @@ namespace UnityEngine.Networking
 		internal bool m_Ok;
 		internal volatile bool m_Complete;
 
-		public bool isDone { get { return m_Complete; } }
 		public byte[] data { get { return GetData(); } }
 		public string text { get { return GetText(); } }
 
@@ -366,7 +335,6 @@ namespace UnityEngine.Networking
 	{
 		readonly bool m_Readable = true;
 		Texture2D m_Texture;
-		public DownloadHandlerTexture() { }
 		public DownloadHandlerTexture(bool readable) { m_Readable = readable; }
 
 		// Built on first use (on the main thread) from the downloaded bytes, as Texture2D.LoadImage does.
