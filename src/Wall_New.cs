@@ -564,6 +564,12 @@ public class Wall_New : MonoBehaviour {
 			Vector3 world = transform.TransformPoint (vertices [i]);
 			vertices [i] = transform.InverseTransformPoint (MoveToSide (world, a, dir, right, innerUnits, outerUnits));
 		}
+		SetVertices (mesh, vertices);
+	}
+
+	// The mesh takes the moved vertices, and its collider the mesh again.
+	private void SetVertices (Mesh mesh, Vector3[] vertices)
+	{
 		mesh.vertices = vertices;
 		mesh.RecalculateBounds ();
 		MeshCollider meshCollider = GetComponent<MeshCollider> ();
@@ -601,13 +607,7 @@ public class Wall_New : MonoBehaviour {
 				vertices [i] = transform.InverseTransformPoint (world);
 			}
 		}
-		mesh.vertices = vertices;
-		mesh.RecalculateBounds ();
-		MeshCollider meshCollider = GetComponent<MeshCollider> ();
-		if (meshCollider != null) {
-			meshCollider.sharedMesh = null;
-			meshCollider.sharedMesh = mesh;
-		}
+		SetVertices (mesh, vertices);
 	}
 
 	private static Vector3 MoveToSide (Vector3 p, Vector3 a, Vector3 dir, Vector3 right, float innerUnits, float outerUnits)
