@@ -335,6 +335,18 @@ public class EventDetails {
 			case "duplicateDelete":
 				room.DeleteRoom();
 			break;
+
+			case "drag":
+				RoomInfo rinfo = extraInfo.roomInfo;
+				UndoScene.RecordEvent("pointer", "drag", typeof(Room), room, new ExtraInfo(new RoomInfo(rinfo.floorCurrentPos, rinfo.floorLastPos)), !isUndoEvent);
+				GameObject go = new GameObject();
+				go.transform.position = rinfo.floorCurrentPos;
+				room.MoveRoom(go, false);
+				go.transform.position = rinfo.floorLastPos;
+				room.StopRoom(false);
+				GameObject.Destroy(go);
+				room.SetFloorCeilRenderQueue();
+			break;
 		}
 	}
 

@@ -181,7 +181,7 @@ namespace Program.Tests
 
 		// ---------------- P16: undo and redo ----------------
 		[Fact]
-		public void P16_UndoTakesBackAMoveAFlipAndALockLastFirstAndRedoMakesThemAgain()
+		public void P16_UndoTakesBackAMoveAFlipAndALockLastFirstAndRedoMakesThemAgainAsForARoomDragged()
 		{
 			Design d = Open();
 			try
@@ -212,6 +212,21 @@ namespace Program.Tests
 				Assert.Equal(flipped, bed.transform.localScale);
 				Assert.True(bed.ifProductLocked);
 				Assert.Contains("sprite=\"Lock_blue\"", fx.Screen("buttonPannel/Lock"));
+
+				// A room of the older wall tool, dragged by its floor 1.2 along x.
+				fx.OpenPlanner("2400", 0);
+				fx.Run("click LeftToolBar/freehand_walls");
+				foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } })
+					fx.Click(Camera.main, new Vector3(p[0], 0f, p[1]), 0, "0.##", 1, 1, 2);
+				fx.Run("click LeftToolBar/a_pointer");
+				Transform pillar = CreateWallPillar.Rooms.Single().pillars.First.Value.transform;
+				Vector3 drawn = pillar.position, step = new Vector3(1.2f, 0f, 0f);
+				Drag(new Vector3(136.8f, 0f, -88.7f), new Vector3(138f, 0f, -88.7f));
+				Near(drawn + step, pillar.position);
+				fx.Run("click undo");
+				Near(drawn, pillar.position);
+				fx.Run("click redo");
+				Near(drawn + step, pillar.position);
 			}
 			finally { Forget(d); }
 		}
