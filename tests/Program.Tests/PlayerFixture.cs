@@ -112,6 +112,17 @@ namespace Program.Tests
 			Run("wait", "message \"Inapp Load Actions(Clone)\" confirmClicked " + designId + "|1", "wait 15", "frames " + frames);
 		}
 
+		/// <summary>A blank canvas with the old tool's room 133..139 x -92..-84 (1.5 m x 2 m), drawn click by click and
+		/// closed on its first pillar.</summary>
+		public Room OldRoom()
+		{
+			OpenPlanner("2400", 0);
+			Run("click LeftToolBar/freehand_walls");
+			foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } })
+				Click(Camera.main, new Vector3(p[0], 0f, p[1]), 0, "0.##", 1, 1, 2);
+			return CreateWallPillar.Rooms.Single();
+		}
+
 		/// <summary>The top view (which also hands the plan back to the pointer tool), then some frames.</summary>
 		public void TopView(int wait = 5, int frames = 5)
 		{

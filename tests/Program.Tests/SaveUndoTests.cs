@@ -214,12 +214,8 @@ namespace Program.Tests
 				Assert.Contains("sprite=\"Lock_blue\"", fx.Screen("buttonPannel/Lock"));
 
 				// A room of the older wall tool, dragged by its floor 1.2 along x.
-				fx.OpenPlanner("2400", 0);
-				fx.Run("click LeftToolBar/freehand_walls");
-				foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } })
-					fx.Click(Camera.main, new Vector3(p[0], 0f, p[1]), 0, "0.##", 1, 1, 2);
+				Transform pillar = fx.OldRoom().pillars.First.Value.transform;
 				fx.Run("click LeftToolBar/a_pointer");
-				Transform pillar = CreateWallPillar.Rooms.Single().pillars.First.Value.transform;
 				Vector3 drawn = pillar.position, step = new Vector3(1.2f, 0f, 0f);
 				Drag(new Vector3(136.8f, 0f, -88.7f), new Vector3(138f, 0f, -88.7f));
 				Near(drawn + step, pillar.position);

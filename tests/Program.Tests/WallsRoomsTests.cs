@@ -20,15 +20,6 @@ namespace Program.Tests
 		void Click(float x, float z, int button = 0, float y = 0f) { fx.Click(Camera.main, P(x, z, y), button, "0.##", 1, 1, 2); }
 		void Drag(Vector3 a, Vector3 b) { fx.Drag(Camera.main, a, b, "0.##", 1, 1, 1, 2, 0); fx.Run("wait", "frames 2"); }
 
-		// The old tool's room 133..139 x -92..-84 (1.5 m x 2 m), drawn click by click and closed on its first pillar.
-		Room OldRoom()
-		{
-			fx.OpenPlanner("2400", 0);
-			fx.Run("click LeftToolBar/freehand_walls");
-			foreach (float[] p in new[] { new[] { 133f, -92f }, new[] { 139f, -92f }, new[] { 139f, -84f }, new[] { 133f, -84f }, new[] { 133f, -92f } }) Click(p[0], p[1]);
-			return CreateWallPillar.Rooms.Single();
-		}
-
 		static Wall WallAt(Room room, float x, float z) { return room.walls.Single(w => Near(w.Midpoint(), x, z)); }
 		static bool Near(Vector3 p, float x, float z) { return Mathf.Abs(p.x - x) < 0.05f && Mathf.Abs(p.z - z) < 0.05f; }
 		static Vector3 Flat(Transform t) { return new Vector3(t.position.x, 0f, t.position.z); }
@@ -54,7 +45,7 @@ namespace Program.Tests
 		{
 			try
 			{
-				Room room = OldRoom();
+				Room room = fx.OldRoom();
 				Assert.Equal(4, room.walls.Count);
 				Assert.True(room.isPolygon());
 				string screen = fx.Screen();
@@ -90,7 +81,7 @@ namespace Program.Tests
 		{
 			try
 			{
-				Room room = OldRoom();
+				Room room = fx.OldRoom();
 				fx.Run("click LeftToolBar/a_pointer");
 				Drag(P(136, -88), P(137.2f, -88));
 				Assert.Equal(134.2f, room.pillars.Min(p => p.transform.position.x), 3);
@@ -130,7 +121,7 @@ namespace Program.Tests
 		{
 			try
 			{
-				Room room = OldRoom();
+				Room room = fx.OldRoom();
 				Wall wall = WallAt(room, 136, -92);
 				fx.Run("click LeftToolBar/h_wall_opening");
 				Click(136, -92);
