@@ -10,7 +10,7 @@ public class AddBoxToRenderer : MonoBehaviour
     void Update()
     {
         // Assumes a Renderer exists; best used by exception only as GetComponent is expensive in terms of performance.
-        if (!ren) ren = gameObject.GetComponent<TextMesh>().GetComponent<Renderer>();
+        if (!ren) ren = gameObject.GetComponent<Renderer>();
 
         // Assumes this object needs a BoxCollider to be added. Again, best used only by exception.
         if (!box) 
@@ -22,10 +22,10 @@ public class AddBoxToRenderer : MonoBehaviour
             // Renderer bounds are in world space, so the centre is converted to the collider's
             // local space.
             box.center = box.transform.InverseTransformPoint(ren.bounds.center);
-            // For a uniform scale s, lossyScale.magnitude is about 1.73s, so dividing by
-            // magnitude/1.7 roughly undoes the scale. For example, scale 2 gives 3.46/1.7 ≈ 2.04.
-            // The border is then added in local units.
-            box.size = box.transform.InverseTransformDirection(ren.bounds.size / (transform.lossyScale.magnitude / 1.7f)) + Vector3.one * boxBorder;
+            // InverseTransformVector undoes rotation and per-axis scale, and each component is
+            // kept positive. The border is then added in local units.
+            Vector3 localSize = box.transform.InverseTransformVector(ren.bounds.size);
+            box.size = new Vector3(Mathf.Abs(localSize.x), Mathf.Abs(localSize.y), Mathf.Abs(localSize.z)) + Vector3.one * boxBorder;
         }
     }
 }

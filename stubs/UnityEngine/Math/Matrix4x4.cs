@@ -145,6 +145,15 @@ namespace UnityEngine
             }
         }
 
+        public Vector3 MultiplyVector(Vector3 vector)
+        {
+            Vector3 res;
+            res.x = m00 * vector.x + m01 * vector.y + m02 * vector.z;
+            res.y = m10 * vector.x + m11 * vector.y + m12 * vector.z;
+            res.z = m20 * vector.x + m21 * vector.y + m22 * vector.z;
+            return res;
+        }
+
         public Vector3 MultiplyPoint3x4(Vector3 point)
         {
             Vector3 res;
