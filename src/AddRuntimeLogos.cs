@@ -57,8 +57,8 @@ public class AddRuntimeLogos : tk2dUIBaseDemoController {
 		}
 
 		Texture2D tex = supplier.logo;
-		// The first logo creates the sprite collection with one texture slot per supplier; later
-		// logos fill slot i.
+		// The first logo creates a sprite collection with one texture slot per supplier; later
+		// logos each create their own single-sprite collection.
 		if (i == 0)
 		{
 			tk2dSpriteCollectionSize size = tk2dSpriteCollectionSize.ForTk2dCamera(Cam1);
@@ -73,7 +73,9 @@ public class AddRuntimeLogos : tk2dUIBaseDemoController {
 		}
 		else
 		{
-			spriteCollectionInstance.textures.SetValue(tex, i);	
+			spriteCollectionInstance = tk2dSpriteCollectionData.CreateFromTexture(tex, tk2dSpriteCollectionSize.ForTk2dCamera(Cam1),
+				new string[]{supplier.title}, new Rect[] { new Rect(0, 0, tex.width, tex.height) }, new Vector2[] { new Vector2(0, tex.height) });
+			spriteCollectionInstance.textures.SetValue(tex, 0);	
 		}
 		
     	 
@@ -81,7 +83,7 @@ public class AddRuntimeLogos : tk2dUIBaseDemoController {
 		go.transform.parent = spriteInstance.transform;
 		go.transform.localPosition = new Vector3(xpos, ypos, -1.75f);
 		tk2dSprite spr = go.AddComponent<tk2dSprite>();
-		spr.SetSprite(spriteCollectionInstance, i);
+		spr.SetSprite(spriteCollectionInstance, 0);
 
 		tk2dUIItem uiItem = go.AddComponent<tk2dUIItem>();
 		uiItem.isHoverEnabled = true;
