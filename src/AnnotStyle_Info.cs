@@ -156,8 +156,8 @@ public class AnnotStyle_Info : MonoBehaviour
 				gg.GetComponentInChildren<CloseAnnot>().myBuubleIcon = this.transform.gameObject;
 
 			#region USER TEXT, USER BUBBLE
-			// Only prefab numbers 4, 6 and 7 show the text field and refill it with saved text.
-			if (prefab_number == 4 || prefab_number == 6 || prefab_number == 7)
+			// Only prefab numbers 4, 5 and 6 show the text field and refill it with saved text.
+			if (prefab_number == 4 || prefab_number == 5 || prefab_number == 6)
 			{
 				gg.GetComponentInChildren<CloseAnnot>().textAlreadyEntered.gameObject.SetActive(true);
 				gg.GetComponentInChildren<UITextField>().Text = annotation_text;
@@ -325,7 +325,7 @@ public class DragMe_Annot : MonoBehaviour
 
     void OnMouseUp()
     {
-        this.transform.localPosition = scale_tool.transform.position;
+        this.transform.position = scale_tool.transform.position;
 
         #region colll update
         // Appending an empty string, then committing, makes the field re-layout after the drop.
