@@ -52,16 +52,16 @@ public class BackScan : MonoBehaviour
             backScanPannelScript.selectedBackScan = this;
             backScanPannelScript.SetRoomInfoButtonPosition();
             print ("Hitting Backscan");
-            // Stores the unsigned x and z distance from the backdrop centre to the grab point. A
+            // Stores the signed x and z offset from the backdrop centre to the grab point. A
             // coordinate that equals the centre keeps its previous value. Example: pointer x 3,
-            // backdrop x 5 gives diffrencePos.x 2.
+            // backdrop x 5 gives diffrencePos.x -2.
             if (mouseWorldPos.x > this.transform.position.x)
             {
                 diffrencePos.x = mouseWorldPos.x - this.transform.position.x;
             }
             else if (mouseWorldPos.x < this.transform.position.x)
             {
-                diffrencePos.x = this.transform.position.x - mouseWorldPos.x;
+                diffrencePos.x = mouseWorldPos.x - this.transform.position.x;
             }
 
             if (mouseWorldPos.z > this.transform.position.z)
@@ -70,7 +70,7 @@ public class BackScan : MonoBehaviour
             }
             else if (mouseWorldPos.z < this.transform.position.z)
             {
-                diffrencePos.z = this.transform.position.z - mouseWorldPos.z;
+                diffrencePos.z = mouseWorldPos.z - this.transform.position.z;
             }
         }
 
@@ -98,17 +98,21 @@ public class BackScan : MonoBehaviour
                 RaycastHit hit;
                 Ray raycast = mousePointer.newGlobalCam.ScreenPointToRay(Input.mousePosition);
                 bool bHit = Physics.Raycast(raycast, out hit, 1000.0f);
+                if (!bHit)
+                {
+                    return;
+                }
                 mouseWorldPos = hit.point;
 
-                // The stored distance is re-signed by which side of the centre the pointer is on
-                // now. Example: pointer x 7, backdrop x 5, distance 2 gives new x 5.
+                // The stored signed offset is subtracted from the pointer position.
+                // Example: pointer x 7, backdrop x 5, offset 2 gives new x 5.
                 if (mouseWorldPos.x > this.transform.position.x)
                 {
                     mouseoffsetPos.x = mouseWorldPos.x - diffrencePos.x;
                 }
                 else if (mouseWorldPos.x < this.transform.position.x)
                 {
-                    mouseoffsetPos.x = mouseWorldPos.x + diffrencePos.x;
+                    mouseoffsetPos.x = mouseWorldPos.x - diffrencePos.x;
                 }
 
                 if (mouseWorldPos.z > this.transform.position.z)
@@ -117,7 +121,7 @@ public class BackScan : MonoBehaviour
                 }
                 else if (mouseWorldPos.z < this.transform.position.z)
                 {
-                    mouseoffsetPos.z = diffrencePos.z + mouseWorldPos.z;
+                    mouseoffsetPos.z = mouseWorldPos.z - diffrencePos.z;
                 }
                 if (mouseoffsetPos.x != 0 && mouseoffsetPos.z != 0)
                 {

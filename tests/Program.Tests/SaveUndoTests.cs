@@ -303,6 +303,10 @@ namespace Program.Tests
 				Vector3 start = scan.position;
 				Drag(start, start + new Vector3(2f, 0f, 1f));
 				Assert.NotEqual(start, scan.position);
+				// Grabbed off its centre, it keeps that offset, also when one step takes the pointer past the centre.
+				Vector3 at = scan.position;
+				Drag(at + new Vector3(1f, 0f, 0f), at + new Vector3(-2f, 0f, 0f));
+				Near(at + new Vector3(-3f, 0f, 0f), scan.position);
 				Vector3 moved = scan.position;
 				fx.Host.Click(GameObject.Find("mainCamera").GetComponent<BackScanPannel>().info);
 				fx.Run("type BackScanPanel/MeasureMenu/Width 10", "type BackScanPanel/MeasureMenu/Height 5", "click BackScanPanel/MeasureMenu/Apply");
