@@ -179,6 +179,8 @@ public class Camera2D : MonoBehaviour
     {
         if (Camera.main.orthographic)
         {
+            desiredDistance = Camera.main.orthographicSize;
+            currentDistance = desiredDistance;
             desiredDistance -= 1f * Time.deltaTime * zoomRate * Mathf.Abs(desiredDistance);
             desiredDistance = Mathf.Clamp(desiredDistance, minDistance, maxDistance);
             print("Clamped  desired distance  in " + desiredDistance);
@@ -202,6 +204,8 @@ public class Camera2D : MonoBehaviour
     {
         if (Camera.main.orthographic)
         {
+            desiredDistance = Camera.main.orthographicSize;
+            currentDistance = desiredDistance;
             desiredDistance -= -1f * Time.deltaTime * zoomRate * Mathf.Abs(desiredDistance);
             desiredDistance = Mathf.Clamp(desiredDistance, minDistance, maxDistance);
             currentDistance = Mathf.Lerp(currentDistance, desiredDistance, Time.deltaTime * zoomDampening);
