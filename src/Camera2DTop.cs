@@ -216,10 +216,10 @@ public class Camera2DTop : MonoBehaviour
     {
         if(mousePointer.guiCamera!=null && mousePointer.guiCamera.GetComponent<clicker>()!=null)
         {
-            // Here the lock applies whenever a preview camera exists, active or not, at any scale
+            // Here the lock applies whenever an active preview camera exists, at any scale
             // other than "Fit to Page"; it is skipped entirely when the GUI camera or clicker is
             // missing.
-            if (mousePointer.guiCamera.GetComponent<clicker>().ScreenShotCamera != null && mousePointer.guiCamera.GetComponent<clicker>().GetCurrentPrintSettings().paperScale != "Fit to Page")
+            if (mousePointer.guiCamera.GetComponent<clicker>().ScreenShotCamera != null && mousePointer.guiCamera.GetComponent<clicker>().ScreenShotCamera.gameObject.activeSelf && mousePointer.guiCamera.GetComponent<clicker>().GetCurrentPrintSettings().paperScale != "Fit to Page")
             {
                 return;
             }
