@@ -212,8 +212,9 @@ public class Camera3D2 : MonoBehaviour
             //改变相机距离物体的位置
             desiredDistance -= 1 * Time.deltaTime * zoomRate * Mathf.Abs(desiredDistance);
             desiredDistance = Mathf.Clamp(desiredDistance, minDistance, maxDistance);
+            float lastDistance = currentDistance;
             currentDistance = Mathf.Lerp(currentDistance, desiredDistance, Time.deltaTime * zoomDampening);
-            this.transform.Translate(new Vector3(0, 0, 1) * currentDistance);
+            this.transform.Translate(new Vector3(0, 0, 1) * (lastDistance - currentDistance));
         }
     }
 
@@ -232,7 +233,7 @@ public class Camera3D2 : MonoBehaviour
 
             position = transform.position;
 
-            Vector3 offset = rotation * new Vector3(currentDistance, 0, 0) + targetOffset;
+            Vector3 offset = rotation * new Vector3(0, 0, currentDistance) + targetOffset;
 
             Vector3 targetPos = target.position - offset;
 
