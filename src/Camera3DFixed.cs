@@ -188,5 +188,10 @@ public class Camera3DFixed : MonoBehaviour
         Vector3 camTranPos = new Vector3(25.904f, 8.78f, 15.223f);
         Camera.main.transform.rotation = Quaternion.Euler(48.009f, 0.6895f, 0);
         Camera.main.transform.position = camTranPos;
+        rotation = Camera.main.transform.rotation;
+        currentRotation = rotation;
+        desiredRotation = rotation;
+        xDeg = 0.6895f;
+        yDeg = 48.009f;
     }
 }
