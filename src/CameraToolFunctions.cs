@@ -71,7 +71,7 @@ public class CameraToolFunctions : MonoBehaviour {
 			StoredawakeName=thisUiItem.GetComponent<tk2dClippedSprite>().CurrentSprite.name;			
 			storeSpriteNameONce=true;
 		}
-		currentName=active_sprite.CurrentSprite.name;
+		if(!active_sprite.CurrentSprite.name.Contains("-hover")) currentName=active_sprite.CurrentSprite.name;
 		awakeSprite=active_sprite.CurrentSprite;
 		// Skips the swap if already on a hover sprite, to avoid names like "x-hover-hover".
 		if(!active_sprite.CurrentSprite.name.Contains("-hover")){
