@@ -1354,6 +1354,7 @@ public class CreateWallPillar : MonoBehaviour
 		List<Room> list = DetectWallCollision.currentlySelected.RoomsList();
 		if (list.Count > 1)
 		{
+			CreateWallPillar.snapOnOff = flag;
 			return;
 		}
 		ConfigStatics.PrintIt(list.Count);
