@@ -64,6 +64,11 @@ public class Panel_editphotodetails : MonoBehaviour {
 		yield return www.SendWebRequest();
 		string jsonString = www.downloadHandler.text;
 		PhotoActions pa = JsonUtility.FromJson<PhotoActions>(jsonString);
+		if (pa == null)
+		{
+			UI_Error.instance.Show ("ERROR", www.error, false);
+			yield break;
+		}
 
 		if (pa.responseCode == "success") 
 		{
