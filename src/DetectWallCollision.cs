@@ -707,7 +707,7 @@ public class DetectWallCollision : MonoBehaviour {
 			if (col != null) {
 				Wall w = col.transform.root.GetComponent<Wall> ();
 				if (CheckWall2 (thisW, w) != 0) {
-					c.Add (erasedFrom);
+					c.Add (collidesWith.IndexOf (col));
 					erasedFrom++;
 				} else {
 					var mainWall = w.MainWall.GetComponent<DetectWallCollision> ();
@@ -717,7 +717,7 @@ public class DetectWallCollision : MonoBehaviour {
 					if (Mathf.Abs (thisW.WallFront.position.x - mainWall.lastMouseOverPosition.x) <= OFFSET2) {
 						if (Mathf.Abs (thisW.WallFront.position.z - mainWall.lastMouseOverPosition.z) <= OFFSET2) {
 							isLiesOn = true;
-							c.Add (erasedFrom);
+							c.Add (collidesWith.IndexOf (col));
 							erasedFrom++;
 							detected = w;
 							continue;
@@ -725,7 +725,7 @@ public class DetectWallCollision : MonoBehaviour {
 					}
 					if (lieson (thisW.WallFront, w)) {
 						isLiesOn = true;
-						c.Add (erasedFrom);
+						c.Add (collidesWith.IndexOf (col));
 						erasedFrom++;
 						detected = w;
 					}
@@ -774,14 +774,14 @@ public class DetectWallCollision : MonoBehaviour {
 			if (col != null) {
 				Wall w = col.transform.root.GetComponent<Wall> ();
 				if (CheckWall2 (thisW, w) != 0) {
-					c.Add (erasedFrom);
+					c.Add (collidesWith.IndexOf (col));
 					erasedFrom++;
 				} else {
 					var mainWall = w.MainWall.GetComponent<DetectWallCollision> ();
 					if (Mathf.Abs (thisW.WallBack.position.x - mainWall.lastMouseOverPosition.x) <= OFFSET2) {
 						if (Mathf.Abs (thisW.WallBack.position.z - mainWall.lastMouseOverPosition.z) <= OFFSET2) {
 							isLiesOn = true;
-							c.Add (erasedFrom);
+							c.Add (collidesWith.IndexOf (col));
 							erasedFrom++;
 							detected = w;
 							continue;
@@ -789,7 +789,7 @@ public class DetectWallCollision : MonoBehaviour {
 					}
 					if (lieson (thisW.WallBack, w)) {
 						isLiesOn = true;
-						c.Add (erasedFrom);
+						c.Add (collidesWith.IndexOf (col));
 						erasedFrom++;
 						detected = w;
 					}
