@@ -73,6 +73,7 @@ public partial class DrawLine76 : MonoBehaviour
        Color[] colorArray = singleTexture.GetPixels();
         
         texture.SetPixels(colorArray);
+        texture.Apply();
         
         return texture;
     }
