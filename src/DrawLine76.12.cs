@@ -54,12 +54,14 @@ public partial class DrawLine76 : MonoBehaviour
         // findLinePoint returning Vector3.zero is read as "no existing point", so a start at the
         // origin is always added as a new point.
         Vector3 tempSnapPoint = findLinePoint(newCurrentPoint);
+        bool startAdded = false;
         if (tempSnapPoint != Vector3.zero)
         {
             newCurrentPoint = tempSnapPoint;
         }
         else
         {
+            startAdded = true;
             linePointContainer.Add(newCurrentPoint);
             // addFlag is kept so the zero-length undo below knows whether a pillar object was
             // added for this start point.
@@ -138,14 +140,17 @@ public partial class DrawLine76 : MonoBehaviour
                 GameObject cube1 = (GameObject)cubeList[cubeList.Count - 1];
                 GameObject.Destroy(cube1);
                 cubeList.RemoveAt(cubeList.Count - 1);
-                if (addFlag == -1 && dianObjectList.Count > 0)
+                if (startAdded && addFlag == -1 && dianObjectList.Count > 0)
                 {
                     GameObject dianObject = (GameObject)dianObjectList[dianObjectList.Count - 1];
                     GameObject.Destroy(dianObject);
                     dianObjectList.RemoveAt(dianObjectList.Count - 1);
                     dianList.RemoveAt(dianList.Count - 1);
                 }
-                linePointContainer.RemoveAt(linePointContainer.Count - 1);
+                if (startAdded)
+                {
+                    linePointContainer.RemoveAt(linePointContainer.Count - 1);
+                }
                 return;
             }
 
