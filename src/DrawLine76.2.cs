@@ -183,49 +183,49 @@ public partial class DrawLine76 : MonoBehaviour
 
     #region 操作窗口确认框相关
     //这是确保操作窗口可以体现在窗口中间
-    Rect caoZuoWindow1 = new Rect((Screen.width - 200) / 2 - 95, Screen.height / 2 - 90, 190, 180);
+    Rect caoZuoWindow1;
     /// <summary>
     /// The window is centred on x = (W - 200) / 2, half its width to each side. With W = 1280 that
     /// is 440 - 112 = 328, so it spans 328..553.
     /// </summary>
-    Rect caoZuoWindow2 = new Rect((Screen.width - 200) / 2 - 112, Screen.height / 2 - 155, 225, 310);
-    Rect caoZuoWindow3 = new Rect((Screen.width - 200) / 2 - 112, Screen.height / 2 - 170, 225, 345);
+    Rect caoZuoWindow2;
+    Rect caoZuoWindow3;
 
     //上传窗口
-    Rect uploadWindow = ToolsDraw.getRealRect(new Rect(259, 233, 240, 180));
+    Rect uploadWindow;
     //设计库设计友情推荐窗口
-    Rect recommendWindow = ToolsDraw.getRealRect(new Rect(345, 233, 240, 180));
+    Rect recommendWindow;
 
     #endregion
 
     //上传设计，国家省份列表
-    Rect provinceWindow = ToolsDraw.getRealRect(new Rect(214, 120, 500, 220));
+    Rect provinceWindow;
     //上传设计，国家省份列表
-    Rect cityWindow = ToolsDraw.getRealRect(new Rect(214, 120, 500, 250));
+    Rect cityWindow;
     private ArrayList cityList = new ArrayList();
 
     //激活窗口
-    Rect jhWindow = new Rect((Screen.width - 200) / 2 - 120, Screen.height / 2 - 50, 240, 100);
+    Rect jhWindow;
     //激活码
     private string jihuoma_num = string.Empty;
 
     private ArrayList carList = new ArrayList();
     //主窗口
-    Rect companyListWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+    Rect companyListWindow;
     //帮助窗口2维
-    Rect helpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+    Rect helpWindow;
    
     //帮助窗口3维
-    Rect Help3dWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+    Rect Help3dWindow;
    
     //绘制帮助实现操作窗口
-    Rect drawHelpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+    Rect drawHelpWindow;
     //看房说明
-    Rect myHelpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+    Rect myHelpWindow;
     //等待窗口
-    Rect waitWindow = new Rect((Screen.width - 200) / 2 - 194, Screen.height / 2 - 72, 388, 144);
+    Rect waitWindow;
     //提示更新的窗口
-    Rect waitUpdateWindow = ToolsDraw.getRealRect(new Rect(344, 298, 240, 100));
+    Rect waitUpdateWindow;
     //设计库设计列表
     private ArrayList ybjList = new ArrayList();
     //业态名称
@@ -247,9 +247,9 @@ public partial class DrawLine76 : MonoBehaviour
     private Hashtable cubeTextureSizeTable = new Hashtable();
 
     /// <summary>
-    /// Covers the whole screen as measured when the component is created.
+    /// Covers the whole screen as measured when the component starts.
     /// </summary>
-    private Rect modalWindow = new Rect(0, 0, Screen.width, Screen.height);//modal窗口
+    private Rect modalWindow;//modal窗口
 
     //图片列表
     private Hashtable listPic = new Hashtable();
@@ -341,6 +341,22 @@ public partial class DrawLine76 : MonoBehaviour
 
     void Start()
     {
+        caoZuoWindow1 = new Rect((Screen.width - 200) / 2 - 95, Screen.height / 2 - 90, 190, 180);
+        caoZuoWindow2 = new Rect((Screen.width - 200) / 2 - 112, Screen.height / 2 - 155, 225, 310);
+        caoZuoWindow3 = new Rect((Screen.width - 200) / 2 - 112, Screen.height / 2 - 170, 225, 345);
+        uploadWindow = ToolsDraw.getRealRect(new Rect(259, 233, 240, 180));
+        recommendWindow = ToolsDraw.getRealRect(new Rect(345, 233, 240, 180));
+        provinceWindow = ToolsDraw.getRealRect(new Rect(214, 120, 500, 220));
+        cityWindow = ToolsDraw.getRealRect(new Rect(214, 120, 500, 250));
+        jhWindow = new Rect((Screen.width - 200) / 2 - 120, Screen.height / 2 - 50, 240, 100);
+        companyListWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+        helpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+        Help3dWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+        drawHelpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+        myHelpWindow = ToolsDraw.getRealRect(new Rect(164, 70, 600, 500));
+        waitWindow = new Rect((Screen.width - 200) / 2 - 194, Screen.height / 2 - 72, 388, 144);
+        waitUpdateWindow = ToolsDraw.getRealRect(new Rect(344, 298, 240, 100));
+        modalWindow = new Rect(0, 0, Screen.width, Screen.height);
         // Both panel scripts are looked up on the GUI camera. This throws if mousePointer or its
         // guiCamera is not assigned when Start runs.
         productInfoPanelScript = mousePointer.guiCamera.GetComponent<productInfopannel>();
