@@ -37,6 +37,7 @@ public partial class DrawLine76 : MonoBehaviour
                 // The hit object's name is stored so the drag and release branches keep acting on
                 // what was pressed, even when the cursor later passes over something else.
                 currentFocusObject = go.name;
+                cleanCreate = true;
                 //For Pillar mouseDown
                 if (operateMode.Equals("moveMode") && currentFocusObject.Equals("Sphere"))
                 {
@@ -499,15 +500,17 @@ public partial class DrawLine76 : MonoBehaviour
                         oblerexTest = GridFramework.Extensions.Align.Rectangular.AlignVector3(CreateWallPillar.grid,
                                                                                                                         lastPosition, currentSphereObj.transform.lossyScale);
                     }
-                    anVec = new Vector3(oblerexTest.x, anVec.y, oblerexTest.z);
+                    Vector3 alignedVec = new Vector3(oblerexTest.x, anVec.y, oblerexTest.z);
                     // With ifUP, a release inside the grid cell of an existing point takes that
                     // point exactly.
-                    lastPosition = GetClosestGridPoint(lastPosition, newCurrentPoint, true);
+                    Vector3 closestVec = GetClosestGridPoint(lastPosition, newCurrentPoint, true);
 
                     if (CreateWallPillar.StraightVertexTool)
                     {
-                        anVec = SetStraightPillarPosition(newCurrentPoint, lastPosition, anVec);
+                        alignedVec = SetStraightPillarPosition(newCurrentPoint, lastPosition, alignedVec);
+                        closestVec = lastPosition;
                     }
+                    lastPosition = closestVec != lastPosition ? closestVec : alignedVec;
 
                     try
                     {

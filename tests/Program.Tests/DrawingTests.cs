@@ -116,6 +116,19 @@ namespace Program.Tests
 			Assert.Equal(139f, hidden.GetComponent<MeshFilter>().mesh.bounds.center.x, 2);
 		}
 
+		// A press on a wall where the nearest point is its end (the pillar a click has just split it at) splits nothing,
+		// and leaves the tool drawing: the next drag makes a wall to where it is released.
+		[Fact]
+		public void P5_APressOnAWallsEndSplitsNothingAndTheNextDragStillDraws()
+		{
+			Plan();
+			Room();
+			Click(138.4f, -90);
+			Click(138.4f, -89.7f);
+			Drag(134, -88, 137, -88);
+			Assert.EndsWith("134,-88 137,-88", Points);
+		}
+
 		[Fact]
 		public void P5_ClearAllAsksThenEmptiesThePlan()
 		{
