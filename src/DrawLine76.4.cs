@@ -83,13 +83,13 @@ public partial class DrawLine76 : MonoBehaviour
 	/// </summary>
 	Vector3 SetStraightPillarPosition(Vector3 startPoint, Vector3 CurrrentMousePos, Vector3 snappedPos){
 
-		// Both distances compare coordinate magnitudes. z is also rounded to 3 decimals, away from
+		// Both distances compare signed coordinate differences. z is also rounded to 3 decimals, away from
 		// zero, before it is compared.
-		float snappedDistancx = Mathf.Abs( Mathf.Abs(startPoint.x) - Mathf.Abs(CurrrentMousePos.x)); 
+		float snappedDistancx = Mathf.Abs( startPoint.x - CurrrentMousePos.x); 
 
 		snappedDistancx = Mathf.Abs(snappedDistancx);
 
-		float snappedDistancz = Mathf.Abs( (float)Math.Round( startPoint.z, 3, MidpointRounding.AwayFromZero ) ) - Mathf.Abs( (float)Math.Round( CurrrentMousePos.z, 3, MidpointRounding.AwayFromZero ) ); 
+		float snappedDistancz = (float)Math.Round( startPoint.z, 3, MidpointRounding.AwayFromZero ) - (float)Math.Round( CurrrentMousePos.z, 3, MidpointRounding.AwayFromZero ); 
 
 		snappedDistancz = Mathf.Abs(snappedDistancz);
 
