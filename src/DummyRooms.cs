@@ -362,6 +362,8 @@ public class DummyRooms {
 	public bool CreateFloor()
 	{
 		GameObject.Destroy(this.floor);
+		this.floor = null;
+		this.floorCube = null;
 
 		if(this.isPolygon())
 		{
