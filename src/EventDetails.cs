@@ -307,7 +307,7 @@ public class EventDetails {
 			break;
 
 			case "rotate":
-				UndoScene.RecordEvent("pannel", "rotate", typeof(weltaNor.Product), mousePointer.guiCamera.GetComponent<productInfopannel>().selectedGo, new ExtraInfo(
+				UndoScene.RecordEvent("pannel", "rotate", typeof(weltaNor.Product), product, new ExtraInfo(
 				new ProductInfo(product.transform.localEulerAngles, product.transform.position, "rotate")), !isUndoEvent);
 				product.transform.localEulerAngles = pinfo.objRotation;
 				product.transform.position = pinfo.objPos;
@@ -521,7 +521,7 @@ public class EventDetails {
 		}
 		foreach(Material mat in pinfo.matTexturelst)
 		{
-			mat.SetTexture(0, texture);
+			mat.mainTexture = texture;
 			p.GetComponent<dragSceneItems>().materialTextureList[mat] = pinfo.attributeTexturePath;
 			if(mousePointer.guiCamera.GetComponent<productInfopannel>().selectedGo == p && pinfo.attributeDrpDownObj != null)
 			{
