@@ -207,7 +207,10 @@ public class Floor : MonoBehaviour
 					if (myRoom.pillars.Contains (hit.collider.GetComponent<Pillar> ())) {
 						continue;
 					}
-					// Add throws if one pillar is hit by two walls, since the key already exists.
+					// A pillar hit by two walls keeps the end pillars of the first wall that hit it.
+					if (intersectingPillars.ContainsKey (hit.collider.GetComponent<Pillar> ())) {
+						continue;
+					}
 					intersectingPillars.Add (hit.collider.GetComponent<Pillar> (), new List<Pillar> ());
 					intersectingPillars [hit.collider.GetComponent<Pillar> ()].Add (backCollider.GetComponent<Pillar> ());
 					intersectingPillars [hit.collider.GetComponent<Pillar> ()].Add (frontCollider.GetComponent<Pillar> ());
