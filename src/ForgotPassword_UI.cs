@@ -61,6 +61,11 @@ public class ForgotPassword_UI : MonoBehaviour
         www.chunkedTransfer = false;
         yield return www.SendWebRequest();
         Debug.Log(www.error);
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            _message.text = "Request failed, please try again";
+            yield break;
+        }
         string jsonString = www.downloadHandler.text;
         ForgotUsername_password_JsonData fg = JsonUtility.FromJson<ForgotUsername_password_JsonData>(jsonString);
         _message.text = fg.result.userForgotUsername;
