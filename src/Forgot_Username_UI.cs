@@ -58,6 +58,11 @@ public class ForgotUsername_UI : MonoBehaviour
         www.chunkedTransfer = false;
         yield return www.SendWebRequest();
         Debug.Log(www.error);
+        if (www.isNetworkError || www.isHttpError)
+        {
+            _message.text = "Something went wrong, please try again";
+            yield break;
+        }
         string jsonString = www.downloadHandler.text;
         ForgotUsername_password_JsonData fg = JsonUtility.FromJson<ForgotUsername_password_JsonData>(jsonString);
         _message.text = fg.result.userForgotUsername;
