@@ -68,7 +68,7 @@ public class ImageDownloaderScript : MonoBehaviour {
 		string suggestedFileName = "idaptimage";
 		WSAPickerLocationId startLocation = WSAPickerLocationId.DocumentsLibrary;
 		var fileTypeDictionary = new List<KeyValuePair<string, IList<string>>>();
-		fileTypeDictionary.Add(new KeyValuePair<string, IList<string>>("Text Files", new List<string> { ".txt" }));
+		fileTypeDictionary.Add(new KeyValuePair<string, IList<string>>("Image Files", new List<string> { ".png", ".jpg" }));
 
 
 		
