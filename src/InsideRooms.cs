@@ -35,10 +35,10 @@ public class InsideRooms
     public Room CheckRoomCompletelyInsideAnotherRoom(Room childRoom)
     {
         // Returns the first match in CreateWallPillar.Rooms order, or null if none. The child room
-        // itself is not excluded here.
+        // itself is skipped.
         foreach (Room parentRoom in CreateWallPillar.Rooms)
         {
-            if (No2PillarsExist(parentRoom, childRoom) && (InsideRoom(parentRoom, childRoom) == true))
+            if ((parentRoom != childRoom) && No2PillarsExist(parentRoom, childRoom) && (InsideRoom(parentRoom, childRoom) == true))
             {
                 return parentRoom;
             }
