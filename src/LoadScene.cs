@@ -182,12 +182,12 @@ public class LoadScene: MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(www1.Trim()+"?p="+DateTime.Now.Millisecond);
         www.chunkedTransfer = false;
 
-        // A failed request only prints the error. Nothing is rebuilt, and isLoadComplete stays
-        // false, so CheckLoadComplete never hides the loading screen from this path.
+        // A failed request prints the error and hides the loading screen. Nothing is rebuilt.
         yield return www.SendWebRequest();
         if (www.error != null)
         {
             print(www.error);
+            ShowLoadingScreen(false);
         }
         else
         {
@@ -1218,6 +1218,12 @@ public class LoadScene: MonoBehaviour
         www.chunkedTransfer = false;
 
         yield return www.SendWebRequest();
+        if (www.error != null)
+        {
+            print(www.error);
+            ShowLoadingScreen(false);
+            yield break;
+        }
 
 		ApisXML.Response currentResponse = (ApisXML.Response)serializer.Deserialize(new StringReader(www.downloadHandler.text));
         if (currentResponse.result)
@@ -1604,9 +1610,9 @@ public class LoadScene: MonoBehaviour
                     toLoadCubeList.Add((GameObject)mousePointer.newGlobalCam.GetComponent<DrawLine76>().cubeList[x]);
                 }
             }
-            // The loop runs over the cube count, and allSavedWall is indexed with the same i. When
-            // there are more cubes than saved walls, the indexing at allSavedWall[i] throws.
-            for (int i = 0; i < toLoadCubeList.Count; i++)
+            // The loop runs over the shorter of the cube list and allSavedWall, since both are
+            // indexed with the same i.
+            for (int i = 0; i < toLoadCubeList.Count && i < currentScene.allSavedWall.Count; i++)
 
             {
 				if (currentScene.allSavedWall.Count < 1)
@@ -1868,9 +1874,9 @@ public class LoadScene: MonoBehaviour
 
 
             SetProductsNew(wallnewObj, saveRoom.cartProductsList, "Outer", wallnewObj.gameObject);
-            // saveRoom.ceiling is dereferenced without a check. A saved room with no ceiling
-            // throws here.
-            SetProductsNew(wallnewObj, saveRoom.ceiling.cartProductsList, "Outer", wallnewObj.gameObject);
+            // A saved room with no ceiling has no ceiling products to add.
+            if (saveRoom.ceiling != null)
+                SetProductsNew(wallnewObj, saveRoom.ceiling.cartProductsList, "Outer", wallnewObj.gameObject);
 
 
         }
