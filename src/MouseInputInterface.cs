@@ -34,9 +34,9 @@ public class MouseInputInterface : MonoBehaviour {
                 Vector3 objWorldPos = Camera.main.WorldToScreenPoint(heldObject.position);
                 Vector3 objMousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, objWorldPos.z));
                 //获取鼠标位置于物体中心的偏移
-                Vector3 offset = heldObject.position - objMousePos;
+                Vector3 offset = objMousePos - heldObject.position;
                 // ScreenToWorldPoint(objWorldPos) gives back the object's own position, and offset
-                // is its position minus the mouse point, so newPos lands on the mouse point at the
+                // is the mouse point minus its position, so newPos lands on the mouse point at the
                 // object's depth. The grab offset is not kept, so the object snaps its centre to
                 // the cursor.
                 Vector3 newPos = Camera.main.ScreenToWorldPoint(objWorldPos) + offset;
