@@ -82,6 +82,11 @@ public class Panel_assignadesign_UI : MonoBehaviour
         yield return www.SendWebRequest();
 
         Debug.Log(www.error);
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            UI_Error.instance.Show("Network Error", www.error, true);
+            yield break;
+        }
         Debug.Log("JSON DATA== : " + www.downloadHandler.text);
 
         AssignDesign.RootObject data = JsonUtility.FromJson<AssignDesign.RootObject>(www.downloadHandler.text);
