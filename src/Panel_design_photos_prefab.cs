@@ -231,7 +231,7 @@ public class Panel_design_photos_prefab : MonoBehaviour
 
         DesignResponse_JSONData res = JsonUtility.FromJson<DesignResponse_JSONData>(jsonString);
 
-        if (res.responseCode == "success")
+        if (res != null && res.responseCode == "success")
         {
             DesignResult d = res.result[0];
 
@@ -271,7 +271,7 @@ public class Panel_design_photos_prefab : MonoBehaviour
 
         DesignResponse_JSONData res = JsonUtility.FromJson<DesignResponse_JSONData>(jsonString);
 
-        if (res.responseCode == "success")
+        if (res != null && res.responseCode == "success")
         {
             DesignResult d = res.result[0];
 
