@@ -144,11 +144,15 @@ public class Panel_myshareddesign_prefab : MonoBehaviour
         var www = UnityWebRequest.Post(UI_ConfigAPI_Scripts.importSharingDesign, form);
         www.chunkedTransfer = false;
         yield return www.SendWebRequest();
-        // This coroutine does not check for transport errors before parsing. On a failed request
-        // the body may be empty and res may be null.
+        // Transport errors and an empty body are reported before the reply is read.
         string jsonResponseString = www.downloadHandler.text;
         Debug.Log("jsonResponseString : " + jsonResponseString);
-        DesignResponse_JSONData res = JsonUtility.FromJson<DesignResponse_JSONData>(jsonResponseString);
+        DesignResponse_JSONData res = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<DesignResponse_JSONData>(jsonResponseString) : null;
+        if (res == null)
+        {
+            UI_Error.instance.Show("Response Error", string.IsNullOrEmpty(www.error) ? "Empty response" : www.error, false);
+            yield break;
+        }
         if (res.responseCode == "success")
         {
             UI_Error.instance.Show(res.responseCode.ToUpper(), "The\u200B \u200Bselected\u200B \u200Bdesign\u200B \u200Bhas\u200B \u200Bbeen\u200B \u200Bsuccessfully\u200B \u200Bimported\u200B \u200Binto\u200B \u200Bthe\u200B \u200B‘My\u200B \u200BDesigns’\u200B \u200Blist.  \n " + res.result[0]._design_id + "\n" + res.result[0]._message, false);
@@ -422,7 +426,12 @@ public class Panel_PhotoListprefab : MonoBehaviour
         Debug.Log(www.error);
         Debug.Log("JSON DATA : " + www.downloadHandler.text);
         string jsonResponseString = www.downloadHandler.text;
-        RootObject data = JsonUtility.FromJson<RootObject>(jsonResponseString);
+        RootObject data = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<RootObject>(jsonResponseString) : null;
+        if (data == null)
+        {
+            UI_Error.instance.Show("Response Error", string.IsNullOrEmpty(www.error) ? "Empty response" : www.error, false);
+            yield break;
+        }
 
         string response = data.responseCode;
         if (response == "success")
@@ -501,7 +510,12 @@ public class Panel_ShareDesign : MonoBehaviour
         Debug.Log(www.error);
         Debug.Log("JSON DATA : " + www.downloadHandler.text);
 
-        SharingDesign.RootObject data = JsonUtility.FromJson<SharingDesign.RootObject>(jsonResponseString);
+        SharingDesign.RootObject data = string.IsNullOrEmpty(www.error) ? JsonUtility.FromJson<SharingDesign.RootObject>(jsonResponseString) : null;
+        if (data == null)
+        {
+            UI_Error.instance.Show("Response Error", string.IsNullOrEmpty(www.error) ? "Empty response" : www.error, false);
+            yield break;
+        }
 
         string response = data.responseCode;
         if (response == "success")
