@@ -317,7 +317,7 @@ public string WallResetMeasurement(float distance)
             // Multiplying and dividing by 100 leaves the value unchanged; it is still feet.
             float ConvertedInches = ((ConvertedFeet * 100) / 100);
 
-            string[] FinalNumbers = ConvertedInches.ToString().Split('.');
+            string[] FinalNumbers = ConvertedInches.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
             int newNumber = 0;
             if (FinalNumbers.Length > 1)
             {
