@@ -88,10 +88,15 @@ public class ProductInfoPopup : MonoBehaviour
         yield return www1.SendWebRequest();
         Debug.Log(www1.url);
         ConfigStatics.PrintIt("productinfopopup", www1.url.Trim(new char[] { '\n', '\r', ' ' }));
-        // The texture is taken without checking the request result.
+        // The texture is taken only when the request succeeded.
+        if (www1.isNetworkError || www1.isHttpError)
+        {
+            yield break;
+        }
         texture = ((DownloadHandlerTexture)www1.downloadHandler).texture;
         ConfigStatics.PrintIt("productinfopopup", xmlparserScript.productImageSprite);
         xmlparserScript.productImageSprite.texture = texture;
+        xmlparserScript.productImageSprite.ForceBuild();
     }
 
 }
