@@ -36,8 +36,11 @@ public class productTextureList : MonoBehaviour
     public void createThumbSelf(tk2dUIItem clickedItem)
     {
 
-        // This uses productPannelScript before the null check below, so Awake must already have
-        // found it.
+        // The panel is looked up here when Awake could not find it yet.
+        if (productPannelScript == null)
+        {
+            productPannelScript = mousePointer.guiCamera.GetComponent<productInfopannel>();
+        }
         productPannelScript.selectedDropDownBtn = clickedItem;
         if (thisSavedtexure != null)
         {
