@@ -97,9 +97,9 @@ public class RightToolFunctions : MonoBehaviour
                     }
                 }
             }
-            // The newly clicked sprite becomes the current one, but it is not coloured on this
-            // path.
+            // The newly clicked sprite becomes the current one; the caller colours it.
             aa = clickedSprite;
+            storedName = awakeName;
         }
         else
         {
