@@ -986,7 +986,8 @@ public class Room : System.Object
 		}
 		// Projecting the summed cross products on the plane normal of the first three vertices
 		// gives twice the area; Abs removes the dependence on winding.
-		float res = Vector3.Dot(total, unit_normal(v[0], v[1], v[2]));
+		Vector3 n = unit_normal(v[0], v[1], v[2]);
+		float res = float.IsNaN(n.x) ? total.magnitude : Vector3.Dot(total, n);
 		return Mathf.Abs(res / 2);
 	}
 
@@ -1028,7 +1029,9 @@ public class Room : System.Object
 				i++;
 			}
 		}
-		float res = Vector3.Dot(total, unit_normal(v[0], v[1], v[2]));
+		total = total + Vector3.Cross(v[0], Vi);
+		Vector3 n = unit_normal(v[0], v[1], v[2]);
+		float res = float.IsNaN(n.x) ? total.magnitude : Vector3.Dot(total, n);
 		return Mathf.Abs(res / 2);
 	}
 
@@ -1051,7 +1054,7 @@ public class Room : System.Object
 		float detY = det(m2);
 		float detZ = det(m3);
 		// If the first three points are collinear all three determinants are zero and this divides
-		// by zero, giving a NaN normal and area.
+		// by zero, giving a NaN normal; the area methods then use the length of the summed cross products.
 		float o = Mathf.Sqrt(Mathf.Pow(detX, 2) + Mathf.Pow(detY, 2) + Mathf.Pow(detZ, 2));
 		return new Vector3(detX / o, detY / o, detZ / o);
 	}
@@ -2034,9 +2037,9 @@ public class Room : System.Object
 		int index = FindCorrectBFSPath(correctPillars, sourcePillar);
 		if (index > -1)
 		{
-			// FindCorrectBFSPath indexes the filtered list but the result is read from the
-			// unfiltered list; the two only line up when no path was filtered out.
-			return ListFromLinkedlist(allPossiblePaths[index]);
+			// FindCorrectBFSPath indexes the filtered list, so the result is read from that
+			// same list.
+			return correctPillars[index];
 		}
 		return null;
 	}
