@@ -51,9 +51,9 @@ public class RotateAll : MonoBehaviour
     }
     void setForwardAxis()
     {
-        fwd[0] = wallBack.TransformDirection(wallBack.right);
-        fwd[1] = wallBack.TransformDirection(wallBack.forward);
-        fwd[2] = wallBack.TransformDirection(wallBack.up);
+        fwd[0] = wallBack.right;
+        fwd[1] = wallBack.forward;
+        fwd[2] = wallBack.up;
         // A collider within 0.1 of backScale along fwd[0] makes x the forward axis; otherwise z is
         // used.
         if (Physics.Raycast(backScale.position, fwd[0], 0.1f))
