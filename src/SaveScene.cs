@@ -925,6 +925,9 @@ public class SaveScene : MonoBehaviour
 	public void StoreRooms ()
 	{
 		currentScene.room = new List<SaveXML.SaveRoom> ();
+		foreach (Room r in CreateWallPillar.RoomsMaster)
+			foreach (Wall w in r.walls)
+				w.isParsed = false;
 		foreach (Room r in CreateWallPillar.RoomsMaster) {
 			if (CreateWallPillar.DeletedRooms.Contains (r)) {
 				continue;
@@ -1302,14 +1305,17 @@ public class SaveScene : MonoBehaviour
 		// Chunked transfer is turned off so the form is sent with a fixed length.
 		www.chunkedTransfer = false;
 		yield return www.SendWebRequest (); 
+		if (www.isNetworkError || www.isHttpError) {
+			gameObject.GetComponent<LoadScene> ().ShowLoadingScreen (false);
+			StartCoroutine (this.GetComponent<clicker> ().ShowResponsePopup (www.error));
+			yield break;
+		}
 		string output = www.downloadHandler.text;
 		ConfigStatics.PrintIt("save",output);
 
 		XmlSerializer xmlDes = new XmlSerializer (typeof(ApisXML.Response));
 		StringReader stringReader = new StringReader (www.downloadHandler.text);
-		// The reply is parsed as ApisXML.Response without checking www for errors first; a network
-		// failure surfaces here as a deserialization exception and the coroutine stops before the
-		// loading screen is hidden.
+		// The reply is parsed as ApisXML.Response once the request has completed without errors.
 		ApisXML.Response x = (ApisXML.Response)xmlDes.Deserialize (stringReader);
 
 
@@ -1354,6 +1360,11 @@ public class SaveScene : MonoBehaviour
 		www.chunkedTransfer = false;
 
 		yield return www.SendWebRequest ();
+		if (www.isNetworkError || www.isHttpError) {
+			gameObject.GetComponent<LoadScene> ().ShowLoadingScreen (false);
+			StartCoroutine (this.GetComponent<clicker> ().ShowResponsePopup (www.error));
+			yield break;
+		}
 		string output = www.downloadHandler.text;
 		Debug.Log (output);
 		XmlSerializer xmlDes = new XmlSerializer (typeof(ApisXML.Response));
