@@ -653,7 +653,7 @@ public class ScreenManager : MonoBehaviour
         _dashBoardHeading.text = "TEMPLATE SELECTION";
         _screenManagerInstance._lastScreen = _screenManagerInstance._selectedScreen;
         _screenManagerInstance._selectedScreen = ScreenManager.ScreenName.TemplateSelection;
-        _templateDesign.SetActive(true);
+        _templateSelection.SetActive(true);
     }
     public void Open_AddNewClient()
     {
