@@ -28,4 +28,9 @@ public class SendMessage : MonoBehaviour
 	{
 		go.SendMessage("SetActiveSprite", null);
 	}
+
+	private void OnDisable()
+	{
+		onDisable();
+	}
 }
