@@ -38,8 +38,8 @@ public class shareScreenShot : MonoBehaviour
 	private void createScreenShot()
 	{
 		_Gamesave.sevetry = true;
-		// Switches the menu to Save, so these new buttons bind to the save handler when enabled.
-		sendmessageMain.buttonMenuName = "Save";
+		// Switches the menu to Share, so these new buttons bind to the share handler when enabled.
+		sendmessageMain.buttonMenuName = "Share";
 		DropDownScript.RemoveMenu();
 		DropDownScript.buttonPlaceWorld = (DropDownScript.ShareButton).transform.position;
 		DropDownScript.TextMeshPlaceWorld = (DropDownScript.ShareText).transform.position;
