@@ -38,6 +38,8 @@ public class SharingCentre_UI : MonoBehaviour
         ResetAll_MenuEffect();
         // The old rows are cleared before the new request starts, so rows from the other tab never
         // mix into the fresh list.
+        StopCoroutine("DisplayData_MySharedDesign");
+        StopCoroutine("DisplayData_SharedWithMe");
         EmptyContainer();
         switch (btnIndex)
         {
