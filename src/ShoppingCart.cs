@@ -211,10 +211,9 @@ public class ShoppingCart : MonoBehaviour {
                     // convertUnit expects.
                     dimension = this.convertAllDimensions(convertFrom, convertTo, dimension, fraction);
                 }
-                // Metric dimensions are multiplied by price directly. Whether that unit is metres
-                // or millimetres depends on convertUnit, which works in millimetres for imperial
-                // input.
-                pricePerUnit = price * dimension.x;
+                // Metric dimensions are in millimetres, the unit convertUnit works in, so each is
+                // divided by 1000 to give metres before it is multiplied by price.
+                pricePerUnit = price * (dimension.x / 1000f);
                 break;
             case "per_square_meter":
                 convertTo = "mt";
@@ -223,7 +222,7 @@ public class ShoppingCart : MonoBehaviour {
                     convertFrom = "imperial";
                     dimension = this.convertAllDimensions(convertFrom, convertTo, dimension, fraction);
                 }
-                pricePerUnit = price * (dimension.x * dimension.y);
+                pricePerUnit = price * (dimension.x / 1000f) * (dimension.y / 1000f);
                 break;
             case "per_item":
                 pricePerUnit = price * qty;
