@@ -22,9 +22,9 @@ public class ShowToolTip : MonoBehaviour {
 			// Only colliders tagged TrimTitle3D get hover handling; every other hit is skipped.
 			if(hit.collider.tag=="TrimTitle3D"){
 				if(lastCollider!=null){
-					// The mouse-out call goes to the collider just hit, not to the stored
-					// lastCollider.
-					hit.collider.GetComponent<Title3dTrim>().onMouseOutfunc();
+					// The mouse-out call goes to the stored lastCollider before the new
+					// hit is lit.
+					lastCollider.GetComponent<Title3dTrim>().onMouseOutfunc();
 					lastCollider=null;
 				}
 				lastCollider=hit.collider.gameObject;
