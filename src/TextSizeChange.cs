@@ -191,12 +191,12 @@ public class TextSizeChange : MonoBehaviour {
 			float temp_val = 0;
 
 			if (counter == 1) {
-				temp_val = (max_line_chars - wordsl[0].Length)/2.0f;
+				temp_val = Mathf.Max(0f, (max_line_chars - wordsl[0].Length)/2.0f);
 
 				string temp_str_lft = new string (space_str, Mathf.FloorToInt(temp_val));
 				string temp_str_rgth = new string (space_str, Mathf.CeilToInt(temp_val));
 
-				final_str = final_str + temp_str_lft + wordsl [0] + temp_str_rgth;
+				final_str = final_str + temp_str_lft + wordsl [0] + temp_str_rgth + " \n\r ";
 			} else if (str_in.Trim().Length < Mathf.FloorToInt(max_line_chars*0.5f)) {
 				final_str = final_str + str_in.Trim (' ') + " \n\r ";
 			} else {
