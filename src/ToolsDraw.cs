@@ -636,7 +636,7 @@ public class ToolsDraw :MonoBehaviour {
 
                 if(isInHuiLu2(center1, arr2)){
                     GameObject qiangXian = GameObject.CreatePrimitive(PrimitiveType.Cube);
-                    qiangXian.GetComponent<Renderer>().material.color = new Color32 (216, 216, 216, 1);
+                    qiangXian.GetComponent<Renderer>().material.color = new Color32 (216, 216, 216, 255);
                     qiangXian.GetComponent<Renderer>().material.mainTexture = imgQiangXingLine;
 
                     qiangXian.layer = 17;
@@ -674,7 +674,7 @@ public class ToolsDraw :MonoBehaviour {
 
                 if(isInHuiLu2(center2, arr2)){
                     GameObject qiangXian = GameObject.CreatePrimitive(PrimitiveType.Cube);
-                    qiangXian.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 1);
+                    qiangXian.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 255);
                     qiangXian.GetComponent<Renderer>().material.mainTexture = imgQiangXingLine;
 
                     qiangXian.GetComponent<Renderer>().material.SetFloat("_Glossiness", 0.6f);
@@ -711,7 +711,7 @@ public class ToolsDraw :MonoBehaviour {
             distance2 = Vector3.Distance (arrTemp [0], arrTemp [1]);
             Vector3 centerpoint = new Vector3 ((arrTemp [0].x + arrTemp [1].x) / 2, (arrTemp [0].y + arrTemp [1].y) / 2, (arrTemp [0].z + arrTemp [1].z) / 2);
             GameObject qiangXian = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            qiangXian.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 1);
+            qiangXian.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 255);
             qiangXian.GetComponent<Renderer>().material.mainTexture = imgQiangXingLine;
 
             qiangXian.GetComponent<Renderer>().material.SetFloat("_Glossiness", 0.6f);
@@ -739,7 +739,7 @@ public class ToolsDraw :MonoBehaviour {
             distance2 = Vector3.Distance(arrTemp[2], arrTemp[3]);
             Vector3 center3 = new Vector3((arrTemp[2].x +arrTemp[3].x)/2, (arrTemp[2].y + arrTemp[3].y)/2, (arrTemp[2].z +arrTemp[3].z)/2);
             GameObject qiangXian2 = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            qiangXian2.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 1);
+            qiangXian2.GetComponent<Renderer>().material.color = new Color32 (186, 186, 186, 255);
             qiangXian2.GetComponent<Renderer>().material.mainTexture = imgQiangXingLine;
 
             qiangXian2.GetComponent<Renderer>().material.SetFloat("_Glossiness", 0.6f);
