@@ -741,9 +741,8 @@ public class Wall : MonoBehaviour
 		points[1] = -mousePointer.gridCam.GetComponent<ActivateTools>().objMeasurementDirection.transform.right;
 		points[2] = mousePointer.gridCam.GetComponent<ActivateTools>().objMeasurementDirection.transform.forward;
 		points[3] = -mousePointer.gridCam.GetComponent<ActivateTools>().objMeasurementDirection.transform.forward;
-		// At most three hits fit here though four rays are cast; a fourth hit off this wall would
-		// overflow the array.
-		RaycastHit[] nHits = new RaycastHit[3];
+		// One slot per ray cast, so every ray may record a hit off this wall.
+		RaycastHit[] nHits = new RaycastHit[4];
 		int nhitCount = 0;
 		currentDimension.GetComponent<Collider>().enabled = true;
 		for (int i = 0; i < points.Length; i++)
@@ -779,7 +778,7 @@ public class Wall : MonoBehaviour
 
 			for (int i = 0; i < nhitCount; i++)
 			{
-				if (nHits[i].collider.transform.root.GetComponent<Wall>().mainWall.GetComponent<Collider>().bounds.Intersects(mainWall.GetComponent<Collider>().bounds))
+				if (currentPointsCount < 2 && nHits[i].collider.transform.root.GetComponent<Wall>().mainWall.GetComponent<Collider>().bounds.Intersects(mainWall.GetComponent<Collider>().bounds))
 				{
 					if (wallBack.GetComponent<Pillar>().wallObj.Contains(nHits[i].collider.transform.root.GetComponent<Wall>()))
 					{
@@ -2179,8 +2178,8 @@ public class Wall : MonoBehaviour
 
 			frontTextureMat = thumb;
 			frontProduct = thisProduct;
-			// thisProduct is read here without a null check, unlike the checks just above.
-			PlaceTexture(frontTexture, thumb, isfrontmatTransparent, thisProduct.is_transparent,true);
+			// thisProduct may be null, as the checks just above allow.
+			PlaceTexture(frontTexture, thumb, isfrontmatTransparent, thisProduct != null && thisProduct.is_transparent,true);
 		}
 		else
 		{// for back texture
@@ -2197,7 +2196,7 @@ public class Wall : MonoBehaviour
 
 			backTextureMat = thumb;
 			backProduct = thisProduct;
-			PlaceTexture(backTexture, thumb, isbackmatTransparent, thisProduct.is_transparent,false);
+			PlaceTexture(backTexture, thumb, isbackmatTransparent, thisProduct != null && thisProduct.is_transparent,false);
 		}
 	}
 
@@ -2327,7 +2326,7 @@ public class Wall : MonoBehaviour
             float slidervalue = 0f;
             if(productInfopannel.measurementUnit == "in")
             {
-                string[] wallRealDimfloat = wallSize.ToString().Split(".".ToCharArray());
+                string[] wallRealDimfloat = wallSize.ToString().Split(".'".ToCharArray());
                 float inches = float.Parse(wallRealDimfloat[0]);
                 float feet = 0f;
                 if (wallRealDimfloat.Length > 1)
