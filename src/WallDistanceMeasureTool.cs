@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -253,7 +254,7 @@ public class WallDistanceMeasureTool : MonoBehaviour
     public void FindFloor()
     {
         RaycastHit hit1;
-        Physics.Raycast(transform.position, Vector3.down, out hit1, floorCastMask);
+        Physics.Raycast(transform.position, Vector3.down, out hit1, Mathf.Infinity, floorCastMask);
         if (hit1.collider != null)
         {
             if (hit1.collider.tag == "Floor")
@@ -451,7 +452,7 @@ public class WallDistanceMeasureTool : MonoBehaviour
             float TwoDigitPrecision = valueInInch * 100f;
             float WholeNumber1 = (float)TwoDigitPrecision / 100f;
 
-            string[] seperator = WholeNumber1.ToString().Split('.');
+            string[] seperator = WholeNumber1.ToString(CultureInfo.InvariantCulture).Split('.');
             int intlocal=0;
             if (seperator.Length>1)
             {
