@@ -147,7 +147,7 @@ public class WallOpening : MonoBehaviour
 	{	
 		
 		Vector3[]  forwardstemp = new Vector3[3] {Vector3.zero,Vector3.zero,Vector3.zero};
-		forwardstemp [0] = back.TransformDirection(back.right);
+		forwardstemp [0] = back.right;
 		forwardstemp [1] = back.TransformDirection(back.forward);
 		forwardstemp [2] = back.TransformDirection(back.up);
 
@@ -403,7 +403,7 @@ public class WallOpening : MonoBehaviour
 			{
 				// Metres are shown with exactly three decimals. For example, 1.5 gives "1.500m",
 				// and a whole 2 has no '.' so it falls back to "2.000m".
-				string result = System.Math.Round (wallOpeningLength, 3, MidpointRounding.AwayFromZero).ToString();
+				string result = System.Math.Round (wallOpeningLength, 3, MidpointRounding.AwayFromZero).ToString(System.Globalization.CultureInfo.InvariantCulture);
 				string[] splitResult = result.Split('.');
 				string last = "000";
 				if(splitResult.Length > 1)
@@ -420,7 +420,7 @@ public class WallOpening : MonoBehaviour
 				// 3.37, which shows as 3'3".
 				float wallOpeningLengthInMeasurement = wallOpeningLength*3.28084f;
 				float newWallOpeningLengthInMeasurement = wallOpeningLengthInMeasurement*100/100;
-				string temp = newWallOpeningLengthInMeasurement.ToString();
+				string temp = newWallOpeningLengthInMeasurement.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				string[] tempSplit =  temp.Split('.');
 				
 				int inch = 0;
