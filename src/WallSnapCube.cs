@@ -36,7 +36,7 @@ public class WallSnapCube : MonoBehaviour
         float tempLocal = Mathf.Infinity;
 
         float localFloat = 0;
-        int tempIndex = 0;
+        int tempIndex = -1;
         while (i < hitColliders.Length)
         {
 
@@ -57,8 +57,11 @@ public class WallSnapCube : MonoBehaviour
 
         }
 
-        // If no wall is in range this returns the first collider found, and with no colliders at
-        // all the index is out of range.
+        // If no wall is in range this returns null.
+        if (tempIndex < 0)
+        {
+            return null;
+        }
         return hitColliders[tempIndex].gameObject;
 
 
