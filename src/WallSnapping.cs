@@ -1312,20 +1312,18 @@ public class WallSnapping : MonoBehaviour
             // The snap cube camera is aimed at the hit point before any projection, so the screen
             // positions computed below depend on this order.
             wallSnapCube.GetComponentInChildren<Camera>().transform.LookAt(hit2.point);
+            if (!att)
+            {
+                att = hit2.transform.GetComponent<DynamicTextureTiling>();
+            }
             // Face data comes from the wall's texture tiling. Without it no face can be matched,
             // so faceIndex and the triangle lists stay as they were.
-            if (att.faceUnwrapData == null)
+            if (att == null || att.faceUnwrapData == null)
             {// determines wether the texture materian missing on the wall.
                 return;
             }
             Vector3 HitPoint = hit2.point;
             AutoTextureTiling attHelper = hit2.transform.GetComponent<AutoTextureTiling>();
-            if (!att)
-            {
-                att = hit2.transform.GetComponent<DynamicTextureTiling>();
-                if (att == null)
-                { return; }
-            }
             for (int faceCounter = 0; faceCounter < att.faceUnwrapData.Length; faceCounter++)
             {
                 for (int triCounter = 0; triCounter < att.faceUnwrapData[faceCounter].Triangles.Length; triCounter += 3)
@@ -1380,7 +1378,7 @@ public class WallSnapping : MonoBehaviour
                         else
                         {
                             // Without the wall snap ray, the point is moved to the closest point
-                            // on the wall collider before it is projected through the global
+                            // on the wall collider before it is projected through the snap cube
                             // camera.
                             Vector3 nearestVertice = hit2.collider.ClosestPoint(hitPos.point);
                             Vector3 NearestPointOnVertice = hit2.collider.ClosestPointOnBounds(hitPos.point);
@@ -1389,7 +1387,7 @@ public class WallSnapping : MonoBehaviour
                             // Here the triangle lists are refreshed before the containment test,
                             // using whatever faceIndex held at that moment.
                             SetSelectedTrianglesFor(att);
-                            if (IsScreenPointInTriangle(p1, p2, p3, mousePointer.newGlobalCam.WorldToScreenPoint(nearestVertice)))
+                            if (IsScreenPointInTriangle(p1, p2, p3, wallSnapCube.GetComponentInChildren<Camera>().WorldToScreenPoint(nearestVertice)))
                             {
                                 faceIndex = faceCounter;
                                 foundFace = true;
