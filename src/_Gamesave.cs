@@ -88,6 +88,7 @@ public class _Gamesave : MonoBehaviour
             // FindObjectsOfType returns only active objects, so inactive pillars are not saved.
             bodies = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
             bodynew.Clear();
+            pillarList.Clear();
 
             foreach (GameObject body in bodies)
             {
@@ -245,6 +246,11 @@ public class _Gamesave : MonoBehaviour
         UnityWebRequest w = UnityWebRequest.Post("http://planner-host.example/mockup/planner/save_player_data.php?", form);
         w.chunkedTransfer = false;
         yield return w.SendWebRequest();
+
+        if (w.error != null)
+        {
+            Debug.LogError("Save upload error: " + w.error);
+        }
     }
     /// <summary>
     /// UTF8Encoding.GetString does not strip a leading byte order mark. It stays in the string as
