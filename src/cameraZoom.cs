@@ -224,9 +224,9 @@ public class cameraZoom : MonoBehaviour {
 
                 for (int i = 0; i < annotControllerScript.createdBubbleList.Count; i++)
                 {
-                    // The bubbles use scaleInfoFactor from the previous zoom, because it is only
-                    // recomputed in the block below. They are drawn 0.1 smaller than the gizmos.
-                    annotControllerScript.createdBubbleList[i].transform.localScale = scaleInfoFactor - new Vector3(0.1f, 0.1f, 0.1f);
+                    // The bubbles use the gizmo ratio for the current zoom. They are drawn 0.1
+                    // smaller than the gizmos.
+                    annotControllerScript.createdBubbleList[i].transform.localScale = Vector3.one * (thiscamera.orthographicSize / cameraSize) - new Vector3(0.1f, 0.1f, 0.1f);
                 }
             }
             
@@ -834,7 +834,7 @@ public class cameraZoom : MonoBehaviour {
                                 _printScale = 65.25f;
                                 break;
                             case "1:200":
-                                _printScale = 131.5f;
+                                _printScale = 130.5f;
                                 break;
                         }
                     }
