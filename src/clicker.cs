@@ -539,10 +539,24 @@ public class clicker : MonoBehaviour
         yield return w.SendWebRequest();
         ConfigStatics.PrintIt("clicker", w.downloadHandler.text);
         XmlSerializer serializer = new XmlSerializer(typeof(ApisXML.Response));
-        ApisXML.Response iXML = (ApisXML.Response)serializer.Deserialize(XmlReader.Create(new StringReader(w.downloadHandler.text)));
+        ApisXML.Response iXML = null;
+        try
+        {
+            iXML = (ApisXML.Response)serializer.Deserialize(XmlReader.Create(new StringReader(w.downloadHandler.text)));
+        }
+        catch (Exception)
+        {
+        }
         ConfigStatics.PrintIt(w.downloadHandler.text);
         GetComponent<LoadScene>().ShowLoadingScreen(false);
-        StartCoroutine(ShowResponsePopup(iXML.message));
+        if (iXML != null)
+        {
+            StartCoroutine(ShowResponsePopup(iXML.message));
+        }
+        else if (w.error != null)
+        {
+            StartCoroutine(ShowResponsePopup(w.error));
+        }
     }
 
 
@@ -783,15 +797,29 @@ public class clicker : MonoBehaviour
 		www.chunkedTransfer = false;
 		yield return www.SendWebRequest();
 		XmlSerializer serializer = new XmlSerializer (typeof(ApisXML.Response));
-		ApisXML.Response iXML = (ApisXML.Response)serializer.Deserialize (XmlReader.Create (new StringReader (www.downloadHandler.text)));
+		ApisXML.Response iXML = null;
+		try
+		{
+			iXML = (ApisXML.Response)serializer.Deserialize (XmlReader.Create (new StringReader (www.downloadHandler.text)));
+		}
+		catch (Exception)
+		{
+		}
 		// The email popup closes only on success. The server message is shown either way.
-		if (iXML.result)
+		if (iXML != null && iXML.result)
 		{
 			CloseEmailDesignAsPopup ();
 		}
 		ConfigStatics.PrintIt( www.downloadHandler.text );
 		GetComponent<LoadScene>().ShowLoadingScreen(false);
-		StartCoroutine (ShowResponsePopup (iXML.message));
+		if (iXML != null)
+		{
+			StartCoroutine (ShowResponsePopup (iXML.message));
+		}
+		else if (www.error != null)
+		{
+			StartCoroutine (ShowResponsePopup (www.error));
+		}
 	}
 
 	void SendasImage ()
@@ -1338,10 +1366,19 @@ public class clicker : MonoBehaviour
         yield return 0;
         ThisCamera.enabled = true;
         ResetCameraZoomLevel (cameraZoomVal);
-        // The result is computed here but PrintToFileApi always runs, so ConfirmFitToPagePrint is
-        // never reached from this path.
+        // When the chosen scale overflows the paper, the user is asked to confirm a fit-to-page
+        // print instead of printing straight away.
         bool isFitToPage = ForceFitToPage(currentPrintSettings, imageSize);
-        StartCoroutine (PrintToFileApi (currentPrintSettings, imageSize.x, imageSize.y));
+        if (isFitToPage)
+        {
+            currentSavedPrintSettings = currentPrintSettings;
+            printImageSizeInMt = imageSize;
+            ConfirmFitToPagePrint();
+        }
+        else
+        {
+            StartCoroutine (PrintToFileApi (currentPrintSettings, imageSize.x, imageSize.y));
+        }
 		// Resets visibility right after starting the upload. PrintToFileApi's own HD capture then
 		// runs before its first yield, so it sees the print state first.
 		ResetCurrentPrintSettings (currentPrintSettings);
@@ -1391,7 +1428,9 @@ public class clicker : MonoBehaviour
 		// Forces fit-to-page on the saved settings. PrintToFileApi then replaces this with the
 		// computed 1:N label.
 		currentSavedPrintSettings.paperScale = "Fit to Page";
+		ApplyCurrentPrintSettings (currentSavedPrintSettings);
         StartCoroutine(PrintToFileApi(currentSavedPrintSettings, printImageSizeInMt.x, printImageSizeInMt.y));
+		ResetCurrentPrintSettings (currentSavedPrintSettings);
 	}
 
 	public void ConfirmFitToPageCancelClick()
@@ -1766,9 +1805,27 @@ public class clicker : MonoBehaviour
             print(www1.error);
             Debug.Log(www1.downloadHandler.text);
             serializer = new XmlSerializer(typeof(ApisXML.Response));
-            // The reply must be valid ApisXML.Response XML. A non-XML body makes Deserialize throw
-            // and leaves the loading screen showing.
-            ApisXML.Response iXML = (ApisXML.Response)serializer.Deserialize(XmlReader.Create(new StringReader(www1.downloadHandler.text)));
+            // The reply must be valid ApisXML.Response XML. A non-XML body ends the upload and
+            // hides the loading screen.
+            ApisXML.Response iXML = null;
+            try
+            {
+                iXML = (ApisXML.Response)serializer.Deserialize(XmlReader.Create(new StringReader(www1.downloadHandler.text)));
+            }
+            catch (Exception)
+            {
+            }
+            if (iXML == null)
+            {
+                if (www1.error != null)
+                {
+                    StartCoroutine(ShowResponsePopup(www1.error));
+                }
+                HideScreenShotImage ();
+                ((BoxCollider)mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>()).enabled=false;
+                GetComponent<LoadScene>().ShowLoadingScreen(false);
+                yield break;
+            }
             StartCoroutine(ShowResponsePopup(iXML.message));
             print("msg  " + iXML.message);
             print("msg  " + iXML.pdfUrl);

@@ -154,6 +154,12 @@ namespace Start
 				cube.SetActive(false);
 				c.cornerCubes.Add(cube);
 			}
+			// The question that a print at a scale too large for the paper asks: print fit to page instead, or not.
+			GameObject confirm = Popup("ConfirmPrintPopup", gui);
+			c.confirmPrintDialogBox = confirm;
+			c.confirmPrintTextMesh = Make("ConfirmText", confirm.transform, Vector3.zero, GuiLayer, typeof(TextMesh), typeof(TextSizeChange)).GetComponent<TextMesh>();
+			ToolButton("Ok", confirm.transform, new Vector3(1f, -1f, 0f), gui, "ConfirmFitToPageOKClick");
+			ToolButton("Cancel", confirm.transform, new Vector3(2f, -1f, 0f), gui, "ConfirmFitToPageCancelClick");
 		}
 
 		// The back scan panel: size fields (metres, or feet with inch drop-downs), apply, rotate, lock, hide, the

@@ -262,6 +262,14 @@ namespace Program.Tests
 				Assert.Contains("<paper_scale>1:50</paper_scale>", log);
 				Assert.Contains("<plan_title>Loft apartment</plan_title>", log);
 				Assert.Contains("<products>\n    <id>2101</id>", log.Replace("\r", ""));
+				// At 1:20 the plan does not fit on A4: the print asks first, and Ok prints it fit to page.
+				log = fx.Logged("click TopRightBar/print", "click PrintFieldsPopup/Next", "wait 3", "choose PrinterPopup/DropDownsContainer/Paper_Size_DropDown 0",
+					"choose PrinterPopup/DropDownsContainer/Scale_DropDown_MM 1", "click PrinterPopup/PrintButton", "wait");
+				Assert.DoesNotContain("<paper_size>", log);
+				log = fx.Logged("click ConfirmPrintPopup/Ok", "wait", "frames 20");
+				Assert.Equal("Your print is ready.", Response);
+				Assert.Contains("<paper_size>A4</paper_size>", log);
+				Assert.Contains("<paper_scale>1:30 (approximately)</paper_scale>", log);
 			}
 			finally { Forget(d); }
 		}
