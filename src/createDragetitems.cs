@@ -973,9 +973,8 @@ public class createDragetitems : MonoBehaviour {
 
                 if (thisProduct.snapto == string.Empty)  // to keep the obj above floor if it not ment to be snapped to floor/ceiling/wall
                 {
-                    // This reads productInRoom.floor. If productInRoom has not been set for this
-                    // item, it is null here.
-                    itemCreated.transform.position = new Vector3(itemCreated.transform.position.x, dragsceneScript.productInRoom.floor.transform.position.y + ConfigStatics.FLOOR_PRODUCT_OFFSET + AboveFloorCalc(dragsceneScript, thisProduct), itemCreated.transform.position.z);
+                    // This reads the y of the floor that was hit.
+                    itemCreated.transform.position = new Vector3(itemCreated.transform.position.x, hit1.collider.gameObject.transform.position.y + ConfigStatics.FLOOR_PRODUCT_OFFSET + AboveFloorCalc(dragsceneScript, thisProduct), itemCreated.transform.position.z);
                 }
 
             }
@@ -1130,7 +1129,10 @@ public class createDragetitems : MonoBehaviour {
     {
         foreach (GameObject obj in createdObjList)
         {
-            obj.GetComponent<dragSceneItems>().myNumber.transform.localScale = scaleFactor;
+            if (obj.GetComponent<dragSceneItems>().myNumber != null)
+            {
+                obj.GetComponent<dragSceneItems>().myNumber.transform.localScale = scaleFactor;
+            }
         }
     }
 
