@@ -12,7 +12,7 @@ public class demoApiScript : MonoBehaviour
 {
 
 	public TextMesh dummyText;
-	string xmlText;
+	string xmlText = string.Empty;
 
 	void Start()
 	{
@@ -85,8 +85,8 @@ public class demoApiScript : MonoBehaviour
 		WWWForm form = new WWWForm();
 		form.AddField("title", title);
 		form.AddField("xml", xmlText);
-		// The space inside the URL path goes out as given.
-		UnityWebRequest www1 = UnityWebRequest.Get(ConfigStatics.serverIP+"webservice2/SendMailToInvite /design_id/" + LoadScene.currentDesign.designId.ToString());
+		// The design id is sent in the design_id path segment.
+		UnityWebRequest www1 = UnityWebRequest.Get(ConfigStatics.serverIP+"webservice2/SendMailToInvite/design_id/" + LoadScene.currentDesign.designId.ToString());
 		www1.chunkedTransfer = false;
 		yield return www1.SendWebRequest();
 
