@@ -47,11 +47,11 @@ public class diplayinfo : MonoBehaviour
 			objRect.height = 40;
 			objRect.width = 250;
 			// WorldToScreenPoint has y growing upward while GUI rects have y growing downward, so
-			// y is taken as it stands.
+			// y is flipped against the screen height.
 			Vector3 pos = cam.WorldToScreenPoint(refrance_position.transform.position);
 		
 			objRect.x = pos.x;	
-			objRect.y = pos.y;
+			objRect.y = Screen.height - pos.y;
 			
 			// The name is drawn directly; textureToDisplay is set but not used for the label.
 			GUI.Label(objRect, gameObject.name, s_tyle);
