@@ -151,9 +151,9 @@ public class dragSceneItems : MonoBehaviour
             {
                 mouseoffsetPos.z = diffrencePos.z + mouseWorldPos.z;
             }
-            // A zero offset on either axis is treated as no usable hit, so the item does not move
-            // to the world origin when the raycast misses and hit.point is zero.
-            if (mouseoffsetPos.x != 0 && mouseoffsetPos.z != 0)
+            // A missed raycast, or a zero offset on either axis, is treated as no usable hit, so
+            // the item does not move to the world origin when the raycast misses and hit.point is zero.
+            if (hit.collider != null && mouseoffsetPos.x != 0 && mouseoffsetPos.z != 0)
             {
                 if (DrawLine76.currentCameraMode != "3D")
                 {
@@ -201,7 +201,7 @@ public class dragSceneItems : MonoBehaviour
                                 {
                                     onDownWalHitVector.y = onDownWalHitVector.y + onDownWalDrgDiffPos.y;
                                 }
-                                hitPoint = hitwall.point;
+                                hitPoint = onDownWalHitVector;
                             }
                             if (ifMoveVertical)
                             {
@@ -392,7 +392,7 @@ public class dragSceneItems : MonoBehaviour
                 }
                 if (productInfoScript.multipleProductParent.transform.parent == transform)
                 {
-                    productInfoScript.multipleProductParent.transform.parent = ar[0];
+                    productInfoScript.multipleProductParent.transform.parent = null;
                 }
             }
             else
