@@ -144,8 +144,8 @@ public class dropDown : MonoBehaviour {
 		else{
 			float y = -1.50f*irr;
 			generateRightSprite(y,recivedimage);
-			// The counter is never reset in this class, so thumbnails from later calls continue
-			// below the earlier rows.
+			// The counter is reset only by removeimages, so thumbnails from later calls continue
+			// below the earlier rows until then.
 			irr++;
 		}
 	}
@@ -191,6 +191,7 @@ public class dropDown : MonoBehaviour {
 			ConfigStatics.PrintIt("dropdown",i);
 		}
 		imageSpriteArray.Clear();
+		irr = 0;
 		// Clearing the thumbnails rebuilds the main menu, but only when comingBack is set.
 		createMenuOnce();
 	}
