@@ -54,8 +54,9 @@ public class gridCamMovment: MonoBehaviour
             panCamera();
         }
 
-        // Only position is written here; transform.rotation is left as it is.
+        // Both position and transform.rotation are written here so the camera faces the target.
         Quaternion rotation = Quaternion.Euler(y, x, 0);
+        transform.rotation = rotation;
 		// Scroll step is 16 per wheel unit. For example, distance 10 with scroll 0.1 gives 10 -
 		// 1.6 = 8.4, held within distanceMin..distanceMax.
 		distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel") * 16, distanceMin, distanceMax);
