@@ -547,11 +547,15 @@ public class lastweld:MonoBehaviour
             verts2withTransform[i] = go[1].transform.InverseTransformPoint(verts2withTransform[i]);
         }
 
-        m3.vertices = verts1withTransform;
+        var planeVerts1 = new Vector3[verts1.Length];
+        System.Array.Copy(verts1withTransform, planeVerts1, verts1.Length);
+        m3.vertices = planeVerts1;
         m3.RecalculateBounds();
         m3.RecalculateNormals();
 
-        m4.vertices = verts2withTransform;
+        var planeVerts2 = new Vector3[verts2.Length];
+        System.Array.Copy(verts2withTransform, planeVerts2, verts2.Length);
+        m4.vertices = planeVerts2;
         m4.RecalculateBounds();
         m4.RecalculateNormals();
     }
