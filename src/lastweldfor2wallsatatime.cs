@@ -387,10 +387,10 @@ public class lastweldfor2wallsatatime : MonoBehaviour
             Vector3 B = v12;
             Vector3 C = v21;
             Vector3 D = v22;
-            // This is the 2D cross product of the two edge directions in XZ. A value of zero means
-            // the lines are parallel and never cross, so the division is avoided.
+            // This is the 2D cross product of the two edge directions in XZ. A value at or near zero,
+            // relative to the edge lengths, means the lines are parallel, so the division is avoided.
             float Q_numerator = ((C.z - D.z) * (B.x - A.x) - (C.x - D.x) * (B.z - A.z));
-            if (Q_numerator == 0f)
+            if (Mathf.Abs(Q_numerator) <= Vector3.kEpsilon * new Vector2(B.x - A.x, B.z - A.z).magnitude * new Vector2(C.x - D.x, C.z - D.z).magnitude)
             {
                 return null;
             }
