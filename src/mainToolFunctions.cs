@@ -83,9 +83,9 @@ public class mainToolFunctions : MonoBehaviour
                 currentSpriteName = storedName;
             }
 
-            // The previous button gets its stored sprite back only when its name lacks that base
-            // name. storedName then takes awakeName.
-            if (!aa.name.Contains(currentSpriteName))
+            // The previous button gets its stored sprite back only when the clicked button's name
+            // lacks that base name. storedName then takes awakeName.
+            if (!clickedSprite.name.Contains(currentSpriteName))
             {
                 aa.SetSprite(storedName);
                 awakeBool = false;

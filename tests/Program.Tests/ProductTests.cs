@@ -81,6 +81,8 @@ namespace Program.Tests
 		{
 			await OpenRoom();
 			fx.Menu("b_icon", 3, "Bedroom", "Demo Furniture", "Oak", "Oak beds");
+			// The main bar lights the menu chosen and puts back the one lit before.
+			Assert.Equal("a_structure", GameObject.Find("mainCamera/MainToolBar/a_structure").GetComponent<tk2dClippedSprite>().CurrentSprite.name);
 			Drop("Double bed", 137f, -87f);
 			dragSceneItems bed = Placed("Double bed").Single();
 			Assert.Equal(new Vector3(137f, 0f, -87f), new Vector3(bed.transform.position.x, 0f, bed.transform.position.z));
