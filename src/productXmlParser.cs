@@ -1103,6 +1103,7 @@ public class productXmlParser : MonoBehaviour
         if (!decoratetextureArray.ContainsKey(logoPath))
         {
             Texture2D texture = new Texture2D(195, 97);
+            string cacheKey = logoPath;
             decoratetextureArray.Add(logoPath, texture);
             logoPath = logoPath.Replace(" ", "%20");
             UnityWebRequest www = UnityWebRequestTexture.GetTexture(logoPath.Trim());
@@ -1112,6 +1113,7 @@ public class productXmlParser : MonoBehaviour
             {
 
                 texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
+                decoratetextureArray[cacheKey] = texture;
                 ConfigStatics.PrintIt(texture);
             }
             else
@@ -1130,12 +1132,21 @@ public class productXmlParser : MonoBehaviour
         if (!manufacturerLogoArray.ContainsKey(logoPath))
         {
             Texture2D texture = new Texture2D(195, 97);
+            string cacheKey = logoPath;
             manufacturerLogoArray.Add(logoPath, texture);
             logoPath = logoPath.Replace(" ", "%20");
             UnityWebRequest www = UnityWebRequestTexture.GetTexture(logoPath.Trim());
             www.chunkedTransfer = false;
             yield return www.SendWebRequest();
-            texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
+            if (www.error == null)
+            {
+                texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
+                manufacturerLogoArray[cacheKey] = texture;
+            }
+            else
+            {
+                manufacturerLogoArray[cacheKey] = null;
+            }
 
         }
     }
@@ -1151,7 +1162,7 @@ public class productXmlParser : MonoBehaviour
         yield return www.SendWebRequest();
         texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
         ProductImage = texture;
-        productimageArray.Add(logoPath.Trim(), texture);
+        productimageArray[logoPath.Replace("%20", " ").Trim()] = texture;
     }
 
 
@@ -1210,6 +1221,7 @@ public class productXmlParser : MonoBehaviour
             menuScrollArea.ContentLength = 5.8f; 
             menuScrollBar.thumbLength = 5.79f; 
             thumbObj.transform.localScale = new Vector3(thumbObj.transform.localScale.x, 1f, 1f);
+            ThumbParent.transform.localScale = new Vector3(thumbObj.transform.localScale.x, 1f, 1f);
         }
         else
         {
