@@ -379,6 +379,9 @@ public class productXmlParserBackup : MonoBehaviour
         List<int> addedProducts = new List<int>();
         int pId = 0;
 
+        xmlAllProducts.Clear();
+        xmlFavouriteProducts.Clear();
+
         foreach (XmlNode node in document.GetElementsByTagName("product"))
         {
             //Hacky fix for duplicate Products being present in XML LINE-900
