@@ -1475,7 +1475,7 @@ public class productInfopannel : MonoBehaviour
         {
             heightvalues = FractionSplit(updatedFloat / 25.4f);
             dragscriptFloat = heightvalues[0];
-            updatedDropFloat = convertToDecimeal(heightvalues[1]);
+            updatedDropFloat = (updatedFloat / 25.4f) - heightvalues[0];
             heightvalues[1] = updatedDropFloat;
         }
 
@@ -1635,14 +1635,13 @@ public class productInfopannel : MonoBehaviour
 
     /// <summary>
     /// Turns a size into a local scale factor. A base size of baseVal.val + baseVal.frac maps to
-    /// scale 0.545. The fraction part is divided by 10 to the power of its string length, so 0.5
-    /// ("0.5", 3 characters) becomes 0.0005. For example, base 1000 with dragFloat 500 gives 0.545
+    /// scale 0.545. The fraction part is a decimal fraction and is added as it is, so 0.5 stays
+    /// 0.5. For example, base 1000 with dragFloat 500 gives 0.545
     /// / 1000 × 500 = 0.2725.
     /// </summary>
     float updateScaleOfSelectedObj(dragSceneItems.Vector baseVal, float dragFloat, float dropDownFloat)
     {
         float baseInfo = baseVal.val + baseVal.frac;
-        dropDownFloat = dropDownFloat / (Mathf.Pow(10, (dropDownFloat.ToString()).Length));
         float toUpdate = dragFloat + dropDownFloat;
         float updatedScale = 0.0f;
         updatedScale = (0.545f / baseInfo) * toUpdate;
@@ -2565,7 +2564,7 @@ public class productInfopannel : MonoBehaviour
                     StartCoroutine(getTextureForMat(mat, title));
                 }
             }
-            if (i == 0 && dropdownIndex == 0)
+            if (i == 0 && dropdownIndex == 0 && index > -1)
             {
                 tk2dClippedSprite first = (tk2dClippedSprite)createdDropDownList[0];
                 tickOnce(first.GetComponent<tk2dUIItem>(), index);
