@@ -85,8 +85,8 @@ public class rotateGizmoOfff : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The hit field keeps its last value when a raycast misses, so a miss can leave
-	/// touchingGridBool and the selection logic working on the previous frame's collider.
+	/// When a raycast misses, no collider is hit and touchingGridBool is set to false, so it
+	/// does not keep the previous frame's value.
 	/// </summary>
 	public bool GetHitInfo()
 	{
@@ -150,6 +150,10 @@ public class rotateGizmoOfff : MonoBehaviour
 					productInfoPannelScript.selectedGo.gameObject.layer = 14;
 				}
 			}
+		}
+		else
+		{
+			touchingGridBool = false;
 		}
 		return touchingGridBool;
 	}
