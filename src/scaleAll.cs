@@ -144,8 +144,8 @@ public class scaleAll : MonoBehaviour
     void Update()
     {
         offsetMousePos = Input.mousePosition;
-        // offset is refreshed each frame to the world point under the mouse.
-        offset = Camera.main.ScreenToWorldPoint(offsetMousePos);
+        // The mouse point is given the screen depth of the grabbed handle.
+        offsetMousePos.z = screenPoint.z;
     }
     void OnMouseDown()
     {
@@ -158,8 +158,9 @@ public class scaleAll : MonoBehaviour
     void OnMouseDrag()
     {
         lastPos = transform.localPosition;
-        // Height is kept; x and z come from offset.
-        transform.position = new Vector3(offset.x, transform.position.y, offset.z);
+        // Height is kept; x and z come from the point under the mouse plus offset.
+        Vector3 curPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z)) + offset;
+        transform.position = new Vector3(curPosition.x, transform.position.y, curPosition.z);
         // Resizes only when the forward component moved.
         if (lastPos[FwdAxis] != transform.localPosition[FwdAxis])
         {
