@@ -25,7 +25,7 @@ public class scaleInZ : MonoBehaviour
         // frontScale at z 1 and a wall at z 6 with depth 2 give a face at 5, a gap of 4 and a
         // length of 8.
         bs_scaleZ = backScale.localScale.z;
-        fs_posZ = frontScale.localPosition.z;
+        fs_posZ = frontScale.position.z;
         wall3_posZ = transform.position.z;
         wall3_scaleZ = transform.localScale.z;
         wall3_scale_halfZ = wall3_scaleZ / 2;
@@ -54,9 +54,9 @@ public class scaleInZ : MonoBehaviour
         lastPos = transform.position;
         Vector3 curInBox = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
         Vector3 curScreenPoint = Camera.main.ScreenToWorldPoint(curInBox) + offset;
-        transform.localPosition = new Vector3(transform.position.x, transform.position.y, curScreenPoint.z);
+        transform.position = new Vector3(transform.position.x, transform.position.y, curScreenPoint.z);
         // Resizes only when z actually changed.
-        if (lastPos.z != transform.localPosition.z)
+        if (lastPos.z != transform.position.z)
             scaleWall();
     }
     void scaleWall()
