@@ -667,13 +667,11 @@ public class selectedMeasurePannel : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the marker only when it is attached to this line. The cast requires myParent to be a
-    /// Wall.
+    /// Moves the marker only when it is attached to this line.
     /// </summary>
     public void SetMeasureInfoButtonPosition(MeasureLine myLine)
     {
-        Wall w = (Wall)info.GetComponent<Info>().myParent;
-        if (w == myLine)
+        if (info.GetComponent<Info>().myParent == myLine)
         {
             info.transform.position = new Vector3(myLine.mainLine.position.x, 6, myLine.mainLine.position.z);
         }
