@@ -58,6 +58,7 @@ public class selectedRoomPannel : MonoBehaviour {
 
 	public tk2dSpriteFromTexture currentRoomTexureSprite;
 	public tk2dSpriteFromTexture currentCeilingTexureSprite;
+	private Texture2D ceilingThumbTexture;
 	
 	public static Texture2D currentTexture2d;
 
@@ -190,11 +191,12 @@ public class selectedRoomPannel : MonoBehaviour {
 
 		// The info menu is always shown first, so the "scale" branch below still passes through
 		// the info layout before switching to the create menu.
+		string menuToShow = current_menuName;
 		ShowInfoMenu();
 		
-		if(current_menuName=="info"){
+		if(menuToShow=="info"){
 			ShowInfoMenu();
-		}else if(current_menuName=="scale"){
+		}else if(menuToShow=="scale"){
 			ShowCreateMenu();
 		}
 
@@ -314,6 +316,10 @@ public class selectedRoomPannel : MonoBehaviour {
 
 				currentCeilingTexureSprite.gameObject.SetActive(true);
 		
+				Destroy(tempr);
+				if(ceilingThumbTexture!=null)
+					Destroy(ceilingThumbTexture);
+				ceilingThumbTexture=texture_;
 				currentCeilingTexureSprite.texture=texture_;
 				
 				currentCeilingTexureSprite.ForceBuild();
@@ -676,8 +682,8 @@ public class selectedRoomPannel : MonoBehaviour {
 				float lengthVal2;
 				float.TryParse(lengthVal,out lengthVal2);
 
-				// Inches are only added when the expanded fraction is not "0". When it is "0", the
-				// inch dropdown's value is ignored entirely and the length is whole feet only.
+				// The fraction is only added when the expanded fraction is not "0". When it is "0",
+				// only the inch dropdown's value is added to the feet.
 				if(LengthInchExpandedDropDwn.ItemList[LengthInchExpandedDropDwn.Index]!="0")
 				{
 					// Expects an "n/d" entry. An entry without '/' leaves tmpFraction with one
@@ -695,6 +701,10 @@ public class selectedRoomPannel : MonoBehaviour {
 
 					float newLen=lengthVal2+inM;
 					lengthVal2=(float)System.Math.Round(newLen,3);
+				}
+				else
+				{
+					lengthVal2=(float)System.Math.Round(lengthVal2+(val/12f),3);
 				}
 
 				float ok=((float)(lengthVal2)*304.8f);
@@ -745,6 +755,10 @@ public class selectedRoomPannel : MonoBehaviour {
 
 					float newLen=widthVal2+inM;
 					widthVal2=(float)System.Math.Round(newLen,3);
+				}
+				else
+				{
+					widthVal2=(float)System.Math.Round(widthVal2+(val/12f),3);
 				}
 				
 				float wok=((float)(widthVal2)*304.8f);
@@ -1488,9 +1502,13 @@ public class selectedRoomPannel : MonoBehaviour {
 		int wholeNum = (int)value;
 		
 		// Adding 0.5 before the int cast rounds to the nearest 64th. A value like 3.995 rounds up
-		// to frac 64, which reduces to 1/1, and since denom is then 1 only the whole number 3 is
-		// returned.
+		// to frac 64, which is carried into the whole number, so 4 is returned.
 		int frac = (int)((Math.Abs(value) - Math.Abs(wholeNum))*denom + .5 );
+		if (frac == denom)
+		{
+			wholeNum += (value < 0) ? -1 : 1;
+			frac = 0;
+		}
 
 		// Stops once frac is odd or denom reaches 1. If frac is 0 the loop halves denom down to 1,
 		// so an exact whole number falls through to the single-item return.
