@@ -827,7 +827,7 @@ public class selectedWallPannel : MonoBehaviour {
 	}
 	public void SetWallInfoButtonPosition (Wall myWall) {
 
-		Wall infoParent=(Wall)info.GetComponent<Info>().myParent;
+		Wall infoParent=info.GetComponent<Info>().myParent as Wall;
 		
 		if (infoParent == myWall) {
 
