@@ -109,11 +109,12 @@ public class sendmessageMain : MonoBehaviour
 		for (int i = 0; i < topCategories.Length; i++)
 		{
 			// Any button with a type set, not only a top category, gets the main handler unless it
-			// is Favourite; the one handler can therefore be added twice.
+			// is Favourite; any earlier subscription of it is removed first so it is held once.
 			if (topCategories[i] == base.gameObject.name || thisType != null)
 			{
 				if (ThisButtonName != "Favourite")
 				{
+					mainButton.OnRelease -= sendMainMessage1;
 					mainButton.OnRelease += sendMainMessage1;
 				}
 				break;
