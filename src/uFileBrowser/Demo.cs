@@ -51,6 +51,7 @@ public class Demo : MonoBehaviour {
 			}else {
 				www =UnityWebRequest.Post(ConfigStatics.serverIP + "/webservice2/index?callback=uploadLogo&user_id=" + InAppBrowserActions.userID, form);
 			}
+			www.chunkedTransfer = false;
 			print (www.url);
 
 			StartCoroutine (SubmitForm (www));
