@@ -501,11 +501,13 @@ public class LoginProductParser : MonoBehaviour {
         UnityWebRequest www1 = UnityWebRequest.Get(encodedurl);
         www1.chunkedTransfer = false;
         yield return www1.SendWebRequest();
+        bool requestFailed = www1.isNetworkError || www1.isHttpError;
 
         xml = www1.downloadHandler.text;
         ConfigStatics.PrintIt("productxmlparser", xml);
         // Deserialize throws on malformed or empty XML, and the loading image then stays visible.
-        iXML = (selvitoXML)serializer.Deserialize(new StringReader(xml));
+        if (!requestFailed)
+            iXML = (selvitoXML)serializer.Deserialize(new StringReader(xml));
         screenManagerScript.staticLoadingImage.SetActive(false);
         www1.Dispose();
         www1 = null;
@@ -518,7 +520,7 @@ public class LoginProductParser : MonoBehaviour {
 
             ConfigStatics.user_id = id;
         }
-        else
+        else if (iXML != null)
         {
             ConfigStatics.user_id = iXML.user_id;
         }
