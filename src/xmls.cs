@@ -9,7 +9,7 @@ public class xmls : MonoBehaviour {
 
 	void Start()
 	{
-		string path = "http://localhost/xml/savedt.xml";
+		string path = Path.Combine(Application.persistentDataPath, "savedt.xml");
 
 		// FileStream takes a local file path, not a URL.
 		FileStream fs = new FileStream(path, FileMode.OpenOrCreate,FileAccess.ReadWrite,FileShare.ReadWrite); //filepath is the path of xml file where you want to create
@@ -17,7 +17,10 @@ public class xmls : MonoBehaviour {
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
 		// Load throws on an empty or newly created file, since it has no root element.
-		xmlDoc.Load(fs); //load from the file stream it will load the xml file 
+		if (fs.Length == 0)
+			xmlDoc.AppendChild(xmlDoc.CreateElement("Items"));
+		else
+			xmlDoc.Load(fs); //load from the file stream it will load the xml file 
 		fs.Close(); //close he fs if the file is laoded
 
 		//Xml file will get save with "This is item #" and files count attached to it 
