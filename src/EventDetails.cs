@@ -376,7 +376,7 @@ public class EventDetails {
 				float[] splitFt = mousePointer.guiCamera.GetComponent<productInfopannel>().FractionSplit(convInFeet);
 				wallHeightTxtFld.Text = splitFt[0].ToString();
 				float tempdecimal = 0;
-				float.TryParse("." + splitFt[1], out tempdecimal);
+				tempdecimal = convInFeet - splitFt[0];
 				float[] splitIn = mousePointer.guiCamera.GetComponent<productInfopannel>().FractionSplit(tempdecimal * 12f);
 				wallHeightDropdwn.Index = Mathf.RoundToInt(splitIn[0]);
 			break;

@@ -1080,9 +1080,8 @@ public class selectedRoomPannel : MonoBehaviour {
 			float initHeight = 0f;
 			initHeight = GetCurrentWallHeight (wallWorldHeight);
 			float initHeightMT = initHeight / 12;
-			// FractionSplit is assumed to return the whole and decimal parts. The decimal digits
-			// are re-read with a leading "." to get the fraction of a foot, which times 12 gives
-			// inches.
+			// FractionSplit gives the whole feet; the rest is the fraction of a foot, which times 12
+			// gives inches.
 			float[] splitVal = productInfoPannelScript.FractionSplit (initHeightMT);
 
 
@@ -1094,7 +1093,7 @@ public class selectedRoomPannel : MonoBehaviour {
 
 			float decimalStr = 0;
 			
-			float.TryParse ("." + splitVal [1].ToString (), out decimalStr);
+			decimalStr = initHeightMT - splitVal [0];
 			
 			float[] inSplitVal = productInfoPannelScript.FractionSplit (decimalStr * 12);
 

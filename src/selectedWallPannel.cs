@@ -731,7 +731,7 @@ public class selectedWallPannel : MonoBehaviour {
 			wallHeightField.Text=wallHResult[0].ToString();
 			
 			float finalDecresult=0;
-			float.TryParse("."+wallHResult[1].ToString(),out finalDecresult);
+			finalDecresult=result-wallHResult[0];
 
 			float[] finalSplit=productInfoPannelScript.FractionSplit(finalDecresult*12);
 
