@@ -156,6 +156,11 @@ public partial class DrawLine76 : MonoBehaviour
 		int top = (int)value;   //分子
 
 		int basicTop = (int)((Math.Abs(value) - Math.Abs(top)) * bottom + 0.5);
+		if (basicTop == bottom)
+		{
+			top += (value < 0) ? -1 : 1;
+			basicTop = 0;
+		}
 
 
 		while (basicTop % 2 == 0 && bottom % 2 == 0)

@@ -1263,7 +1263,7 @@ public class selectedRoomPannel : MonoBehaviour {
 
 	public void SetRoomInfoButtonPosition(Room myRoom)
 	{
-		Room ti = (Room)info.GetComponent<Info> ().myParent;
+		Room ti = info.GetComponent<Info> ().myParent as Room;
 	
 		if (ti==myRoom) {
 
