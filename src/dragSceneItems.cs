@@ -132,16 +132,16 @@ public class dragSceneItems : MonoBehaviour
             // Overwrites the ScreenToWorldPoint result above; only the raycast hit point is used
             // for dragging.
             mouseWorldPos = hit.point;
-            // Reuses the gap captured on press. Example: item at x=2, pressed at x=2.5 gives a gap
-            // of 0.5; dragging to x=4 places the item at 3.5. When the pointer is level with the
-            // item on an axis, the last offset for that axis is kept.
+            // Subtracts the signed offset captured on press. Example: item at x=2, pressed at x=2.5
+            // gives an offset of 0.5; dragging to x=4 places the item at 3.5. When the pointer is
+            // level with the item on an axis, the last offset for that axis is kept.
             if (mouseWorldPos.x > transform.position.x)
             {
                 mouseoffsetPos.x = mouseWorldPos.x - diffrencePos.x;
             }
             else if (mouseWorldPos.x < transform.position.x)
             {
-                mouseoffsetPos.x = mouseWorldPos.x + diffrencePos.x;
+                mouseoffsetPos.x = mouseWorldPos.x - diffrencePos.x;
             }
             if (mouseWorldPos.z > transform.position.z)
             {
@@ -149,7 +149,7 @@ public class dragSceneItems : MonoBehaviour
             }
             else if (mouseWorldPos.z < transform.position.z)
             {
-                mouseoffsetPos.z = diffrencePos.z + mouseWorldPos.z;
+                mouseoffsetPos.z = mouseWorldPos.z - diffrencePos.z;
             }
             // A missed raycast, or a zero offset on either axis, is treated as no usable hit, so
             // the item does not move to the world origin when the raycast misses and hit.point is zero.
@@ -340,16 +340,16 @@ public class dragSceneItems : MonoBehaviour
         }
         if (hit.collider != null)
         {
-            // On press, stores the absolute per-axis gap between the hit point and the item; the
-            // drag handler subtracts or adds it depending on which side of the item the pointer
-            // is, so the grab point keeps its distance instead of the item jumping to the cursor.
+            // On press, stores the signed per-axis offset from the item to the hit point; the
+            // drag handler subtracts it from the pointer, so the grab point keeps its distance
+            // instead of the item jumping to the cursor.
             if (mouseWorldPos.x > transform.position.x)
             {
                 diffrencePos.x = mouseWorldPos.x - transform.position.x;
             }
             else if (mouseWorldPos.x < transform.position.x)
             {
-                diffrencePos.x = transform.position.x - mouseWorldPos.x;
+                diffrencePos.x = mouseWorldPos.x - transform.position.x;
             }
             if (mouseWorldPos.z > transform.position.z)
             {
@@ -357,7 +357,7 @@ public class dragSceneItems : MonoBehaviour
             }
             else if (mouseWorldPos.z < transform.position.z)
             {
-                diffrencePos.z = transform.position.z - mouseWorldPos.z;
+                diffrencePos.z = mouseWorldPos.z - transform.position.z;
             }
 
         }

@@ -174,6 +174,9 @@ namespace Program.Tests
 			Assert.True(bed.transform.localScale.z > 0);
 			fx.Run("click undo", "frames 1");
 			Assert.Equal(0f, bed.transform.eulerAngles.y, 0);
+			// Grabbed off its centre and taken back past it, it keeps that offset: it lands 2 units back.
+			Drag(Plan(139.5f, -85f), Plan(137.5f, -85f));
+			Assert.Equal(137f, bed.transform.position.x, 2);
 
 			// The related products of the shown product; its heart adds it to the favourites at the server and removes it.
 			fx.Run("click RelatedProducts", "wait", "frames 10", "wait");
