@@ -57,7 +57,7 @@ public class RightToolFunctions : MonoBehaviour
 
     /// <summary>
     /// On the first call, this only marks the clicked sprite orange. Later calls turn the earlier
-    /// sprite back to black, unless its name contains the stored name without "-hover".
+    /// sprite back to black, unless the clicked sprite's name contains the stored name without "-hover".
     /// </summary>
     public void storeSprite(tk2dClippedSprite clickedSprite, string awakeName, bool awakeBool)
     {
@@ -75,7 +75,7 @@ public class RightToolFunctions : MonoBehaviour
                 s = storedName;
             }
 
-            if (!aa.name.Contains(s))
+            if (!clickedSprite.name.Contains(s))
             {
                 aa.SetSprite(storedName);
                 // Only the local copy of the argument changes here.
