@@ -32,6 +32,7 @@ public class LoadTemplate_UI : MonoBehaviour
     public void BtnMenuSelected(int btnIndex)
     {
         ResetAll_MenuEffect();
+        StopCoroutine("DisplayData_MyTemplate");
         EmptyContainer();
         switch (btnIndex)
         {
