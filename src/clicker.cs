@@ -913,6 +913,11 @@ public class clicker : MonoBehaviour
 		UnityWebRequest www1 = UnityWebRequest.Post (ConfigStatics.serverIP+"webservice2/sharedesign", form);
 		www1.chunkedTransfer = false;
 		yield return www1.SendWebRequest();
+		if (www1.isNetworkError || www1.isHttpError) {
+			GetComponent<LoadScene>().ShowLoadingScreen(false);
+			StartCoroutine (ShowResponsePopup (www1.error));
+			yield break;
+		}
 		print (www1.downloadHandler.text);
 		ConfigStatics.PrintIt("clicker",www1.downloadHandler.text);
 		ShowMessage(www1.downloadHandler.text);
