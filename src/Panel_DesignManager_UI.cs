@@ -484,6 +484,11 @@ public class Panel_DesignManager_UI : MonoBehaviour {
         yield return www.SendWebRequest();
 
         Delete_RestoreClient.RootObject data = JsonUtility.FromJson<Delete_RestoreClient.RootObject>(www.downloadHandler.text.ToString());
+        if (data == null)
+        {
+            UI_Error.instance.Show("ERROR", www.error, false);
+            yield break;
+        }
 
         if (ScreenManager.debugFlag) Debug.Log("JSON DATA DELETE CLIENTS : " + json_designManager_designs);
 
@@ -531,6 +536,11 @@ public class Panel_DesignManager_UI : MonoBehaviour {
         yield return www.SendWebRequest();
 
         Delete_RestoreClient.RootObject data = JsonUtility.FromJson<Delete_RestoreClient.RootObject>(www.downloadHandler.text.ToString());
+        if (data == null)
+        {
+            UI_Error.instance.Show("ERROR", www.error, false);
+            yield break;
+        }
 
         if (ScreenManager.debugFlag) Debug.Log("JSON DATA DELETE CLIENTS : " + json_designManager_designs);
 

@@ -93,9 +93,14 @@ public class SharingCentre_UI : MonoBehaviour
 
         json_mysharedDesign = www.downloadHandler.text;
 
-        // The reply is parsed even when the request failed; a body that is not JSON makes data or
-        // responseCode unusable.
+        // The reply is parsed even when the request failed; an empty body gives no data and the
+        // error is shown.
         SharedDesignJSONData data = JsonUtility.FromJson<SharedDesignJSONData>(json_mysharedDesign);
+        if (data == null)
+        {
+            UI_Error.instance.Show("ERROR", www.error, false);
+            yield break;
+        }
         print("my share  design url   " + www.url);
 
         Debug.Log("JSON DATA : " + json_mysharedDesign);
@@ -146,6 +151,11 @@ public class SharingCentre_UI : MonoBehaviour
         json_mysharedDesign = www.downloadHandler.text;
 
         SharedDesignJSONData data = JsonUtility.FromJson<SharedDesignJSONData>(json_mysharedDesign);
+        if (data == null)
+        {
+            UI_Error.instance.Show("ERROR", www.error, false);
+            yield break;
+        }
 
         Debug.Log("JSON DATA : " + json_mysharedDesign);
 
