@@ -124,11 +124,9 @@ public class MeasureLine : MonoBehaviour
     public void setForwardAxis()
     {
         Vector3[] wDirs         = new Vector3[] { Vector3.zero, Vector3.zero, Vector3.zero };
-        // TransformDirection of an already world-space axis, so the direction is rotated twice;
-        // with the ends unrotated it is the plain world axis.
-        wDirs[0]                = back.TransformDirection(back.right);      //X axis
-        wDirs[1]                = back.TransformDirection(back.forward);    //Z axis
-        wDirs[2]                = back.TransformDirection(back.up);         //Y axis
+        wDirs[0]                = back.right;      //X axis
+        wDirs[1]                = back.forward;    //Z axis
+        wDirs[2]                = back.up;         //Y axis
         // A hit along x means the line runs along x; otherwise z is taken as the forward axis.
         bool collide            = collidesAt(back.position, wDirs[0]) ;
 

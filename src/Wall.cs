@@ -317,13 +317,13 @@ public class Wall : MonoBehaviour
 		// Trasform direction from local space to world space to account for waller rotation??
 		for(int i = 0 ; i < directions.Length ; i++){
 			if(i == 0){
-				directions[i] = wallBack.TransformDirection(wallBack.right);
+				directions[i] = wallBack.right;
 
 			}else if(i == 1){
-				directions[i] =  wallBack.TransformDirection(wallBack.forward);
+				directions[i] =  wallBack.forward;
 
 			}else{
-				directions[i] = wallBack.TransformDirection(wallBack.up);
+				directions[i] = wallBack.up;
 			}
 		}
 		// Only the first direction, the back pillar's right, is cast; a hit means the wall runs

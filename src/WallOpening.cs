@@ -148,8 +148,8 @@ public class WallOpening : MonoBehaviour
 		
 		Vector3[]  forwardstemp = new Vector3[3] {Vector3.zero,Vector3.zero,Vector3.zero};
 		forwardstemp [0] = back.right;
-		forwardstemp [1] = back.TransformDirection(back.forward);
-		forwardstemp [2] = back.TransformDirection(back.up);
+		forwardstemp [1] = back.forward;
+		forwardstemp [2] = back.up;
 
 		//Finding if wallOpening's back is touching any another wallOpening's back , if yes then set orientation left/right otherwise top/bottom
 		Vector3 origin;

@@ -30,9 +30,9 @@ public class scaleAll : MonoBehaviour
     }
     void setForwardAxis()
     {
-        fwd[0] = wallBack.TransformDirection(wallBack.right);
-        fwd[1] = wallBack.TransformDirection(wallBack.forward);
-        fwd[2] = wallBack.TransformDirection(wallBack.up);
+        fwd[0] = wallBack.right;
+        fwd[1] = wallBack.forward;
+        fwd[2] = wallBack.up;
         // Probes 0.1 along right first, then along forward. The forward axis becomes x, then z,
         // and otherwise y. RightAxis is 0 unless x is the forward axis.
         if (Physics.Raycast(backScale.position, fwd[0], 0.1f))
