@@ -1004,19 +1004,17 @@ public class Pillar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This returns the per-axis gap between the absolute x and z values. Points on opposite sides
-	/// of zero can give a small value even when they are far apart, for example x = 2 and x = -2
-	/// give 0.
+	/// This returns the per-axis gap between the x and z values.
 	/// </summary>
 	Vector2 GetOffset(Vector3 v3, Vector3 position)
 	{
 		Vector2 vector = Vector2.zero;
 		// The z component is stored in y so the result can be used as a 2D offset on the ground
 		// plane.
-		vector.x=(Mathf.Abs(v3.x) - Mathf.Abs(position.x));
+		vector.x=(v3.x - position.x);
 		vector.x = Mathf.Abs(vector.x);
 		
-		vector.y=(Mathf.Abs(v3.z) - Mathf.Abs(position.z));
+		vector.y=(v3.z - position.z);
 		vector.y = Mathf.Abs(vector.y);
 		return vector;
 	}

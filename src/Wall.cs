@@ -2859,9 +2859,9 @@ public class Wall : MonoBehaviour
 	}
 	private Vector2 GetOffset(Vector3 v3, Vector3 position) {
 		Vector2 val = Vector2.zero;
-		val.x = Mathf.Abs(v3.x) - Mathf.Abs(position.x);
+		val.x = v3.x - position.x;
 		val.x = Mathf.Abs(val.x);
-		val.y = Mathf.Abs(v3.z) - Mathf.Abs(position.z);
+		val.y = v3.z - position.z;
 		val.y = Mathf.Abs(val.y);
 		return val;
 	}
