@@ -423,7 +423,7 @@ public class lastweld:MonoBehaviour
 
 
         float denominator = (D.z - C.z) * (B.x - A.x) - (D.x - C.x) * (B.z - A.z);
-        if (denominator == 0) {
+        if (Mathf.Abs(denominator) <= Vector3.kEpsilon * new Vector2(B.x - A.x, B.z - A.z).magnitude * new Vector2(D.x - C.x, D.z - C.z).magnitude) {
             return null;
         }
         Vector3 result;
