@@ -1068,6 +1068,7 @@ public class productXmlParserBackup : MonoBehaviour
             menuScrollBar.thumbLength = 5.79f;
 
             thumbObj.transform.localScale = new Vector3(thumbObj.transform.localScale.x,1, 1);
+            ThumbParent.transform.localScale = new Vector3(thumbObj.transform.localScale.x, 1, 1);
         }
         else
         {
