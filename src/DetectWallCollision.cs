@@ -847,8 +847,7 @@ public class DetectWallCollision : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Restores the snap flag when there is at most one room. With more rooms it returns early and
-	/// the flag stays off.
+	/// Turns snapping off while it looks at the wall's rooms and restores the flag either way.
 	/// </summary>
 	public void PredefinedCurvedWalls(int shapeType,float distance){
 
@@ -858,6 +857,7 @@ public class DetectWallCollision : MonoBehaviour {
 
 		List<Room> rooms = thisW.RoomsList ();
 		if (rooms.Count > 1) {
+			CreateWallPillar.snapOnOff = curSnap;
 			return;
 		}
 		rooms.Clear ();
