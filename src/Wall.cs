@@ -2952,8 +2952,8 @@ public class Wall : MonoBehaviour
         float wallSizeFloat = 0;
         if (productInfopannel.measurementUnit == "in")
         {
-			string[] wallRealDimfloat = pillarTopillarWallSize.ToString().Split(".".ToCharArray());
-			string[] wallDimfloat = wallWidth.ToString().Split(".".ToCharArray());
+			string[] wallRealDimfloat = pillarTopillarWallSize.ToString().Split(".'".ToCharArray());
+			string[] wallDimfloat = wallWidth.ToString().Split(".'".ToCharArray());
             float inches = float.Parse(wallRealDimfloat[0]);
             float feet = 0f;
             if (wallRealDimfloat.Length > 1)
