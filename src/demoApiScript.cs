@@ -136,7 +136,7 @@ public class demoApiScript : MonoBehaviour
 	{
 
 		WWWForm form = new WWWForm();
-		UnityWebRequest www1 = UnityWebRequest.Get(ConfigStatics.serverIP+"webservice2/printcart ");
+		UnityWebRequest www1 = UnityWebRequest.Get(ConfigStatics.serverIP+"webservice2/printcart");
 		www1.chunkedTransfer = false;
 		yield return www1.SendWebRequest();
 
