@@ -447,10 +447,9 @@ public class RotateAll : MonoBehaviour
 
     void Update()
     {
-        // Every frame offset becomes the world point under the mouse, and OnMouseDrag places the
-        // handle at its x and z.
+        // The mouse point is given the screen depth of the grabbed handle.
         offsetMousePos = Input.mousePosition;
-        offset = Camera.main.ScreenToWorldPoint(offsetMousePos);
+        offsetMousePos.z = screenPoint.z;
     }
     void OnMouseDown()
     {
@@ -465,7 +464,9 @@ public class RotateAll : MonoBehaviour
     {
         // The previous position becomes the reference corner for rotateWallFinal.
         lastPos = transform.localPosition;
-        transform.position = new Vector3(offset.x, transform.position.y, offset.z);
+        // Height is kept; x and z come from the point under the mouse plus offset.
+        Vector3 curPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z)) + offset;
+        transform.position = new Vector3(curPosition.x, transform.position.y, curPosition.z);
         // Rotation is redone only when the forward component changed.
         if (lastPos[FwdAxis] != transform.localPosition[FwdAxis])
         {
