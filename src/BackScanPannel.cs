@@ -196,8 +196,8 @@ public class BackScanPannel : MonoBehaviour {
 			h= h*3.28084f;
 			w= Mathf.Round(w*100)/100.0f;
 			h= Mathf.Round(h*100)/100.0f;
-			string[] stringArray =w.ToString().Split('.');
-			string[] stringArray1 =h.ToString().Split('.');
+			string[] stringArray =w.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
+			string[] stringArray1 =h.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
 			int a = 0, b  =0;
 			// A fractional part exists only if the string form has a '.', so 10 ft gives 0 inches.
@@ -459,8 +459,8 @@ public class BackScanPannel : MonoBehaviour {
 			w= Mathf.Round(w*100)/100.0f;
 			h= Mathf.Round(h*100)/100.0f;
 	
-			string[] stringArray =w.ToString().Split('.');
-			string[] stringArray1 =h.ToString().Split('.');
+			string[] stringArray =w.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
+			string[] stringArray1 =h.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 	
 			
 			int a = 0, b  =0;

@@ -430,7 +430,7 @@ public partial class DrawLine76 : MonoBehaviour
             // fraction part.
             float DWVar = wallWidth * 3.28084f; // 英尺
             float inchDWVar = (DWVar * 100) / 100;
-            string[] inchs = inchDWVar.ToString().Split('.');
+            string[] inchs = inchDWVar.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
             int R = 0;
             
             // A whole number of feet prints without a '.', so the inches stay 0 and the label

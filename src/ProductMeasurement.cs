@@ -138,7 +138,7 @@ public class ProductMeasurement : MonoBehaviour
 
         float actualDist = distance / 4;
         // Culture-dependent ToString; the split and decimal digits feed nothing that is returned.
-        string[] split = actualDist.ToString().Split('.');
+        string[] split = actualDist.ToString(CultureInfo.InvariantCulture).Split('.');
         if (productInfopannel.measurementUnit == "mt")
         {
             string decimaldigit = "000";

@@ -816,7 +816,7 @@ public class Wall : MonoBehaviour
 		// Scene units are four per metre (GRID_SPACING), rounded to three decimals; a distance of
 		// 10 units gives 2.5, shown as "2.500" or "2.500m".
 		float roundedMeasurement = Mathf.Round((distance/GRID_SPACING)*1000)/1000;
-		string[] itemArray = roundedMeasurement.ToString().Split(new char[] { '.' });
+		string[] itemArray = roundedMeasurement.ToString(System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
 		string txtMeasurement = string.Empty;
 
         if (productInfopannel.measurementUnit == "mt")
@@ -846,7 +846,7 @@ public class Wall : MonoBehaviour
 				ShowDimension(false);
 			else
 				ShowDimension();
-            string[] subS = roundedINS.ToString().Split(new char[] { '.' });
+            string[] subS = roundedINS.ToString(System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
 			int ft = 0;
             if (subS.Length > 1)
             {
@@ -3066,7 +3066,7 @@ public class Wall : MonoBehaviour
             // Multiplying by 100 and dividing by 100 does not round, so the raw decimal feet pass
             // through unrounded, unlike Measurement.
             float roundedINS = ((inches * 100) / 100);
-            string[] subS = roundedINS.ToString().Split(new char[] { '.' });
+            string[] subS = roundedINS.ToString(System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
 
             int ft = 0;
             // wallSize is overwritten below with the feet'inches form without the closing quote,

@@ -416,7 +416,7 @@ public class WallDistanceMeasureTool : MonoBehaviour
         string reVal=string.Empty;
         float LocalDistance=distance/4;
 
-        string [] valueSeperation1= LocalDistance.ToString().Split('.');
+        string [] valueSeperation1= LocalDistance.ToString(CultureInfo.InvariantCulture).Split('.');
 
             if (productInfopannel.measurementUnit=="mt")
         {

@@ -1153,7 +1153,7 @@ public class selectedRoomPannel : MonoBehaviour {
 				
 				float finalDistInFeet = Mathf.Round (finalDistInInches * 100) / 100;
 
-				string[] fractInch =finalDistInFeet.ToString().Split('.');
+				string[] fractInch =finalDistInFeet.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
 
 				int remainInches=0;
 
