@@ -59,6 +59,7 @@ public class selectedRoomPannel : MonoBehaviour {
 	public tk2dSpriteFromTexture currentRoomTexureSprite;
 	public tk2dSpriteFromTexture currentCeilingTexureSprite;
 	private Texture2D ceilingThumbTexture;
+	private Texture2D floorThumbTexture;
 	
 	public static Texture2D currentTexture2d;
 
@@ -259,6 +260,9 @@ public class selectedRoomPannel : MonoBehaviour {
 				TextureScale.Bilinear(myTexture2D,50,50);   
 				ConfigStatics.PrintIt("selectedroompannel","yes + "+currentRoomTexureSprite.gameObject.activeSelf);
 				currentRoomTexureSprite.gameObject.SetActive(true);
+				if(floorThumbTexture!=null)
+					Destroy(floorThumbTexture);
+				floorThumbTexture=myTexture2D;
 				currentRoomTexureSprite.texture=myTexture2D;
 				
 				currentRoomTexureSprite.ForceBuild();
