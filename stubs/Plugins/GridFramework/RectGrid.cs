@@ -8,7 +8,7 @@ namespace GridFramework.Grids
 	// not, the spacing is in world units). CreateWallPillar finds it on "Rectangular Grid".
 	public class RectGrid : MonoBehaviour
 	{
-		// World (the cast `(CoordinateSystem)1` in DrawLine76.3) asks for world-space results.
+		// World (the cast `(CoordinateSystem)1` in DrawLine76.MouseInput) asks for world-space results.
 		public enum CoordinateSystem { World = 1 }
 
 		[SerializeField] Vector3 _spacing = Vector3.one;
