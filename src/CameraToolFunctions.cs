@@ -59,7 +59,7 @@ public class CameraToolFunctions : MonoBehaviour {
 		ConfigStatics.PrintIt("cameratoolfunctions","changing sprite textureruntimeName"+runtimeName);
 		thisitemCLicked=true;
 		// StoredawakeName is empty until OnMouseFunction has run once.
-		toolFunctionScript.storeSprite( (tk2dClippedSprite)thisUiItem.GetComponent<tk2dClippedSprite>() ,StoredawakeName,thisitemCLicked);
+		toolFunctionScript.storeSprite( thisUiItem.GetComponent<tk2dClippedSprite>() ,StoredawakeName,thisitemCLicked);
 		active_sprite.SetSprite((runtimeName+"-hover"));
 		
 	}

@@ -1827,7 +1827,7 @@ public class clicker : MonoBehaviour
                     StartCoroutine(ShowResponsePopup(www1.error));
                 }
                 HideScreenShotImage ();
-                ((BoxCollider)mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>()).enabled=false;
+                mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>().enabled=false;
                 GetComponent<LoadScene>().ShowLoadingScreen(false);
                 yield break;
             }
@@ -1860,7 +1860,7 @@ public class clicker : MonoBehaviour
             yield return www1.SendWebRequest();
         }
         HideScreenShotImage ();
-		((BoxCollider)mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>()).enabled=false;
+		mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>().enabled=false;
 		GetComponent<LoadScene>().ShowLoadingScreen(false);
 	}
 
@@ -2236,7 +2236,7 @@ public class clicker : MonoBehaviour
         printPopupFieldsContainer.SetActive(false);
         HideCameraTools();
         mousePointer.gridCam.GetComponent<cameraZoom>().ReadjustScreenShotCamera();
-        ((BoxCollider)mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>()).enabled=true;
+        mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>().enabled=true;
 		StartCoroutine (LateUpdateCameraPos ());
     }
 
@@ -2256,7 +2256,7 @@ public class clicker : MonoBehaviour
         LeftScreenItemsAnchor.SetActive(true);
         print("close screen shot view");
         LeftScreenItems.SetActive(true);
-		((BoxCollider)mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>()).enabled=false;
+		mousePointer.gridCam.GetComponent<cameraZoom>().screenShotRawImage.GetComponent<BoxCollider>().enabled=false;
     }
 
 	private IEnumerator PrintSetting_Popup()
