@@ -396,8 +396,7 @@ public class BackScanPannel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The non-inch branch divides by 1000, so its input is read as the value of that unit per
-	/// meter.
+	/// The non-inch branch divides by 1000, so its input is read as millimetres.
 	/// </summary>
 	float GetActualSizeInMt( string actualSize , string unit){
 		float actualSizeMt = 0f;
@@ -407,8 +406,8 @@ public class BackScanPannel : MonoBehaviour {
 			actualSizeMt = actualSizeInInch*0.0254f;
 		}else
 		{
-			float actialSizeinCm = float.Parse( actualSize );
-			actualSizeMt = actialSizeinCm / 1000f;
+			float actualSizeInMm = float.Parse( actualSize );
+			actualSizeMt = actualSizeInMm / 1000f;
 		}
 		return actualSizeMt;
 	}
