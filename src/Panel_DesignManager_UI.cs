@@ -54,6 +54,8 @@ public class Panel_DesignManager_UI : MonoBehaviour {
 	/// Toggle_Deleted_Designs later read to know which tab is showing.
 	/// </summary>
 	public void Btn_ClickDesign(){
+        // A photo list still loading would add its rows among the designs.
+        StopCoroutine(nameof(Display_PhotosList));
 		ScreenManager._screenManagerInstance._headingPhotos.SetActive (false);
 		ScreenManager._screenManagerInstance._headingDesign.SetActive (true);
 		_toggle_viewDeleted.gameObject.SetActive(true);
@@ -102,6 +104,11 @@ public class Panel_DesignManager_UI : MonoBehaviour {
 	/// so they are hidden.
 	/// </summary>
 	public void Btn_ClickPhotos(){
+        // Design lists still loading would add their rows among the photos.
+        StopCoroutine(nameof(GetActive_DeletedDesign));
+        StopCoroutine(nameof(Display_DesignsList));
+        StopCoroutine(nameof(Display_DeletedDesignsList));
+        ScreenManager._screenManagerInstance.loadingPanelBar.SetActive(false);
 		ScreenManager._screenManagerInstance._headingPhotos.SetActive (true);
 		ScreenManager._screenManagerInstance._headingDesign.SetActive (false);
         _toggle_viewDeleted.gameObject.SetActive(false);

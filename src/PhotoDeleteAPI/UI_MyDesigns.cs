@@ -259,9 +259,15 @@ public class Panel_mytemplateDesign_prefab : MonoBehaviour, IPointerClickHandler
             yield break;
         }
         Debug.Log(www.downloadHandler.text);
-        // This message is shown after any request that has no transport error, whatever the body
-        // contains.
-        UI_Error.instance.Show("Plan Creation Error", "New plan creation failed. Unfortunately there is no plan saved under that template. ", false);
+        // The body is read as the Confirm button reads it: success opens the planner.
+        if (www.downloadHandler.text.Contains("success"))
+        {
+            LoadTemplate_UI._instance.LoadDesign();
+        }
+        else if (www.downloadHandler.text.Contains("fail"))
+        {
+            UI_Error.instance.Show("Plan Creation Error", "New plan creation failed. Unfortunately there is no plan saved under that template. ", false);
+        }
 
     }
 

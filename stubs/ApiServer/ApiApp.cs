@@ -442,8 +442,18 @@ namespace ApiServer
 
             // LoadTemplate_UI posts design_id (the new design) and template_design_id, without user_id or token, and only
             // tests the body with Contains("success") / Contains("fail"): fail messages never say "success" and back.
+            // A double-click on a template row posts _design_id (the template), user_id and API_token, and opens that
+            // template's plan: it succeeds when the template is the user's and has a plan.
             Post(app, store, "/API_demo/new_design_templete.php", (r, s) =>
             {
+                if (r.Has("_design_id"))
+                {
+                    Design own = s.DesignById(r.Int("_design_id", -1));
+                    if (!s.Tokens.TryGetValue((r["API_token"] ?? "").Trim(), out int user) || user != r.Int("user_id", -1))
+                        return Fail("Your session is not valid or has expired. Please log in again.");
+                    if (own == null || own.user_id != user || own.xml == null) return Fail("There is no plan saved under that template.");
+                    return Ok(new[] { DesignResult("The template's plan is opened.", own.id) });
+                }
                 if (!r.Has("design_id") || !r.Has("template_design_id"))
                     return Fail("Both design_id (the new design) and template_design_id are needed.");
                 Design target = s.DesignById(r.Int("design_id", -1));

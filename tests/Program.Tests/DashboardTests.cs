@@ -332,7 +332,11 @@ namespace Program.Tests
 			Photo p;
 			lock (fx.Db.Gate) fx.Db.Photos.Add(p = new Photo { id = fx.Db.NextPhotoId(), user_id = 1, client_id = 0, title = "Stairs fourteen", description = "", add_date = "2024-05-05" });
 			Login();
-			fx.Run("click LeftMenu/DesignManager", "wait", "click DesignManagerPanel/PhotosTab", "wait", "type DesignManagerPanel/Search fourteen");
+			// The Photos tab taken while the designs still load shows photos alone.
+			fx.Run("click LeftMenu/DesignManager", "wait", "click DesignManagerPanel/DesignsTab", "click DesignManagerPanel/PhotosTab", "wait");
+			Assert.DoesNotContain("Panel_design_photos_prefab", fx.Screen("DesignManagerPanel/Container"));
+			Assert.False(Active("Canvas/LoadingBar"));
+			fx.Run("type DesignManagerPanel/Search fourteen");
 			string row = "Container/Panel_photosList_prefab(Clone)";
 			fx.Run("click " + row + "/Options/Edit", "wait", "type EditPhotoPanel/Title Stairs fourteen (oak)", "type EditPhotoPanel/Description Oak treads", "click EditPhotoPanel/Confirm", "wait");
 			Assert.Equal(new[] { "Stairs fourteen (oak)", "Oak treads" }, new[] { p.title, p.description });
@@ -375,6 +379,18 @@ namespace Program.Tests
 			fx.Run("click LeftToolBar/e_freehand");
 			fx.Click(Camera.main, new Vector3(136f, 0f, -88f));
 			Assert.Empty(UnityEngine.Object.FindObjectsOfType<Pillar>());
+		}
+
+		// A double-click on a template row opens that template's plan.
+		[Fact]
+		public void D15_ADoubleClickOnATemplateOpensItsPlan()
+		{
+			Login();
+			fx.Run("click LeftMenu/DesignManager", "wait", "click DesignManagerPanel/NewDesign", "wait", "type Form/Title New twice", "click Form/Confirm", "wait", "click HowToStartPanel/LoadTemplate", "wait");
+			string row = "TemplateSelectionPanel/Container/Panel_mytemplateDesign_prefab(Clone)";
+			fx.Run("type TemplateSelectionPanel/Search Studio", "click " + row, "click " + row, "wait 15");
+			Assert.Equal("planner", SceneManager.GetActiveScene().name);
+			Assert.Equal("105", InAppBrowserActions.loadID);
 		}
 
 		[Fact]
