@@ -497,12 +497,14 @@ public class LoadScene: MonoBehaviour
 
 	void CreatePortableMeasureLines(SaveXML.Save currentScene)
 	{
+		// Only the tools made here are hidden; the measuring lines made before stay shown.
+		int first = selectedMeasurePannel.PortableMeasureToolList.Count;
 		foreach (var savePortableMeasureLine in currentScene.portableMeasureLines)
 		{
 			mousePointer.guiCamera.GetComponent<selectedMeasurePannel>().CreatePortableTool(savePortableMeasureLine);
 		}
 
-		foreach (var item in selectedMeasurePannel.PortableMeasureToolList)
+		foreach (var item in selectedMeasurePannel.PortableMeasureToolList.GetRange(first, selectedMeasurePannel.PortableMeasureToolList.Count - first))
 		{
 			item.GetComponent<LE_Object>().EditMode = LE_EObjectEditMode.NO_EDIT;
             item.leftLine.enabled = false;

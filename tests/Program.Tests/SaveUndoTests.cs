@@ -114,6 +114,23 @@ namespace Program.Tests
 		}
 
 		// ---------------- P17: what a plan opened again keeps ----------------
+		[Fact]
+		public void P17_AMeasureLineComesBackShownWhenThePlanIsOpenedAgain()
+		{
+			Design d = Open();
+			int lines = MeasuringTool.lineCnt, ends = MeasuringTool.lineEndCnt;
+			try
+			{
+				fx.Run("message GlobalCamera_New ZoomIn", "frames 2", "click LeftToolBar/i_measurement");
+				fx.Drag(Camera.main, new Vector3(135f, 0f, -86.8f), new Vector3(135.8f, 0f, -86.8f));
+				fx.Run("frames 2", "click LeftToolBar/a_pointer", "click TopRightBar/save", "click SavePopup/Ok", "wait");
+				fx.OpenPlanner(d.id.ToString());
+				Assert.True(selectedMeasurePannel.PortableMeasureToolList.Single().gameObject.activeSelf);
+			}
+			// The line counts among the measure lines: the next test numbers its lines as before.
+			finally { Forget(d); MeasuringTool.lineCnt = lines; MeasuringTool.lineEndCnt = ends; }
+		}
+
 		// Two rooms drawn side by side (133..136 and 136..139 x -90..-86) and labelled from the room panel.
 		[Fact]
 		public void P17_TwoRoomsGetTheirLabelsBackWhenThePlanIsOpenedAgain()
