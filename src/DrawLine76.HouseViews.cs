@@ -573,6 +573,7 @@ public partial class DrawLine76 : MonoBehaviour {
         Hashtable newCubePoint = this.setCubePoint2(linePointContainer, this.lineList);
         int count = 0;
         List<Vector3> tempPointList = new List<Vector3>();
+        this.all2DmodeWalls.Clear();
         foreach (object obj in newCubePoint)
         {
             DictionaryEntry dictionaryEntry = (DictionaryEntry)obj;
@@ -588,9 +589,6 @@ public partial class DrawLine76 : MonoBehaviour {
             {
                 this.setCubeWidth("cube" + count, list[1], list[2], list[0], list[3]);
                 this.MakeDynamicCube2(list);
-                // all2DmodeWalls is cleared on every wall built, so after the loop it holds only
-                // the last wall added below.
-                this.all2DmodeWalls.Clear();
             }
             bool flag = false;
             GameObject gameObject2 = (GameObject)this.cubeList[count];

@@ -710,21 +710,19 @@ public partial class DrawLine76 : MonoBehaviour
             GameObject s = GameObject.CreatePrimitive(PrimitiveType.Cube);
             Destroy(s.GetComponent("BoxCollider"));
             s.AddComponent<MeshCollider>();
-            // Zero scale keeps the new primitive invisible. Only the mesh set elsewhere gives it
-            // its shape.
-            s.transform.localScale = new Vector3(0, 0, 0);
+            // Unit scale, as the other wall makers set it: the mesh set elsewhere gives it its shape.
+            s.transform.localScale = new Vector3(1, 1, 1);
             s.transform.Rotate(new Vector3(0f, 0f, 0f));
             s.GetComponent<Renderer>().material.mainTexture = Resources.Load("lvse") as Texture2D;
             cubeList.Add(s);
             s.name = "cube" + (cubeList.Count - 1);
             s.tag = "Wall";
             Wall_New _Wall_New = s.AddComponent<Wall_New>();
-            // Nothing has added a tiling component yet, so this is null when passed to SetWallMats
-            // below.
-            DynamicTextureTiling dynamiCTiling = s.GetComponent<DynamicTextureTiling>();
-            // Every pass restores state on all cubes made so far, so earlier walls are written
-            // again each time. savedList must have at least as many entries as cubeList.
-            for (int j = 0; j < cubeList.Count; j++)
+            // A new primitive has no tiling component yet, so one is added for SetWallMats below.
+            DynamicTextureTiling dynamiCTiling = s.AddComponent<DynamicTextureTiling>();
+            // Each pass restores the state of the cube just made, from the saved entry of the same
+            // index. savedList must have at least as many entries as cubeList.
+            for (int j = cubeList.Count - 1; j < cubeList.Count; j++)
             {
                 GameObject cube = (GameObject)cubeList[j];
                 Wall_New currentWall = cube.GetComponent<Wall_New>();

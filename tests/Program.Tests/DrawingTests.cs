@@ -243,6 +243,7 @@ namespace Program.Tests
 			Assert.False(Camera.main.orthographic);
 			Assert.True(D.GetComponent<Camera3D2>().enabled);
 			Assert.Equal(9.7f, GameObject.Find("cube0").GetComponent<MeshFilter>().mesh.bounds.max.y, 3);
+			Assert.Equal(D.cubeList.Count, D.all2DmodeWalls.Count);
 			Assert.DoesNotContain("Exception", log);
 			fx.Run("click mainCamera/RightToolBar/walkthrough_button", "wait 3");
 			Assert.True(GameObject.Find("FPSController").activeSelf);
