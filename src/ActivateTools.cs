@@ -45,7 +45,7 @@ public class ActivateTools : MonoBehaviour
     public static bool deletPillarBool = false;
     /// <summary>
     /// Each pass refreshes the measurement of every wall in rooms not listed in DeletedRooms, under
-    /// the unit set just before it. measurementUnit is always "in" when this returns.
+    /// the unit set just before it. measurementUnit is "mt" when this returns.
     /// </summary>
     void setUnitMeter()
     {
@@ -61,7 +61,7 @@ public class ActivateTools : MonoBehaviour
             }
         }
 
-        measurementUnit = "in";
+        measurementUnit = "mt";
         foreach (Room r in CreateWallPillar.RoomsMaster)
         {
             if (!CreateWallPillar.DeletedRooms.Contains(r))

@@ -96,10 +96,11 @@ public class AddRuntimeLogos : tk2dUIBaseDemoController {
 		// SendMessage reaches the website component on this GameObject, so that component must be
 		// added before this call.
 		uiItem.SendMessage("setWebsite", supplier.website);
-		// add in order of layoutitems
+		// add in order of layoutitems: every logo sits in the one layout, which the container takes once
 		tk2dUILayout layout = spriteInstanceUILayout;
-		autoScrollableArea.ContentLayoutContainer.AddLayoutAtIndex(layout, tk2dUILayoutItem.FixedSizeLayoutItem(), 
-		autoScrollableArea.ContentLayoutContainer.ItemCount);
+		if (i == 0)
+			autoScrollableArea.ContentLayoutContainer.AddLayoutAtIndex(layout, tk2dUILayoutItem.FixedSizeLayoutItem(),
+			autoScrollableArea.ContentLayoutContainer.ItemCount);
 		DoSetActive(layout.transform, true);
 		
 		// After n logos, xpos = 0.45 + n * 2.8 with the defaults, e.g. 14.45 after five.

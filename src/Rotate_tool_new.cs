@@ -96,10 +96,9 @@ public class rotate_tool_new : MonoBehaviour
 
             lastPos = transform.position;
 
-            // The room position is read as a Vector2 and then expanded again; only its x and y
-            // carry over into x and z.
+            // The room position is read as a Vector2 and then expanded again with its own z.
             tempvec2 = selectedRoomPannel.selectedRoom.transform.position;
-            tempvec3 = new Vector3(tempvec2.x, selectedRoomPannel.selectedRoom.transform.position.y, tempvec2.y);
+            tempvec3 = new Vector3(tempvec2.x, selectedRoomPannel.selectedRoom.transform.position.y, selectedRoomPannel.selectedRoom.transform.position.z);
             Vector3 roomcenterExactOnBackWall = new Vector3(tempvec3.x, tempvec3.y, tempvec3.z + selectedRoomPannel.selectedRoom.GetComponent<Renderer>().bounds.size.z / 2f);
 
             if (roomRotatesvDist == Vector3.zero)

@@ -43,8 +43,8 @@ public class ShowMeasurements : MonoBehaviour
         }
         else if (direction.forward.x == 1)
         {
-            rpos[2].z += thisSize.z;
-            rpos[3].z -= thisSize.z;
+            rpos[2].z -= thisSize.z;
+            rpos[3].z += thisSize.z;
             rpos[0].x += thisSize.x;
             rpos[1].x -= thisSize.x;
             ConfigStatics.PrintIt("x");
@@ -59,8 +59,8 @@ public class ShowMeasurements : MonoBehaviour
         }
         else if (direction.forward.x == -1)
         {
-            rpos[2].z -= thisSize.z;
-            rpos[3].z += thisSize.z;
+            rpos[2].z += thisSize.z;
+            rpos[3].z -= thisSize.z;
             rpos[0].x -= thisSize.x;
             rpos[1].x += thisSize.x;
             ConfigStatics.PrintIt("-x");

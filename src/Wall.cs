@@ -2383,9 +2383,9 @@ public class Wall : MonoBehaviour
             }
             Vector3 newFixedPos = selectedPillar.transform.position;
             Vector3 newPos = Vector3.one;
-            // The sign of each coordinate is stored and the absolute value is shifted, so the
-            // difference moves the pillar away from the origin on positive and negative sides
-            // alike.
+            // The sign of each coordinate is stored and the absolute value is shifted by the
+            // difference times that sign, so the pillar moves the same way on both sides of the
+            // origin.
             if (newFixedPos.x < 0)
                 newPos.x = -1;
             if (newFixedPos.y < 0)
@@ -2398,7 +2398,7 @@ public class Wall : MonoBehaviour
 
             // The metre difference is multiplied by 4 to turn it into scene units, matching
             // GRID_SPACING.
-            newFixedPos[fwdAxis] += difference*4 ;
+            newFixedPos[fwdAxis] += difference*4 * newPos[fwdAxis];
             newFixedPos.x *= newPos.x;
             newFixedPos.y *= newPos.y;
             newFixedPos.z *= newPos.z;

@@ -312,7 +312,7 @@ public class dragProductsImage : MonoBehaviour {
 				{					
 					draggedImgPos = create3DitemScript.ThreeDCamera.WorldToScreenPoint(draggedImage3Dpos);					
 				}
-                if (savedProduct.itemType.ToLower() == "obj")
+                if (savedProduct.itemType == null || savedProduct.itemType.ToLower() == "obj")
                 {
 
                     if (savedProduct.snapto.ToLower().Contains("wall"))

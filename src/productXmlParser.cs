@@ -1514,9 +1514,11 @@ public class productXmlParser : MonoBehaviour
 
         ObjReader.ObjData objData2 = null;
         objData2 = createDragItemsScript.ObjReaderOBjRef.CustomConvertFileAsync(objFileName, mtlFilePath, texturePath, ConfigStatics.ClientBuild, ConfigStatics.TestUsingDummyXML, createDragItemsScript.transparentMat, false);
-        // Waits only one frame after the asynchronous conversion, unlike GenerateObj, which waits
-        // for isDone.
-        yield return null;
+        // Waits until the asynchronous conversion is done, as GenerateObj does.
+        while (!objData2.isDone)
+        {
+            yield return null;
+        }
 
         Texture2D texture = new Texture2D(800, 800);
         string img = thisProduct.item_2D.url.Trim(new char[] { '\n', '\r', ' ' }).Trim();

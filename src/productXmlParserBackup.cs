@@ -1200,8 +1200,11 @@ public class productXmlParserBackup : MonoBehaviour
         {
             ObjReader.ObjData objData = createDefaultScript.ObjReaderOBjRef.ConvertFileAsync(objFileName);
 
-            // Waits one frame after the conversion call before the created objects are read.
-            yield return null;
+            // Waits until the conversion is done before the created objects are read.
+            while (!objData.isDone)
+            {
+                yield return null;
+            }
             Vector3 itemPos = Vector3.zero;
 
             GameObject itemCreated = objData.gameObjects[0];

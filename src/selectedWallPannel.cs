@@ -335,8 +335,7 @@ public class selectedWallPannel : MonoBehaviour {
 	}
 
 	public void UpdateWallTexureInPannel () {
-		// A thumbnail loads only when the material for that side is set. Both the back and front
-		// slots load from backProduct's thumbnail path.
+		// A thumbnail loads only when the material for that side is set, from that side's product.
 		if(selectedWall.backTextureMat!=null){
 			ConfigStatics.PrintIt("selectedwallpannel", "change sprite back");
 			StartCoroutine(mousePointer.guiCamera.GetComponent<productXmlParser>().GetTProducthumbImage(selectedWall.backProduct.thumbnailPath,wallInfoContent[2].pageButton.GetComponent<tk2dSpriteFromTexture>()));
@@ -344,7 +343,7 @@ public class selectedWallPannel : MonoBehaviour {
 		if(selectedWall.frontTextureMat!=null){
 			ConfigStatics.PrintIt("selectedwallpannel", "change sprite front");
 			
-			StartCoroutine(mousePointer.guiCamera.GetComponent<productXmlParser>().GetTProducthumbImage(selectedWall.backProduct.thumbnailPath,wallInfoContent[3].pageButton.GetComponent<tk2dSpriteFromTexture>()));
+			StartCoroutine(mousePointer.guiCamera.GetComponent<productXmlParser>().GetTProducthumbImage(selectedWall.frontProduct.thumbnailPath,wallInfoContent[3].pageButton.GetComponent<tk2dSpriteFromTexture>()));
 		}
 		
 		// Assumes allWallMaterials has at least as many entries as there are thumbnail sprites, up
