@@ -170,15 +170,20 @@ namespace ApiServer
         /// <summary>Every dashboard call but login and forgot_* must carry user_id and that user's API_token.</summary>
         static void Dash(WebApplication app, Store s, string name, AuthHandler h, Func<string, IResult> fail = null)
         {
-            Post(app, s, "/API_demo/" + name, (r, st) =>
-            {
-                string uid = r["user_id"], token = r["API_token"];
-                if (string.IsNullOrWhiteSpace(uid) || string.IsNullOrWhiteSpace(token))
-                    return (fail ?? Fail)("You are not logged in (user_id or API_token missing). Please log in again.");
-                if (!st.Tokens.TryGetValue(token.Trim(), out int owner) || owner != ParseInt(uid, -1) || st.UserById(owner) == null)
-                    return (fail ?? Fail)("Your session is not valid or has expired. Please log in again.");
-                return h(r, st, st.UserById(owner));
-            });
+            Post(app, s, "/API_demo/" + name, (r, st) => Session(r, st, out User u, fail) ?? h(r, st, u));
+        }
+
+        /// <summary>The refusal when the call carries no valid user_id and API_token, else null with the user.</summary>
+        static IResult Session(Req r, Store st, out User u, Func<string, IResult> fail = null)
+        {
+            u = null;
+            string uid = r["user_id"], token = r["API_token"];
+            if (string.IsNullOrWhiteSpace(uid) || string.IsNullOrWhiteSpace(token))
+                return (fail ?? Fail)("You are not logged in (user_id or API_token missing). Please log in again.");
+            if (!st.Tokens.TryGetValue(token.Trim(), out int owner) || owner != ParseInt(uid, -1) || st.UserById(owner) == null)
+                return (fail ?? Fail)("Your session is not valid or has expired. Please log in again.");
+            u = st.UserById(owner);
+            return null;
         }
 
         static Dictionary<string, object> ClientRow(Client c) => Row(
@@ -448,10 +453,10 @@ namespace ApiServer
             {
                 if (r.Has("_design_id"))
                 {
+                    IResult refused = Session(r, s, out User u);
+                    if (refused != null) return refused;
                     Design own = s.DesignById(r.Int("_design_id", -1));
-                    if (!s.Tokens.TryGetValue((r["API_token"] ?? "").Trim(), out int user) || user != r.Int("user_id", -1))
-                        return Fail("Your session is not valid or has expired. Please log in again.");
-                    if (own == null || own.user_id != user || own.xml == null) return Fail("There is no plan saved under that template.");
+                    if (own == null || own.user_id != u.id || own.xml == null) return Fail("There is no plan saved under that template.");
                     return Ok(new[] { DesignResult("The template's plan is opened.", own.id) });
                 }
                 if (!r.Has("design_id") || !r.Has("template_design_id"))
