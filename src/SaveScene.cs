@@ -948,8 +948,9 @@ public class SaveScene : MonoBehaviour
 
 			dragSceneItems dragItem = go.GetComponent<dragSceneItems> ();
 			// Products that belong to a room or snap to a wall are saved with that room or wall,
-			// so only free-standing ones land in outerProducts.
-			if (dragItem.productInRoom != null || go.GetComponent<WallSnapping>() != null) {
+			// so only free-standing ones land in outerProducts. The 2D sprite half of a
+			// "sprite_image_obj" product is written as spriteDetails of its 3D partner.
+			if (dragItem.productInRoom != null || go.GetComponent<WallSnapping>() != null || (dragItem.thisProduct.itemType == "sprite_image_obj" && dragItem.isSprite)) {
 				continue;
 			}
 			UnityEngine.MonoBehaviour.print("saving outer produ  " +go.name);

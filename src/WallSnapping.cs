@@ -427,6 +427,7 @@ public class WallSnapping : MonoBehaviour
         if (lastSideWall.GetComponent<Collider>().tag == "Wall" || lastSideWall.GetComponent<Collider>().tag == "Wall")
         {
             Vector3 modifiedPos = ((transform.right.normalized) * -offsetX) + nearestpoint;
+            transform.position = modifiedPos;
             lastOnwallPlacement = transform.position;
             if (TransformGizmoObject.m_editHandle != null)
             {
@@ -438,6 +439,7 @@ public class WallSnapping : MonoBehaviour
             if (lastSideWall.GetComponent<Collider>().tag == "Wall" || lastSideWall.GetComponent<Collider>().tag == "Wall")
             {
                 Vector3 modifiedPos = ((transform.right.normalized) * offsetX) + nearestpoint;
+                transform.position = modifiedPos;
                 if (TransformGizmoObject.m_editHandle != null)
                 {
                     TransformGizmoObject.m_editHandle.transform.position = transform.position;

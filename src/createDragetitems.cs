@@ -464,6 +464,7 @@ public class createDragetitems : MonoBehaviour {
                 {
                     if (thisProduct.itemType == "sprite_image_obj")
                     {
+                        StartCoroutine(AssignPairInfo());
                     }
                 }
                

@@ -656,10 +656,16 @@ public class dragSceneItems : MonoBehaviour
                 wallMask.transform.position = transform.position;
             }
         }
+        // A sprite and model pair shows its model in 3D.
+        if (sprite2dPairObject != null || obj3dPairdObject != null)
+            gameObject.SetActive(!isSprite);
     }
 
     public void ResetYPosIn2D()
     {
+        // A sprite and model pair shows its sprite in 2D.
+        if (sprite2dPairObject != null || obj3dPairdObject != null)
+            gameObject.SetActive(isSprite);
         if (thisProduct.snapto == "wall_centre_line")
         {
             // Wall-centre-line items are placed at half the global wall-snap height in 2D,

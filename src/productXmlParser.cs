@@ -1444,9 +1444,8 @@ public class productXmlParser : MonoBehaviour
             case "obj":
                 geProd.newProduct = thisProduct;
                 StartCoroutine(CreateObj(geProd, geProd.imagePos, thisProduct, selectedGo));
-                // lastCreated3dObjPair is read right after CreateObj starts. It holds the new copy
-                // only if CreateObj reaches its end without yielding, which happens when snapto is
-                // not wall_centre_line.
+                // CreateObj sets lastCreated3dObjPair before its first yield, so it holds the new
+                // copy here.
                 duplicatedObj = lastCreated3dObjPair;
                 break;
             case "sprite_image2d":
@@ -1486,7 +1485,7 @@ public class productXmlParser : MonoBehaviour
                 StartCoroutine(Generate2dSprite(generateList, newProduct));
                 break;
             case "sprite_image_obj":
-                yield return StartCoroutine(GenerateObj(generateList, newProduct));
+                yield return StartCoroutine(GenerateSpriteObjCombination(generateList, newProduct));
                 break;
             case "texture":
                 yield return StartCoroutine(GenerateTexture(generateList, newProduct));
@@ -2239,6 +2238,9 @@ public class productXmlParser : MonoBehaviour
 
             geProd.newProduct = thisProduct;
             SetDragScriptFromSavedValues(geProd, ref itemCreated, false);
+            // Set before the wall mask is awaited, so callers that read it right after starting
+            // CreateObj (a duplicate, a sprite pairing) get this object.
+            lastCreated3dObjPair = itemCreated;
             if (thisProduct.snapto == "wall_centre_line")
             {
                 yield return StartCoroutine(createDragItemsScript.createMaskObj(itemCreated));
@@ -2251,10 +2253,6 @@ public class productXmlParser : MonoBehaviour
 
             dragsceneScript.transform.position = new Vector3(dragsceneScript.transform.position.x, offsetUpFloor, dragsceneScript.transform.position.z);
         }
-
-        // Set last, so callers that pair objects see this object only once CreateObj has fully
-        // finished.
-        lastCreated3dObjPair = itemCreated;
     }
     #endregion
 }

@@ -145,6 +145,25 @@ namespace Program.Tests
 			Assert.Empty(wall.cartProductsList);
 		}
 
+		// A product of a sprite and a model (the armchair), dropped, saved and opened again: its model comes back paired
+		// with its sprite; the top view shows the sprite, the 3D view the model.
+		[Fact]
+		public async Task P3_ASpriteAndModelProductComesBackWithItsSpriteWhenThePlanIsOpenedAgain()
+		{
+			await OpenRoom();
+			fx.Run("type searchTextField Armchair", "click BasicSearch", "wait", "frames 10", "wait");
+			Drop("Armchair", 137f, -87f);
+			fx.Run("click TopRightBar/save", "click SavePopup/Ok", "wait");
+			fx.OpenPlanner("102", 30);
+			fx.Run("click top_button", "wait");
+			dragSceneItems sprite = Placed("Armchair").Single();
+			Assert.True(sprite.isSprite);
+			Assert.False(sprite.obj3dPairdObject.activeSelf);
+			Assert.Equal(sprite.gameObject, sprite.obj3dPairdObject.GetComponent<dragSceneItems>().sprite2dPairObject);
+			fx.Run("click mainCamera/RightToolBar/3d_button", "wait 2");
+			Assert.True(sprite.obj3dPairdObject.activeSelf && !sprite.gameObject.activeSelf);
+		}
+
 		[Fact]
 		public async Task P4_ASelectedProductMovesRotatesFlipsLocksWithUndoAndIsDuplicatedDeletedAndFavourited()
 		{
