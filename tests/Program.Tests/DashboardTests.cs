@@ -29,7 +29,12 @@ namespace Program.Tests
 		static void Unquit() { typeof(Player).GetProperty("QuitRequested").GetSetMethod(true).Invoke(null, new object[] { false }); }
 
 		static bool Active(string path) { return GameObject.Find(path) != null; }
-		static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
+		static string Text(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			Assert.True(go != null, "nothing at " + path + " on the screen:\n" + Start.Host.Show("Canvas"));
+			return go.GetComponent<Text>().text;
+		}
 		static string Message { get { return Text("ErrorPopup/Panel/Message"); } }
 		static string Heading { get { return Text("TopBar/Heading"); } }
 
